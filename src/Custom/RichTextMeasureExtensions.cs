@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using VALNEVIK.Huxley.UI.Framework.Utilities;
+
+namespace VALNEVIK.Huxley.UI.Controls.Custom
+{
+	/// <summary>
+	/// Word-wrap helpers that measure and draw a sequence of styled text runs; both wrap by the
+	/// same rules so measured height matches drawn layout.
+	/// </summary>
+	internal static class RichTextMeasureExtensions
+	{
+		public static SizeF MeasureString(this IEnumerable<IRichText> richTexts, Graphics g, Font defaultFont, int maxWidth)
+		{
+			return MeasureString(richTexts, g.MeasureString, defaultFont, maxWidth);
+		}
+
+		/// <summary>
+		/// Returned width is always maxWidth; only height depends on content. Empty input yields
+		/// height 0.
+		/// </summary>
+		internal static SizeF MeasureString(IEnumerable<IRichText> richTexts, Func<string, Font, SizeF> measureString, Font defaultFont, int maxWidth)
+		{
+			int totalHeight = 0;
+			float currentWidth = 0;
+
+			foreach (IRichText richText in richTexts)
+			{
+				string word = richText.Text;
+				if (string.IsNullOrEmpty(word))
+					continue;
+
+				Font figuredFont = richText.GetFont(defaultFont);
+				string[] words = word.Split(new string[] { " " }, StringSplitOptions.None);
+				// Line height is taken per run from its own font, so runs in different fonts
+				// advance lines by different amounts.
+				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
+
+				// The first non-empty run seeds one line of height.
+				if (totalHeight == 0)
+					totalHeight = lineHeightChanged;
+
+				foreach (string characters in words)
+				{
+					if (characters.Contains("\r\n"))
+					{
+						// Each piece after a line break adds a line and restarts the width at that
+						// piece's width; empty pieces from consecutive breaks add no height.
+						foreach (string lines in characters.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+						{
+							totalHeight += lineHeightChanged;
+							currentWidth = measureString(lines, figuredFont).Width;
+						}
+					}
+					else
+					{
+						float measureWidth = measureString(characters, figuredFont).Width;
+						// A word wider than maxWidth still goes on its own line, so width can
+						// overflow; no word is ever split.
+						if (currentWidth + measureWidth > maxWidth)
+						{
+							totalHeight += lineHeightChanged;
+							currentWidth = 0;
+						}
+						// Spaces are dropped by the split and not measured, so words sit without
+						// gaps unless measureString pads them.
+						currentWidth += measureWidth;
+					}
+				}
+			}
+
+			return new SizeF(maxWidth, totalHeight);
+		}
+
+		public static void DrawString(this IEnumerable<IRichText> richTexts, Graphics g, Font defaultFont, Color defaultForeColor, RectangleF textRectangle)
+		{
+			DrawString(richTexts, g.MeasureString, g.DrawString, defaultFont, defaultForeColor, textRectangle);
+		}
+
+		/// <summary>
+		/// Drawing mirrors MeasureString, but totalHeight starts at 0 and is only advanced at line
+		/// breaks, so the first line draws at textRectangle.Y.
+		/// </summary>
+		internal static void DrawString(IEnumerable<IRichText> richTexts, Func<string, Font, SizeF> measureString, Action<string, Font, SolidBrush, PointF> drawString, Font defaultFont, Color defaultForeColor, RectangleF textRectangle)
+		{
+			float maxWidth = textRectangle.Size.Width;
+			float currentWidth = 0;
+
+			int totalHeight = 0;
+
+			foreach (IRichText richText in richTexts)
+			{
+				string word = richText.Text;
+
+				if (string.IsNullOrEmpty(word))
+					continue;
+
+				Font figuredFont = richText.GetFont(defaultFont);
+				string[] words = word.Split(new string[] { " " }, StringSplitOptions.None);
+				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
+
+				// One brush per run, disposed after that run's words are drawn.
+				using (SolidBrush textBrush = new SolidBrush(richText.GetForeColor(defaultForeColor)))
+				{
+					foreach (string characters in words)
+					{
+						if (characters.Contains("\r\n"))
+						{
+							foreach (string lines in characters.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+							{
+								currentWidth = 0;
+								totalHeight += lineHeightChanged;
+								// Text after a break is drawn after the height is advanced, on the
+								// new line.
+								drawString(lines, figuredFont, textBrush, new PointF(textRectangle.X + currentWidth, textRectangle.Y + totalHeight));
+								currentWidth = measureString(lines, figuredFont).Width;
+							}
+						}
+						else
+						{
+							float measureWidth = measureString(characters, figuredFont).Width;
+							if (currentWidth + measureWidth > maxWidth)
+							{
+								totalHeight += lineHeightChanged;
+								currentWidth = 0;
+							}
+							drawString(characters, figuredFont, textBrush, new PointF(textRectangle.X + currentWidth, textRectangle.Y + totalHeight));
+							currentWidth += measureWidth;
+						}
+					}
+				}
+			}
+		}
+	}
+}

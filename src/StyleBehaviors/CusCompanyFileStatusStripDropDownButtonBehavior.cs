@@ -1,0 +1,54 @@
+using System.Drawing;
+using System.Windows.Forms;
+using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
+using VALNEVIK.Huxley.UI.Controls.Custom.StatusBar;
+using VALNEVIK.Huxley.UI.Controls.Standard;
+using VALNEVIK.Huxley.UI.Controls.Utilities;
+using VALNEVIK.Huxley.UI.Framework.Skin;
+using VALNEVIK.Huxley.UI.Framework.StyleBehavior;
+
+namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
+{
+    /// <summary>
+    /// Keeps the status-bar drop-down button's original look so it can be put back before each new
+    /// theme, and passes theming on to its drop-down menu.
+    /// </summary>
+    public class CusCompanyFileStatusStripDropDownButtonBehavior : SharedStaToolStripItemBehavior<CusCompanyFileStatusStripDropDownButton>
+    {
+        private readonly IBehaviorFactory _behaviorFactory;
+
+        public CusCompanyFileStatusStripDropDownButtonBehavior(ISkinManager skinManager, ISkinFactory skinFactory, IBehaviorFactory behaviorFactory)
+            : base(skinManager, skinFactory, behaviorFactory)
+        {
+            _behaviorFactory = behaviorFactory;
+        }
+
+        public override void Connect(CusCompanyFileStatusStripDropDownButton component)
+        {
+            // The drop-down gets its own behavior only when it is a StaContextMenuStrip; any other
+            // drop-down type is left unthemed.
+            var dropCopnent = component.DropDown as StaContextMenuStrip;
+            if (dropCopnent != null)
+            {
+                 _behaviorFactory.CreateBehaviorType(dropCopnent);
+            }
+
+            base.Connect(component);
+        }
+
+        protected override void Store(ComponentState<CusCompanyFileStatusStripDropDownButton> state)
+        {
+            base.Store(state);
+            // These restore actions do not all put back the stored value: the image is reset to
+            // the normal status image and the drop-down back colour to Color.Empty.
+            state
+                .Store(c => c.Image, (c, v) => c.Image = Properties.Resources.StatusBtn_LocalNormal)
+                .Store(c => c.TextOffset, (c, v) => c.TextOffset = v)
+                .Store(c => c.DropDownDirection, (c, v) => c.DropDownDirection = v)
+                .Store(c => c.Margin, (c, v) => c.Margin = v)
+                .Store(c => c.ShowDropDownArrow, (c, v) => c.ShowDropDownArrow = v)
+                .Store(c => c.DropDown.BackColor, (c, v) => c.DropDown.BackColor = Color.Empty);
+        }
+    }
+
+}
