@@ -246,8 +246,9 @@ namespace VALNEVIK.Huxley.UI.Controls
             if (_forceDisabled && _getEnabled())
             {
                 // Setting false raises EnabledChanged again; on that pass _getEnabled is false, so
-                // the recursion stops.
+                // the recursion stops, but that pass records false: record the outside true again.
                 _setEnabled(false);
+                _savedEnabledState = true;
             }
         }
 

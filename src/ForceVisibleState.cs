@@ -237,8 +237,9 @@ namespace VALNEVIK.Huxley.UI.Controls
 	        if (_forceHidden && _getVisible())
 			{
                 // Setting false raises VisibleChanged once more, and that pass stops because
-                // _getVisible now returns false.
+                // _getVisible now returns false; it records false, so record the outside true again.
                 _setVisible(false);
+                _savedVisibleState = true;
 			}
 		}
 

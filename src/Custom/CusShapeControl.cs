@@ -758,8 +758,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.Custom.ForceEnabledState(this.components);
-            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.Custom.ForceVisibleState(this.components);
+            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.ForceEnabledState(this.components);
+            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.ForceVisibleState(this.components);
             this.SuspendLayout();
             // 
             // _forceEnabledState

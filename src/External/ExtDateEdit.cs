@@ -939,11 +939,11 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             // 
             // _forceEnabledState
             // 
-            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.StyleBehaviors.ForceEnabledState(this.components);
+            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.ForceEnabledState(this.components);
             // 
             // _forceVisibleState
             // 
-            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.StyleBehaviors.ForceVisibleState(this.components);
+            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.ForceVisibleState(this.components);
             // 
             // _forceEnabledState
             // 

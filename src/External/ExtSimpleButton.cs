@@ -531,7 +531,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             this.SuspendLayout();
 
             // ExtSimpleButton
-            this._forceVisibleState = new VALNEVIK.Huxley.UI.Framework.ForceVisibleState(this.components);
+            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.ForceVisibleState(this.components);
             this._forceVisibleState.AppliesTo = this;
             this.ResumeLayout(false);
         }

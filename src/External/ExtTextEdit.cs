@@ -661,8 +661,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States.ForceEnabledState(this.components);
-            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States.ForceVisibleState(this.components);
+            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.ForceEnabledState(this.components);
+            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.ForceVisibleState(this.components);
             // 
             // _forceEnabledState
             // 

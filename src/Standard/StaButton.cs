@@ -171,8 +171,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Standard
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.Standard.ForceEnabledState(this.components);
-            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.Standard.ForceVisibleState(this.components);
+            this._forceEnabledState = new VALNEVIK.Huxley.UI.Controls.ForceEnabledState(this.components);
+            this._forceVisibleState = new VALNEVIK.Huxley.UI.Controls.ForceVisibleState(this.components);
             this.SuspendLayout();
             // 
             // _forceEnabledState

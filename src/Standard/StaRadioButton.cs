@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.API.Exceptions;
 using VALNEVIK.Huxley.UI.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Controls.Standard

@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    /// <summary>
+    /// Marks the standard context menu.
+    /// </summary>
+    public interface IStandardContextMenu
+    {
+    }
+}

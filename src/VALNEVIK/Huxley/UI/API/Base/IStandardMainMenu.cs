@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.API.Base
+{
+    /// <summary>
+    /// Marks the standard main menu.
+    /// </summary>
+    public interface IStandardMainMenu
+    {
+    }
+}

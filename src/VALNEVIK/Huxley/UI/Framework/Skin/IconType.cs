@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.UI.Framework.Skin
+{
+    /// <summary>
+    /// The icon a control shows beside its text.
+    /// </summary>
+    public enum IconType
+    {
+    }
+}

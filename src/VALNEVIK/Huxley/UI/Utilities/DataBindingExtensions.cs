@@ -1,0 +1,33 @@
+using System.Windows.Forms;
+
+namespace VALNEVIK.Huxley.UI.Utilities
+{
+    /// <summary>
+    /// Helpers for a control's data bindings.
+    /// </summary>
+    public static class DataBindingExtensions
+    {
+        /// <summary>
+        /// Prepares a property for binding. Returns false when the property is already bound to
+        /// the same member of the same object, so nothing needs doing; otherwise removes any
+        /// binding the property has and returns true, so the caller may add the new one.
+        /// </summary>
+        public static bool InvalidateBinding(this ControlBindingsCollection bindings, string propertyName, object dataSource, string dataMember)
+        {
+            var existing = bindings[propertyName];
+            if (existing == null)
+            {
+                return true;
+            }
+
+            if (dataSource != null && ReferenceEquals(existing.DataSource, dataSource) &&
+                existing.BindingMemberInfo.BindingMember == dataMember)
+            {
+                return false;
+            }
+
+            bindings.Remove(existing);
+            return true;
+        }
+    }
+}

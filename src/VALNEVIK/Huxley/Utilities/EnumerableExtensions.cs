@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace VALNEVIK.Huxley.Utilities
+{
+    /// <summary>
+    /// Helpers on sequences.
+    /// </summary>
+    public static class EnumerableExtensions
+    {
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items)
+            {
+                action(item);
+            }
+        }
+    }
+}
