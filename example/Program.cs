@@ -3,7 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
 using VALNEVIK.Huxley.UI.Controls.Standard;
+using VALNEVIK.Huxley.UI.Framework.Skin;
 
 namespace Huxley.UI.Controls.Example
 {
@@ -93,12 +96,22 @@ namespace Huxley.UI.Controls.Example
             split.Panel1.Controls.Add(tree);
             split.Panel2.Controls.Add(list);
 
+            var companyFile = new CusCompanyFileStatusStripDropDownButton { Text = "Company file" };
+            var status = new CusStatusStrip();
+            status.Items.Add(companyFile);
+
             Controls.Add(split);
             Controls.Add(buttons);
             Controls.Add(table);
             Controls.Add(toolStrip);
             Controls.Add(menu);
+            Controls.Add(status);
             MainMenuStrip = menu;
+            status.CompanyFileType = companyFile.CompanyFileType = CompanyFileType.CloudLive;
+
+            // The host's one call: it gives every control on the window its style behaviour.
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
+            HuxleyBehaviorFactory.Instance.CreateBehaviorType(this);
             // The panel centres its children once they are shown.
             Shown += (s, e) => buttons.CalculateMiddleCenterPadding();
         }

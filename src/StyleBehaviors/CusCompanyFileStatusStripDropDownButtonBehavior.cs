@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
-using VALNEVIK.Huxley.UI.Controls.Custom.StatusBar;
 using VALNEVIK.Huxley.UI.Controls.Standard;
 using VALNEVIK.Huxley.UI.Controls.Utilities;
 using VALNEVIK.Huxley.UI.Framework.Skin;
@@ -15,12 +14,9 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
     /// </summary>
     public class CusCompanyFileStatusStripDropDownButtonBehavior : SharedStaToolStripItemBehavior<CusCompanyFileStatusStripDropDownButton>
     {
-        private readonly IBehaviorFactory _behaviorFactory;
-
         public CusCompanyFileStatusStripDropDownButtonBehavior(ISkinManager skinManager, ISkinFactory skinFactory, IBehaviorFactory behaviorFactory)
             : base(skinManager, skinFactory, behaviorFactory)
         {
-            _behaviorFactory = behaviorFactory;
         }
 
         public override void Connect(CusCompanyFileStatusStripDropDownButton component)

@@ -8,7 +8,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
     /// <summary>
     /// Connects tiles and tile panels without storing or changing any look of their own.
     /// </summary>
-    public class EmptyStyleBehaviour<TComponent> : BaseComponentBehavior<TComponent>, IComponentBehavior<Tile>, IComponentBehavior<TilePanel>
+    public class EmptyStyleBehaviour<TComponent> : BaseComponentBehavior<TComponent>, IComponentBehavior<Widget>, IComponentBehavior<TilePanel>
         where TComponent : Component
     {
         public EmptyStyleBehaviour(ISkinManager skinManager, ISkinFactory skinFactory)
@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
         {
         }
 
-        public void Connect(Tile component)
+        public void Connect(Widget component)
         {
             base.Connect(component as TComponent);
         }

@@ -10,7 +10,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
 {
     /// <summary>
     /// One behavior shared by tool strips, context menus and menu strips; each interface Connect
-    /// forwards to the base connect, which skips the item walk in Connect(TComponent).
+    /// forwards to Connect(TComponent), which hands the items to the factory.
     /// </summary>
     public class SharedStaToolStripBehavior<TComponent> : StateComponentBehavior<TComponent>, IComponentBehavior<StaToolStrip>, IComponentBehavior<StaContextMenuStrip>, IComponentBehavior<StaMenuStrip>
             where TComponent : ToolStrip
@@ -47,17 +47,17 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
 
         void IComponentBehavior<StaToolStrip>.Connect(StaToolStrip component)
         {
-            base.Connect(component as TComponent);
+            Connect(component as TComponent);
         }
 
         void IComponentBehavior<StaContextMenuStrip>.Connect(StaContextMenuStrip component)
         {
-            base.Connect(component as TComponent);
+            Connect(component as TComponent);
         }
 
         void IComponentBehavior<StaMenuStrip>.Connect(StaMenuStrip component)
         {
-            base.Connect(component as TComponent);
+            Connect(component as TComponent);
         }
     }
     /// <summary>

@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
       /// </summary>
       [Browsable(true)]
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-      public Custom.Border.Border Border { get; set; } = new Custom.Border.Border(defaultRadius: 8);
+      public Custom.Border.Border Border { get; set; } = new Custom.Border.Border(radius: 8);
 
       public Widget()
       {

@@ -1,0 +1,94 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
+using VALNEVIK.Huxley.UI.Controls.Standard;
+using VALNEVIK.Huxley.UI.Controls.StyleBehaviors;
+using VALNEVIK.Huxley.UI.Controls.Widgets;
+using VALNEVIK.Huxley.UI.Framework.Skin;
+using VALNEVIK.Huxley.UI.Framework.StyleBehavior;
+using VALNEVIK.Huxley.UI.API.Enums;
+using Xunit;
+
+namespace VALNEVIK.Huxley.UI.Controls.Tests
+{
+    /// <summary>
+    /// The skin manager is one for the application: tests that switch it run one at a time.
+    /// </summary>
+    [Collection("Skin")]
+    public class SkinFrameworkTests : IDisposable
+    {
+        private readonly HuxleyBehaviorFactory _factory = new HuxleyBehaviorFactory(
+            HuxleySkinManager.Instance, new HuxleySkinFactory(HuxleySkinManager.Instance.SkinPalette), new SkinConfiguration());
+
+        public void Dispose()
+        {
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Standard;
+        }
+
+        [Fact]
+        public void One_call_on_a_form_gives_each_control_its_behaviour()
+        {
+            var form = new Form();
+            var panel = new StaFlowLayoutPanel();
+            var label = new StaLabel();
+            var tiles = new TilePanel();
+            panel.Controls.Add(label);
+            form.Controls.Add(panel);
+            form.Controls.Add(tiles);
+
+            Assert.Null(_factory.CreateBehaviorType(form));
+            Assert.IsType<StaFlowLayoutPanelStyleBehavior>(_factory.CreateBehaviorType(panel));
+            Assert.IsType<StaLabelStyleBehavior>(_factory.CreateBehaviorType(label));
+            Assert.IsType<EmptyStyleBehaviour<TilePanel>>(_factory.CreateBehaviorType(tiles));
+        }
+
+        [Fact]
+        public void A_null_component_does_nothing()
+        {
+            Assert.Null(_factory.CreateBehaviorType(null));
+        }
+
+        [Fact]
+        public void Switching_back_to_an_original_skin_restores_the_stored_originals()
+        {
+            var label = new StaLabel { AutoSize = false, MaximumSize = new Size(90, 20) };
+            var font = label.Font;
+            _factory.CreateBehaviorType(label);
+
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
+            label.Font = new Font(FontFamily.GenericSerif, 20);
+            label.AutoSize = true;
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.v1;
+
+            Assert.Same(font, label.Font);
+            Assert.False(label.AutoSize);
+            Assert.Equal(new Size(90, 20), label.MaximumSize);
+        }
+
+        [Fact]
+        public void Company_file_type_recolours_the_status_strip_and_survives_a_reskin()
+        {
+            var strip = new CusStatusStrip();
+            _factory.CreateBehaviorType(strip);
+            strip.CompanyFileType = CompanyFileType.CloudLive;
+            Assert.Equal(Color.FromArgb(218, 235, 183), strip.BackColor);
+
+            strip.BackColor = Color.Red;
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Skinned;
+            Assert.Equal(Color.FromArgb(218, 235, 183), strip.BackColor);
+        }
+
+        [Fact]
+        public void Component_state_restores_in_the_order_it_stored()
+        {
+            var order = "";
+            var state = new ComponentState<Label>(new Label { Text = "a", Tag = "b" });
+            state.Store(c => c.Text, (c, v) => order += v)
+                 .Store(c => c.Tag, (c, v) => order += v);
+            state.Restore();
+            Assert.Equal("ab", order);
+        }
+    }
+}
