@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Layouts
             }
 
             var table = _layoutProvider.Get(parentControl);
-            var location = _cellProvider.Get(parentControl);
+            var location = _cellProvider.Get(parentControl) ?? new TableCell();
 
             // A container without an active table keeps its designer layout.
             if (table == null || !table.Active)
