@@ -4,7 +4,10 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.API.Enums;
+using DevExpress.XtraLayout;
 using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
+using VALNEVIK.Huxley.UI.Controls.External;
+using VALNEVIK.Huxley.UI.Controls.Layouts;
 using VALNEVIK.Huxley.UI.Controls.Standard;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 
@@ -54,7 +57,7 @@ namespace Huxley.UI.Controls.Example
         public MainWindow()
         {
             Text = "Huxley UI Controls";
-            Size = new Size(900, 640);
+            Size = new Size(1200, 760);
             var contextMenu = new StaContextMenuStrip();
             contextMenu.Items.Add("Refresh");
             ContextMenuStrip = contextMenu;
@@ -101,6 +104,7 @@ namespace Huxley.UI.Controls.Example
             status.Items.Add(companyFile);
 
             Controls.Add(split);
+            Controls.Add(CreateTableLayout());
             Controls.Add(buttons);
             Controls.Add(table);
             Controls.Add(toolStrip);
@@ -114,6 +118,51 @@ namespace Huxley.UI.Controls.Example
             HuxleyBehaviorFactory.Instance.CreateBehaviorType(this);
             // The panel centres its children once they are shown.
             Shown += (s, e) => buttons.CalculateMiddleCenterPadding();
+        }
+
+        /// <summary>
+        /// A panel on the library's 12-column grid: the providers place each control by its cell, with a
+        /// nested table for the actions and an ExtLayoutControl for the contact fields.
+        /// </summary>
+        private Control CreateTableLayout()
+        {
+            var cells = new TableCellProvider();
+            var tables = new TableLayoutProvider { CellProvider = cells };
+            void Place(Control table, Control control, int column, int row, int span = 1, int rows = 1)
+            {
+                cells.Set(control, new TableCell { ColumnIndex = column, RowIndex = row, ColumnSpan = span, RowSpan = rows });
+                table.Controls.Add(control);
+            }
+
+            var contact = new ExtLayoutControl();
+            var cellsOfContact = contact.Root.OptionsTableLayoutGroup;
+            contact.Root.LayoutMode = LayoutMode.Table;
+            var captions = cellsOfContact.AddColumn();
+            captions.SizeType = SizeType.Absolute;
+            captions.Width = 80;
+            cellsOfContact.AddColumn();
+            foreach (var caption in new[] { "Phone", "Email" })
+            {
+                var row = cellsOfContact.RowDefinitions.Count;
+                cellsOfContact.AddRow();
+                contact.Root.AddItem(new LayoutControlItem { Control = new StaLabel { Text = caption } }).OptionsTableLayoutItem.RowIndex = row;
+                var field = contact.Root.AddItem(new LayoutControlItem { Control = new TextBox() }).OptionsTableLayoutItem;
+                field.RowIndex = row;
+                field.ColumnIndex = 1;
+            }
+
+            var actions = new Panel();
+            tables.Set(actions, new TableLayout { Active = true });
+            Place(actions, new StaButton { Text = "Save" }, 0, 0);
+            Place(actions, new StaButton { Text = "Cancel" }, 1, 0);
+
+            var grid = new Panel();
+            tables.Set(grid, new TableLayout { Active = true, Nested = false, Rows = 3 });
+            Place(grid, new staLabelHeading { Text = "Customer" }, 0, 0, 2);
+            Place(grid, new StaLabel { Text = "Placed by its cell on the grid" }, 2, 0, 4);
+            Place(grid, contact, 6, 0, 6, 2);
+            Place(grid, actions, 0, 2, 4);
+            return new Panel { Dock = DockStyle.Bottom, Height = 130, AutoScroll = true, Controls = { grid } };
         }
     }
 }
