@@ -1,12 +1,20 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
+using VALNEVIK.Huxley.UI.Controls.Custom;
+using VALNEVIK.Huxley.UI.Controls.Custom.Validation;
 using VALNEVIK.Huxley.UI.Controls.Standard;
+using VALNEVIK.Huxley.UI.Controls.Widgets;
 using VALNEVIK.Huxley.UI.Framework.Skin;
+using VALNEVIK.Huxley.Utilities.ARLive.ABN;
 
 namespace Huxley.UI.Controls.Example
 {
@@ -100,9 +108,14 @@ namespace Huxley.UI.Controls.Example
             var status = new CusStatusStrip();
             status.Items.Add(companyFile);
 
-            Controls.Add(split);
-            Controls.Add(buttons);
-            Controls.Add(table);
+            var standard = new TabPage("Standard");
+            standard.Controls.AddRange(new Control[] { split, buttons, table });
+            var tabs = new TabControl { Dock = DockStyle.Fill };
+            var custom = new TabPage("Custom");
+            custom.Controls.Add(new CustomPage { Dock = DockStyle.Fill });
+            tabs.TabPages.AddRange(new[] { standard, custom });
+
+            Controls.Add(tabs);
             Controls.Add(toolStrip);
             Controls.Add(menu);
             Controls.Add(status);
@@ -114,6 +127,132 @@ namespace Huxley.UI.Controls.Example
             HuxleyBehaviorFactory.Instance.CreateBehaviorType(this);
             // The panel centres its children once they are shown.
             Shown += (s, e) => buttons.CalculateMiddleCenterPadding();
+        }
+    }
+
+    /// <summary>
+    /// The custom controls: a supplier's ABN checked against the register with a validation tip,
+    /// dashboard tiles, shapes and lines, and a notification popup.
+    /// </summary>
+    public class CustomPage : UserControl
+    {
+        private readonly TextBox _abn = new TextBox { Name = "abn", Location = new Point(110, 26), Width = 160 };
+        private readonly CusBlinky _blinky = new CusBlinky();
+
+        public CustomPage()
+        {
+            var group = new CusGroupControl { Location = new Point(10, 10), Size = new Size(340, 90), HasGradientBorder = true };
+            group.Controls.Add(new Label { Text = "Supplier ABN", Location = new Point(20, 30), AutoSize = true });
+            group.Controls.Add(_abn);
+            _abn.Validated += (s, e) => CheckAbn();
+            _blinky.ParentContainer = this;
+            _blinky.BlinkStyle = ErrorBlinkStyle.BlinkIfDifferentError;
+            _blinky.ErrorIcon = Dot(Color.Firebrick);
+            _blinky.WarningIcon = Dot(Color.Orange);
+            _blinky.InformationIcon = Dot(Color.SteelBlue);
+
+            var tiles = new TilePanel { Location = new Point(10, 110), Size = new Size(560, 90) };
+
+            var popup = new Button { Name = "popup", Text = "What's new", Location = new Point(370, 30), AutoSize = true };
+            popup.Click += (s, e) => ShowNotification();
+            Controls.AddRange(new Control[]
+            {
+                group, popup, tiles,
+                new CusLineControl { Location = new Point(10, 210), Width = 560 },
+                new CusShapeControl { ShapeOption = ShapeOption.Line, Direction = ShapeDirection.Right, Location = new Point(10, 230), Size = new Size(120, 40) },
+                new CusShapeControl { ShapeOption = ShapeOption.LShape, Direction = ShapeDirection.DownRight, LineWidth = 2, Location = new Point(150, 230), Size = new Size(60, 60) },
+                new CusShapeControl { ShapeOption = ShapeOption.UShape, Direction = ShapeDirection.Up, LineWidth = 2, Location = new Point(230, 230), Size = new Size(60, 60) },
+                new CusShapeControl { ShapeOption = ShapeOption.RoundedRectangle, Direction = ShapeDirection.Down, Location = new Point(310, 230), Size = new Size(120, 60) }
+            });
+            // Bound once on the page, whose binding context it takes.
+            tiles.DataSource = new BindingList<Widget>
+            {
+                new TextWidget(() => "12 invoices due"), new TextWidget(() => "$4,310 owing"), new TextWidget(() => throw new TimeoutException("Bank feed"))
+            };
+        }
+
+        /// <summary>
+        /// The host's rule for a supplier: the ABN must be valid and active in the register.
+        /// </summary>
+        private void CheckAbn()
+        {
+            var information = new AbnOnLineValidator().GetAbnOnLineInformation(_abn.Text.Replace(" ", ""));
+            switch (information.Status)
+            {
+                case AbnOnLineStatus.Active:
+                    _blinky.SetMessage(_abn, Severity.Information, information.EntityName + ", active since " + information.StatusEfectiveFrom.ToString("dd MMM yyyy"));
+                    break;
+                case AbnOnLineStatus.Cancelled:
+                    _blinky.SetMessage(_abn, Severity.Warning, "This ABN was cancelled on " + information.StatusEfectiveFrom.ToString("dd MMM yyyy") + ".");
+                    break;
+                case AbnOnLineStatus.NotFound:
+                    _blinky.SetMessage(_abn, Severity.Warning, "We couldn't check the ABN for you. Please try again later.");
+                    break;
+                default:
+                    _blinky.SetMessage(_abn, Severity.Error, "This ABN is invalid. Contact the supplier to confirm their details.");
+                    break;
+            }
+        }
+
+        private void ShowNotification()
+        {
+            var notification = new CusNotificationPopup("We've installed an update", "Read <LINK>what's new</LINK> in this version.",
+                "Your company file will be upgraded when you next open it.", Dot(Color.Orange), "https://example.com/whats-new",
+                "OK", () => true, "Remind me later", () => true, null, null, null) { Location = new Point(120, 60) };
+            // Mono's table layout leaves the popup's spanned columns unsized, so the host sizes it.
+            notification.AutoSize = false;
+            notification.Size = new Size(430, 220);
+            FindForm().Controls.Add(notification);
+            notification.BringToFront();
+            notification.Show();
+        }
+
+        private static Bitmap Dot(Color color)
+        {
+            var dot = new Bitmap(14, 14);
+            using (var graphics = Graphics.FromImage(dot))
+            using (var brush = new SolidBrush(color))
+            {
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                graphics.FillEllipse(brush, 1, 1, 12, 12);
+            }
+
+            return dot;
+        }
+    }
+
+    /// <summary>
+    /// A dashboard tile that loads its text, showing a loading skeleton meanwhile.
+    /// </summary>
+    public class TextWidget : Widget
+    {
+        private readonly Func<string> _load;
+        private readonly Label _text = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
+        private readonly LoadingSkeleton _skeleton = new LoadingSkeleton { Dock = DockStyle.Fill, Visible = false };
+
+        public TextWidget(Func<string> load)
+        {
+            _load = load;
+            Size = new Size(170, 70);
+            Controls.AddRange(new Control[] { _skeleton, _text });
+        }
+
+        public override async Task Execute(CancellationToken cancellationToken = default)
+        {
+            _skeleton.Visible = true;
+            try
+            {
+                _text.Text = await Task.Run(() => { Thread.Sleep(1500); return _load(); }, cancellationToken);
+            }
+            catch (Exception)
+            {
+                _text.Text = "Not available";
+                throw;
+            }
+            finally
+            {
+                _skeleton.Visible = false;
+            }
         }
     }
 }

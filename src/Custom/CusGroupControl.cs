@@ -123,13 +123,19 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 			RectangleF rect2 = rect1;
 			rect2.Inflate(-1, -1);
 
-			// Fill brush and stroke pen are created once and never rebuilt, so later changes to
-			// ControlFillColor, ControlStrokeColor or StrokeWidth do not reach the drawing.
-			if (_fillBrush == null)
+			// Fill brush and stroke pen are rebuilt when ControlFillColor, ControlStrokeColor or
+			// StrokeWidth no longer match them.
+			if (_fillBrush == null || _fillBrush.Color != _fillColor)
+			{
+				_fillBrush?.Dispose();
 				_fillBrush = new SolidBrush(_fillColor);
+			}
 
-			if (_strokePen == null)
+			if (_strokePen == null || _strokePen.Color != _strokeColor || _strokePen.Width != _strokeWidth)
+			{
+				_strokePen?.Dispose();
 				_strokePen = new Pen(_strokeColor, _strokeWidth);
+			}
 
 			// Paths and gradient brushes depend on size and are rebuilt only when ClientRectangle
 			// differs from the cached rectangle.

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Controls.Custom;
-using VALNEVIK.Huxley.UI.Framework.SystemDefaults;
 using VALNEVIK.Huxley.UI.Controls.Properties;
 
 namespace VALNEVIK.Huxley.UI.Controls.Custom
@@ -334,14 +333,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
                     formImageGraphics.Clear(Color.Transparent);
                     formImageGraphics.SmoothingMode = SmoothingMode.Default;
 
-                    // Gradient runs light to dark, WhiteToMiddleColour runs light to medium, and
-                    // MiddleToDarkColour runs medium to dark. Any other type gives medium to
-                    // medium, which is in effect a solid line.
-                    Color firstLineColour = (this.LineType == ShapeLineType.Gradient || this.LineType == ShapeLineType.WhiteToMiddleColour)
+                    // Standard runs light to dark, WhiteToMiddleColour runs light to medium, and
+                    // MiddleToDarkColour runs medium to dark.
+                    Color firstLineColour = (this.LineType == ShapeLineType.Standard || this.LineType == ShapeLineType.WhiteToMiddleColour)
                         ? this.LightGradientLineStartColour
                         : this.MediumGradientLineStartColour;
 
-                    Color secondLineColour = (this.LineType == ShapeLineType.Gradient || this.LineType == ShapeLineType.MiddleToDarkColour)
+                    Color secondLineColour = (this.LineType == ShapeLineType.Standard || this.LineType == ShapeLineType.MiddleToDarkColour)
                         ? this.DarkGradientLineFinishColour
                         : this.MediumGradientLineFinishColour;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using VALNEVIK.Huxley.UI.Framework.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Controls.Custom
@@ -32,7 +33,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 					continue;
 
 				Font figuredFont = richText.GetFont(defaultFont);
-				string[] words = word.Split(new string[] { " " }, StringSplitOptions.None);
+				// Each word after the first keeps the space before it, so the space is measured.
+				string[] words = Regex.Split(word, "(?= )");
 				// Line height is taken per run from its own font, so runs in different fonts
 				// advance lines by different amounts.
 				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
@@ -43,28 +45,28 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 
 				foreach (string characters in words)
 				{
-					if (characters.Contains("\r\n"))
+					// The piece before a line break stays on the current line; each piece after
+					// one adds a line and restarts the width at that piece's width.
+					string[] lines = characters.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+					for (int i = 0; i < lines.Length; i++)
 					{
-						// Each piece after a line break adds a line and restarts the width at that
-						// piece's width; empty pieces from consecutive breaks add no height.
-						foreach (string lines in characters.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
-						{
-							totalHeight += lineHeightChanged;
-							currentWidth = measureString(lines, figuredFont).Width;
-						}
-					}
-					else
-					{
-						float measureWidth = measureString(characters, figuredFont).Width;
-						// A word wider than maxWidth still goes on its own line, so width can
-						// overflow; no word is ever split.
-						if (currentWidth + measureWidth > maxWidth)
+						if (i > 0)
 						{
 							totalHeight += lineHeightChanged;
 							currentWidth = 0;
 						}
-						// Spaces are dropped by the split and not measured, so words sit without
-						// gaps unless measureString pads them.
+
+						string line = lines[i];
+						float measureWidth = measureString(line, figuredFont).Width;
+						// A word wider than maxWidth still goes on its own line, so width can
+						// overflow; no word is ever split. A wrapped word drops its space.
+						if (currentWidth > 0 && currentWidth + measureWidth > maxWidth)
+						{
+							totalHeight += lineHeightChanged;
+							currentWidth = 0;
+							line = line.TrimStart(' ');
+							measureWidth = measureString(line, figuredFont).Width;
+						}
 						currentWidth += measureWidth;
 					}
 				}
@@ -97,7 +99,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 					continue;
 
 				Font figuredFont = richText.GetFont(defaultFont);
-				string[] words = word.Split(new string[] { " " }, StringSplitOptions.None);
+				string[] words = Regex.Split(word, "(?= )");
 				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
 
 				// One brush per run, disposed after that run's words are drawn.
@@ -105,27 +107,27 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 				{
 					foreach (string characters in words)
 					{
-						if (characters.Contains("\r\n"))
+						string[] lines = characters.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+						for (int i = 0; i < lines.Length; i++)
 						{
-							foreach (string lines in characters.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
-							{
-								currentWidth = 0;
-								totalHeight += lineHeightChanged;
-								// Text after a break is drawn after the height is advanced, on the
-								// new line.
-								drawString(lines, figuredFont, textBrush, new PointF(textRectangle.X + currentWidth, textRectangle.Y + totalHeight));
-								currentWidth = measureString(lines, figuredFont).Width;
-							}
-						}
-						else
-						{
-							float measureWidth = measureString(characters, figuredFont).Width;
-							if (currentWidth + measureWidth > maxWidth)
+							// Text after a break is drawn after the height is advanced, on the
+							// new line.
+							if (i > 0)
 							{
 								totalHeight += lineHeightChanged;
 								currentWidth = 0;
 							}
-							drawString(characters, figuredFont, textBrush, new PointF(textRectangle.X + currentWidth, textRectangle.Y + totalHeight));
+
+							string line = lines[i];
+							float measureWidth = measureString(line, figuredFont).Width;
+							if (currentWidth > 0 && currentWidth + measureWidth > maxWidth)
+							{
+								totalHeight += lineHeightChanged;
+								currentWidth = 0;
+								line = line.TrimStart(' ');
+								measureWidth = measureString(line, figuredFont).Width;
+							}
+							drawString(line, figuredFont, textBrush, new PointF(textRectangle.X + currentWidth, textRectangle.Y + totalHeight));
 							currentWidth += measureWidth;
 						}
 					}

@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
         }
 
         /// <summary>
-        /// Base is not called, so visibility only starts or stops the pulse timer.
+        /// Showing or hiding also starts or stops the pulse timer.
         /// </summary>
         protected override void SetVisibleCore(bool value)
         {
@@ -31,6 +31,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
             {
                 LoadingScreenTimer?.Stop();
             }
+
+            base.SetVisibleCore(value);
         }
 
         private void LoadingScreenTimerTick(object sender, EventArgs e)
@@ -42,12 +44,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
         {
             // Steps the grey value by 2 per tick.
             var direction = _isLightToDark ? 2 : -2;
-            // Wraps the value into MinColorValue..MaxColorValue: with 190..240, 240 + 2 gives 51 %
-            // 51 + 190 = 190, and 190 - 2 gives -1 % 51 + 190 = 189, because C# % keeps the sign.
+            // Wraps the value into MinColorValue..MaxColorValue: with 190..240, 240 + 2 gives 52 %
+            // 51 + 190 = 191, and 190 - 2 gives -2 % 51 + 190 = 188, because C# % keeps the sign.
             var colorValue = (BackColor.R + direction - MinColorValue) % (MaxColorValue - MinColorValue + 1) + MinColorValue;
             BackColor = Color.FromArgb(Opacity, colorValue, colorValue, colorValue);
-            // The direction flips only when a bound is hit exactly.
-            _isLightToDark = colorValue == MinColorValue || colorValue == MaxColorValue;
+            // The direction flips only when a bound is hit exactly, and holds until the other one.
+            _isLightToDark = colorValue == MinColorValue || (_isLightToDark && colorValue != MaxColorValue);
         }
 
         protected override void Dispose(bool disposing)

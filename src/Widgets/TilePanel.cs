@@ -122,8 +122,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
 
         public virtual void EndReset()
         {
-            // An empty or missing list starts no loads.
-            if (DataSource == null || !DataSource.Any()) return;
+            // An empty or missing list starts no loads; before the handle exists,
+            // OnCreateControl starts them.
+            if (DataSource == null || !DataSource.Any() || !IsHandleCreated) return;
 
             InitializeWidgetProcessing();
         }
@@ -198,6 +199,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
                     {
                         _widgetQueue.Remove(tuple);
                     }
+
+                    // WhenAny does not throw; awaiting the finished task raises its fault or
+                    // cancellation, which is logged below.
+                    await completedTask;
                 }
                 catch (OperationCanceledException exception)
                 {
@@ -267,7 +272,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
             switch (e.ListChangedType)
             {
                 case ListChangedType.Reset:
-                    UpdateView(DataSource.ToArray());
+                    // Tiles still in the list stay; new ones are added and dropped ones removed.
+                    var tiles = Controls.OfType<Widget>().ToArray();
+                    UpdateView(DataSource.Except(tiles).Concat(tiles.Except(DataSource)).ToArray());
                     break;
                 case ListChangedType.ItemAdded:
                     UpdateView(DataSource[e.NewIndex]);

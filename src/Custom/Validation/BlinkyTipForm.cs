@@ -3,8 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
+using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.Controls.Properties;
 using VALNEVIK.Huxley.UI.Controls.Utilities;
 using VALNEVIK.Huxley.UI.Utilities;
@@ -35,7 +34,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
             InitializeImages();
             _img = imgs.Images["close_red.png"];
             // Builds the outline from ArrowPath, CornerRadius and InsideRectOffset, which
-            // InitializeComponent has just set; OnResize skips this until a handle exists.
+            // InitializeComponent has just set; OnResize skips this until the arrow is set.
             RecalculateShapes();
             // Needed because OnPaint sets BackColor to Color.Transparent, which Windows Forms
             // rejects on a control without this style.
@@ -354,8 +353,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
 
             set
             {
-                // Whatever value is assigned, the opacity is always set to 0.95.
-                base.Opacity = 0.95;
+                base.Opacity = value;
             }
         }
 
@@ -391,12 +389,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
                     BackColor = Color.Transparent;
                     switch (_controlInfo.Severity)
                     {
-                        case API.Core.Validation.Severity.Warning:
+                        case Severity.Warning:
                             FillPath(e.Graphics, WarningBorderColor, WarningBackgroundLinearColors);
                             _img = imgs.Images["close_yellow.png"];
                             HoverColorBrush = Brushes.GetSolidBrush(WarningHoverColor);
                             break;
-                        case API.Core.Validation.Severity.Info:
+                        case Severity.Information:
                             FillPath(e.Graphics, InfoBorderColor, InfoBackgroundLinearColors);
                             _img = imgs.Images["close_blue.png"];
                             HoverColorBrush = Brushes.GetSolidBrush(InfoHoverColor);
@@ -453,7 +451,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            if (IsHandleCreated)
+            if (ArrowPath != null)
             {
                 RecalculateShapes();
             }

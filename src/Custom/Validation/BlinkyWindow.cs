@@ -28,7 +28,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
             _controlInfo.Control.VisibleChanged += OnControlVisibleChanged;
             tmrBlink.Tick += OnBlink;
 
-            var cp = new CreateParams();
+            // Mono refuses a window without a caption.
+            var cp = new CreateParams { Caption = string.Empty };
 
             // No window is created when the control has no parent. The icon then never appears,
             // but the auto-pop below still runs.
@@ -53,17 +54,15 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
                 cp.Height = _iconRect.Height;
                 cp.Width = _iconRect.Width;
 
-                // we manually add the handle of the parent, so we need to add the WS_CHILD and WS_VISIBLE style bits
-                if (_controlInfo.Control.Visible)
-                {
-                    cp.Style = NativeMethods.WS_CHILD | NativeMethods.WS_VISIBLE;
-                }
-                else
-                {
-                    cp.Style = NativeMethods.WS_CHILD;
-                }
+                // we manually add the handle of the parent, so we need to add the WS_CHILD style bit;
+                // the window is shown after, as Mono can't create a visible window that is no control's
+                cp.Style = NativeMethods.WS_CHILD;
 
                 CreateHandle(cp);
+                if (_controlInfo.Control.Visible)
+                {
+                    Win32APIs.ShowWindow(Handle, 8);
+                }
             }
 
             // Pops the tip as soon as the entry is created, and closes it again after the
@@ -89,7 +88,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
 
         private void OnTipTimerTick(object sender, EventArgs e)
         {
-            StopTipTimer();
+            HideTip();
         }
 
         private void StopTipTimer()
@@ -282,9 +281,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
                     m.Result = new IntPtr(0);
                     break;
                 case NativeMethods.WM_NCHITTEST:
+                case NativeMethods.WM_MOUSEMOVE:
                     base.WndProc(ref m);
-                    // Hit testing happens on every mouse move over the icon, so hovering shows the
-                    // tip.
+                    // Hit testing happens on every mouse move over the icon (Mono sends only the
+                    // move), so hovering shows the tip.
                     ShowTip();
                     break;
                 case 0x02A3: // WM_MOUSELEAVE

@@ -15,7 +15,6 @@ using Severity = VALNEVIK.Huxley.API.Core.Validation.Severity;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.UI.Controls.Standard;
 using VALNEVIK.Huxley.Utilities.Context;
-using VALNEVIK.Huxley.UI.Framework.Behaviors;
 
 namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
 {
