@@ -34,7 +34,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 
 				Font figuredFont = richText.GetFont(defaultFont);
 				// Each word after the first keeps the space before it, so the space is measured.
-				string[] words = Regex.Split(word, "(?= )");
+				string[] words = Regex.Split(word, "(?!^)(?= )");
 				// Line height is taken per run from its own font, so runs in different fonts
 				// advance lines by different amounts.
 				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
@@ -99,7 +99,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 					continue;
 
 				Font figuredFont = richText.GetFont(defaultFont);
-				string[] words = Regex.Split(word, "(?= )");
+				string[] words = Regex.Split(word, "(?!^)(?= )");
 				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
 
 				// One brush per run, disposed after that run's words are drawn.

@@ -237,6 +237,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
                 _controlInfo.Blinky.ParentForm.Deactivate -= ParentForm_Deactivate;
             }
 
+            // Destroyed through Win32APIs, as Mono's NativeWindow can't destroy a window that is no
+            // control's; the base then has no handle left to destroy.
+            Win32APIs.DestroyWindow(Handle);
             base.DestroyHandle();
         }
 

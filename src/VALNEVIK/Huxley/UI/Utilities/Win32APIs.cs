@@ -39,6 +39,26 @@ namespace VALNEVIK.Huxley.UI.Utilities
         }
 
         /// <summary>
+        /// Destroys the window; its NativeWindow lets go of the handle.
+        /// </summary>
+        public static void DestroyWindow(IntPtr hWnd)
+        {
+            if (!IsMono)
+            {
+                NativeDestroyWindow(hWnd);
+                return;
+            }
+
+            // As user32 does, no window is destroyed for a null handle. Mono's DestroyWindow takes a
+            // window it knows as a control's, so the window is let go first.
+            if (hWnd != IntPtr.Zero)
+            {
+                NativeWindow.FromHandle(hWnd)?.ReleaseHandle();
+                CallXplatUI("DestroyWindow", hWnd);
+            }
+        }
+
+        /// <summary>
         /// Starts painting the window and returns the device context to paint with, until EndPaint.
         /// </summary>
         public static IntPtr BeginPaint(IntPtr hWnd, ref NativeMethods.PAINTSTRUCT paintStruct)
@@ -99,6 +119,9 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
         [DllImport("user32.dll", EntryPoint = "ShowWindow")]
         private static extern bool NativeShowWindow(IntPtr hWnd, int nCmdShow);
+
+        [DllImport("user32.dll", EntryPoint = "DestroyWindow")]
+        private static extern bool NativeDestroyWindow(IntPtr hWnd);
 
         [DllImport("user32.dll", EntryPoint = "BeginPaint")]
         private static extern IntPtr NativeBeginPaint(IntPtr hWnd, ref NativeMethods.PAINTSTRUCT paintStruct);

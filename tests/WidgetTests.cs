@@ -1,0 +1,96 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using VALNEVIK.Huxley.UI.Controls.Widgets;
+using Xunit;
+
+namespace VALNEVIK.Huxley.UI.Controls.Tests
+{
+    public class WidgetTests
+    {
+        private class CountingWidget : Widget
+        {
+            private readonly bool _fails;
+
+            public CountingWidget(bool fails = false)
+            {
+                _fails = fails;
+            }
+
+            public int Runs { get; private set; }
+
+            public override Task Execute(CancellationToken cancellationToken = default)
+            {
+                Runs++;
+                return _fails ? Task.FromException(new TimeoutException("feed down")) : Task.Delay(50);
+            }
+        }
+
+        private class SteppedSkeleton : LoadingSkeleton
+        {
+            public void Step() => ChangeColor();
+        }
+
+        [Fact]
+        public void Tile_panel_runs_each_widget_once_drops_a_failed_one_with_a_log_line_and_keeps_its_tiles_on_a_reset()
+        {
+            var listener = new StringListener();
+            Trace.Listeners.Add(listener);
+            try
+            {
+                var form = new Form();
+                var panel = new TilePanel();
+                form.Controls.Add(panel);
+                var ok = new CountingWidget();
+                var failing = new CountingWidget(fails: true);
+                panel.DataSource = new BindingList<Widget> { ok, failing };
+                form.Show();
+
+                Assert.True(Screen.PumpUntil(() => !panel.Updating && listener.Text.Contains("feed down")));
+                Assert.Equal(1, ok.Runs);
+                Assert.Equal(1, failing.Runs);
+                Assert.Contains("An error occured when processing task for Widget", listener.Text);
+
+                panel.DataSource.ResetBindings();
+                Assert.Equal(new Control[] { ok, failing }, panel.Controls.Cast<Control>());
+                Assert.Equal(1, ok.Runs);
+                form.Close();
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+            }
+        }
+
+        [Fact]
+        public void Loading_skeleton_pulses_between_its_greys_and_stops_when_hidden()
+        {
+            var skeleton = new SteppedSkeleton { BackColor = Color.FromArgb(240, 240, 240) };
+            var greys = Enumerable.Range(0, 60).Select(_ => { skeleton.Step(); return (int)skeleton.BackColor.R; }).ToList();
+            Assert.Equal(190, greys.Min());
+            Assert.Equal(240, greys.Max());
+            Assert.True(greys.LastIndexOf(240) > greys.IndexOf(190), "back up to 240 after 190");
+
+            var form = new Form();
+            form.Controls.Add(skeleton);
+            form.Show();
+            skeleton.Visible = false;
+            skeleton.Visible = true;
+            var shown = skeleton.BackColor;
+            Screen.Pump(350);
+            Assert.NotEqual(shown, skeleton.BackColor);
+
+            skeleton.Visible = false;
+            var hidden = skeleton.BackColor;
+            Screen.Pump(350);
+            Assert.False(skeleton.Visible);
+            Assert.Equal(hidden, skeleton.BackColor);
+            form.Close();
+        }
+    }
+}
