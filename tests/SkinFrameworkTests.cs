@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
+using VALNEVIK.Huxley.UI.Controls.Custom.Validation;
 using VALNEVIK.Huxley.UI.Controls.Standard;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors;
 using VALNEVIK.Huxley.UI.Controls.Widgets;
@@ -78,6 +79,21 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             strip.BackColor = Color.Red;
             HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Skinned;
             Assert.Equal(Color.FromArgb(218, 235, 183), strip.BackColor);
+        }
+
+        [Fact]
+        public void A_blinky_made_under_a_skin_gets_its_tip_window_restored_on_each_reskin()
+        {
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
+            var blinky = new CusBlinky(250);
+            var font = blinky.TipWindow.TextFont;
+            blinky.TipWindow.Width = 400;
+            blinky.TipWindow.TextFont = new Font(FontFamily.GenericSerif, 20);
+
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Skinned;
+            Assert.Equal(250, blinky.TipWindow.Width);
+            Assert.Same(font, blinky.TipWindow.TextFont);
+            blinky.Dispose();
         }
 
         [Fact]

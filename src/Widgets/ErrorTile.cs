@@ -46,7 +46,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
             {
                 // BlinkyControl is created in InitializeComponent, so this is reached only if that
                 // did not run.
-                throw new Exception("Should call InjectAssociatedControl() before.");
+                throw new Exception("Should call InitializeComponent() before.");
             }
 
             TipWindow.Hide();
