@@ -1,8 +1,17 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Drawing;
 using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.Controls.Custom;
+using VALNEVIK.Huxley.UI.Controls.Custom.Border;
+using VALNEVIK.Huxley.UI.Controls.External;
 using VALNEVIK.Huxley.UI.Controls.Standard;
 
 namespace Huxley.UI.Controls.Example
@@ -15,43 +24,105 @@ namespace Huxley.UI.Controls.Example
         [STAThread]
         public static void Main()
         {
+            // The product is Australian: amounts and dates are shown the Australian way.
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-AU");
             Application.EnableVisualStyles();
             Application.Run(new MainWindow());
         }
     }
 
     /// <summary>
-    /// A small business object the controls bind to.
+    /// A small business object the controls bind to. Besides PropertyChanged it raises a
+    /// {Property}Changed event, the one Mono's bindings follow.
     /// </summary>
     public class Customer : INotifyPropertyChanged
     {
         private string _name = "Ada Lovelace";
         private string _greeting = "Say hello";
         private bool _isPreferred = true;
+        private string _city = "Hobart";
+        private Image _photo = CreatePhoto();
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public string Name { get => _name; set => Set(ref _name, value); }
+        public event EventHandler NameChanged;
 
-        public string Greeting { get => _greeting; set => Set(ref _greeting, value); }
+        public event EventHandler GreetingChanged;
 
-        public bool IsPreferred { get => _isPreferred; set => Set(ref _isPreferred, value); }
+        public event EventHandler IsPreferredChanged;
 
-        private void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
+        public event EventHandler CityChanged;
+
+        public event EventHandler PhotoChanged;
+
+        public string Name { get => _name; set => Set(ref _name, value, NameChanged); }
+
+        public string Greeting { get => _greeting; set => Set(ref _greeting, value, GreetingChanged); }
+
+        public bool IsPreferred { get => _isPreferred; set => Set(ref _isPreferred, value, IsPreferredChanged); }
+
+        public string City { get => _city; set => Set(ref _city, value, CityChanged); }
+
+        public Image Photo { get => _photo; set => Set(ref _photo, value, PhotoChanged); }
+
+        private void Set<T>(ref T field, T value, EventHandler changed, [CallerMemberName] string name = null)
         {
             field = value;
+            changed?.Invoke(this, EventArgs.Empty);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+
+        private static Image CreatePhoto()
+        {
+            var photo = new Bitmap(48, 48);
+            using (var g = Graphics.FromImage(photo))
+            {
+                g.Clear(Color.LightSteelBlue);
+                g.FillEllipse(Brushes.SteelBlue, 14, 6, 20, 20);
+                g.FillEllipse(Brushes.SteelBlue, 6, 28, 36, 30);
+            }
+
+            return photo;
         }
     }
 
-    public class MainWindow : Form
+    /// <summary>The controller behind the window's view.</summary>
+    public class ExampleController : IController
+    {
+        public IUIProductProfile ProductProfile { get; } = new ExampleProductProfile();
+    }
+
+    public class ExampleProductProfile : IUIProductProfile
+    {
+    }
+
+    /// <summary>A part of the view that reports to the view container it finds among its parents.</summary>
+    public class ContactCard : ExtUserControl
+    {
+        public ContactCard()
+        {
+            BackColor = Color.Honeydew;
+            Controls.Add(new Label { Text = "Contact card: click to report", AutoSize = true, Location = new Point(6, 8) });
+            Controls[0].Click += (s, e) => OnClick(e);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            GetViewContainerForForm()?.SetBlinkyMessage(this, "The card found its view container.", Severity.Information);
+        }
+    }
+
+    public partial class MainWindow : ExtForm, IViewContainer
     {
         public readonly Customer Customer = new Customer();
+        private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel { Text = "Ready", Spring = true, TextAlign = ContentAlignment.MiddleLeft };
+        private readonly int[] _rowTops = new int[2];
 
         public MainWindow()
         {
             Text = "Huxley UI Controls";
-            Size = new Size(900, 640);
+            Size = new Size(1180, 760);
             var contextMenu = new StaContextMenuStrip();
             contextMenu.Items.Add("Refresh");
             ContextMenuStrip = contextMenu;
@@ -93,14 +164,109 @@ namespace Huxley.UI.Controls.Example
             split.Panel1.Controls.Add(tree);
             split.Panel2.Controls.Add(list);
 
+            var controls = new ExtGroupControl { Text = "Suite controls", Dock = DockStyle.Right, Width = 800 };
+            AddSuiteControls(controls);
+            var status = new StatusStrip();
+            status.Items.Add(_status);
+
             Controls.Add(split);
             Controls.Add(buttons);
             Controls.Add(table);
+            Controls.Add(controls);
             Controls.Add(toolStrip);
             Controls.Add(menu);
+            Controls.Add(status);
             MainMenuStrip = menu;
             // The panel centres its children once they are shown.
             Shown += (s, e) => buttons.CalculateMiddleCenterPadding();
+        }
+
+        public IController Controller { get; } = new ExampleController();
+
+        public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
+        {
+            _status.Text = $"{severity} at {control.Name}: {message}";
+        }
+
+        public void ClearBlinky(Control control)
+        {
+            _status.Text = "Ready";
+        }
+
+        /// <summary>Adds the rule-driven editors and buttons, which come in with the skin framework and the grid.</summary>
+        partial void AddEditors(Control area);
+
+        private void AddSuiteControls(Control area)
+        {
+            _rowTops[0] = _rowTops[1] = area.DisplayRectangle.Top + 6;
+            var check = new ExtCheckEdit { Name = "Preferred", Text = "&Preferred customer" };
+            check.ApplyBindingAndFormatting(Customer, nameof(Customer.IsPreferred));
+            AddRow(area, "Check edit", check);
+
+            var city = new ExtMRUEdit { Name = "City", Width = 160 };
+            city.ApplyBindingAndFormatting(Customer, nameof(Customer.City));
+            AddRow(area, "Recent cities", city);
+
+            var lookup = new ExtButtonEdit { Name = "Lookup", Width = 160 };
+            lookup.Properties.Buttons.AddRange(new[] { new EditorButton(ButtonPredefines.Combo) });
+            AddRow(area, "Button edit", lookup);
+
+            var photo = new ExtPictureEdit { Name = "Photo", Size = new Size(52, 52) };
+            photo.ApplyBindingAndFormatting(Customer, nameof(Customer.Photo));
+            var icon = new ExtPictureIcon { Size = new Size(52, 52), Border = new Border(2, Color.SteelBlue, new BorderRadius(12)), Left = 70 };
+            icon.ApplyBindingAndFormatting(Customer, nameof(Customer.Photo));
+            var pictures = new Panel { Size = new Size(130, 52) };
+            pictures.Controls.AddRange(new Control[] { photo, icon });
+            AddRow(area, "Pictures", pictures);
+
+            var bar = new ExtProgressBar { Width = 200, Maximum = 100, Value = 40 };
+            AddRow(area, "Progress", bar);
+            AddRow(area, "Marquee", new ExtMarqueeProgressBar { Width = 200 });
+            var work = new cusProgressBar { Size = new Size(250, 130), Maximum = 100, Step = 5 };
+            AddRow(area, "Worker", work);
+            Shown += (s, e) => Task.Run(() => Work(work));
+
+            var simple = new ExtPanelControlSimple { Size = new Size(90, 40), BackColor = Color.WhiteSmoke };
+            var bordered = new ExtBorderPanelControl { Size = new Size(90, 40), Left = 100, BackColor = Color.White, Border = new Border(2, Color.SeaGreen, new BorderRadius(10)) };
+            var gradient = new ExtGradientPanel { Size = new Size(90, 40), Left = 200 };
+            gradient.BackColors.Add(new GradientInfo { Color = Color.LightYellow, Position = 0f });
+            gradient.BackColors.Add(new GradientInfo { Color = Color.Orange, Position = 1f });
+            var panels = new Panel { Size = new Size(300, 40) };
+            panels.Controls.AddRange(new Control[] { simple, bordered, gradient });
+            AddRow(area, "Panels", panels);
+
+            var balance = new CusDrillDownLabel { Name = "Balance", Text = "Balance $1,250.00", Size = new Size(200, 22), DrillDownImageSize = new SizeF(16, 16) };
+            balance.DrillDownClicked += (s, e) => SetBlinkyMessage(balance, "Drill down into the balance.", Severity.Information);
+            AddRow(area, "Drill down", balance);
+            AddRow(area, "User control", new ContactCard { Size = new Size(220, 30) });
+
+            AddEditors(area);
+        }
+
+        /// <summary>Puts a captioned control under the previous one of its column (0 or 1).</summary>
+        private void AddRow(Control area, string caption, Control control, int column = 0)
+        {
+            var left = 10 + column * 380;
+            var label = new ExtLabelControl { Text = caption, Location = new Point(left, _rowTops[column] + 4) };
+            area.Controls.Add(label);
+            control.Location = new Point(left + control.Left + 100, _rowTops[column]);
+            area.Controls.Add(control);
+            _rowTops[column] += control.Height + 6;
+        }
+
+        private static void Work(cusProgressBar progress)
+        {
+            for (var i = 0; i <= 20; i++)
+            {
+                Thread.Sleep(150);
+                if (progress.IsDisposed)
+                {
+                    return;
+                }
+
+                progress.PerformStep();
+                progress.DisplayText = $"Step {i} of 20";
+            }
         }
     }
 }

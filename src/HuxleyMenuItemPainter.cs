@@ -107,7 +107,7 @@ namespace VALNEVIK.Huxley.UI.Controls
             return new StringFormat
             {
                 Alignment = StringAlignment.Near, 
-                FormatFlags = StringFormatFlags.DirectionVertical, 
+                FormatFlags = StringFormatFlags.NoWrap, 
                 LineAlignment = StringAlignment.Center, 
                 HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show
             };

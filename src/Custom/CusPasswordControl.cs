@@ -125,9 +125,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
                 {
                     // The required-length value is taken first as MaxLength and then overridden by
                     // the max-length rule when present; with neither, MaxLength becomes 0.
-                    Properties.MaxLength = Utilities.UIRulesUtility.GetRuleParameter<int>(matchingRules, "CommonBusinessRules.StringRequiredLength", 0);    
-					Properties.MaxLength = Utilities.UIRulesUtility.GetRuleParameter<int>(matchingRules, "CommonBusinessRules.StringMaxLength", Properties.MaxLength);                  
-                    _displayState.IsMandatory = Utilities.UIRulesUtility.RuleExists(matchingRules, "CommonBusinessRules.StringRequired");
+                    Properties.MaxLength = UIRulesUtility.GetRuleParameter<int>(matchingRules, "CommonBusinessRules.StringRequiredLength", 0);    
+					Properties.MaxLength = UIRulesUtility.GetRuleParameter<int>(matchingRules, "CommonBusinessRules.StringMaxLength", Properties.MaxLength);                  
+                    _displayState.IsMandatory = UIRulesUtility.RuleExists(matchingRules, "CommonBusinessRules.StringRequired");
                 }
             }
 			

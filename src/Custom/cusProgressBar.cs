@@ -189,7 +189,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.staPanel1 = new VALNEVIK.Huxley.UI.Controls.External.ExtPanelControl();
+            this.staPanel1 = new VALNEVIK.Huxley.UI.Controls.External.ExtPanelControlSimple();
             this.lblheading = new VALNEVIK.Huxley.UI.Controls.Standard.StaLabel();
             this.DisplayLabel = new VALNEVIK.Huxley.UI.Controls.Standard.StaLabel();
             this.staProgressBar = new External.ExtProgressBar(this.components);
@@ -265,7 +265,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
         private Standard.StaLabel lblheading;
         private Standard.StaLabel DisplayLabel;
         private ExtProgressBar staProgressBar;
-        private ExtPanelControl staPanel1;
+        private ExtPanelControlSimple staPanel1;
 
         #endregion
     }

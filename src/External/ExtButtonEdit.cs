@@ -5,11 +5,8 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.API.Base.Form;
 using VALNEVIK.Huxley.UI.Framework;
-using VALNEVIK.Huxley.UI.API.Base.Localisation;
 using VALNEVIK.Huxley.UI.Framework.Utilities;
-using VALNEVIK.Huxley.UI.API.Base.Controls;
 
 namespace VALNEVIK.Huxley.UI.Controls.External
 {

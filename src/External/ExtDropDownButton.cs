@@ -338,7 +338,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         /// only if it was ever created.
         /// </summary>
         private Lazy<CachedRoundedBackgroundPainter> _painter = new Lazy<CachedRoundedBackgroundPainter>(
-            () => new CachedRoundedBackgroundPainter(new Border(cornerSize: 4)));
+            () => new CachedRoundedBackgroundPainter(new Border(radius: 4)));
 
         protected override BaseStyleControlViewInfo CreateViewInfo()
         {

@@ -8,7 +8,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     /// <summary>
     /// Gradient panel multiple colour support 
     /// </summary>
-    public class ExtGradientPanel : ExtPanelControl
+    public class ExtGradientPanel : ExtPanelControlSimple
     {
         private GradientInfos _gradientColors = new GradientInfos();
 

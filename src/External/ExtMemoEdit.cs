@@ -5,7 +5,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Repository;
     using VALNEVIK.Huxley.UI.API.Base;
-    using VALNEVIK.Huxley.UI.API.Types;
     using VALNEVIK.Huxley.UI.Utilities;
     using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
     using VALNEVIK.Huxley.Utilities;

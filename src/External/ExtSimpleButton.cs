@@ -441,13 +441,14 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             {
                 // While forced, any outside change to Enabled is recorded as the value to restore
                 // later, and is then overridden below. Setting Enabled to false here raises this
-                // handler again, which leaves the saved state false.
+                // handler again, which records false, so the outside true is recorded after it.
                 _savedEnabledState = Enabled;
             }
 
             if (_forceDisabled && Enabled)
             {
                 Enabled = false;
+                _savedEnabledState = true;
             }
 
             base.OnEnabledChanged(e);

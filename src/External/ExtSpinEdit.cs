@@ -11,13 +11,9 @@ using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core.Validation;
-using VALNEVIK.Huxley.Framework.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.API.Base.Controls.ViewElement;
-using VALNEVIK.Huxley.UI.API.Base.DataStateExamination;
 using VALNEVIK.Huxley.UI.Framework;
 using VALNEVIK.Huxley.UI.Framework.Utilities;
-using VALNEVIK.Huxley.UI.Framework.Validation;
 using VALNEVIK.Huxley.UI.Utilities;
 using VALNEVIK.Huxley.Utilities;
 
@@ -494,7 +490,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     {
                         var message = exception.ExceptionCode.GetLocalisedText(container.Controller.ProductProfile, "Numeric");
 
-                        container.SetBlinkyMessage(this, message, Severity.Err);
+                        container.SetBlinkyMessage(this, message, Severity.Error);
                         _hasShownInvalidMessage = true;
                         _lastBindingFailed = true;
                         // Focus is returned so the user corrects the value before leaving.

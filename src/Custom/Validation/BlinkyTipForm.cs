@@ -396,7 +396,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
                             _img = imgs.Images["close_yellow.png"];
                             HoverColorBrush = Brushes.GetSolidBrush(WarningHoverColor);
                             break;
-                        case API.Core.Validation.Severity.Info:
+                        case API.Core.Validation.Severity.Information:
                             FillPath(e.Graphics, InfoBorderColor, InfoBackgroundLinearColors);
                             _img = imgs.Images["close_blue.png"];
                             HoverColorBrush = Brushes.GetSolidBrush(InfoHoverColor);

@@ -29,5 +29,17 @@ namespace VALNEVIK.Huxley.UI.Utilities
             bindings.Remove(existing);
             return true;
         }
+
+        /// <summary>
+        /// Writes the control's bound values to their data sources now, without waiting for the
+        /// control to validate.
+        /// </summary>
+        public static void WriteValueToDataSource(this Control control)
+        {
+            foreach (Binding binding in control.DataBindings)
+            {
+                binding.WriteValue();
+            }
+        }
     }
 }

@@ -1,4 +1,4 @@
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
     public abstract class ExtControlBehavior<T> : IExtControlBehavior
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
     public class ExtForm : DevExpress.XtraEditors.XtraForm
     {

@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public enum UIViewType
     {
         Unknown,
-        Invalid
+        Invalid,
+        Unspecified
     }
 }

@@ -1,0 +1,10 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.Utils.Menu
+{
+    /// <summary>The items of a menu, in display order.</summary>
+    public class DXMenuItemCollection : Collection<DXMenuItem>
+    {
+    }
+}

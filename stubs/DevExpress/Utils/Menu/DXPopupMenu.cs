@@ -1,0 +1,8 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+namespace DevExpress.Utils.Menu
+{
+    /// <summary>The root of a popup menu; an invisible menu is not shown.</summary>
+    public class DXPopupMenu : DXSubMenuItem
+    {
+    }
+}

@@ -1,0 +1,88 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A text editor with the buttons of its settings drawn at its right end.</summary>
+    public class ButtonEdit : TextEdit
+    {
+        internal const int ButtonWidth = 17;
+        private int _pressedButton = -1;
+
+        public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
+
+        internal override int ButtonsWidth => Properties.Buttons.Count * ButtonWidth;
+
+        protected override RepositoryItem CreateRepositoryItem()
+        {
+            return new RepositoryItemButtonEdit();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            using (var cache = new GraphicsCache(e.Graphics))
+            {
+                var painter = CreateButtonPainter();
+                for (var i = 0; i < Properties.Buttons.Count; i++)
+                {
+                    var state = !Enabled ? ObjectState.Disabled : i == _pressedButton ? ObjectState.Pressed : ObjectState.Normal;
+                    var args = new EditorButtonObjectInfoArgs(cache, GetButtonBounds(i), state);
+                    painter.DrawObject(args);
+                    painter.DrawArrow(args, args.Bounds);
+                }
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            for (var i = 0; i < Properties.Buttons.Count; i++)
+            {
+                if (e.Button == MouseButtons.Left && !ReadOnly && GetButtonBounds(i).Contains(e.Location))
+                {
+                    _pressedButton = i;
+                    Invalidate();
+                    OnEditorButtonPressed(Properties.Buttons[i]);
+                }
+            }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (_pressedButton >= 0)
+            {
+                _pressedButton = -1;
+                Invalidate();
+            }
+        }
+
+        /// <summary>Where the button with the index is drawn.</summary>
+        internal Rectangle GetButtonBounds(int index)
+        {
+            var border = BorderWidth;
+            var right = Width - border - (ButtonsWidth - Properties.Buttons.Count * ButtonWidth);
+            return new Rectangle(right - (Properties.Buttons.Count - index) * ButtonWidth, border, ButtonWidth, Height - 2 * border);
+        }
+
+        internal EditorButtonPainter CreateButtonPainter()
+        {
+            var active = LookAndFeel.ActiveLookAndFeel;
+            return active.Style == LookAndFeelStyle.Skin && !active.UseWindowsXPTheme
+                ? new SkinEditorButtonPainter(active)
+                : new EditorButtonPainter();
+        }
+
+        /// <summary>Called when the user presses one of the buttons.</summary>
+        internal virtual void OnEditorButtonPressed(EditorButton button)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+namespace DevExpress.XtraEditors.Controls
+{
+    /// <summary>A button drawn at the right end of a button editor.</summary>
+    public class EditorButton
+    {
+        public EditorButton(ButtonPredefines kind)
+        {
+            Kind = kind;
+        }
+
+        public ButtonPredefines Kind { get; }
+    }
+}

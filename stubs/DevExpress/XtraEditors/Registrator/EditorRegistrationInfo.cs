@@ -1,0 +1,11 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+namespace DevExpress.XtraEditors.Registrator
+{
+    /// <summary>The application's register of editors by name.</summary>
+    public class EditorRegistrationInfo
+    {
+        public static EditorRegistrationInfo Default { get; } = new EditorRegistrationInfo();
+
+        public EditorClassInfoCollection Editors { get; } = new EditorClassInfoCollection();
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace VALNEVIK.Huxley.UI.Controls.Tests
+{
+    /// <summary>
+    /// Plays the user: hands window messages (keys, clicks, the context-menu request) to a
+    /// control's window procedure, and hosts controls on a shown form.
+    /// </summary>
+    internal static class UserInput
+    {
+        private const int WmKeyDown = 0x0100;
+        private const int WmKeyUp = 0x0101;
+        private const int WmChar = 0x0102;
+        private const int WmContextMenu = 0x007B;
+        private const int WmLButtonDown = 0x0201;
+        private const int WmLButtonUp = 0x0202;
+        private static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        public static Form Host(params Control[] controls)
+        {
+            var form = new Form { Size = new Size(500, 400) };
+            var top = 5;
+            foreach (var control in controls)
+            {
+                control.Top = top;
+                top = control.Bottom + 5;
+                form.Controls.Add(control);
+            }
+
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        public static void Focus(Control control)
+        {
+            control.Focus();
+            Application.DoEvents();
+        }
+
+        public static void Type(Control control, string text)
+        {
+            foreach (var c in text)
+            {
+                Send(control, WmChar, c);
+            }
+
+            Application.DoEvents();
+        }
+
+        public static void Key(Control control, Keys key)
+        {
+            Send(control, WmKeyDown, (int)key);
+            Send(control, WmKeyUp, (int)key);
+            Application.DoEvents();
+        }
+
+        public static void Click(Control control, Point at)
+        {
+            var position = (at.Y << 16) | (at.X & 0xFFFF);
+            Send(control, WmLButtonDown, 1, position);
+            Send(control, WmLButtonUp, 0, position);
+            Application.DoEvents();
+        }
+
+        public static void Click(Control control)
+        {
+            Click(control, new Point(control.Width / 2, control.Height / 2));
+        }
+
+        public static void RightClick(Control control)
+        {
+            Send(control, WmContextMenu, 0, -1);
+            Application.DoEvents();
+        }
+
+        private static void Send(Control control, int message, int wParam, int lParam = 0)
+        {
+            var m = Message.Create(control.Handle, message, (IntPtr)wParam, (IntPtr)lParam);
+            WndProc.Invoke(control, new object[] { m });
+        }
+    }
+}
