@@ -226,12 +226,12 @@ namespace Huxley.UI.Controls.Example
             AddRow(area, "Worker", work);
             Shown += (s, e) => Task.Run(() => Work(work));
 
-            var simple = new ExtPanelControlSimple { Size = new Size(90, 40), BackColor = Color.WhiteSmoke };
-            var bordered = new ExtBorderPanelControl { Size = new Size(90, 40), Left = 100, BackColor = Color.White, Border = new Border(2, Color.SeaGreen, new BorderRadius(10)) };
-            var gradient = new ExtGradientPanel { Size = new Size(90, 40), Left = 200 };
+            var simple = new ExtPanelControlSimple { Size = new Size(80, 40), BackColor = Color.WhiteSmoke };
+            var bordered = new ExtBorderPanelControl { Size = new Size(80, 40), Left = 90, BackColor = Color.White, Border = new Border(2, Color.SeaGreen, new BorderRadius(10)) };
+            var gradient = new ExtGradientPanel { Size = new Size(80, 40), Left = 180 };
             gradient.BackColors.Add(new GradientInfo { Color = Color.LightYellow, Position = 0f });
             gradient.BackColors.Add(new GradientInfo { Color = Color.Orange, Position = 1f });
-            var panels = new Panel { Size = new Size(300, 40) };
+            var panels = new Panel { Size = new Size(260, 40) };
             panels.Controls.AddRange(new Control[] { simple, bordered, gradient });
             AddRow(area, "Panels", panels);
 

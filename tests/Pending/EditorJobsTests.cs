@@ -15,7 +15,6 @@ using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Controls.Custom;
 using VALNEVIK.Huxley.UI.Controls.External;
-using VALNEVIK.Huxley.UI.Framework.Skin;
 using Xunit;
 
 namespace VALNEVIK.Huxley.UI.Controls.Tests
@@ -375,7 +374,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         [Fact]
         public void Check_button_group_keeps_one_checked_and_binds_its_tag_to_an_enum()
         {
-            HuxleySkinManager.Instance.IsEnabled = true;
             var account = new Account();
             var group = new ExtCheckButtonGroup();
             var buttons = Enum.GetValues(typeof(Kind)).Cast<Kind>().Select(k => new ExtCheckButton { Text = k.ToString(), Tag = k }).ToArray();
