@@ -23,7 +23,7 @@ namespace DevExpress.LookAndFeel
         public static UserLookAndFeel Default { get; } = CreateDefault();
 
         /// <summary>Raised when a setting of this object changes.</summary>
-        public event EventHandler StyleChanged;
+        internal event EventHandler StyleChanged;
 
         internal object Owner { get; }
 

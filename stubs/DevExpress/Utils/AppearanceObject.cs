@@ -28,7 +28,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>Raised after any value or option changes.</summary>
-        public event EventHandler Changed;
+        internal event EventHandler Changed;
 
         public AppearanceOptions Options { get; }
 

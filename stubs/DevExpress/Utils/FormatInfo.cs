@@ -35,7 +35,7 @@ namespace DevExpress.Utils
             }
         }
 
-        public string GetDisplayText(object value)
+        internal string GetDisplayText(object value)
         {
             if (value == null || value is DBNull)
             {

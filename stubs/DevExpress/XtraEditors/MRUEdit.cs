@@ -18,7 +18,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemMRUEdit Properties => (RepositoryItemMRUEdit)base.Properties;
 
         /// <summary>Whether the list is open.</summary>
-        public bool IsPopupOpen => _popup != null && _popup.Visible;
+        internal bool IsPopupOpen => _popup != null && _popup.Visible;
 
         protected override RepositoryItem CreateRepositoryItem()
         {

@@ -9,6 +9,6 @@ namespace DevExpress.XtraEditors.Controls
             Kind = kind;
         }
 
-        public ButtonPredefines Kind { get; }
+        internal ButtonPredefines Kind { get; }
     }
 }

@@ -17,16 +17,16 @@ namespace DevExpress.XtraEditors.Registrator
             DesignTimeVisible = designTimeVisible;
         }
 
-        public string Name { get; }
+        internal string Name { get; }
 
-        public Type EditorType { get; }
+        internal Type EditorType { get; }
 
-        public Type PropertiesType { get; }
+        internal Type PropertiesType { get; }
 
-        public Type ViewInfoType { get; }
+        internal Type ViewInfoType { get; }
 
-        public BaseEditPainter Painter { get; }
+        internal BaseEditPainter Painter { get; }
 
-        public bool DesignTimeVisible { get; }
+        internal bool DesignTimeVisible { get; }
     }
 }
