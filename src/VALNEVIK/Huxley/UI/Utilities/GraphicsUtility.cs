@@ -1,13 +1,25 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
 
 namespace VALNEVIK.Huxley.UI.Utilities
 {
     /// <summary>
-    /// Shapes for drawing.
+    /// Shapes for drawing, and facts about the display a control is drawn on.
     /// </summary>
     public static class GraphicsUtility
     {
+        /// <summary>
+        /// True when the control's display is scaled to 125% (120 dpi).
+        /// </summary>
+        public static bool Is125PercentDisplay(Control control)
+        {
+            using (Graphics graphics = control.CreateGraphics())
+            {
+                return (int)graphics.DpiX == 120;
+            }
+        }
+
         /// <summary>
         /// The outline of the rectangle, moved in by inset on every side, with the given corners
         /// rounded to radius (all four when none are named); the other corners, and every corner
