@@ -45,6 +45,32 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.IsType<EmptyStyleBehaviour<TilePanel>>(_factory.CreateBehaviorType(tiles));
         }
 
+        private class Aloof : Panel, DevExpress.LookAndFeel.ISupportLookAndFeel
+        {
+            public bool IgnoreChildren => true;
+            public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => null;
+        }
+
+        [Fact]
+        public void The_walk_stops_below_a_component_that_ignores_its_children()
+        {
+            var form = new Form();
+            var aloof = new Aloof();
+            var hidden = new StaLabel();
+            var shown = new StaLabel();
+            aloof.Controls.Add(hidden);
+            form.Controls.Add(aloof);
+            form.Controls.Add(shown);
+            _factory.CreateBehaviorType(form);
+
+            var font = new Font(FontFamily.GenericSerif, 20);
+            hidden.Font = shown.Font = font;
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
+
+            Assert.Same(font, hidden.Font);
+            Assert.NotSame(font, shown.Font);
+        }
+
         [Fact]
         public void A_null_component_does_nothing()
         {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using DevExpress.LookAndFeel;
 using VALNEVIK.Huxley.UI.Controls.Layouts;
 using VALNEVIK.Huxley.UI.Framework.StyleBehavior;
 
@@ -66,6 +67,11 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
                 behavior = Build(behaviorType);
                 _connected.Add(component, behavior);
                 Connect(behavior, component);
+            }
+
+            if ((component as ISupportLookAndFeel)?.IgnoreChildren == true)
+            {
+                return behavior;
             }
 
             if (component is Control control)
