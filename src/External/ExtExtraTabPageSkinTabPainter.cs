@@ -34,8 +34,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 				if (state != null)
 				{
 					var dict = state.Item1;
-					if (dict != null)
-						dict.TryGetValue(tabPage, out ticked);
+					if (dict != null && !dict.TryGetValue(tabPage, out ticked))
+						ticked = false;
 
 					// The check box is disabled when the callback returns true; the callback runs
 					// on every paint.

@@ -4,7 +4,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     using System.Windows.Forms;
     using DevExpress.XtraBars;
     using VALNEVIK.Huxley.UI.API.Base;
-    using VALNEVIK.Huxley.UI.API.Types;
 
     /// <summary>
     /// The HTH-wrapper for DevExpress' PopupMenu.

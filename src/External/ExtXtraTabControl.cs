@@ -22,6 +22,12 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
 		private const string DefaultSkinName = "Default";
 
+		static ExtXtraTabControl()
+		{
+			// The check-box header style is looked up by its PaintStyleName.
+			PaintStyleCollection.DefaultPaintStyles.Add(new ExtExtraTabPageViewInfoRegistrator());
+		}
+
 		/// <summary>
 		/// Initializes a new instance of ExtXtraTabControl
 		/// </summary>
@@ -72,7 +78,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
-			// Only Space selects; other keys are ignored here and never reach base.OnKeyUp.
+			base.OnKeyUp(e);
+			// Only Space selects; other keys are ignored here.
 			if (e.KeyCode != Keys.Space)
 				return;
 

@@ -108,6 +108,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             if (_forceDisabled && Enabled)
             {
                 PageEnabled = false;
+                // Disabling again records false above; the outside change is what to restore.
+                _savedEnabledState = true;
             }
 
             base.OnEnabledChanged(e);
@@ -160,6 +162,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             if (_forceHidden && PageVisible)
             {
                 PageVisible = false;
+                // Hiding again records false above; the outside change is what to restore.
+                _savedVisibleState = true;
             }
 
             base.OnVisibleChanged(e);

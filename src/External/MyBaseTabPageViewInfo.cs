@@ -1,8 +1,6 @@
 using System.Drawing;
 using DevExpress.XtraEditors.ViewInfo;
 using System.Windows.Forms;
-using DevExpress.Utils.Paint;
-using DevExpress.XtraBars.Docking;
 using DevExpress.XtraTab;
 using DevExpress.XtraTab.Drawing;
 using DevExpress.XtraTab.Registrator;

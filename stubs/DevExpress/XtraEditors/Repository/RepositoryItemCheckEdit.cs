@@ -1,4 +1,7 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.ViewInfo;
+
 namespace DevExpress.XtraEditors.Repository
 {
     /// <summary>The settings of a check editor.</summary>
@@ -10,5 +13,15 @@ namespace DevExpress.XtraEditors.Repository
 
         /// <summary>The editor takes the width its caption needs.</summary>
         public bool AutoWidth { get => _autoWidth; set => Set(ref _autoWidth, value, nameof(AutoWidth)); }
+
+        public override BaseEditViewInfo CreateViewInfo()
+        {
+            return new CheckEditViewInfo(this);
+        }
+
+        public override BaseEditPainter CreatePainter()
+        {
+            return new CheckEditPainter();
+        }
     }
 }
