@@ -17,6 +17,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private const int WmContextMenu = 0x007B;
         private const int WmLButtonDown = 0x0201;
         private const int WmLButtonUp = 0x0202;
+        private const int WmMouseMove = 0x0200;
         private static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
 
         public static Form Host(params Control[] controls)
@@ -63,6 +64,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var position = (at.Y << 16) | (at.X & 0xFFFF);
             Send(control, WmLButtonDown, 1, position);
             Send(control, WmLButtonUp, 0, position);
+            Application.DoEvents();
+        }
+
+        public static void Hover(Control control, Point at)
+        {
+            Send(control, WmMouseMove, 0, (at.Y << 16) | (at.X & 0xFFFF));
             Application.DoEvents();
         }
 

@@ -71,7 +71,7 @@ namespace DevExpress.XtraTreeList
             get => _focusedRowIndex >= 0 && _focusedRowIndex < _rows.Count ? _rows[_focusedRowIndex] : null;
             set
             {
-                if (value == null || value.TreeList != this)
+                if (value == null || value.TreeList != this || value == FocusedNode)
                 {
                     return;
                 }
