@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -12,11 +13,17 @@ namespace VALNEVIK.Huxley.UI.Utilities
         private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         /// <summary>
-        /// The window the user works in; on Mono the active form of this application, if any.
+        /// The window the user works in; on Mono the active form of this application, or else
+        /// (with no window manager to activate forms) the form that holds the focus, if any.
         /// </summary>
         public static IntPtr GetForegroundWindow()
         {
-            return IsMono ? Form.ActiveForm?.Handle ?? IntPtr.Zero : NativeGetForegroundWindow();
+            return IsMono ? (Form.ActiveForm ?? FocusedForm())?.Handle ?? IntPtr.Zero : NativeGetForegroundWindow();
+        }
+
+        private static Form FocusedForm()
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.ContainsFocus);
         }
 
         [DllImport("user32.dll", EntryPoint = "GetForegroundWindow")]
