@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.XtraCharts.Native;
 using VALNEVIK.Huxley.UI.Controls.Extensions;
 using VALNEVIK.Huxley.UI.Controls.Utilities;
 using VALNEVIK.Huxley.UI.Utilities;
@@ -129,9 +128,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Border
                     foreach (Corner corner in _corners)
                     {
                         int pixel = Gdi32.GetPixel(dc.Context, corner.Probe);
-                        // The alpha is forced to 255 because the packed value from GetPixel is not
-                        // ARGB, and a zero alpha would paint nothing.
-                        var color = Color.FromArgb(255, Color.FromArgb(pixel));
+                        // GetPixel packs a COLORREF (0x00BBGGRR), not ARGB: it is unpacked as one,
+                        // opaque.
+                        var color = ColorTranslator.FromWin32(pixel);
 
                         corner.Brush.Color = color;
                     }

@@ -27,6 +27,12 @@ namespace DevExpress.Utils
             TextOptions.Changed += (s, e) => OnChanged();
         }
 
+        /// <summary>A copy of the source's values and options.</summary>
+        public AppearanceObject(AppearanceObject source) : this()
+        {
+            Assign(source);
+        }
+
         /// <summary>Raised after any value or option changes.</summary>
         internal event EventHandler Changed;
 
@@ -104,6 +110,34 @@ namespace DevExpress.Utils
             var clone = new AppearanceObject();
             clone.Assign(this);
             return clone;
+        }
+
+        /// <summary>The size of one line of text in this appearance's font.</summary>
+        public Size CalcDefaultTextSize(Graphics graphics)
+        {
+            return System.Windows.Forms.TextRenderer.MeasureText(graphics, "Wg", Font);
+        }
+
+        public Brush GetForeBrush(DevExpress.Utils.Drawing.GraphicsCache cache)
+        {
+            return cache.GetSolidBrush(GetForeColor(System.Drawing.SystemColors.ControlText));
+        }
+
+        /// <summary>A string format with this appearance's alignment, wrapping and trimming.</summary>
+        public StringFormat GetStringFormat()
+        {
+            var format = new StringFormat();
+            format.Alignment = TextOptions.HAlignment == HorzAlignment.Center ? StringAlignment.Center : TextOptions.HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+            format.LineAlignment = TextOptions.VAlignment == VertAlignment.Top ? StringAlignment.Near : TextOptions.VAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
+            if (TextOptions.WordWrap != WordWrap.Wrap)
+            {
+                format.FormatFlags |= StringFormatFlags.NoWrap;
+            }
+
+            format.Trimming = TextOptions.Trimming == Trimming.EllipsisCharacter ? StringTrimming.EllipsisCharacter
+                : TextOptions.Trimming == Trimming.EllipsisWord ? StringTrimming.EllipsisWord
+                : TextOptions.Trimming == Trimming.EllipsisPath ? StringTrimming.EllipsisPath : StringTrimming.None;
+            return format;
         }
 
         /// <summary>

@@ -19,7 +19,70 @@ namespace DevExpress.XtraEditors
             LookAndFeel.StyleChanged += (s, e) => ApplySkin();
         }
 
+        private const int CaptionHeight = 30;
+        private DevExpress.Skins.XtraForm.FormPainter _borderPainter;
+        private bool _borderPainterMade;
+
         public UserLookAndFeel LookAndFeel { get; }
+
+        /// <summary>
+        /// Inside the caption bar the form draws itself, when it has a border painter and takes
+        /// the skin.
+        /// </summary>
+        public override Rectangle DisplayRectangle
+        {
+            get
+            {
+                var rect = base.DisplayRectangle;
+                if (BorderPainter != null && GetAllowSkin())
+                {
+                    rect = Rectangle.FromLTRB(rect.Left + 1, rect.Top + CaptionHeight, rect.Right - 1, rect.Bottom - 1);
+                }
+
+                return rect;
+            }
+        }
+
+        private DevExpress.Skins.XtraForm.FormPainter BorderPainter
+        {
+            get
+            {
+                if (!_borderPainterMade)
+                {
+                    _borderPainterMade = true;
+                    _borderPainter = CreateFormBorderPainter();
+                }
+
+                return _borderPainter;
+            }
+        }
+
+        /// <summary>
+        /// The painter of the frame the form draws itself while it takes the skin; none by
+        /// default, so the window system draws the frame.
+        /// </summary>
+        protected virtual DevExpress.Skins.XtraForm.FormPainter CreateFormBorderPainter()
+        {
+            return null;
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (BorderPainter != null && GetAllowSkin())
+            {
+                using (var cache = new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics))
+                {
+                    BorderPainter.Draw(cache, new Rectangle(0, 0, ClientSize.Width, CaptionHeight));
+                }
+            }
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            Invalidate(new Rectangle(0, 0, ClientSize.Width, CaptionHeight));
+        }
 
         bool ISupportLookAndFeel.IgnoreChildren => false;
 

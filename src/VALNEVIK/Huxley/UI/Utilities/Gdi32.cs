@@ -5,13 +5,28 @@ using System.Runtime.InteropServices;
 namespace VALNEVIK.Huxley.UI.Utilities
 {
     /// <summary>
-    /// Calls into gdi32.
+    /// Calls into gdi32. Mono has no gdi32: there a pixel is read from the picture behind a
+    /// window context of User32, as a COLORREF (0x00BBGGRR), or CLR_INVALID outside it.
     /// </summary>
     public static class Gdi32
     {
+        private const int ClrInvalid = -1;
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
         public static int GetPixel(IntPtr hdc, Point point)
         {
-            return GetPixel(hdc, point.X, point.Y);
+            if (!IsMono)
+            {
+                return GetPixel(hdc, point.X, point.Y);
+            }
+
+            var picture = User32.PictureOf(hdc);
+            if (picture == null || point.X < 0 || point.Y < 0 || point.X >= picture.Width || point.Y >= picture.Height)
+            {
+                return ClrInvalid;
+            }
+
+            return ColorTranslator.ToWin32(picture.GetPixel(point.X, point.Y));
         }
 
         [DllImport("gdi32.dll")]
