@@ -4,7 +4,7 @@ PACKAGES = $(shell dotnet nuget locals global-packages --list | sed 's/^global-p
 XUNIT = $(PACKAGES)xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 TESTS = tests/bin/$(CONFIG)/net48/VALNEVIK.Huxley.UI.Controls.Tests.dll
 EXAMPLE = example/bin/$(CONFIG)/net48/Huxley.UI.Controls.Example.exe
-APT_PACKAGES = mono-devel xvfb xauth libgdiplus
+APT_PACKAGES = mono-devel xvfb xauth libgdiplus hunspell-en-au
 
 .PHONY: deps build test run
 
