@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Drawing;
@@ -7,13 +8,17 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraSpellChecker;
 using DevExpress.XtraLayout;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Controls;
 using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
 using VALNEVIK.Huxley.UI.Controls.Custom;
+using VALNEVIK.Huxley.UI.Controls.Custom.AnchorTip;
 using VALNEVIK.Huxley.UI.Controls.Custom.Border;
 using VALNEVIK.Huxley.UI.Controls.Custom.Validation;
 using VALNEVIK.Huxley.UI.Controls.External;
@@ -34,7 +39,7 @@ namespace Huxley.UI.Controls.Example
         public static void Main()
         {
             // The product is Australian: amounts and dates are shown the Australian way.
-            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-AU");
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("en-AU");
             Application.EnableVisualStyles();
             Application.Run(new MainWindow());
         }
@@ -122,8 +127,10 @@ namespace Huxley.UI.Controls.Example
         }
     }
 
-    public partial class MainWindow : ExtForm, IViewContainer
+    public partial class MainWindow : ExtForm, IViewContainer, ISpellCheckerForm
     {
+        private readonly ExtSpellChecker _spellChecker = new ExtSpellChecker();
+
         public readonly Customer Customer = new Customer();
         private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel { Text = "Ready", Spring = true, TextAlign = ContentAlignment.MiddleLeft };
         private readonly int[] _rowTops = new int[2];
@@ -179,21 +186,25 @@ namespace Huxley.UI.Controls.Example
             var status = new CusStatusStrip();
             status.Items.AddRange(new ToolStripItem[] { companyFile, _status });
 
-            var standard = new TabPage("Standard");
+            var tabs = new ExtXtraTabControl { Dock = DockStyle.Fill };
+            var standard = tabs.TabPages.Add("Standard");
             standard.Controls.AddRange(new Control[] { split, CreateTableLayout(), buttons, table });
-            var suite = new TabPage("Suite controls");
+            var suite = tabs.TabPages.Add("Suite controls");
             suite.Controls.Add(controls);
-            var custom = new TabPage("Custom");
+            var custom = tabs.TabPages.Add("Custom");
             custom.Controls.Add(new CustomPage { Dock = DockStyle.Fill });
-            var tabs = new TabControl { Dock = DockStyle.Fill };
-            tabs.TabPages.AddRange(new[] { standard, suite, custom });
 
             Controls.Add(tabs);
             Controls.Add(toolStrip);
             Controls.Add(menu);
             Controls.Add(status);
+            // Its bar manager docks the bars outside the window's own strips.
+            tabs.TabPages.Add("Departments").Controls.Add(new DepartmentsPage(this) { Dock = DockStyle.Fill });
             MainMenuStrip = menu;
             status.CompanyFileType = companyFile.CompanyFileType = CompanyFileType.CloudLive;
+
+            _spellChecker.ParentContainer = this;
+            _spellChecker.LoadDictionary();
 
             // The host's one call: it gives every control on the window its style behaviour.
             HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
@@ -248,6 +259,22 @@ namespace Huxley.UI.Controls.Example
         }
 
         public IController Controller { get; } = new ExampleController();
+
+        public void CheckSpelling(Control container) => _spellChecker.Check(container);
+
+        public List<SpellCheckerCommand> GetSpellCheckRulesAtPoint(Point pos) => _spellChecker.GetCommandsByPoint(pos);
+
+        public string CheckSpelling(string textToCheck, out bool checkingComplete)
+        {
+            var box = new TextBox { Text = textToCheck };
+            _spellChecker.Check(box);
+            checkingComplete = true;
+            return box.Text;
+        }
+
+        public void ShowOptions()
+        {
+        }
 
         public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
         {
@@ -458,6 +485,76 @@ namespace Huxley.UI.Controls.Example
             finally
             {
                 _skeleton.Visible = false;
+            }
+        }
+    }
+}
+
+namespace Huxley.UI.Controls.Example
+{
+    /// <summary>A department of the business; a department with a parent sits under it.</summary>
+    public class Department
+    {
+        public int Id { get; set; }
+
+        public int? ParentId { get; set; }
+
+        public string Name { get; set; }
+
+        public int Staff { get; set; }
+    }
+
+    /// <summary>
+    /// The departments in a tree list, the chosen one kept on the page (a department with no staff
+    /// can't be chosen), tools on a bar of the window, and a tip anchored to the notes.
+    /// </summary>
+    public class DepartmentsPage : UserControl
+    {
+        private readonly Label _chosen = new Label { Dock = DockStyle.Bottom, Height = 24 };
+        private Department _current;
+
+        public DepartmentsPage(Form window)
+        {
+            var departments = new List<Department>
+            {
+                new Department { Id = 1, Name = "Head office", Staff = 4 },
+                new Department { Id = 2, ParentId = 1, Name = "Finance", Staff = 6 },
+                new Department { Id = 3, ParentId = 2, Name = "Payroll", Staff = 2 },
+                new Department { Id = 4, ParentId = 1, Name = "Sales", Staff = 11 },
+                new Department { Id = 5, Name = "Warehouse (closed)" }
+            };
+            var tree = new ExtTreeList { KeyFieldName = "Id", ParentFieldName = "ParentId", Dock = DockStyle.Left, Width = 360, DataSource = departments };
+            tree.ExpandAll();
+            tree.DataBindings.Add(nameof(ExtTreeList.SelectedDataItem), this, nameof(Current), true, DataSourceUpdateMode.Never);
+            var notes = new TextBox { Multiline = true, Dock = DockStyle.Fill, Text = "Payroll runs on Thursdays; the recieve desk opens at nine." };
+            Controls.AddRange(new Control[] { notes, tree, _chosen });
+            AnchorTip.Register(notes, new AnchorTipContent("Notes", "Spelling is checked here: see the menu.", new AnchorTipLinkItem("menu", () => notes.SelectAll())));
+
+            var bars = new ExtBarManager { Form = window, HoverBorderRadius = 6, HoverBackgroundColor = Color.LightSteelBlue };
+            var bar = new Bar(bars, "Departments");
+            bar.AddItem(new BarButtonItem(bars, "Spelling")).Item.ItemClick += (s, e) => ((ISpellCheckerForm)window).CheckSpelling(notes);
+            bar.AddItem(new ExtBarEditItem { Caption = "Find", EditValue = string.Empty }).Item.ItemClick += (s, e) => { };
+            HuxleyBehaviorFactory.Instance.CreateBehaviorType(bars);
+            Current = departments[0];
+        }
+
+        public event EventHandler CurrentChanged;
+
+        /// <summary>The chosen department; one without staff is refused.</summary>
+        public Department Current
+        {
+            get => _current;
+            set
+            {
+                if (value == null || value.Staff == 0)
+                {
+                    _chosen.Text = value == null ? string.Empty : value.Name + " has no staff to show.";
+                    return;
+                }
+
+                _current = value;
+                _chosen.Text = "Chosen: " + value.Name + ", " + value.Staff + " staff";
+                CurrentChanged?.Invoke(this, EventArgs.Empty);
             }
         }
     }
