@@ -185,8 +185,10 @@ namespace Huxley.UI.Controls.Example
             suite.Controls.Add(controls);
             var custom = new TabPage("Custom");
             custom.Controls.Add(new CustomPage { Dock = DockStyle.Fill });
+            var popups = new TabPage("Popup editors");
+            popups.Controls.Add(new PopupEditorsPage { Dock = DockStyle.Fill });
             var tabs = new TabControl { Dock = DockStyle.Fill };
-            tabs.TabPages.AddRange(new[] { standard, suite, custom });
+            tabs.TabPages.AddRange(new[] { standard, suite, custom, popups });
 
             Controls.Add(tabs);
             Controls.Add(toolStrip);

@@ -17,11 +17,17 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private const int WmContextMenu = 0x007B;
         private const int WmLButtonDown = 0x0201;
         private const int WmLButtonUp = 0x0202;
+        private const int WmMouseWheel = 0x020A;
         private static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
 
         public static Form Host(params Control[] controls)
         {
-            var form = new Form { Size = new Size(500, 400) };
+            return HostOn(new Form { Size = new Size(500, 400) }, controls);
+        }
+
+        /// <summary>Shows the form with the controls one under another.</summary>
+        public static TForm HostOn<TForm>(TForm form, params Control[] controls) where TForm : Form
+        {
             var top = 5;
             foreach (var control in controls)
             {
@@ -71,10 +77,45 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Click(control, new Point(control.Width / 2, control.Height / 2));
         }
 
+        /// <summary>Turns the wheel over the control by the delta (120 a notch, positive away from the user).</summary>
+        public static void Wheel(Control control, int delta)
+        {
+            Send(control, WmMouseWheel, delta << 16, (control.Height / 2 << 16) | (control.Width / 2));
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Clicks the control through the message queue, so the application's message filters see
+        /// the click before the control does.
+        /// </summary>
+        public static void PostClick(Control control)
+        {
+            var position = (IntPtr)((control.Height / 2 << 16) | (control.Width / 2));
+            Post(control, WmLButtonDown, (IntPtr)1, position);
+            Post(control, WmLButtonUp, IntPtr.Zero, position);
+            Application.DoEvents();
+            Application.DoEvents();
+        }
+
         public static void RightClick(Control control)
         {
             Send(control, WmContextMenu, 0, -1);
             Application.DoEvents();
+        }
+
+        private static void Post(Control control, int message, IntPtr wParam, IntPtr lParam)
+        {
+            // Mono's own message queue: XplatUI.PostMessage(hwnd, Msg, wParam, lParam).
+            var xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            foreach (var method in xplat.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                var parameters = method.GetParameters();
+                if (method.Name == "PostMessage" && parameters.Length == 4)
+                {
+                    method.Invoke(null, new[] { control.Handle, Enum.ToObject(parameters[1].ParameterType, message), wParam, lParam });
+                    return;
+                }
+            }
         }
 
         private static void Send(Control control, int message, int wParam, int lParam = 0)

@@ -8,15 +8,12 @@ using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Customization;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.Controls.Base;
 using VALNEVIK.Huxley.UI.Controls.Extensions;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
 using VALNEVIK.Huxley.UI.Utilities;
@@ -435,9 +432,11 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
                 if (!SuppressAutoFormatting)
                 {
-                    // Reset first so a flag from an earlier binding does not carry over; the rules
-                    // below may set it again.
+                    // Reset first so the flag and limits of an earlier binding do not carry over;
+                    // the rules below may set them again.
                     _suppressNegativeSign = false;
+                    _minValueParam = null;
+                    _maxValueParam = null;
 
                     //Set Formatting.
                     if (pi.PropertyType == typeof(int) || pi.PropertyType == typeof(decimal) || pi.PropertyType == typeof(double) || pi.PropertyType == typeof(short) || pi.PropertyType == typeof(IUIAmount) || pi.PropertyType == typeof(IUIMutableAmount))

@@ -641,8 +641,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     }
 
     /// <summary>
-    /// Always false, so the disabled drawing and change cancelling above never take effect.
+    /// True when the display text starts with a backslash; the item is then drawn disabled and
+    /// cannot be selected.
     /// </summary>
-    public bool IsDisabled { get { return false; } }
+    public bool IsDisabled { get { return _disabled; } }
   }
 }

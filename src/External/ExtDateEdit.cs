@@ -12,11 +12,11 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraEditors.Registrator;
+using TextBoxMaskBox = DevExpress.XtraEditors.TextBoxMaskBox;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.API.ProductDefinitionLayer;
 using VALNEVIK.Huxley.UI.Controls.Extensions;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
@@ -497,7 +497,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 		}
 		private bool IsSameYear()
 		{
-			DateTime systemDate = new DateTime();
+			DateTime systemDate = DateUtility.TodayForClient();
 			return DateTime.Year.Equals(systemDate.Year);
 		}
 
@@ -914,8 +914,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 		#region Designer Components (required)
 		private System.ComponentModel.IContainer components;
 		private VALNEVIK.Huxley.UI.Controls.External.RepositoryItemExtDateEdit fProperties;
-		private VALNEVIK.Huxley.UI.Controls.StyleBehaviors.ForceEnabledState _forceEnabledState;
-		private VALNEVIK.Huxley.UI.Controls.StyleBehaviors.ForceVisibleState _forceVisibleState;
+		private VALNEVIK.Huxley.UI.Controls.ForceEnabledState _forceEnabledState;
+		private VALNEVIK.Huxley.UI.Controls.ForceVisibleState _forceVisibleState;
 
 		protected override void Dispose(bool disposing)
 		{

@@ -4,7 +4,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Popup;
     using VALNEVIK.Huxley.UI.API.Base;
-    using VALNEVIK.Huxley.UI.API.Types;
     using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
     using VALNEVIK.Huxley.Utilities;
     using System;
@@ -214,13 +213,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             // The close time is stamped after base handling, so the window starts at the end of
             // closing.
             this.closedTicks = DateUtility.NowForClient.Invoke().Ticks;
-            if (this.Filter != null)
-            {
-                Application.RemoveMessageFilter(this.Filter);
-                // Setting the property disposes the filter. Removing it twice is harmless because
-                // RemoveMessageFilter ignores unknown filters.
-                this.Filter = null;
-            }
+            // The filter stays registered: the click that closed the popup comes after this, and
+            // the filter removes itself on that click's button-up.
         }
 
         /// <summary>

@@ -6,16 +6,11 @@ using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.Controls.Base;
 using VALNEVIK.Huxley.UI.Controls.Extensions;
-using VALNEVIK.Huxley.UI.Controls.ListParameters;
-using VALNEVIK.Huxley.UI.Controls.LookupColumns;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
-using VALNEVIK.Huxley.UI.Framework.Base;
 using VALNEVIK.Huxley.UI.Utilities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.UI.API;
-using DevExpress.XtraEditors.DXErrorProvider;
 
 namespace VALNEVIK.Huxley.UI.Controls.External
 {

@@ -73,7 +73,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
 
         protected virtual IPainter CreatePainter()
         {
-            return new ControlBorderPainter(Parent.Border);
+            return new CachedControlBorderPainter(Parent.Border);
         }
     }
 }

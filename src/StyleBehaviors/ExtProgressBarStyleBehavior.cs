@@ -70,7 +70,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
         {
             // Built per paint from the current Border, so a changed border shows on the next
             // repaint.
-            return new ControlBorderPainter(Parent.Border);
+            return new CachedControlBorderPainter(Parent.Border);
         }
     }
 }

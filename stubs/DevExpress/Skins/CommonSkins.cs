@@ -11,6 +11,7 @@ namespace DevExpress.Skins
     {
         public const string SkinButton = "Button";
         public const string SkinDropDownButton2 = "DropDownButton2";
+        public const string SkinHighlightedItem = "HighlightedItem";
 
         private static readonly Dictionary<string, Skin> Skins = new Dictionary<string, Skin>();
 

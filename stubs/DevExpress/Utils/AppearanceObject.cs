@@ -2,6 +2,8 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using DevExpress.Utils.Drawing;
 
 namespace DevExpress.Utils
 {
@@ -10,7 +12,7 @@ namespace DevExpress.Utils
     /// value turns its Use option on (or off for an empty value); a value is in force only while
     /// its Use option is on.
     /// </summary>
-    public class AppearanceObject : ICloneable
+    public class AppearanceObject : ICloneable, IDisposable
     {
         private Font _font;
         private Color _foreColor;
@@ -104,6 +106,17 @@ namespace DevExpress.Utils
             var clone = new AppearanceObject();
             clone.Assign(this);
             return clone;
+        }
+
+        /// <summary>Draws the text in bounds with the font, fore colour and text options in force.</summary>
+        public void DrawString(GraphicsCache cache, string text, Rectangle bounds)
+        {
+            TextRenderer.DrawText(cache.Graphics, text, GetFont(Control.DefaultFont), bounds,
+                GetForeColor(SystemColors.WindowText), TextOptions.GetFlags(HorzAlignment.Center, VertAlignment.Center));
+        }
+
+        public void Dispose()
+        {
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
@@ -25,7 +26,7 @@ namespace DevExpress.XtraEditors
 
         public BaseEdit()
         {
-            _properties = CreateRepositoryItem();
+            _properties = EditorRegistrationInfo.Default.CreateRepositoryItem(EditorTypeName) ?? CreateRepositoryItem();
             _properties.SetOwnerEdit(this);
             BackColor = SystemColors.Window;
             ForeColor = SystemColors.WindowText;
@@ -49,13 +50,16 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItem Properties => _properties;
 
+        /// <summary>The name the editor is registered under; a registered name gives the editor its registered settings.</summary>
+        public virtual string EditorTypeName => "BaseEdit";
+
         public virtual object EditValue
         {
             get => _editValue;
             set => SetEditValue(value);
         }
 
-        /// <summary>The value before the last change.</summary>
+        /// <summary>The value before the last change; while the user types, the value before the typing began.</summary>
         public object OldEditValue { get; private set; }
 
         public bool ReadOnly
@@ -183,6 +187,15 @@ namespace DevExpress.XtraEditors
             return true;
         }
 
+        /// <summary>Keeps OldEditValue as it is through the next changes.</summary>
+        internal bool HoldOldEditValue { get; set; }
+
+        /// <summary>Makes the current value the old one, as an edit starts from it.</summary>
+        internal void BeginEditValueChange()
+        {
+            OldEditValue = _editValue;
+        }
+
         internal bool OnInvalidValueCore(Exception sourceException)
         {
             return OnInvalidValue(sourceException);
@@ -208,7 +221,11 @@ namespace DevExpress.XtraEditors
                 return;
             }
 
-            OldEditValue = _editValue;
+            if (!HoldOldEditValue)
+            {
+                OldEditValue = _editValue;
+            }
+
             _editValue = args.NewValue;
             OnEditValueSet();
             OnEditValueChanged();
@@ -241,10 +258,16 @@ namespace DevExpress.XtraEditors
         /// <summary>Raises ParseEditValue; true when a handler gave the value.</summary>
         internal bool RaiseParseEditValue(string text, out object value)
         {
-            var e = new ConvertEditValueEventArgs(text);
-            ParseEditValue?.Invoke(this, e);
+            var e = RaiseParseEditValue(text);
             value = e.Value;
             return e.Handled;
+        }
+
+        internal ConvertEditValueEventArgs RaiseParseEditValue(string text)
+        {
+            var e = new ConvertEditValueEventArgs(text);
+            ParseEditValue?.Invoke(this, e);
+            return e;
         }
 
         /// <summary>The appearance of the editor's current state, or null for the normal one.</summary>

@@ -13,6 +13,7 @@ namespace DevExpress.XtraEditors
     public class TextBoxMaskBox : MaskBox
     {
         private const int WmContextMenu = 0x007B;
+        private const int WmMouseWheel = 0x020A;
 
         internal TextBoxMaskBox(TextEdit ownerEdit)
         {
@@ -25,6 +26,18 @@ namespace DevExpress.XtraEditors
 
         /// <summary>The mask in force in the box, copied from the editor's settings.</summary>
         public MaskProperties Mask { get; } = new MaskProperties();
+
+        /// <summary>The text as the user edits it.</summary>
+        public string EditText => Text;
+
+        /// <summary>The text the box shows.</summary>
+        public string MaskBoxText => Text;
+
+        /// <summary>Shows a text in the box without taking it as the value.</summary>
+        public void OverrideDisplayText(string text)
+        {
+            OwnerEdit.ShowText(text);
+        }
 
         /// <summary>The value of the text; setting it sets the editor's value.</summary>
         public object EditValue
@@ -108,10 +121,12 @@ namespace DevExpress.XtraEditors
             OwnerEdit.OnMaskBoxMouseMove(e);
         }
 
+        /// <summary>MouseWheel handlers get DXMouseEventArgs; one that sets Handled keeps the editor from spinning.</summary>
         protected override void OnMouseWheel(MouseEventArgs e)
         {
-            base.OnMouseWheel(e);
-            OwnerEdit.OnMaskBoxMouseWheel(e);
+            var args = DevExpress.Utils.DXMouseEventArgs.GetMouseArgs(e);
+            base.OnMouseWheel(args);
+            OwnerEdit.OnMaskBoxMouseWheel(args);
         }
 
         protected override void OnMouseEnter(EventArgs e)
@@ -133,6 +148,15 @@ namespace DevExpress.XtraEditors
                 // A menu asked for from the keyboard comes with -1 as its position.
                 var fromKeyboard = m.LParam.ToInt64() == -1;
                 OwnerEdit.ShowMenu(fromKeyboard ? new System.Drawing.Point(Left, Bottom) : OwnerEdit.PointToClient(Cursor.Position));
+                return;
+            }
+
+            if (m.Msg == WmMouseWheel)
+            {
+                // The box hands the wheel to its editor itself (OnMouseWheel), so the message is
+                // not also passed on to the editor's window.
+                var position = PointToClient(new System.Drawing.Point(unchecked((short)m.LParam.ToInt64()), unchecked((short)(m.LParam.ToInt64() >> 16))));
+                OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, position.X, position.Y, unchecked((short)(m.WParam.ToInt64() >> 16))));
                 return;
             }
 

@@ -26,10 +26,13 @@ namespace DevExpress.XtraEditors
         private bool _textInvalid;
         private bool _forwardingFocus;
         private bool _mouseInside;
+        private bool _typing;
+        private object _textValue;
 
         public TextEdit()
         {
-            _maskBox = new TextBoxMaskBox(this) { Multiline = IsMultiline };
+            _maskBox = CreateMaskBoxInstance();
+            _maskBox.Multiline = IsMultiline;
             if (IsMultiline)
             {
                 _maskBox.ScrollBars = ScrollBars.Vertical;
@@ -127,6 +130,65 @@ namespace DevExpress.XtraEditors
             return new RepositoryItemTextEdit();
         }
 
+        /// <summary>Makes the text box the editor hosts; called once, from the constructor.</summary>
+        protected virtual TextBoxMaskBox CreateMaskBoxInstance()
+        {
+            return new TextBoxMaskBox(this);
+        }
+
+        /// <summary>Whether the editor types through its text box.</summary>
+        protected virtual bool IsMaskBoxAvailable => _maskBox != null && !_maskBox.IsDisposed;
+
+        /// <summary>Called after the text box was given the text for the value (edit or display text).</summary>
+        protected virtual void UpdateMaskBoxDisplayText()
+        {
+        }
+
+        /// <summary>Called when the text box gets the focus; raises the editor's GotFocus.</summary>
+        protected virtual void OnMaskBox_GotFocus(object sender, EventArgs e)
+        {
+            ApplyProperties();
+            OnGotFocus(e);
+        }
+
+        /// <summary>Called when the text box loses the focus; shows the display text and raises LostFocus.</summary>
+        protected virtual void OnMaskBox_LostFocus(object sender, EventArgs e)
+        {
+            _typing = false;
+            if (!_textInvalid)
+            {
+                RefreshText(false);
+            }
+
+            ApplyProperties();
+            OnLostFocus(e);
+        }
+
+        /// <summary>Called when the user changed the text: takes it as the value when it fits.</summary>
+        protected virtual void OnMaskBox_ValueChanged(object sender, EventArgs e)
+        {
+            if (!_typing)
+            {
+                _typing = true;
+                BeginEditValueChange();
+            }
+
+            if (TryParseText(_maskBox.Text, out var value))
+            {
+                _textInvalid = false;
+                if (ErrorText.Length > 0)
+                {
+                    ErrorText = string.Empty;
+                }
+
+                SetValueFromText(value);
+            }
+            else
+            {
+                _textInvalid = true;
+            }
+        }
+
         /// <summary>
         /// Puts the mask of the settings into force. A mask that cannot be used (for example a
         /// regular expression that does not parse) throws, and the previous mask stays in force.
@@ -154,6 +216,7 @@ namespace DevExpress.XtraEditors
 
         protected override void OnValidated(EventArgs e)
         {
+            _typing = false;
             base.OnValidated(e);
             if (!_textInvalid)
             {
@@ -290,8 +353,9 @@ namespace DevExpress.XtraEditors
 
         internal override void OnEditValueSet()
         {
-            if (!_settingFromText)
+            if (!_settingFromText || !Equals(EditValue, _textValue))
             {
+                _typing = false;
                 _textInvalid = false;
                 RefreshText(_maskBox.ContainsFocus);
             }
@@ -339,7 +403,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>Turns a text into a value: ParseEditValue first, then the mask.</summary>
-        internal bool TryParseText(string text, out object value)
+        internal virtual bool TryParseText(string text, out object value)
         {
             if (RaiseParseEditValue(text, out value))
             {
@@ -374,6 +438,7 @@ namespace DevExpress.XtraEditors
             var text = editing ? GetEditText(EditValue) : GetDisplayText(EditValue);
             if (_maskBox.Text == text)
             {
+                UpdateMaskBoxDisplayText();
                 return;
             }
 
@@ -392,6 +457,22 @@ namespace DevExpress.XtraEditors
             {
                 _maskBox.SelectAll();
             }
+
+            UpdateMaskBoxDisplayText();
+        }
+
+        /// <summary>Shows a text in the box without taking it as the value.</summary>
+        internal void ShowText(string text)
+        {
+            _updatingText = true;
+            try
+            {
+                _maskBox.Text = text;
+            }
+            finally
+            {
+                _updatingText = false;
+            }
         }
 
         internal string GetEditText(object value)
@@ -403,20 +484,7 @@ namespace DevExpress.XtraEditors
         {
             if (!_updatingText)
             {
-                if (TryParseText(_maskBox.Text, out var value))
-                {
-                    _textInvalid = false;
-                    if (ErrorText.Length > 0)
-                    {
-                        ErrorText = string.Empty;
-                    }
-
-                    SetValueFromText(value);
-                }
-                else
-                {
-                    _textInvalid = true;
-                }
+                OnMaskBox_ValueChanged(_maskBox, EventArgs.Empty);
             }
 
             OnTextChanged(EventArgs.Empty);
@@ -456,19 +524,13 @@ namespace DevExpress.XtraEditors
 
         internal void OnMaskBoxFocusChanged(EventArgs e, bool gotFocus)
         {
-            if (!gotFocus && !_textInvalid)
-            {
-                RefreshText(false);
-            }
-
-            ApplyProperties();
             if (gotFocus)
             {
-                OnGotFocus(e);
+                OnMaskBox_GotFocus(_maskBox, e);
             }
             else
             {
-                OnLostFocus(e);
+                OnMaskBox_LostFocus(_maskBox, e);
             }
         }
 
@@ -522,7 +584,7 @@ namespace DevExpress.XtraEditors
         /// <summary>Builds the standard menu and hands it to the menu manager, or shows it when there is none.</summary>
         internal void ShowMenu(Point location)
         {
-            var menu = CreateStandardMenu();
+            var menu = CreateMenu();
             if (MenuManager != null)
             {
                 MenuManager.ShowPopupMenu(menu, this, location);
@@ -533,7 +595,8 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        private DXPopupMenu CreateStandardMenu()
+        /// <summary>The menu a right click shows: the standard edit commands.</summary>
+        protected virtual DXPopupMenu CreateMenu()
         {
             var editable = !ReadOnly && Enabled;
             var selected = SelectionLength > 0;
@@ -547,9 +610,15 @@ namespace DevExpress.XtraEditors
             return menu;
         }
 
+        /// <summary>
+        /// Sets the value the user typed. OldEditValue is the value the typing began with until the
+        /// value is set otherwise or the editor loses the focus or validates.
+        /// </summary>
         private void SetValueFromText(object value)
         {
             _settingFromText = true;
+            _textValue = value;
+            HoldOldEditValue = true;
             try
             {
                 EditValue = value;
@@ -557,6 +626,7 @@ namespace DevExpress.XtraEditors
             finally
             {
                 _settingFromText = false;
+                HoldOldEditValue = false;
             }
         }
 

@@ -15,6 +15,8 @@ namespace VALNEVIK.Huxley.UI
         public const int WM_NCPAINT = 0x0085;
         public const int WM_MOUSEMOVE = 0x0200;
         public const int WM_LBUTTONDOWN = 0x0201;
+        public const int WM_LBUTTONUP = 0x0202;
+        public const int WM_LBUTTONDBLCLK = 0x0203;
 
         /// <summary>
         /// What BeginPaint hands out: the device context to paint with and the area to paint.

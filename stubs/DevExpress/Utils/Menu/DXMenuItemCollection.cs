@@ -1,10 +1,47 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
-using System.Collections.ObjectModel;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace DevExpress.Utils.Menu
 {
-    /// <summary>The items of a menu, in display order.</summary>
-    public class DXMenuItemCollection : Collection<DXMenuItem>
+    /// <summary>The items of a menu, in display order (a CollectionBase, as callers cast it).</summary>
+    public class DXMenuItemCollection : CollectionBase, IEnumerable<DXMenuItem>
     {
+        public DXMenuItem this[int index]
+        {
+            get => (DXMenuItem)List[index];
+            set => List[index] = value;
+        }
+
+        public void Add(DXMenuItem item)
+        {
+            List.Add(item);
+        }
+
+        public void Insert(int index, DXMenuItem item)
+        {
+            List.Insert(index, item);
+        }
+
+        public void Remove(DXMenuItem item)
+        {
+            List.Remove(item);
+        }
+
+        public bool Contains(DXMenuItem item)
+        {
+            return List.Contains(item);
+        }
+
+        public int IndexOf(DXMenuItem item)
+        {
+            return List.IndexOf(item);
+        }
+
+        public new IEnumerator<DXMenuItem> GetEnumerator()
+        {
+            return InnerList.Cast<DXMenuItem>().GetEnumerator();
+        }
     }
 }

@@ -24,12 +24,14 @@ namespace DevExpress.XtraEditors.Mask
         private readonly int _maxIntegerDigits = -1;
         private readonly int _maxDecimals = -1;
         private readonly bool _percentFormat;
+        private readonly CultureInfo _culture;
 
         public MaskManager(MaskProperties mask)
         {
             _maskType = mask.MaskType;
             _editMask = mask.EditMask ?? string.Empty;
             _ignoreMaskBlank = mask.IgnoreMaskBlank;
+            _culture = mask.Culture ?? CultureInfo.CurrentCulture;
             switch (_maskType)
             {
                 case MaskType.RegEx:
@@ -39,10 +41,10 @@ namespace DevExpress.XtraEditors.Mask
                 case MaskType.Numeric:
                     _numberFormat = ToNumberFormat(_editMask, out _maxIntegerDigits, out _maxDecimals);
                     _percentFormat = _numberFormat.StartsWith("p", StringComparison.OrdinalIgnoreCase) && StandardNumericFormat.IsMatch(_numberFormat);
-                    1m.ToString(_numberFormat, CultureInfo.CurrentCulture);
+                    1m.ToString(_numberFormat, _culture);
                     break;
                 case MaskType.DateTime:
-                    DateTime.Today.ToString(DateFormat, CultureInfo.CurrentCulture);
+                    DateTime.Today.ToString(DateFormat, _culture);
                     break;
             }
         }
@@ -90,7 +92,7 @@ namespace DevExpress.XtraEditors.Mask
                     value = _percentFormat ? number / 100m : number;
                     return true;
                 case MaskType.DateTime:
-                    if (!DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out var date))
+                    if (!DateTime.TryParse(text, _culture, DateTimeStyles.None, out var date))
                     {
                         return false;
                     }
@@ -119,29 +121,29 @@ namespace DevExpress.XtraEditors.Mask
                 switch (_maskType)
                 {
                     case MaskType.Numeric when value is IConvertible && !(value is string) && !(value is DateTime):
-                        return Convert.ToDecimal(value, CultureInfo.CurrentCulture).ToString(_numberFormat, CultureInfo.CurrentCulture);
+                        return Convert.ToDecimal(value, _culture).ToString(_numberFormat, _culture);
                     case MaskType.DateTime when value is DateTime date:
-                        return date.ToString(DateFormat, CultureInfo.CurrentCulture);
+                        return date.ToString(DateFormat, _culture);
                 }
             }
             catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is InvalidCastException)
             {
             }
 
-            return Convert.ToString(value, CultureInfo.CurrentCulture);
+            return Convert.ToString(value, _culture);
         }
 
         private bool TryParseNumber(string text, out decimal number)
         {
-            var format = CultureInfo.CurrentCulture.NumberFormat;
+            var format = _culture.NumberFormat;
             var cleaned = text.Replace(format.CurrencySymbol, string.Empty).Replace("$", string.Empty)
                 .Replace(format.PercentSymbol, string.Empty).Trim();
-            return decimal.TryParse(cleaned, NumberStyles.Number, CultureInfo.CurrentCulture, out number);
+            return decimal.TryParse(cleaned, NumberStyles.Number, _culture, out number);
         }
 
         private bool IsNumericTextAcceptable(string text)
         {
-            var format = CultureInfo.CurrentCulture.NumberFormat;
+            var format = _culture.NumberFormat;
             var integerDigits = 0;
             var decimals = 0;
             var inDecimals = false;

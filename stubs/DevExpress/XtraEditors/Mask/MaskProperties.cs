@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System;
+using System.Globalization;
 
 namespace DevExpress.XtraEditors.Mask
 {
@@ -16,6 +17,7 @@ namespace DevExpress.XtraEditors.Mask
         private bool _showPlaceHolders = true;
         private bool _ignoreMaskBlank = true;
         private AutoCompleteType _autoComplete = AutoCompleteType.Default;
+        private CultureInfo _culture;
 
         internal event EventHandler Changed;
 
@@ -33,6 +35,9 @@ namespace DevExpress.XtraEditors.Mask
 
         public AutoCompleteType AutoComplete { get => _autoComplete; set => Set(ref _autoComplete, value); }
 
+        /// <summary>The culture numbers and dates are typed and shown in; null for the current culture.</summary>
+        public CultureInfo Culture { get => _culture; set => Set(ref _culture, value); }
+
         internal void Assign(MaskProperties source)
         {
             _maskType = source._maskType;
@@ -41,6 +46,7 @@ namespace DevExpress.XtraEditors.Mask
             _showPlaceHolders = source._showPlaceHolders;
             _ignoreMaskBlank = source._ignoreMaskBlank;
             _autoComplete = source._autoComplete;
+            _culture = source._culture;
             Changed?.Invoke(this, EventArgs.Empty);
         }
 

@@ -1,10 +1,17 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System;
 using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors.Registrator
 {
-    /// <summary>An editor known by name: its control, settings and view-info types and its painter.</summary>
+    /// <summary>
+    /// An editor known by name: its control, settings and view-info types, its painter, its
+    /// toolbox image and its accessibility type. An editor whose EditorTypeName is registered
+    /// takes the registered settings type; settings of that name draw through the registered
+    /// view info and painter.
+    /// </summary>
     public class EditorClassInfo
     {
         public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, BaseEditPainter painter, bool designTimeVisible)
@@ -15,6 +22,14 @@ namespace DevExpress.XtraEditors.Registrator
             ViewInfoType = viewInfoType;
             Painter = painter;
             DesignTimeVisible = designTimeVisible;
+        }
+
+        public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, BaseEditPainter painter,
+            bool designTimeVisible, EditImageIndexes imageIndex, Type accessibleType)
+            : this(name, editorType, propertiesType, viewInfoType, painter, designTimeVisible)
+        {
+            ImageIndex = imageIndex;
+            AccessibleType = accessibleType;
         }
 
         internal string Name { get; }
@@ -28,5 +43,19 @@ namespace DevExpress.XtraEditors.Registrator
         internal BaseEditPainter Painter { get; }
 
         internal bool DesignTimeVisible { get; }
+
+        internal EditImageIndexes ImageIndex { get; }
+
+        internal Type AccessibleType { get; }
+
+        internal RepositoryItem CreateRepositoryItem()
+        {
+            return (RepositoryItem)Activator.CreateInstance(PropertiesType);
+        }
+
+        internal BaseEditViewInfo CreateViewInfo(RepositoryItem item)
+        {
+            return (BaseEditViewInfo)Activator.CreateInstance(ViewInfoType, item);
+        }
     }
 }

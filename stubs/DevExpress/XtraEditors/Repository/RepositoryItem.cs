@@ -5,6 +5,7 @@ using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors.Repository
@@ -64,14 +65,16 @@ namespace DevExpress.XtraEditors.Repository
 
         public BorderStyles BorderStyle { get => _borderStyle; set => Set(ref _borderStyle, value, nameof(BorderStyle)); }
 
+        /// <summary>The view info registered for EditorTypeName, or a plain one.</summary>
         public virtual BaseEditViewInfo CreateViewInfo()
         {
-            return new BaseEditViewInfo(this);
+            return EditorRegistrationInfo.Default.Editors.Find(EditorTypeName)?.CreateViewInfo(this) ?? new BaseEditViewInfo(this);
         }
 
+        /// <summary>The painter registered for EditorTypeName, or a plain one.</summary>
         public virtual BaseEditPainter CreatePainter()
         {
-            return new BaseEditPainter();
+            return EditorRegistrationInfo.Default.Editors.Find(EditorTypeName)?.Painter ?? new BaseEditPainter();
         }
 
         /// <summary>Holds change reports back until EndUpdate.</summary>

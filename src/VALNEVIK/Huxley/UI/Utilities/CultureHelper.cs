@@ -1,0 +1,20 @@
+using System.Globalization;
+using VALNEVIK.Huxley.UI.API.Base;
+
+namespace VALNEVIK.Huxley.UI.Utilities
+{
+    /// <summary>
+    /// The cultures amounts are typed and shown in.
+    /// </summary>
+    public static class CultureHelper
+    {
+        /// <summary>
+        /// The culture of the amount's currency. An amount carries no currency of its own here, so
+        /// this is the culture of the running thread.
+        /// </summary>
+        public static CultureInfo GetCultureInfo(IUIAmount amount)
+        {
+            return CultureInfo.CurrentCulture;
+        }
+    }
+}
