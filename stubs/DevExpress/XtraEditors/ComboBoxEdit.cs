@@ -8,8 +8,8 @@ namespace DevExpress.XtraEditors
 {
     /// <summary>
     /// An editor whose value is one of its items, picked from a popup list; each list item is
-    /// drawn through DrawItem. With DisableTextEditor the text cannot be typed and a click opens
-    /// the list. The wheel and Up/Down select the next or previous item (OnSpin).
+    /// drawn through DrawItem. With DisableTextEditor the text cannot be typed and a click on it
+    /// opens or closes the list, as the drop-down button does. The wheel and Up/Down select the next or previous item (OnSpin).
     /// </summary>
     public class ComboBoxEdit : PopupBaseEdit
     {
@@ -69,10 +69,9 @@ namespace DevExpress.XtraEditors
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (e.Button == MouseButtons.Left && Properties.TextEditStyle == TextEditStyles.DisableTextEditor
-                && MaskBox.Bounds.Contains(e.Location) && !IsPopupOpen)
+            if (e.Button == MouseButtons.Left && Properties.TextEditStyle == TextEditStyles.DisableTextEditor && MaskBox.Bounds.Contains(e.Location))
             {
-                ShowPopup();
+                TogglePopup();
             }
         }
 

@@ -218,6 +218,12 @@ namespace DevExpress.XtraEditors
 
         internal override void OnEditorButtonPressed(EditorButton button)
         {
+            TogglePopup();
+        }
+
+        /// <summary>Closes the popup when it is open, else opens it.</summary>
+        internal void TogglePopup()
+        {
             if (IsPopupOpen)
             {
                 ClosePopup();
