@@ -193,6 +193,8 @@ namespace Huxley.UI.Controls.Example
             suite.Controls.Add(controls);
             var custom = tabs.TabPages.Add("Custom");
             custom.Controls.Add(new CustomPage { Dock = DockStyle.Fill });
+            var popups = tabs.TabPages.Add("Popup editors");
+            popups.Controls.Add(new PopupEditorsPage { Dock = DockStyle.Fill });
 
             Controls.Add(tabs);
             Controls.Add(toolStrip);
