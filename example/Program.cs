@@ -200,6 +200,7 @@ namespace Huxley.UI.Controls.Example
             Controls.Add(status);
             // Its bar manager docks the bars outside the window's own strips.
             tabs.TabPages.Add("Departments").Controls.Add(new DepartmentsPage(this) { Dock = DockStyle.Fill });
+            AddChartPage(tabs);
             MainMenuStrip = menu;
             status.CompanyFileType = companyFile.CompanyFileType = CompanyFileType.CloudLive;
 
@@ -288,6 +289,9 @@ namespace Huxley.UI.Controls.Example
 
         /// <summary>Adds the rule-driven editors and buttons, which come in with the skin framework and the grid.</summary>
         partial void AddEditors(Control area);
+
+        /// <summary>Adds the sales charts, which come in with the grid (the chart's menu items need it).</summary>
+        partial void AddChartPage(ExtXtraTabControl tabs);
 
         private void AddSuiteControls(Control area)
         {

@@ -1,13 +1,17 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System.ComponentModel;
+using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
     /// <summary>
-    /// Settings for the tool tips of the controls that use this controller.
+    /// Settings for the tool tips of the controls that use this controller. ShowHint shows a hint
+    /// beside the pointer until HideHint.
     /// </summary>
     public class ToolTipController : Component
     {
+        private HintWindow _hint;
+
         public ToolTipController()
         {
         }
@@ -22,5 +26,25 @@ namespace DevExpress.Utils
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
         public AppearanceObject AppearanceTitle { get; } = new AppearanceObject();
+
+        public void ShowHint(string toolTip)
+        {
+            (_hint ?? (_hint = new HintWindow())).ShowAt(toolTip, Cursor.Position);
+        }
+
+        public void HideHint()
+        {
+            _hint?.Hide();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _hint?.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -8,7 +9,7 @@ namespace DevExpress.XtraEditors
     /// A container: its background comes from the appearance (or BackColor) and its border,
     /// unless NoBorder, is drawn as its content.
     /// </summary>
-    public class PanelControl : BaseStyleControl
+    public class PanelControl : BaseStyleControl, ISupportInitialize
     {
         public PanelControl()
         {
@@ -40,6 +41,14 @@ namespace DevExpress.XtraEditors
         {
             DrawBorder(e.Graphics, Appearance.GetBorderColor(SystemColors.ControlDark));
             base.OnPaint(e);
+        }
+
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
         }
     }
 }

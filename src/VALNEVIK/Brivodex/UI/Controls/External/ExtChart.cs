@@ -1,11 +1,10 @@
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
     using API.Base;
-    using Framework.Implementations;
     using Framework.Utilities;
     using Standard;
     using Utilities;
-    using Brivodex.Utilities;
+    using Huxley.Utilities;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -21,7 +20,7 @@ namespace VALNEVIK.Brivodex.UI.Controls.External
     using Series = DevExpress.XtraCharts.Series;
     using StaLabel = Standard.StaLabel;
 
-    public partial class ExtChart : ExtPanelControl, IChart
+    public partial class ExtChart : ExtPanelControlSimple, IChart
     {
         #region Fields
 
@@ -545,6 +544,7 @@ namespace VALNEVIK.Brivodex.UI.Controls.External
             this.chartControl.Size = new System.Drawing.Size(200, 100);
             this.chartControl.TabIndex = 0;
             this.chartControl.ObjectHotTracked += new DevExpress.XtraCharts.HotTrackEventHandler(this.chartControl1_ObjectHotTracked);
+            this.chartControl.CustomDrawSeriesPoint += new DevExpress.XtraCharts.CustomDrawSeriesPointEventHandler(this.chartControl1_CustomDrawSeriesPoint);
             // 
             // lblNoDataText
             // 

@@ -1,0 +1,9 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+namespace DevExpress.XtraCharts
+{
+    /// <summary>The marks at an axis' labels; the plain drawing has no minor marks between them.</summary>
+    public class Tickmarks
+    {
+        public bool MinorVisible { get; set; } = true;
+    }
+}
