@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
@@ -99,6 +100,46 @@ namespace Huxley.UI.Controls.Example
     public class ExampleController : IController
     {
         public IUIProductProfile ProductProfile { get; } = new ExampleProductProfile();
+
+        public IUIContext Context { get; } = new ExampleContext();
+    }
+
+    /// <summary>
+    /// The context the window's view runs in: its saved layouts live in the user's application
+    /// data, one folder per version (the previous version is 1.0), with the reset snapshots
+    /// beside them; it tells whether the view's object is being edited.
+    /// </summary>
+    public class ExampleContext : IUIContext, IUIValidationContext
+    {
+        private static readonly string Layouts = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Huxley.UI.Controls.Example", "Layouts");
+
+        public IUIValidationContext Validation => this;
+
+        public ObjectValidationState ValidationStatus { get; private set; }
+
+        public IDisposable CreateValidationStatusScope(ObjectValidationState state)
+        {
+            var previous = ValidationStatus;
+            ValidationStatus = state;
+            return new Scope(() => ValidationStatus = previous);
+        }
+
+        public string GetSavedLayoutPath() => Folder("2.0");
+
+        public string GetResetLayoutFilePath() => Folder(Path.Combine("2.0", "Reset"));
+
+        public string GetPreviousVersionSavedLayoutPath() => Folder("1.0");
+
+        private static string Folder(string version) => Directory.CreateDirectory(Path.Combine(Layouts, version)).FullName;
+
+        private class Scope : IDisposable
+        {
+            private readonly Action _end;
+
+            public Scope(Action end) => _end = end;
+
+            public void Dispose() => _end();
+        }
     }
 
     public class ExampleProductProfile : IUIProductProfile
@@ -258,6 +299,16 @@ namespace Huxley.UI.Controls.Example
         {
             _status.Text = "Ready";
         }
+
+        /// <summary>The host loads the asked-for list again.</summary>
+        public void InvokeUIRefresh(UINotificationArgs args)
+        {
+            _status.Text = $"{args.ActionTaken} of the {args.ObjectType.Name} list";
+            RefreshList(args);
+        }
+
+        /// <summary>Loads a list of the grid page again, which comes in with the grid.</summary>
+        partial void RefreshList(UINotificationArgs args);
 
         /// <summary>Adds the rule-driven editors and buttons, which come in with the skin framework and the grid.</summary>
         partial void AddEditors(Control area);

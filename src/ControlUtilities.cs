@@ -338,7 +338,7 @@ namespace VALNEVIK.Huxley.UI.Controls
             return 0;
         }
 
-        public static bool IsTypeHuxleyNumeric(Type propertyType)
+        public static bool IsTypeHuxleyNumeric(this Type propertyType)
         {
             return propertyType == typeof(int) || propertyType == typeof(decimal) || propertyType == typeof(short) ||
                    propertyType == typeof(double) || propertyType == typeof(Nullable<int>) ||

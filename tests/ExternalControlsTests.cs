@@ -192,6 +192,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             public void ClearBlinky(Control control)
             {
             }
+
+            public void InvokeUIRefresh(UINotificationArgs args)
+            {
+            }
         }
 
         private class Part : ExtUserControl

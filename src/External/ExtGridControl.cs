@@ -771,36 +771,36 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         /// <summary>
         /// The Invoke* methods simulate clicks for automated testing. The R variants set
-        /// doViewInfoClick, and the XY variants click at a given point.
+        /// rightClick, and the XY variants click at a given point.
         /// </summary>
         public void InvokeClickCellAt(int rowHandle, object columnInfo)
         {
             GridUtilities.ProcessClickInfo(this, rowHandle, columnInfo,
-                doViewInfoClick: false, doDblClick: false);
+                rightClick: false, doubleClick: false);
         }
 
         public void InvokeClickCellXYAt(int rowHandle, object columnInfo, int x, int y)
         {
             GridUtilities.ProcessClickInfo(this, rowHandle, columnInfo,
-                doViewInfoClick: false, doDblClick: false, point: new System.Drawing.Point(x, y));
+                rightClick: false, doubleClick: false, clickPoint: new System.Drawing.Point(x, y));
         }
 
         public void InvokeClickCellRAt(int rowHandle, object columnInfo)
         {
             GridUtilities.ProcessClickInfo(this, rowHandle, columnInfo,
-                doViewInfoClick: true, doDblClick: false);
+                rightClick: true, doubleClick: false);
         }
 
         public void InvokeClickCellRXYAt(int rowHandle, object columnInfo, int x, int y)
         {
             GridUtilities.ProcessClickInfo(this, rowHandle, columnInfo,
-                doViewInfoClick: true, doDblClick: false, point: new System.Drawing.Point(x, y));
+                rightClick: true, doubleClick: false, clickPoint: new System.Drawing.Point(x, y));
         }
 
         public void InvokeDblClickCellAt(int rowHandle, object columnInfo)
         {
             GridUtilities.ProcessClickInfo(this, rowHandle, columnInfo,
-                doViewInfoClick: false, doDblClick: true);
+                rightClick: false, doubleClick: true);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using VALNEVIK.Huxley.Resources;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
 using DevExpress.XtraEditors;

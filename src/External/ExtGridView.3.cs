@@ -22,22 +22,13 @@ using DevExpress.XtraGrid.Controls;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraSpellChecker;
 using DevExpress.XtraTab;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.UI.API;
 using VALNEVIK.Huxley.UI.API.Base;
-using VALNEVIK.Huxley.UI.API.EntityCaching;
-using VALNEVIK.Huxley.UI.API.EntityCaching.StateCaching;
-using VALNEVIK.Huxley.UI.Controls.External.GridView.BlinkyStyles;
-using VALNEVIK.Huxley.UI.Controls.External.GridView.Cells;
-using VALNEVIK.Huxley.UI.Controls.External.Utilities;
 using VALNEVIK.Huxley.UI.Controls.Standard;
-using VALNEVIK.Huxley.UI.Entities.Services;
 using VALNEVIK.Huxley.UI.Framework;
-using VALNEVIK.Huxley.UI.Resources;
 using VALNEVIK.Huxley.UI.Utilities;
-using VALNEVIK.Huxley.VersionIndependent.Utilities.CodeContracts;
 
 namespace VALNEVIK.Huxley.UI.Controls.External
 {

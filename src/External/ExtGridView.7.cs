@@ -552,8 +552,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         #endregion
 
-        internal delegate void GridControlChangedHandler(GridControl prevControl);
-
         public delegate void OnResetLayoutEventHandler(System.ComponentModel.CancelEventArgs args);
     }
 

@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 		{
 		}
 
-		internal GridCellBlinkyControlInfo(CusBlinky blinky, GridView gridView, int row, GridColumn column, Func<GridCellInfo> getGridCellInfo) : base(blinky, gridView.GridControl)
+		internal GridCellBlinkyControlInfo(CusBlinky blinky, GridView gridView, int row, GridColumn column, Func<GridCellInfo> getGridCellInfo) : base(blinky, gridView.GridControl, Severity.None, null, null)
 		{
 			_gridView = gridView;
 			_row = row;

@@ -2,7 +2,6 @@ using System.Drawing;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Grid;
 using VALNEVIK.Huxley.UI.Controls.External;
-using VALNEVIK.Huxley.UI.Framework.Configuration;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 using VALNEVIK.Huxley.UI.Framework.Skin.Definition.ComponentSkin;
 using VALNEVIK.Huxley.UI.Framework.StyleBehavior;

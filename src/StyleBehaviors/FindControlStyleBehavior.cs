@@ -1,5 +1,4 @@
 using DevExpress.XtraGrid.Controls;
-using DevExpress.XtraLayout.Custom;
 using VALNEVIK.Huxley.UI.Controls.External;
 using VALNEVIK.Huxley.UI.Framework.Extensions;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;

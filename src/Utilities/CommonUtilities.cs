@@ -618,7 +618,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
             return state != null && state.DisplayState != null && (state.DisplayState.CustomStylesEnabled && (state.DisplayState.IsMandatory || state.DisplayState.IsPreFilled));
         }
 
-        public static bool IsInputReadonly(object compoent)
+        public static bool IsInputReadonly(this object compoent)
         {
             var state = compoent as IInputControlState;
             return state != null && state.DisplayState != null && (state.DisplayState.CustomStylesEnabled && state.DisplayState.IsReadOnly);

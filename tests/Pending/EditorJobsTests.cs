@@ -122,11 +122,17 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             Messages.Add("cleared");
         }
+
+        public void InvokeUIRefresh(UINotificationArgs args)
+        {
+        }
     }
 
     internal class ViewController : IController
     {
         public IUIProductProfile ProductProfile => null;
+
+        public IUIContext Context => null;
     }
 
     public class EditorJobsTests

@@ -15,6 +15,8 @@ namespace DevExpress.Skins
 
         public string Name { get; }
 
+        public SkinProperties Properties { get; } = new SkinProperties();
+
         public SkinElement this[string elementName]
         {
             get

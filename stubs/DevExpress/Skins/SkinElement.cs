@@ -12,6 +12,7 @@ namespace DevExpress.Skins
             Name = name;
             Image = SkinImage.CreateBackground();
             Glyph = SkinImage.CreateArrowGlyph();
+            Color.BackColor = name == GridSkins.SkinGridEvenRow ? System.Drawing.Color.FromArgb(242, 245, 250) : System.Drawing.SystemColors.Window;
         }
 
         public string Name { get; }
@@ -19,5 +20,8 @@ namespace DevExpress.Skins
         public SkinImage Image { get; }
 
         public SkinImage Glyph { get; }
+
+        /// <summary>The element's colours: a light back colour for the grid's even rows, the window's otherwise.</summary>
+        public SkinColor Color { get; } = new SkinColor();
     }
 }

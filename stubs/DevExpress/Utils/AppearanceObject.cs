@@ -19,6 +19,13 @@ namespace DevExpress.Utils
         private Color _borderColor;
         private LinearGradientMode _gradientMode = LinearGradientMode.Horizontal;
 
+        /// <summary>A new appearance with the values of another.</summary>
+        public AppearanceObject(AppearanceObject source)
+            : this()
+        {
+            Assign(source);
+        }
+
         public AppearanceObject()
         {
             Options = new AppearanceOptions();
@@ -104,6 +111,26 @@ namespace DevExpress.Utils
             var clone = new AppearanceObject();
             clone.Assign(this);
             return clone;
+        }
+
+        /// <summary>The font in force: this appearance's, or the default font.</summary>
+        public Font GetFont() => GetFont(System.Windows.Forms.Control.DefaultFont);
+
+        public TextOptions GetTextOptions() => TextOptions;
+
+        /// <summary>The string format of the text options (near and centred when none are set).</summary>
+        public StringFormat GetStringFormat() => TextOptions.GetStringFormat();
+
+        /// <summary>Draws the text in the foreground colour in force.</summary>
+        public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds, Font font, StringFormat format)
+        {
+            cache.DrawString(text, font, cache.GetSolidBrush(GetForeColor(System.Drawing.SystemColors.ControlText)), bounds, format);
+        }
+
+        /// <summary>The size a line of text takes in this appearance's font.</summary>
+        public Size CalcDefaultTextSize()
+        {
+            return System.Windows.Forms.TextRenderer.MeasureText("Wg", GetFont());
         }
 
         /// <summary>

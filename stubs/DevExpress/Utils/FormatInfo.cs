@@ -35,7 +35,11 @@ namespace DevExpress.Utils
             }
         }
 
-        internal string GetDisplayText(object value)
+        /// <summary>The culture (or other provider) values are written and read with; null is the current culture.</summary>
+        public IFormatProvider Format { get; set; }
+
+        /// <summary>The text of a value: its own text, or formatted with FormatString.</summary>
+        public string GetDisplayText(object value)
         {
             if (value == null || value is DBNull)
             {
@@ -46,7 +50,7 @@ namespace DevExpress.Utils
             {
                 try
                 {
-                    return formattable.ToString(_formatString, CultureInfo.CurrentCulture);
+                    return formattable.ToString(_formatString, Format ?? CultureInfo.CurrentCulture);
                 }
                 catch (FormatException)
                 {

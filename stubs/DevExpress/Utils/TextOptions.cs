@@ -86,6 +86,22 @@ namespace DevExpress.Utils
             return flags;
         }
 
+        public StringFormat GetStringFormat()
+        {
+            var format = new StringFormat
+            {
+                Alignment = _hAlignment == HorzAlignment.Center ? StringAlignment.Center : _hAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near,
+                LineAlignment = _vAlignment == VertAlignment.Top ? StringAlignment.Near : _vAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center
+            };
+            if (_wordWrap != WordWrap.Wrap)
+            {
+                format.FormatFlags |= StringFormatFlags.NoWrap;
+            }
+
+            format.Trimming = _trimming == Trimming.None ? StringTrimming.None : _trimming == Trimming.Character ? StringTrimming.Character : StringTrimming.EllipsisCharacter;
+            return format;
+        }
+
         internal HorizontalAlignment GetHorizontalAlignment()
         {
             switch (_hAlignment)

@@ -49,6 +49,9 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItem Properties => _properties;
 
+        /// <summary>The name the editor is registered under (its settings' EditorTypeName).</summary>
+        public virtual string EditorTypeName => _properties.EditorTypeName;
+
         public virtual object EditValue
         {
             get => _editValue;
@@ -68,6 +71,23 @@ namespace DevExpress.XtraEditors
         {
             get => _properties.BorderStyle;
             set => _properties.BorderStyle = value;
+        }
+
+        /// <summary>Shows the editor's hints (such as an error beside a grid cell).</summary>
+        public ToolTipController ToolTipController { get; set; }
+
+        /// <summary>The editor has the focus, so the user is editing in it.</summary>
+        public bool IsEditorActive => ContainsFocus;
+
+        /// <summary>Selects the whole text (editors that have one).</summary>
+        public virtual void SelectAll()
+        {
+        }
+
+        /// <summary>Clicks the editor as the user would (a grid hands on the click of a cell).</summary>
+        internal void PerformClickCore(EventArgs e)
+        {
+            OnClick(e);
         }
 
         /// <summary>Shows the editor's popup menus; without one the editor shows them itself.</summary>
@@ -115,6 +135,25 @@ namespace DevExpress.XtraEditors
         protected virtual void OnEditValueChanged()
         {
             EditValueChanged?.Invoke(this, EventArgs.Empty);
+            _properties.RaiseEditValueChanged(this);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            _properties.RaiseClick(this, e);
+        }
+
+        protected override void OnKeyDown(System.Windows.Forms.KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            _properties.RaiseKeyDown(this, e);
+        }
+
+        protected override void OnKeyUp(System.Windows.Forms.KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            _properties.RaiseKeyUp(this, e);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils.Drawing;
@@ -17,7 +18,7 @@ namespace DevExpress.XtraEditors
 
         public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
 
-        internal override int ButtonsWidth => Properties.Buttons.Count * ButtonWidth;
+        internal override int ButtonsWidth => Properties.Buttons.Count(b => b.Visible) * ButtonWidth;
 
         protected override RepositoryItem CreateRepositoryItem()
         {
@@ -32,6 +33,11 @@ namespace DevExpress.XtraEditors
                 var painter = CreateButtonPainter();
                 for (var i = 0; i < Properties.Buttons.Count; i++)
                 {
+                    if (!Properties.Buttons[i].Visible)
+                    {
+                        continue;
+                    }
+
                     var state = !Enabled ? ObjectState.Disabled : i == _pressedButton ? ObjectState.Pressed : ObjectState.Normal;
                     var args = new EditorButtonObjectInfoArgs(cache, GetButtonBounds(i), state);
                     painter.DrawObject(args);
@@ -67,9 +73,16 @@ namespace DevExpress.XtraEditors
         /// <summary>Where the button with the index is drawn.</summary>
         internal Rectangle GetButtonBounds(int index)
         {
+            if (!Properties.Buttons[index].Visible)
+            {
+                return Rectangle.Empty;
+            }
+
             var border = BorderWidth;
-            var right = Width - border - (ButtonsWidth - Properties.Buttons.Count * ButtonWidth);
-            return new Rectangle(right - (Properties.Buttons.Count - index) * ButtonWidth, border, ButtonWidth, Height - 2 * border);
+            var visible = Properties.Buttons.Count(b => b.Visible);
+            var position = Properties.Buttons.Take(index).Count(b => b.Visible);
+            var right = Width - border - (ButtonsWidth - visible * ButtonWidth);
+            return new Rectangle(right - (visible - position) * ButtonWidth, border, ButtonWidth, Height - 2 * border);
         }
 
         internal EditorButtonPainter CreateButtonPainter()

@@ -86,7 +86,7 @@ namespace DevExpress.XtraEditors
         /// <summary>The width kept free at the right end for the editor's buttons.</summary>
         internal virtual int ButtonsWidth => 0;
 
-        public void SelectAll()
+        public override void SelectAll()
         {
             _maskBox.SelectAll();
         }

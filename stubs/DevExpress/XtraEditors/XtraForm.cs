@@ -21,6 +21,9 @@ namespace DevExpress.XtraEditors
 
         public UserLookAndFeel LookAndFeel { get; }
 
+        /// <summary>The effect around the form's border (plain forms draw none).</summary>
+        public FormBorderEffect FormBorderEffect { get; set; }
+
         bool ISupportLookAndFeel.IgnoreChildren => false;
 
         /// <summary>Whether the form is drawn with the skin of its look-and-feel.</summary>

@@ -23,6 +23,13 @@ namespace DevExpress.XtraLayout
 
         public OptionsTableLayoutGroup OptionsTableLayoutGroup { get; } = new OptionsTableLayoutGroup();
 
+        public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
+
+        /// <summary>The designer's size of the group; the control sizes its root group itself.</summary>
+        public Size Size { get; set; }
+
+        internal System.Collections.Generic.IReadOnlyList<LayoutControlItem> Items => _items;
+
         /// <summary>
         /// The layout control that shows this group, or null for a group on its own.
         /// </summary>

@@ -4,7 +4,24 @@ namespace DevExpress.Utils.Menu
     /// <summary>A menu item with a check mark that choosing it toggles.</summary>
     public class DXMenuCheckItem : DXMenuItem
     {
-        public bool Checked { get; set; }
+        public event System.EventHandler CheckedChanged;
+
+        public bool Checked
+        {
+            get => _checked;
+            set
+            {
+                if (_checked == value)
+                {
+                    return;
+                }
+
+                _checked = value;
+                CheckedChanged?.Invoke(this, System.EventArgs.Empty);
+            }
+        }
+
+        private bool _checked;
 
         protected override void OnClick()
         {

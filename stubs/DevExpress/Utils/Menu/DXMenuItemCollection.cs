@@ -6,5 +6,7 @@ namespace DevExpress.Utils.Menu
     /// <summary>The items of a menu, in display order.</summary>
     public class DXMenuItemCollection : Collection<DXMenuItem>
     {
+        /// <summary>The first item with the caption, or null.</summary>
+        public DXMenuItem this[string caption] => System.Linq.Enumerable.FirstOrDefault(this, i => i.Caption == caption);
     }
 }

@@ -10,5 +10,20 @@ namespace DevExpress.XtraEditors.Controls
         }
 
         internal ButtonPredefines Kind { get; }
+
+        /// <summary>A hidden button takes no room and cannot be pressed.</summary>
+        public bool Visible
+        {
+            get => _visible;
+            set
+            {
+                _visible = value;
+                Changed?.Invoke(this, System.EventArgs.Empty);
+            }
+        }
+
+        internal event System.EventHandler Changed;
+
+        private bool _visible = true;
     }
 }

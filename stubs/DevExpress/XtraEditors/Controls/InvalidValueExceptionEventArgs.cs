@@ -15,5 +15,8 @@ namespace DevExpress.XtraEditors.Controls
         public Exception Exception { get; }
 
         public string ErrorText { get; set; }
+
+        /// <summary>What is done with the value: by default a message is shown.</summary>
+        public ExceptionMode ExceptionMode { get; set; } = ExceptionMode.DisplayError;
     }
 }

@@ -33,6 +33,11 @@ namespace DevExpress.XtraEditors.Mask
 
         public AutoCompleteType AutoComplete { get => _autoComplete; set => Set(ref _autoComplete, value); }
 
+        /// <summary>The culture whose separators and currency the mask is written in; null is the current culture.</summary>
+        public System.Globalization.CultureInfo Culture { get => _culture; set => Set(ref _culture, value); }
+
+        private System.Globalization.CultureInfo _culture;
+
         internal void Assign(MaskProperties source)
         {
             _maskType = source._maskType;
@@ -41,6 +46,7 @@ namespace DevExpress.XtraEditors.Mask
             _showPlaceHolders = source._showPlaceHolders;
             _ignoreMaskBlank = source._ignoreMaskBlank;
             _autoComplete = source._autoComplete;
+            _culture = source._culture;
             Changed?.Invoke(this, EventArgs.Empty);
         }
 

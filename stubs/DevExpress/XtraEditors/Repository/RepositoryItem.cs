@@ -1,6 +1,8 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System;
 using System.ComponentModel;
+using System.Linq;
+using DevExpress.XtraEditors.Registrator;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -64,6 +66,73 @@ namespace DevExpress.XtraEditors.Repository
 
         public BorderStyles BorderStyle { get => _borderStyle; set => Set(ref _borderStyle, value, nameof(BorderStyle)); }
 
+        /// <summary>Raised when an editor made from these settings changes its value.</summary>
+        public event EventHandler EditValueChanged;
+
+        /// <summary>Raised when an editor made from these settings is clicked.</summary>
+        public event EventHandler Click;
+
+        public event System.Windows.Forms.KeyEventHandler KeyDown;
+
+        public event System.Windows.Forms.KeyEventHandler KeyUp;
+
+        /// <summary>
+        /// Makes an editor of the kind these settings are for (the editor registered under
+        /// EditorTypeName, or the suite's editor of that name) and gives it these settings.
+        /// </summary>
+        public virtual BaseEdit CreateEditor()
+        {
+            var type = EditorRegistrationInfo.Default.Editors.FirstOrDefault(e => e.Name == EditorTypeName)?.EditorType
+                       ?? typeof(BaseEdit).Assembly.GetType("DevExpress.XtraEditors." + EditorTypeName)
+                       ?? typeof(TextEdit);
+            var editor = (BaseEdit)Activator.CreateInstance(type);
+            editor.Properties.Assign(this);
+            return editor;
+        }
+
+        /// <summary>Takes the settings (and the event handlers) of other settings of the same kind.</summary>
+        public virtual void Assign(RepositoryItem item)
+        {
+            if (item == null || item == this)
+            {
+                return;
+            }
+
+            BeginUpdate();
+            try
+            {
+                Name = item.Name;
+                ReadOnly = item.ReadOnly;
+                Enabled = item.Enabled;
+                AutoHeight = item.AutoHeight;
+                BorderStyle = item.BorderStyle;
+                Appearance.Assign(item.Appearance);
+                AppearanceDisabled.Assign(item.AppearanceDisabled);
+                AppearanceFocused.Assign(item.AppearanceFocused);
+                AppearanceReadOnly.Assign(item.AppearanceReadOnly);
+                DisplayFormat.FormatType = item.DisplayFormat.FormatType;
+                DisplayFormat.FormatString = item.DisplayFormat.FormatString;
+                EditFormat.FormatType = item.EditFormat.FormatType;
+                EditFormat.FormatString = item.EditFormat.FormatString;
+                EditValueChanged = item.EditValueChanged;
+                Click = item.Click;
+                KeyDown = item.KeyDown;
+                KeyUp = item.KeyUp;
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        internal void RaiseEditValueChanged(BaseEdit editor) => EditValueChanged?.Invoke(editor, EventArgs.Empty);
+
+        internal void RaiseClick(BaseEdit editor, EventArgs e) => Click?.Invoke(editor, e);
+
+        internal void RaiseKeyDown(BaseEdit editor, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(editor, e);
+
+        internal void RaiseKeyUp(BaseEdit editor, System.Windows.Forms.KeyEventArgs e) => KeyUp?.Invoke(editor, e);
+
         public virtual BaseEditViewInfo CreateViewInfo()
         {
             return new BaseEditViewInfo(this);
@@ -120,6 +189,12 @@ namespace DevExpress.XtraEditors.Repository
 
             field = value;
             OnPropertiesChanged(propertyName);
+        }
+
+        /// <summary>Tells the owning editor that its settings changed.</summary>
+        protected void OnPropertiesChanged()
+        {
+            OnPropertiesChanged(string.Empty);
         }
 
         /// <summary>Tells the owning editor that the named setting changed.</summary>

@@ -10,5 +10,24 @@ namespace DevExpress.XtraEditors.Repository
 
         /// <summary>The editor takes the width its caption needs.</summary>
         public bool AutoWidth { get => _autoWidth; set => Set(ref _autoWidth, value, nameof(AutoWidth)); }
+
+        public override ViewInfo.BaseEditViewInfo CreateViewInfo()
+        {
+            return new ViewInfo.CheckEditViewInfo(this);
+        }
+
+        public override Drawing.BaseEditPainter CreatePainter()
+        {
+            return new Drawing.CheckEditPainter();
+        }
+
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemCheckEdit source)
+            {
+                AutoWidth = source.AutoWidth;
+            }
+        }
     }
 }

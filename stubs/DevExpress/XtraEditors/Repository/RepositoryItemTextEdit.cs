@@ -33,6 +33,19 @@ namespace DevExpress.XtraEditors.Repository
         public DefaultBoolean AllowNullInput { get => _allowNullInput; set => Set(ref _allowNullInput, value, nameof(AllowNullInput)); }
 
         /// <summary>With a mask that is also the display format, the mask formats the shown value.</summary>
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemTextEdit source && source != this)
+            {
+                MaxLength = source.MaxLength;
+                CharacterCasing = source.CharacterCasing;
+                PasswordChar = source.PasswordChar;
+                AllowNullInput = source.AllowNullInput;
+                Mask.Assign(source.Mask);
+            }
+        }
+
         internal override string GetDisplayText(object value)
         {
             if (Mask.UseMaskAsDisplayFormat && Mask.MaskType != MaskType.None)

@@ -14,6 +14,9 @@ namespace DevExpress.XtraEditors.ViewInfo
 
         public RepositoryItem Item { get; }
 
+        /// <summary>The look the editor's value is drawn with by default: its settings' appearance.</summary>
+        public Utils.AppearanceObject DefaultAppearance => Item.Appearance;
+
         public object EditValue { get; set; }
 
         public Rectangle Bounds { get; set; }

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Controls;
 using DevExpress.XtraGrid.Views.Base;
 
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
     public class ExtBandedGridFindControl : FindControl,
                                                    StyleBehaviors.States.IControlState, StyleBehaviors.IFindControl

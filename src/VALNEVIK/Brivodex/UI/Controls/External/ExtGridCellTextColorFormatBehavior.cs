@@ -2,7 +2,7 @@ using System.Drawing;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
     public abstract class ExtGridCellTextColorFormatBehavior : ExtControlBehavior<ExtGridView>,
                                                                IStyleFormatConditionBehavior

@@ -22,24 +22,17 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraGrid.Views.Layout;
-using VALNEVIK.Brivodex.IAPI.Interface.UIMainInterface;
-using VALNEVIK.Brivodex.UI.API.Base;
-using VALNEVIK.Brivodex.UI.API.Enums;
-using VALNEVIK.Brivodex.UI.API.Validation;
-using VALNEVIK.Brivodex.UI.API.Validation.ValidationMessages;
-using VALNEVIK.Brivodex.UI.API.Validation.ValidationRules;
-using VALNEVIK.Brivodex.UI.Controls.External.ExtGridViewClipboard;
-using VALNEVIK.Brivodex.UI.Controls.External.ExtGridViewClipboard.Model.Objects;
-using VALNEVIK.Brivodex.UI.Controls.Standard;
-using VALNEVIK.Brivodex.UI.Framework.DataObject.Searching;
-using VALNEVIK.Brivodex.VersionIndependent.Utilities.Logging;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Controls.External.ExtGridViewClipboard;
+using VALNEVIK.Huxley.UI.Controls.Standard;
+using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
 	public partial class ExtGridView : GridView
 	{
-		private static readonly ILogger _logger = LoggingService.GetInstance().GetLogger();
+		private static readonly ILogger _logger = LogManager.GetCurrentClassLogger();
 
 		private string _checkColumnName = "colCheck_ExtGridView";
 
@@ -601,9 +594,8 @@ namespace VALNEVIK.Brivodex.UI.Controls.External
 				gridMenu.Opening += contextMenu_Opening;
 			}
 
-			// The clipboard item was already refreshed at the top of this method, so that step is
-			// skipped here.
-			RefreshContextMenu(refreshCopyToClipBoard: false);
+			// The new items start as not all checked: Select All shows and Deselect All is hidden.
+			RefreshContextMenu(isChecked: false);
 		}
 
 		private bool _disableLayoutPersistence;
@@ -670,14 +662,9 @@ namespace VALNEVIK.Brivodex.UI.Controls.External
 
 		#region Constructors
 
-		/// <summary>
-		/// The constructor chain with null runs first, so the behavior object is created after all
-		/// the base setup and event wiring.
-		/// </summary>
 		public ExtGridView()
 			: this(null)
 		{
-			_extGridViewBehaviorClass = new ExtGridViewBehavior();
 		}
 
 
@@ -780,7 +767,7 @@ namespace VALNEVIK.Brivodex.UI.Controls.External
 		[DefaultValue("")]
 		public string CustomisationFormCaption;
 
-		private readonly ExtGridViewBehavior _extGridViewBehaviorClass;
+		private readonly ExtGridViewBehavior _extGridViewBehaviorClass = new ExtGridViewBehavior();
 
 		#endregion
 

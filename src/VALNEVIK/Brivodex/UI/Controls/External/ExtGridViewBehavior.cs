@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using VALNEVIK.Brivodex.UI.Framework;
+using VALNEVIK.Huxley.UI.Framework;
 
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
     public class ExtGridViewBehavior
     {

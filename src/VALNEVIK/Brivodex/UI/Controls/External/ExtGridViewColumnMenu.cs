@@ -7,7 +7,7 @@ using DevExpress.XtraGrid.Localization;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Grid;
 
-namespace VALNEVIK.Brivodex.UI.Controls.External
+namespace VALNEVIK.Huxley.UI.Controls.External
 {
     public partial class ExtGridViewColumnMenu : GridViewColumnMenu
     {

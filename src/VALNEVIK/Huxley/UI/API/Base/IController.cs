@@ -6,5 +6,8 @@ namespace VALNEVIK.Huxley.UI.API.Base
     public interface IController
     {
         IUIProductProfile ProductProfile { get; }
+
+        /// <summary>The context the view runs in: its saved layouts and its validation state.</summary>
+        IUIContext Context { get; }
     }
 }

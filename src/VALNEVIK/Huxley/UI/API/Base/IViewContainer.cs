@@ -15,5 +15,8 @@ namespace VALNEVIK.Huxley.UI.API.Base
         void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error);
 
         void ClearBlinky(Control control);
+
+        /// <summary>Asks the host to act on the view's data, e.g. to load a list again.</summary>
+        void InvokeUIRefresh(UINotificationArgs args);
     }
 }

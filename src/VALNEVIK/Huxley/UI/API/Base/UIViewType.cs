@@ -7,6 +7,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     {
         Unknown,
         Invalid,
-        Unspecified
+        Unspecified,
+        List
     }
 }

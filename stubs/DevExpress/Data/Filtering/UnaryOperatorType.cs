@@ -1,0 +1,9 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+namespace DevExpress.Data.Filtering
+{
+    public enum UnaryOperatorType
+    {
+        Not,
+        IsNull
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public enum RowVisibleState
+    {
+        Hidden,
+        Visible,
+        Partially
+    }
+}
