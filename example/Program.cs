@@ -228,6 +228,7 @@ namespace Huxley.UI.Controls.Example
             custom.Controls.Add(new CustomPage { Dock = DockStyle.Fill });
             var tabs = new TabControl { Dock = DockStyle.Fill };
             tabs.TabPages.AddRange(new[] { standard, suite, custom });
+            AddGridPage(tabs);
 
             Controls.Add(tabs);
             Controls.Add(toolStrip);
@@ -307,7 +308,10 @@ namespace Huxley.UI.Controls.Example
             RefreshList(args);
         }
 
-        /// <summary>Loads a list of the grid page again, which comes in with the grid.</summary>
+        /// <summary>Adds the grid page, which comes in with the grid.</summary>
+        partial void AddGridPage(TabControl tabs);
+
+        /// <summary>Loads a list of the grid page again.</summary>
         partial void RefreshList(UINotificationArgs args);
 
         /// <summary>Adds the rule-driven editors and buttons, which come in with the skin framework and the grid.</summary>

@@ -221,7 +221,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 infos.AddRange(groupingRestoreList.Select(info => new GridColumnSortInfo(info.Column, info.SortOrder)));
                 // The saved grouped columns are put back with their own sort orders, in the order
                 // they had before ClearGrouping.
-                SortInfo.ClearAndAddRange(infos.ToArray(), groupedColumns.Count);
+                SortInfo.ClearAndAddRange(infos.ToArray(), groupedColumnCount);
             }
 
             OptionsSelection.MultiSelect = hasMultiselect;

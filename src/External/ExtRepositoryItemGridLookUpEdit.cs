@@ -9,6 +9,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     public class ExtRepositoryItemGridLookUpEdit : RepositoryItemGridLookUpEdit, ISupportLookAndFeel
     {
         public bool TurnOnNewSkin { get; set; }
+
+        public override string EditorTypeName => nameof(ExtGridLookUpEdit);
         
         public bool IgnoreChildren => true;
         

@@ -25,7 +25,7 @@ namespace DevExpress.XtraEditors
 
         public BaseEdit()
         {
-            _properties = CreateRepositoryItem();
+            _properties = CreateRegisteredRepositoryItem() ?? CreateRepositoryItem();
             _properties.SetOwnerEdit(this);
             BackColor = SystemColors.Window;
             ForeColor = SystemColors.WindowText;
@@ -50,7 +50,7 @@ namespace DevExpress.XtraEditors
         public RepositoryItem Properties => _properties;
 
         /// <summary>The name the editor is registered under (its settings' EditorTypeName).</summary>
-        public virtual string EditorTypeName => _properties.EditorTypeName;
+        public virtual string EditorTypeName => _properties?.EditorTypeName ?? string.Empty;
 
         public virtual object EditValue
         {
@@ -125,6 +125,14 @@ namespace DevExpress.XtraEditors
         protected virtual RepositoryItem CreateRepositoryItem()
         {
             return new RepositoryItem();
+        }
+
+        /// <summary>The settings registered for the editor's name (an editor registered under its own name), or null.</summary>
+        private RepositoryItem CreateRegisteredRepositoryItem()
+        {
+            var name = EditorTypeName;
+            var info = string.IsNullOrEmpty(name) ? null : System.Linq.Enumerable.FirstOrDefault(Registrator.EditorRegistrationInfo.Default.Editors, e => e.Name == name);
+            return info?.PropertiesType == null ? null : (RepositoryItem)Activator.CreateInstance(info.PropertiesType);
         }
 
         protected virtual void OnEditValueChanging(ChangingEventArgs e)

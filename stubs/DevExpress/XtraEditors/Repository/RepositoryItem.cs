@@ -78,12 +78,14 @@ namespace DevExpress.XtraEditors.Repository
 
         /// <summary>
         /// Makes an editor of the kind these settings are for (the editor registered under
-        /// EditorTypeName, or the suite's editor of that name) and gives it these settings.
+        /// EditorTypeName, else the editor of that name in the suite or in the assembly of these
+        /// settings) and gives it these settings.
         /// </summary>
         public virtual BaseEdit CreateEditor()
         {
             var type = EditorRegistrationInfo.Default.Editors.FirstOrDefault(e => e.Name == EditorTypeName)?.EditorType
                        ?? typeof(BaseEdit).Assembly.GetType("DevExpress.XtraEditors." + EditorTypeName)
+                       ?? GetType().Assembly.GetTypes().FirstOrDefault(t => t.Name == EditorTypeName && typeof(BaseEdit).IsAssignableFrom(t))
                        ?? typeof(TextEdit);
             var editor = (BaseEdit)Activator.CreateInstance(type);
             editor.Properties.Assign(this);

@@ -23,10 +23,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
         /// <summary>
         /// Builds the rows again: filters the data source's rows, sorts them, groups them, and
-        /// lists the rows to show; keeps the focused row and raises RowCountChanged when the
-        /// number of shown rows changed.
+        /// lists the rows to show; keeps the focused row (or, for a new data source, focuses the
+        /// first row) and raises RowCountChanged when the number of shown rows changed.
         /// </summary>
-        internal void RefreshRows()
+        internal void RefreshRows(bool newDataSource = false)
         {
             if (_refreshLocks > 0)
             {
@@ -102,6 +102,14 @@ namespace DevExpress.XtraGrid.Views.Base
             }
 
             _selectedSourceRows.RemoveWhere(s => s >= count);
+            _selectedGroups.RemoveWhere(k => _groups.All(g => g.Key != k));
+            if (newDataSource)
+            {
+                focusedSource = -1;
+                focusedGroup = null;
+                focusedVisibleIndex = 0;
+            }
+
             RestoreFocus(focusedSource, focusedGroup, focusedVisibleIndex);
             LayoutChanged();
             EndSynchronizationCore();
@@ -171,8 +179,12 @@ namespace DevExpress.XtraGrid.Views.Base
             return IsDataRow(rowHandle) ? _groups.LastOrDefault(g => g.Children.Count == 0 && rowHandle >= g.FirstDataRow && rowHandle < g.FirstDataRow + g.DataRowCount)?.Handle ?? InvalidRowHandle : InvalidRowHandle;
         }
 
-        /// <summary>Moves the focus; raises FocusedRowChanged through RaiseFocusedRowChanged when it moved.</summary>
-        internal void SetFocusedRowHandle(int value, bool closeEditor)
+        /// <summary>
+        /// Moves the focus; raises FocusedRowChanged through RaiseFocusedRowChanged when it
+        /// moved. With multi-selection the newly focused row becomes the selection, unless the
+        /// caller selects itself.
+        /// </summary>
+        internal void SetFocusedRowHandle(int value, bool closeEditor, bool select)
         {
             if (!IsValidRowHandle(value) && value != InvalidRowHandle)
             {
@@ -188,6 +200,11 @@ namespace DevExpress.XtraGrid.Views.Base
 
             if (_focusedRowHandle == value)
             {
+                if (select && OptionsSelection.MultiSelect && IsValidRowHandle(value))
+                {
+                    SelectOnly(value);
+                }
+
                 return;
             }
 
@@ -199,6 +216,11 @@ namespace DevExpress.XtraGrid.Views.Base
             var previous = _focusedRowHandle;
             _focusedRowHandle = value;
             _columnErrors.Clear();
+            if (select && OptionsSelection.MultiSelect)
+            {
+                SelectOnly(value);
+            }
+
             if (IsDataRow(value) || IsGroupRow(value))
             {
                 ExpandParents(value);
@@ -206,6 +228,15 @@ namespace DevExpress.XtraGrid.Views.Base
 
             RaiseFocusedRowChanged(previous, value);
             OnFocusedCellChanged();
+        }
+
+        /// <summary>Makes the row the whole selection.</summary>
+        private void SelectOnly(int rowHandle)
+        {
+            _selectedSourceRows.Clear();
+            _selectedGroups.Clear();
+            SetSelected(rowHandle, true);
+            InvalidateView();
         }
 
         private void RestoreFocus(int focusedSource, string focusedGroup, int focusedVisibleIndex)

@@ -48,7 +48,12 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             _dataController = new DataController(() => RowCount);
             _dataController.ListChanged += (s, e) => OnDataController_ListChanged(s, e);
-            _dataController.DataSourceChanged += (s, e) => OnDataController_DataSourceChanged(s, e);
+            _dataController.DataSourceChanged += (s, e) =>
+            {
+                PopulateColumnsIfEmpty();
+                RefreshRows(true);
+                OnDataController_DataSourceChanged(s, e);
+            };
             _dataController.FilterChanged += (s, e) => RefreshRows();
             SortInfo = new GridColumnSortInfoCollection(this);
             OptionsBehavior.Changed += (s, e) => LayoutChanged();
@@ -126,7 +131,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public int FocusedRowHandle
         {
             get => _focusedRowHandle;
-            set => SetFocusedRowHandle(value, true);
+            set => SetFocusedRowHandle(value, true, true);
         }
 
         public GridColumn FocusedColumn
@@ -156,6 +161,9 @@ namespace DevExpress.XtraGrid.Views.Base
         protected FindControl FindPanel => _findPanel;
 
         internal FindControl FindPanelCore => _findPanel;
+
+        /// <summary>The user closed the find panel (it shows again when asked for).</summary>
+        internal bool FindPanelHidden { get; set; }
 
         public string FindFilterText => _findFilterText;
 
@@ -534,11 +542,9 @@ namespace DevExpress.XtraGrid.Views.Base
             RefreshRows();
         }
 
-        /// <summary>Called when the view got another data source: takes its fields and rows.</summary>
+        /// <summary>Called when the view got another data source, once its rows are taken (the first focused): raises DataSourceChanged.</summary>
         protected virtual void OnDataController_DataSourceChanged(object sender, EventArgs e)
         {
-            PopulateColumnsIfEmpty();
-            RefreshRows();
             DataSourceChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -834,22 +840,24 @@ namespace DevExpress.XtraGrid.Views.Base
 
         internal void ShowFindPanelCore()
         {
+            EnsureFindPanel();
+            LayoutChanged();
+        }
+
+        /// <summary>Makes the find panel through CreateFindPanel the first time the view shows it.</summary>
+        internal FindControl EnsureFindPanel()
+        {
             if (_findPanel == null)
             {
                 _findPanel = CreateFindPanel(null);
                 _findPanel.SetFindText(_findFilterText);
             }
 
-            LayoutChanged();
+            return _findPanel;
         }
 
         private void OnFindOptionsChanged()
         {
-            if (OptionsFind.AlwaysVisible && GridControl != null)
-            {
-                ShowFindPanelCore();
-            }
-
             LayoutChanged();
         }
 

@@ -263,6 +263,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void ShowFindPanel()
         {
+            FindPanelHidden = false;
             ShowFindPanelCore();
             FindPanelCore?.FocusFindEdit();
         }
@@ -274,7 +275,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             }
 
-            ViewInfo.FindPanelHidden = true;
+            FindPanelHidden = true;
             ApplyFindFilter(null);
             LayoutChanged();
         }
@@ -457,15 +458,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
 
             base.LayoutChanged();
-        }
-
-        protected override void OnGridControlChanged(GridControl prevControl)
-        {
-            base.OnGridControlChanged(prevControl);
-            if (GridControl != null && OptionsFind.AlwaysVisible)
-            {
-                ShowFindPanelCore();
-            }
         }
 
         protected override void Dispose(bool disposing)

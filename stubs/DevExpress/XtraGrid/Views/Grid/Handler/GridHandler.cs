@@ -393,7 +393,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
                 _selectionAnchor = rowHandle;
             }
 
-            View.FocusedRowHandle = rowHandle;
+            View.SetFocusedRowHandle(rowHandle, true, !multi);
             if (column != null && column.OptionsColumn.AllowFocus)
             {
                 View.FocusedColumn = column;

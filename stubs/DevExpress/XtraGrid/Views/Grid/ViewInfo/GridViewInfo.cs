@@ -61,8 +61,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
         internal GridFilterPanelInfoArgs FilterPanelInfo { get; private set; }
 
-        internal bool FindPanelHidden { get; set; }
-
         /// <summary>The rows that would fit the rows' area (the page the view scrolls by).</summary>
         internal int RowsPerPage { get; private set; } = 1;
 
@@ -89,8 +87,8 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
             var top = bounds.Top;
             var bottom = bounds.Bottom;
 
-            var findPanel = View.FindPanelCore;
-            if (findPanel != null && (View.OptionsFind.AlwaysVisible || !FindPanelHidden))
+            var findPanel = View.OptionsFind.AlwaysVisible ? View.EnsureFindPanel() : View.FindPanelCore;
+            if (findPanel != null && (View.OptionsFind.AlwaysVisible || !View.FindPanelHidden))
             {
                 var height = findPanel.Height;
                 rects.FindPanel = new Rectangle(bounds.Left, top, bounds.Width, height);

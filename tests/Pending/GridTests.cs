@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.Controls.External;
+using Xunit;
+
+namespace VALNEVIK.Huxley.UI.Controls.Tests
+{
+    /// <summary>An invoice row of a grid; it raises {Property}Changed as Mono's bindings need.</summary>
+    public class Invoice : IUICheckable, INotifyPropertyChanged
+    {
+        private string _customer;
+        private decimal _amount;
+        private bool _checked;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public event EventHandler CustomerChanged;
+
+        public event EventHandler AmountChanged;
+
+        public int Number { get; set; }
+
+        public string Customer { get => _customer; set => Set(ref _customer, value, CustomerChanged); }
+
+        public decimal Amount { get => _amount; set => Set(ref _amount, value, AmountChanged); }
+
+        public bool Checked { get => _checked; set => Set(ref _checked, value, null); }
+
+        public bool ReadOnly { get; set; }
+
+        private void Set<T>(ref T field, T value, EventHandler changed, [CallerMemberName] string name = null)
+        {
+            field = value;
+            changed?.Invoke(this, EventArgs.Empty);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+    }
+
+    /// <summary>The host of a grid: a form that is the grid's view container and hears its refresh requests.</summary>
+    internal class GridWindow : Form, IViewContainer
+    {
+        public readonly List<UINotificationArgs> Refreshes = new List<UINotificationArgs>();
+
+        public IController Controller => null;
+
+        public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
+        {
+        }
+
+        public void ClearBlinky(Control control)
+        {
+        }
+
+        public void InvokeUIRefresh(UINotificationArgs args)
+        {
+            Refreshes.Add(args);
+        }
+    }
+
+    public class GridTests
+    {
+        private static BindingList<Invoice> Invoices()
+        {
+            return new BindingList<Invoice>
+            {
+                new Invoice { Number = 1, Customer = "Acme", Amount = 120.5m },
+                new Invoice { Number = 2, Customer = "Bolt & Co", Amount = 80m },
+                new Invoice { Number = 3, Customer = "Crane", Amount = 310m }
+            };
+        }
+
+        /// <summary>An ExtGridControl with an ExtGridView over the list, set up as a designer would and shown.</summary>
+        private static ExtGridView Grid(object list, Action<ExtGridView> setUp = null, GridWindow window = null)
+        {
+            window = window ?? new GridWindow { Size = new Size(640, 400) };
+            var grid = new ExtGridControl { Bounds = new Rectangle(10, 10, 600, 300) };
+            var view = new ExtGridView();
+            ((ISupportInitialize)grid).BeginInit();
+            view.BeginInit();
+            grid.MainView = view;
+            foreach (var field in new[] { "Number", "Customer", "Amount" })
+            {
+                var column = new ExtGridColumn { FieldName = field, Caption = field, Name = "col" + field };
+                view.Columns.Add(column);
+                column.Visible = true;
+            }
+
+            setUp?.Invoke(view);
+            view.EndInit();
+            ((ISupportInitialize)grid).EndInit();
+            grid.DataSource = list;
+            window.Controls.Add(grid);
+            window.Show();
+            Application.DoEvents();
+            return view;
+        }
+
+        private const int WmLButtonDown = 0x0201;
+        private const int WmLButtonUp = 0x0202;
+        private const int WmLButtonDblClk = 0x0203;
+        private const int WmKeyDown = 0x0100;
+        private const int WmKeyUp = 0x0101;
+        private static readonly System.Reflection.MethodInfo WndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        private static readonly System.Reflection.MethodInfo ProcessCmdKey = typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+        private static Rectangle CellBounds(ExtGridView view, int rowHandle, string field)
+        {
+            var info = (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo();
+            return info.GetGridCellInfo(rowHandle, view.Columns.First(c => c.FieldName == field)).Bounds;
+        }
+
+        /// <summary>Clicks (or double-clicks) a point of the grid: the pointer goes there and the button messages follow.</summary>
+        private static void ClickAt(Control grid, Point point, bool doubleClick = false)
+        {
+            Cursor.Position = grid.PointToScreen(point);
+            var position = (IntPtr)((point.Y << 16) | (point.X & 0xFFFF));
+            Send(grid, WmLButtonDown, 1, position);
+            Send(grid, WmLButtonUp, 0, position);
+            if (doubleClick)
+            {
+                Send(grid, WmLButtonDblClk, 1, position);
+                Send(grid, WmLButtonUp, 0, position);
+            }
+
+            Application.DoEvents();
+        }
+
+        private static void ClickCell(ExtGridView view, int rowHandle, string field, bool doubleClick = false)
+        {
+            var bounds = CellBounds(view, rowHandle, field);
+            ClickAt(view.GridControl, new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2), doubleClick);
+        }
+
+        /// <summary>A key as the keyboard gives it: first to the command keys of the control and its parents, then to the control.</summary>
+        private static void Press(Control control, Keys key)
+        {
+            var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)key, IntPtr.Zero);
+            if (!control.PreProcessMessage(ref message))
+            {
+                Send(control, WmKeyDown, (int)key, IntPtr.Zero);
+            }
+
+            Send(control, WmKeyUp, (int)key, IntPtr.Zero);
+            Application.DoEvents();
+        }
+
+        /// <summary>A key with modifiers, handed to the control's command keys as the keyboard would.</summary>
+        private static bool Command(Control control, Keys keyData)
+        {
+            var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)(keyData & Keys.KeyCode), IntPtr.Zero);
+            return (bool)ProcessCmdKey.Invoke(control, new object[] { message, keyData });
+        }
+
+        private static void Send(Control control, int message, int wParam, IntPtr lParam)
+        {
+            WndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)wParam, lParam) });
+        }
+
+        private static void Close(ExtGridView view)
+        {
+            view.GridControl.FindForm()?.Close();
+        }
+
+        [Fact]
+        public void Grid_shows_the_list_and_gives_and_takes_the_selected_item()
+        {
+            var list = Invoices();
+            var view = Grid(list, v => v.OptionsSelection.MultiSelect = true);
+            var grid = (ExtGridControl)view.GridControl;
+            var bound = new Holder();
+            grid.DataBindings.Add(nameof(grid.SelectedItem), bound, nameof(Holder.Item), false, DataSourceUpdateMode.OnPropertyChanged);
+
+            Assert.Equal(3, view.RowCount);
+            Assert.Equal("Bolt & Co", view.GetRowCellDisplayText(1, view.Columns.ColumnByFieldName("Customer")));
+            grid.SetSelectedItem(list[2]);
+            Assert.Same(list[2], grid.GetSelectedItem<Invoice>());
+            Assert.Same(list[2], bound.Item);
+            view.SelectRow(0);
+            Assert.Equal(new[] { list[0], list[2] }, grid.GetSelectedItems<Invoice>());
+
+            var reloaded = new BindingList<Invoice>(new[] { list[1], list[2], list[0] });
+            grid.RefreshDataSource(reloaded);
+            Assert.Same(list[2], grid.GetSelectedItem<Invoice>());
+
+            grid.ApplyFilterText("co");
+            Assert.Equal(new[] { list[1] }, grid.GetFilteredDataSource<Invoice>());
+            grid.ApplyFilterText("");
+            Assert.Equal(reloaded, grid.GetFilteredDataSource<Invoice>());
+            Close(view);
+        }
+
+        [Fact]
+        public void Check_column_header_menu_and_edit_menu_tick_every_editable_row()
+        {
+            var list = Invoices();
+            list[1].ReadOnly = true;
+            var window = new GridWindow { Size = new Size(640, 400), ContextMenuStrip = new Standard.StaContextMenuStrip() };
+            var edit = new ToolStripMenuItem("Edit") { Name = "editMenuStrip" };
+            edit.DropDownItems.Add(new ToolStripMenuItem("Select All") { Name = "selectDropItem" });
+            window.MainMenuStrip = new MenuStrip();
+            window.MainMenuStrip.Items.Add(edit);
+            window.Controls.Add(window.MainMenuStrip);
+            var changes = new List<CheckedChangedArgs>();
+            var view = Grid(list, v =>
+            {
+                v.HasCheckableColumn = true;
+                v.CheckColumnCheckedChanged += (s, e) => changes.Add(e);
+            }, window);
+
+            var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
+            ClickAt(view.GridControl, new Point(CellBounds(view, 0, "CheckMarkSelection").Left + 11, header.Top + header.Height / 2));
+            Assert.Equal(new[] { true, false, true }, list.Select(i => i.Checked));
+            Assert.Equal(new[] { list[0], list[2] }, view.GetCheckedRows<Invoice>());
+            Assert.True(changes.Last().IsAllRows && changes.Last().IsChecked);
+
+            var menu = view.GridControl.ContextMenuStrip;
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Deselect All").PerformClick();
+            Assert.Empty(view.GetCheckedRows<Invoice>());
+
+            Assert.True(Command(window, Keys.Control | Keys.A));
+            Assert.Equal(new[] { true, false, true }, list.Select(i => i.Checked));
+            Assert.Equal("Deselect All", edit.DropDownItems.Cast<ToolStripItem>().First(i => i.Available).Text);
+
+            ClickCell(view, 2, "CheckMarkSelection");
+            Assert.False(list[2].Checked);
+            Assert.Same(list[2], changes.Last().Row);
+            ClickCell(view, 1, "CheckMarkSelection");
+            Assert.False(list[1].Checked);
+            window.Close();
+        }
+
+        [Fact]
+        public void Checked_rows_are_only_asked_of_a_grid_with_a_check_column()
+        {
+            var view = Grid(Invoices());
+
+            var error = Assert.Throws<InvalidOperationException>(() => view.GetCheckedRows<Invoice>());
+            Assert.Equal("Grid does not have a checkable column", error.Message);
+            Close(view);
+        }
+
+        [Fact]
+        public void Drill_down_and_delete_columns_raise_their_events_with_the_row_unless_hidden()
+        {
+            var list = Invoices();
+            var drilled = new List<object>();
+            var deleted = new List<object>();
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.HasDeleteColumn = true;
+                v.DeleteColumnIndex = -1;
+                v.InvokeDrillDownOnEnterKeyUp = true;
+                v.OptionsBehavior.Editable = false;
+                v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
+                v.DeleteClicked += (s, e) => deleted.Add(e.Row);
+                v.DrillDownState += (s, e) => e.DrillDownState = e.Row == list[2] ? DrillDownState.Hidden : e.Row == list[1] ? DrillDownState.Disabled : DrillDownState.Enabled;
+                v.DeleteState += (s, e) => e.DrillDownState = e.Row == list[0] ? DeleteState.Hidden : DeleteState.Enabled;
+            });
+
+            ClickCell(view, 0, ExtGridView.DrillDownColumnName);
+            ClickCell(view, 1, "Customer", doubleClick: true);
+            ClickCell(view, 2, ExtGridView.DrillDownColumnName);
+            view.FocusedRowHandle = 0;
+            Press(view.GridControl, Keys.Enter);
+            Assert.Equal(new object[] { list[0], list[1], list[0] }, drilled);
+
+            ClickCell(view, 1, ExtGridView.DeleteColumnName);
+            ClickCell(view, 0, ExtGridView.DeleteColumnName);
+            view.FocusedColumn = view.Columns.ColumnByName(ExtGridView.DeleteColumnName);
+            view.FocusedRowHandle = 2;
+            Press(view.GridControl, Keys.Space);
+            Assert.Equal(new object[] { list[1], list[2] }, deleted);
+
+            var drill = view.Columns.ColumnByName(ExtGridView.DrillDownColumnName);
+            Assert.Same(ExtGridView.EmptyBitmap, view.GetRowCellValue(2, drill));
+            Assert.NotSame(ExtGridView.EmptyBitmap, view.GetRowCellValue(0, drill));
+            Assert.Same(ExtGridView.EmptyBitmap, view.GetRowCellValue(0, view.Columns.ColumnByName(ExtGridView.DeleteColumnName)));
+            Close(view);
+        }
+
+        [Fact]
+        public void Copy_puts_captions_and_rows_without_the_drill_down_column_and_keeps_grouping_and_selection()
+        {
+            var list = Invoices();
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.ShowCopyToClipboardInContext = true;
+                v.OptionsSelection.MultiSelect = true;
+                v.OptionsBehavior.Editable = false;
+            }, window);
+            view.Columns.ColumnByFieldName("Customer").GroupIndex = 0;
+            view.ExpandAllGroups();
+            var acme = view.GetRowHandle(0);
+            view.FocusedRowHandle = acme;
+
+            var menu = view.GridControl.ContextMenuStrip;
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Copy to Clipboard...").PerformClick();
+            var nl = Environment.NewLine;
+            Assert.Equal("Number\tCustomer\tAmount" + nl + "1\tAcme\t120.5" + nl + "2\tBolt & Co\t80" + nl + "3\tCrane\t310" + nl, Clipboard.GetText());
+            Assert.Equal(new[] { "Customer" }, view.GroupedColumns.Select(c => c.FieldName));
+            Assert.Equal(new[] { acme }, view.GetSelectedRows());
+
+            view.ClearGrouping();
+            view.SelectRow(2);
+            view.ClipboardManager.CopyGrid(new[] { (ExtGridColumn)view.DrillDownColumn });
+            Assert.Equal("Number\tCustomer\tAmount" + nl + "1\tAcme\t120.5" + nl + "3\tCrane\t310" + nl, Clipboard.GetText());
+
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Refresh List").PerformClick();
+            Assert.Equal(typeof(Invoice), window.Refreshes.Single().ObjectType);
+            Assert.Equal(UIViewType.List, window.Refreshes.Single().ViewType);
+            Assert.Equal(UIActionTaken.Refresh, window.Refreshes.Single().ActionTaken);
+            window.Close();
+        }
+
+        private class Holder
+        {
+            public event EventHandler ItemChanged;
+
+            private object _item;
+
+            public object Item { get => _item; set { _item = value; ItemChanged?.Invoke(this, EventArgs.Empty); } }
+        }
+    }
+}
