@@ -169,9 +169,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 return base.ProcessCmdKey(ref msg, keyData);
             }
 
-            // HasFlag is true when every flag in the mask is set, so extra modifiers pressed
-            // together with Ctrl+Shift+F still open the find edit.
-            if (keyData.HasFlag(Keys.Shift | Keys.Control | Keys.F) && extGridView.HasFindPanel)
+            // The key code is compared apart from the modifiers (key codes are not flags), so
+            // extra modifiers pressed together with Ctrl+Shift+F still open the find edit.
+            if ((keyData & Keys.KeyCode) == Keys.F && keyData.HasFlag(Keys.Shift | Keys.Control) && extGridView.HasFindPanel)
             {
                 extGridView.FindPanel.FocusFindEdit();
                 return true;

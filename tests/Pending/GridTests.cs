@@ -10,6 +10,7 @@ using DevExpress.XtraGrid.Columns;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Controls.External;
+using VALNEVIK.Huxley.UI.Framework.Skin;
 using Xunit;
 
 namespace VALNEVIK.Huxley.UI.Controls.Tests
@@ -68,7 +69,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
     public class GridTests
     {
-        private static BindingList<Invoice> Invoices()
+        internal static BindingList<Invoice> Invoices()
         {
             return new BindingList<Invoice>
             {
@@ -79,7 +80,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         /// <summary>An ExtGridControl with an ExtGridView over the list, set up as a designer would and shown.</summary>
-        private static ExtGridView Grid(object list, Action<ExtGridView> setUp = null, GridWindow window = null)
+        internal static ExtGridView Grid(object list, Action<ExtGridView> setUp = null, GridWindow window = null)
         {
             window = window ?? new GridWindow { Size = new Size(640, 400) };
             var grid = new ExtGridControl { Bounds = new Rectangle(10, 10, 600, 300) };
@@ -165,7 +166,18 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             WndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)wParam, lParam) });
         }
 
-        private static void Close(ExtGridView view)
+        /// <summary>Runs the message loop until the condition holds or two seconds pass.</summary>
+        private static void Pump(Func<bool> done)
+        {
+            var until = DateTime.Now.AddSeconds(2);
+            while (!done() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        internal static void Close(ExtGridView view)
         {
             view.GridControl.FindForm()?.Close();
         }
@@ -324,6 +336,163 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             window.Close();
         }
 
+        [Fact]
+        public void Find_panel_searches_and_keys_move_through_the_grid_and_out_of_it()
+        {
+            var list = Invoices();
+            var view = Grid(list, v =>
+            {
+                v.OptionsFind.AlwaysVisible = true;
+                v.ShowFindPanelClearAsIcon = true;
+                v.OptionsBehavior.Editable = false;
+            });
+            var grid = (ExtGridControl)view.GridControl;
+            grid.EnhancedAccessibility = true;
+            var tabs = new List<ExtGridControl.GridControlRelativeTabDirection>();
+            grid.TabAvailable += e =>
+            {
+                tabs.Add(e.Direction);
+                e.Handled = true;
+            };
+            Application.DoEvents();
+
+            var find = view.FindPanel;
+            Assert.True(find.Visible);
+            var caption = (DevExpress.XtraLayout.LayoutControlItem)typeof(DevExpress.XtraGrid.Controls.FindControl)
+                .GetProperty("lciFind", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(find);
+            Assert.Equal("Search:", caption.Text);
+            Assert.True(caption.TextVisible);
+            Assert.Equal(300, find.FindEdit.MaximumSize.Width);
+            Assert.Equal(new Size(20, 20), find.ClearButtonSize);
+
+            Assert.True(Command(grid, Keys.Control | Keys.Shift | Keys.F));
+            Assert.True(find.FindEdit.ContainsFocus);
+            // Typing filters after the find delay (Enter here is the grid's Enter-as-Down).
+            find.FindEdit.Text = "cr";
+            Pump(() => view.RowCount == 1);
+            Assert.Equal(new[] { list[2] }, grid.GetFilteredDataSource<Invoice>());
+            var clear = find.Controls.Find("_btnClearSearch", true).Single();
+            UserInput.Click(clear);
+            Assert.Equal(3, view.RowCount);
+            Assert.False(Command(grid, Keys.Control | Keys.Shift | Keys.G));
+
+            // Enter is taken as Down; the Down itself goes by SendKeys, which Mono does not deliver.
+            grid.Focus();
+            var refreshed = 0;
+            grid.EnterKeyWorksLikeDownArrowRefresh += (s, e) => refreshed++;
+            Assert.True(Command(grid, Keys.Enter));
+            Assert.Equal(1, refreshed);
+
+            view.FocusedRowHandle = 1;
+            Press(grid, Keys.Down);
+            Assert.Equal(2, view.FocusedRowHandle);
+            Press(grid, Keys.Down);
+            view.FocusedRowHandle = 0;
+            Press(grid, Keys.Up);
+            Assert.Equal("Forward Backward", string.Join(" ", tabs));
+            Close(view);
+        }
+
+        /// <summary>Pixels of the colour the empty-grid message is written in, below the column headers.</summary>
+        private static int MessagePixels(ExtGridView view)
+        {
+            var grid = view.GridControl;
+            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                var count = 0;
+                for (var y = grid.Height / 3; y < grid.Height * 2 / 3; y++)
+                {
+                    for (var x = 0; x < grid.Width; x++)
+                    {
+                        count += bitmap.GetPixel(x, y).ToArgb() == SystemColors.ControlDark.ToArgb() ? 1 : 0;
+                    }
+                }
+
+                return count;
+            }
+        }
+
+        [Fact]
+        public void Look_empty_and_loading_text_alternate_rows_row_count_and_filter_panel_label()
+        {
+            var list = new BindingList<Invoice>();
+            var footers = new List<string>();
+            var labels = new List<string>();
+            var rowColours = new Dictionary<int, Color>();
+            var view = Grid(list, v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.OptionsView.ShowFooter = true;
+                v.OptionsView.ShowFilterPanelMode = DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode.ShowAlways;
+                v.Columns[0].SummaryItem.SummaryType = DevExpress.Data.SummaryItemType.Count;
+                v.Columns[0].SummaryItem.DisplayFormat = "{0} Items";
+                v.CustomiseRowCountText = true;
+                v.CustomiseEditFilterButtonLabel = true;
+                v.SetCustomAlternateRowHighlighting();
+            });
+            view.CustomDrawFooterCell += (s, e) => footers.Add(e.Info.DisplayText);
+            view.CustomDrawFilterPanel += (s, e) => labels.Add(((DevExpress.XtraGrid.Drawing.GridFilterPanelInfoArgs)e.Info).CustomizeText);
+            view.RowStyle += (s, e) => rowColours[e.RowHandle] = e.Appearance.BackColor;
+
+            var noRecords = MessagePixels(view);
+            view.StartLoadingData();
+            var loading = MessagePixels(view);
+            Assert.True(noRecords > 0 && loading > 0 && loading != noRecords);
+            view.LoadingDataComplete();
+            Assert.Equal("0 Items", footers.Last());
+            Assert.Equal("Edit", labels.Last());
+
+            list.Add(new Invoice { Number = 1, Customer = "Acme" });
+            MessagePixels(view);
+            Assert.Equal("1 Item", footers.Last());
+            list.Add(new Invoice { Number = 2, Customer = "Bolt" });
+            list.Add(new Invoice { Number = 3, Customer = "Crane" });
+            Assert.Equal(0, MessagePixels(view));
+            Assert.Equal("3 Items", footers.Last());
+            var skin = DevExpress.Skins.GridSkins.GetSkin(view.LookAndFeel);
+            Assert.Equal(skin[DevExpress.Skins.GridSkins.SkinGridEvenRow].Color.BackColor, rowColours[0]);
+            Assert.Equal(skin[DevExpress.Skins.GridSkins.SkinGridOddRow].Color.BackColor, rowColours[1]);
+            Assert.NotEqual(rowColours[0], rowColours[1]);
+            Close(view);
+        }
+
+        [Fact]
+        public void Look_up_editors_draw_their_border_and_search_every_ordered_column()
+        {
+            var list = Invoices();
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var lookUp = (ExtGridLookUpEdit)new ExtRepositoryItemGridLookUpEdit().CreateEditor();
+            lookUp.Bounds = new Rectangle(10, 10, 200, 24);
+            lookUp.Border = new Custom.Border.Border(2, Color.Red);
+            var search = new ExtSearchLookupEdit { Bounds = new Rectangle(10, 50, 200, 24) };
+            search.Properties.DataSource = list;
+            search.AddOrderedVisibleColumn("Amount", "Total");
+            search.AddOrderedVisibleColumn("Customer", "Client");
+            window.Controls.Add(lookUp);
+            window.Controls.Add(search);
+            window.Show();
+            Application.DoEvents();
+
+            using (var bitmap = new Bitmap(lookUp.Width, lookUp.Height))
+            {
+                lookUp.DrawToBitmap(bitmap, new Rectangle(Point.Empty, lookUp.Size));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(0, lookUp.Height / 2).ToArgb());
+            }
+
+            search.ShowPopup();
+            var view = search.Properties.View;
+            Assert.Equal(new[] { "Total", "Client" }, view.VisibleColumns.Select(c => c.Caption));
+            var popup = (DevExpress.XtraGrid.Editors.SearchEditLookUpPopup)search.PopupForm.Controls[2];
+            // "2" is in Acme's amount (120.5) and in Bolt's number, which is not shown.
+            popup.FindTextBox.Text = "2";
+            Assert.Equal(new[] { list[0] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));
+            popup.FindTextBox.Text = "CO";
+            Assert.Equal(new[] { list[1] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));
+            search.ClosePopup();
+            window.Close();
+        }
+
         private class Holder
         {
             public event EventHandler ItemChanged;
@@ -331,6 +500,47 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             private object _item;
 
             public object Item { get => _item; set { _item = value; ItemChanged?.Invoke(this, EventArgs.Empty); } }
+        }
+    }
+
+    /// <summary>The grid's behaviours, which follow the application's skin.</summary>
+    [Collection("Skin")]
+    public class GridSkinTests : IDisposable
+    {
+        public void Dispose()
+        {
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Standard;
+        }
+
+        [Fact]
+        public void Grid_find_panel_and_look_up_restyle_with_the_skin_and_come_back()
+        {
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var item = new ExtRepositoryItemGridLookUpEdit { TurnOnNewSkin = true };
+            var view = GridTests.Grid(GridTests.Invoices(), v =>
+            {
+                v.OptionsFind.AlwaysVisible = true;
+                v.GridControl.ExternalRepository = new DevExpress.XtraEditors.Repository.PersistentRepository();
+                v.GridControl.ExternalRepository.Items.Add(item);
+            }, window);
+            var grid = (ExtGridControl)view.GridControl;
+            var lookUp = (ExtGridLookUpEdit)item.CreateEditor();
+            window.Controls.Add(lookUp);
+            HuxleyBehaviorFactory.Instance.CreateBehaviorType(window);
+            var findBack = view.FindPanel.BackColor;
+            var rowHeight = view.RowHeight;
+
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.v2;
+            Assert.Equal("v2", grid.LookAndFeel.SkinName);
+            Assert.Equal("v2", view.FindPanel.LookAndFeel.SkinName);
+            Assert.Equal("v2", lookUp.LookAndFeel.SkinName);
+            Assert.Equal(HuxleySkinManager.Instance.SkinPalette.White, view.FindPanel.BackColor);
+            view.RowHeight = 40;
+
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Standard;
+            Assert.Equal(rowHeight, view.RowHeight);
+            Assert.Equal(findBack, view.FindPanel.BackColor);
+            GridTests.Close(view);
         }
     }
 }

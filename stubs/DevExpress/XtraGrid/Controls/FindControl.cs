@@ -19,6 +19,16 @@ namespace DevExpress.XtraGrid.Controls
         private readonly Timer _delay = new Timer();
         private bool _settingText;
 
+        /// <summary>
+        /// The appearance's back colour, as in the suite's user controls: setting one sets the
+        /// other, and an appearance put back without one gives the panel its ambient colour again.
+        /// </summary>
+        public override Color BackColor
+        {
+            get => Appearance.Options.UseBackColor ? Appearance.BackColor : base.BackColor;
+            set => Appearance.BackColor = value;
+        }
+
         public FindControl(ColumnView view, object properties)
         {
             View = view;
@@ -51,6 +61,7 @@ namespace DevExpress.XtraGrid.Controls
             }
 
             Controls.Add(layoutControl1);
+            Appearance.Changed += (s, e) => OnBackColorChanged(EventArgs.Empty);
             Height = 40;
             foreach (var button in new Control[] { FindButton, ClearButton, CloseButton })
             {

@@ -850,6 +850,9 @@ namespace DevExpress.XtraGrid.Views.Base
             if (_findPanel == null)
             {
                 _findPanel = CreateFindPanel(null);
+                // Made hidden: the view info shows it once it sits in the grid, so the panel hears
+                // VisibleChanged as it appears.
+                _findPanel.Visible = false;
                 _findPanel.SetFindText(_findFilterText);
             }
 
