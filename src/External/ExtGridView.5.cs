@@ -47,9 +47,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         ? "No records exist or match your criteria"
                         : _emptyOrNullResultsMessage;
                 }
-
-                if (!string.IsNullOrEmpty(_emptyOrNullResultsMessage))
-                    message = _emptyOrNullResultsMessage;
             }
 
             if (string.IsNullOrEmpty(message)) return;

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Controls.External;
@@ -441,6 +442,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(noRecords > 0 && loading > 0 && loading != noRecords);
             view.LoadingDataComplete();
             Assert.Equal("0 Items", footers.Last());
+            view.OptionsBehavior.Editable = true;
+            view.EmptyOrNullResultsMessage = "Nothing to show";
+            Assert.Equal(0, MessagePixels(view));
+            view.ShowNoDataMessageWhenEditable = true;
+            Assert.True(MessagePixels(view) > 0);
             Assert.Equal("Edit", labels.Last());
 
             list.Add(new Invoice { Number = 1, Customer = "Acme" });
@@ -491,6 +497,69 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.Equal(new[] { list[1] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));
             search.ClosePopup();
             window.Close();
+        }
+
+        [Fact]
+        public void Grid_fits_its_height_to_its_rows_within_its_parent()
+        {
+            var list = Invoices();
+            var window = new GridWindow { Size = new Size(640, 600) };
+            var panel = new Panel { Dock = DockStyle.Fill };
+            window.Controls.Add(panel);
+            var view = Grid(list, null, window);
+            var grid = view.GridControl;
+            panel.Controls.Add(grid);
+            var info = (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo();
+
+            view.AutoResizeBasedOnRows = true;
+            Application.DoEvents();
+            Assert.True(grid.Height < 300);
+            Assert.Equal(0, info.ViewRects.EmptyRows.Height);
+            Assert.Equal(RowVisibleState.Visible, view.IsRowVisible(2));
+
+            var limit = panel.ClientSize.Height - 15 - grid.Top;
+            for (var number = 4; number < 40; number++)
+            {
+                list.Add(new Invoice { Number = number, Customer = "C" + number });
+            }
+
+            Assert.Equal(limit, grid.Height);
+            list.Clear();
+            Assert.Equal(limit, grid.Height);
+            Close(view);
+        }
+
+        [Fact]
+        public void Automation_clicks_reach_the_cells_they_name()
+        {
+            var list = Invoices();
+            var drilled = new List<object>();
+            var menus = new List<int>();
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.OptionsBehavior.Editable = false;
+                v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
+            });
+            view.PopupMenuShowing += (s, e) =>
+            {
+                menus.Add(e.HitInfo.RowHandle);
+                e.Allow = false;
+            };
+            var grid = (ExtGridControl)view.GridControl;
+
+            grid.InvokeClickCellAt(1, "Customer");
+            Assert.Equal(1, view.FocusedRowHandle);
+            Assert.Equal("Customer", view.FocusedColumn.FieldName);
+            grid.InvokeClickCellXYAt(2, view.Columns.ColumnByFieldName("Amount").VisibleIndex.ToString(), 2, 2);
+            Assert.Equal(2, view.FocusedRowHandle);
+            Assert.Equal("Amount", view.FocusedColumn.FieldName);
+            grid.InvokeDblClickCellAt(0, "Number");
+            Assert.Equal(new[] { list[0] }, drilled);
+            grid.InvokeClickCellRAt(2, "Customer");
+            grid.InvokeClickCellRXYAt(1, "Customer", 2, 2);
+            Assert.Equal(new[] { 2, 1 }, menus);
+            Close(view);
         }
 
         private class Holder
