@@ -93,7 +93,7 @@ namespace Huxley.UI.Controls.Example
         /// <summary>The ledger's invoices in a grid, with a filter box, and two look-ups of the customers.</summary>
         partial void AddGridPage(TabControl tabs)
         {
-            _invoices = new ExtGridControl { Name = "Invoices", Location = new Point(10, 40), Size = new Size(760, 300), EnhancedAccessibility = true };
+            _invoices = new ExtGridControl { Name = "Invoices", Location = new Point(10, 0), Size = new Size(760, 300), EnhancedAccessibility = true };
             var view = new ExtGridView { Name = "InvoicesView" };
             ((ISupportInitialize)_invoices).BeginInit();
             view.BeginInit();
@@ -131,6 +131,10 @@ namespace Huxley.UI.Controls.Example
 
             var filter = new TextBox { Location = new Point(110, 10), Width = 200 };
             filter.TextChanged += (s, e) => _invoices.ApplyFilterText(filter.Text);
+            var reload = new Button { Text = "Reload", Location = new Point(330, 8), AutoSize = true };
+            reload.Click += (s, e) => Reload(view);
+            var add = new Button { Text = "Add invoice", Location = new Point(420, 8), AutoSize = true };
+            add.Click += (s, e) => _ledger.Add(new Invoice { Number = 1000 + _ledger.Count + 1, Customer = "New customer", Due = DateTime.Today.AddDays(30) });
 
             var customers = new BindingList<Client>
             {
@@ -138,12 +142,12 @@ namespace Huxley.UI.Controls.Example
                 new Client { Code = "BOL", Name = "Bolt & Co", City = "Launceston" },
                 new Client { Code = "CRA", Name = "Crane Hire", City = "Devonport" }
             };
-            var lookUp = new ExtGridLookUpEdit { Location = new Point(110, 352), Width = 200 };
+            var lookUp = new ExtGridLookUpEdit { Location = new Point(110, 12), Width = 200 };
             lookUp.Properties.DataSource = customers;
             lookUp.Properties.DisplayMember = nameof(Client.Name);
             lookUp.Properties.ValueMember = nameof(Client.Code);
             lookUp.DataBindings.Add(nameof(lookUp.EditValue), _payment, nameof(Payment.CustomerCode), true, DataSourceUpdateMode.OnPropertyChanged);
-            var search = new ExtSearchLookupEdit { Location = new Point(440, 352), Width = 200 };
+            var search = new ExtSearchLookupEdit { Location = new Point(440, 12), Width = 200 };
             search.Properties.DataSource = customers;
             search.Properties.DisplayMember = nameof(Client.Name);
             search.Properties.ValueMember = nameof(Client.Code);
@@ -151,13 +155,20 @@ namespace Huxley.UI.Controls.Example
             search.AddOrderedVisibleColumn(nameof(Client.City), "City");
             search.ApplyBindingAndFormatting(_payment, nameof(Payment.CustomerCode));
 
-            var page = new TabPage("Grid");
-            page.Controls.AddRange(new Control[]
+            // The grid fits its height to its rows, down to 15 pixels above the foot of its panel.
+            var top = new Panel { Dock = DockStyle.Top, Height = 40 };
+            top.Controls.AddRange(new Control[] { new Label { Text = "Filter", Location = new Point(10, 13), AutoSize = true }, filter, reload, add });
+            var bottom = new Panel { Dock = DockStyle.Bottom, Height = 50 };
+            bottom.Controls.AddRange(new Control[]
             {
-                new Label { Text = "Filter", Location = new Point(10, 13), AutoSize = true }, filter, _invoices,
-                new Label { Text = "Paid by", Location = new Point(10, 355), AutoSize = true }, lookUp,
-                new Label { Text = "Search", Location = new Point(340, 355), AutoSize = true }, search
+                new Label { Text = "Paid by", Location = new Point(10, 15), AutoSize = true }, lookUp,
+                new Label { Text = "Search", Location = new Point(340, 15), AutoSize = true }, search
             });
+            var middle = new Panel { Dock = DockStyle.Fill };
+            middle.Controls.Add(_invoices);
+            var page = new TabPage("Grid");
+            page.Controls.AddRange(new Control[] { middle, bottom, top });
+            view.AutoResizeBasedOnRows = true;
             tabs.TabPages.Add(page);
         }
 
@@ -169,6 +180,21 @@ namespace Huxley.UI.Controls.Example
                 _ledger = new BindingList<Invoice>(_ledger.ToList());
                 _invoices.RefreshDataSource(_ledger);
             }
+        }
+
+        /// <summary>Empties the grid, which then says it is loading, and brings the ledger back a moment later.</summary>
+        private void Reload(ExtGridView view)
+        {
+            view.StartLoadingData();
+            _invoices.RefreshDataSource(new BindingList<Invoice>());
+            var timer = new Timer { Interval = 1500 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Dispose();
+                _invoices.RefreshDataSource(_ledger);
+                view.LoadingDataComplete();
+            };
+            timer.Start();
         }
 
         private static ExtGridColumn AddColumn(ExtGridView view, string field, string caption, int width)

@@ -504,8 +504,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var list = Invoices();
             var window = new GridWindow { Size = new Size(640, 600) };
+            // The grid's panel sits below a bar, so its foot is in its own coordinates, not the window's.
             var panel = new Panel { Dock = DockStyle.Fill };
             window.Controls.Add(panel);
+            window.Controls.Add(new Panel { Dock = DockStyle.Top, Height = 60 });
             var view = Grid(list, null, window);
             var grid = view.GridControl;
             panel.Controls.Add(grid);

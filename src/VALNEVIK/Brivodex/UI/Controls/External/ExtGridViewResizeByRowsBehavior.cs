@@ -79,10 +79,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             if (_gridView.GridControl == null) return;
             if (_gridView.GridControl.Parent == null) return;
             var gridControl = _gridView.GridControl;
-            int bottomLimit = gridControl.Parent.Bottom - PaddingBottom;
+            int bottomLimit = gridControl.Parent.ClientSize.Height - PaddingBottom;
             int minHeight = _minHeightCalculator.ComputeMinHeight(_gridView);
             // Shrinks to fit the rows only when rows exist and fit above the limit; otherwise
-            // fills down to it. E.g. parent bottom 500, padding 15, top 100 gives height 385 when
+            // fills down to it. E.g. parent height 500, padding 15, top 100 gives height 385 when
             // the rows do not fit.
             if (_gridView.RowCount > 0 && (minHeight + gridControl.Top) < bottomLimit)
             {
