@@ -345,7 +345,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 if (uiContext != null)
                     _previousVersionSavedLayoutPath = uiContext.GetPreviousVersionSavedLayoutPath();
 
-                _checkedPreviousVersionSavedLayoutPath = true;
+                _checkedPreviousVersionSavedLayoutPath = uiContext != null;
                 return _previousVersionSavedLayoutPath;
             }
         }

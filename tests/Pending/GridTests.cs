@@ -10,6 +10,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Controls.External;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 using Xunit;
@@ -68,6 +69,56 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
     }
 
+    /// <summary>
+    /// A list screen whose controller's context keeps saved layouts under one folder for the run:
+    /// the grid keeps the layout folders it first sees for the whole process.
+    /// </summary>
+    internal class LayoutWindow : Form, IViewContainer, IViewForm, IController, IUIContext, IUIValidationContext
+    {
+        public static readonly string Root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "HuxleyGridLayouts");
+
+        public IController Controller => this;
+
+        public UIViewType UIViewType => UIViewType.List;
+
+        public bool IsActiveForm => true;
+
+        public IUIProductProfile ProductProfile => null;
+
+        public IUIContext Context => this;
+
+        public IUIValidationContext Validation => this;
+
+        public ObjectValidationState ValidationStatus => ObjectValidationState.None;
+
+        public IDisposable CreateValidationStatusScope(ObjectValidationState state) => null;
+
+        public static string File(string folder, string name, string extension = "xml")
+        {
+            return System.IO.Path.Combine(Root, folder, "Grid.List." + name + "." + extension);
+        }
+
+        public string GetSavedLayoutPath() => Folder("2.0");
+
+        public string GetResetLayoutFilePath() => Folder(System.IO.Path.Combine("2.0", "Reset"));
+
+        public string GetPreviousVersionSavedLayoutPath() => Folder("1.0");
+
+        private static string Folder(string name) => System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Root, name)).FullName;
+
+        public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
+        {
+        }
+
+        public void ClearBlinky(Control control)
+        {
+        }
+
+        public void InvokeUIRefresh(UINotificationArgs args)
+        {
+        }
+    }
+
     public class GridTests
     {
         internal static BindingList<Invoice> Invoices()
@@ -81,7 +132,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         /// <summary>An ExtGridControl with an ExtGridView over the list, set up as a designer would and shown.</summary>
-        internal static ExtGridView Grid(object list, Action<ExtGridView> setUp = null, GridWindow window = null)
+        internal static ExtGridView Grid(object list, Action<ExtGridView> setUp = null, Form window = null)
         {
             window = window ?? new GridWindow { Size = new Size(640, 400) };
             var grid = new ExtGridControl { Bounds = new Rectangle(10, 10, 600, 300) };
@@ -562,6 +613,112 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             grid.InvokeClickCellRXYAt(1, "Customer", 2, 2);
             Assert.Equal(new[] { 2, 1 }, menus);
             Close(view);
+        }
+
+        /// <summary>A grid of a list screen, named so its layout files are its own, after a fresh start.</summary>
+        private static ExtGridView LayoutGrid(string name, Action<ExtGridView> setUp = null)
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.Name = name;
+                v.OptionsBehavior.Editable = false;
+                setUp?.Invoke(v);
+            }, new LayoutWindow { Size = new Size(640, 400) });
+            view.LoadCachedState();
+            return view;
+        }
+
+        private static IEnumerable<string> Order(ExtGridView view)
+        {
+            return view.VisibleColumns.Select(c => c.FieldName);
+        }
+
+        /// <summary>Right-clicks the header of a column and gives the menu the grid would show.</summary>
+        private static DevExpress.XtraGrid.Menu.GridViewMenu ColumnMenu(ExtGridView view, string field)
+        {
+            DevExpress.XtraGrid.Menu.GridViewMenu menu = null;
+            DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventHandler take = (s, e) =>
+            {
+                menu = e.Menu;
+                e.Allow = false;
+            };
+            view.PopupMenuShowing += take;
+            var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
+            var cell = CellBounds(view, 0, field);
+            var point = new Point(cell.Left + cell.Width / 2, header.Top + header.Height / 2);
+            var position = (IntPtr)((point.Y << 16) | point.X);
+            Send(view.GridControl, 0x0204, 2, position);
+            Send(view.GridControl, 0x0205, 0, position);
+            view.PopupMenuShowing -= take;
+            return menu;
+        }
+
+        private static void Click(DevExpress.Utils.Menu.DXMenuItem item)
+        {
+            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("PerformClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(item, null);
+        }
+
+        [Fact]
+        public void Column_layout_is_saved_per_screen_restored_and_reset()
+        {
+            const string name = "LayoutInvoices";
+            foreach (var file in new[] { LayoutWindow.File("2.0", name), LayoutWindow.File("2.0/Reset", name), LayoutWindow.File("2.0", name, "donotcopy") })
+            {
+                System.IO.File.Delete(file);
+            }
+
+            var view = LayoutGrid(name);
+            Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0/Reset", name)));
+            Assert.False(ColumnMenu(view, "Number").Items["Reset Layout"].Enabled);
+
+            view.Columns.ColumnByFieldName("Amount").VisibleIndex = 0;
+            Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
+            var again = LayoutGrid(name);
+            Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(again));
+
+            var resets = 0;
+            view.OnResetLayout += e => e.Cancel = resets++ == 0;
+            var reset = ColumnMenu(view, "Number").Items["Reset Layout"];
+            Assert.True(reset.Enabled);
+            Click(reset);
+            Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(view));
+            Click(reset);
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(view));
+            Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
+            Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name, "donotcopy")));
+            Close(view);
+            Close(again);
+        }
+
+        [Fact]
+        public void Layout_comes_from_the_previous_version_an_unreadable_one_is_dropped_and_persistence_can_be_off()
+        {
+            const string name = "LayoutPrevious";
+            var previous = LayoutWindow.File("1.0", name);
+            var saved = LayoutWindow.File("2.0", name);
+            System.IO.File.Delete(saved);
+            System.IO.File.Delete(LayoutWindow.File("2.0", name, "donotcopy"));
+            var old = LayoutGrid("LayoutOld");
+            old.Columns.ColumnByFieldName("Customer").VisibleIndex = 0;
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(previous));
+            old.SaveLayoutToXml(previous);
+
+            var view = LayoutGrid(name);
+            Assert.Equal(new[] { "Customer", "Number", "Amount" }, Order(view));
+            Assert.True(System.IO.File.Exists(saved));
+
+            System.IO.File.WriteAllText(LayoutWindow.File("2.0", "LayoutBroken"), "not a layout");
+            var broken = LayoutGrid("LayoutBroken");
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(broken));
+            Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", "LayoutBroken")));
+
+            var off = LayoutGrid("LayoutOff", v => v.DisableLayoutPersistence = true);
+            off.Columns.ColumnByFieldName("Amount").VisibleIndex = 0;
+            Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", "LayoutOff")));
+            foreach (var grid in new[] { old, view, broken, off })
+            {
+                Close(grid);
+            }
         }
 
         private class Holder
