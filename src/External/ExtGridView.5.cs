@@ -7,7 +7,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Localization;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.BaseCards.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using JetBrains.Annotations;
@@ -48,9 +47,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         ? "No records exist or match your criteria"
                         : _emptyOrNullResultsMessage;
                 }
-
-                if (!string.IsNullOrEmpty(_emptyOrNullResultsMessage))
-                    message = _emptyOrNullResultsMessage;
             }
 
             if (string.IsNullOrEmpty(message)) return;
@@ -349,7 +345,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 if (uiContext != null)
                     _previousVersionSavedLayoutPath = uiContext.GetPreviousVersionSavedLayoutPath();
 
-                _checkedPreviousVersionSavedLayoutPath = true;
+                _checkedPreviousVersionSavedLayoutPath = uiContext != null;
                 return _previousVersionSavedLayoutPath;
             }
         }

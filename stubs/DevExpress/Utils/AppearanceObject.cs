@@ -21,18 +21,19 @@ namespace DevExpress.Utils
         private Color _borderColor;
         private LinearGradientMode _gradientMode = LinearGradientMode.Horizontal;
 
+        /// <summary>A new appearance with the values of another.</summary>
+        public AppearanceObject(AppearanceObject source)
+            : this()
+        {
+            Assign(source);
+        }
+
         public AppearanceObject()
         {
             Options = new AppearanceOptions();
             TextOptions = new TextOptions();
             Options.Changed += (s, e) => OnChanged();
             TextOptions.Changed += (s, e) => OnChanged();
-        }
-
-        /// <summary>A copy of the source's values and options.</summary>
-        public AppearanceObject(AppearanceObject source) : this()
-        {
-            Assign(source);
         }
 
         /// <summary>Raised after any value or option changes.</summary>
@@ -147,6 +148,23 @@ namespace DevExpress.Utils
         {
             TextRenderer.DrawText(cache.Graphics, text, GetFont(Control.DefaultFont), bounds,
                 GetForeColor(SystemColors.WindowText), TextOptions.GetFlags(HorzAlignment.Center, VertAlignment.Center));
+        }
+
+        /// <summary>The font in force: this appearance's, or the default font.</summary>
+        public Font GetFont() => GetFont(System.Windows.Forms.Control.DefaultFont);
+
+        public TextOptions GetTextOptions() => TextOptions;
+
+        /// <summary>Draws the text in the foreground colour in force.</summary>
+        public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds, Font font, StringFormat format)
+        {
+            cache.DrawString(text, font, cache.GetSolidBrush(GetForeColor(System.Drawing.SystemColors.ControlText)), bounds, format);
+        }
+
+        /// <summary>The size a line of text takes in this appearance's font.</summary>
+        public Size CalcDefaultTextSize()
+        {
+            return System.Windows.Forms.TextRenderer.MeasureText("Wg", GetFont());
         }
 
         public void Dispose()

@@ -14,6 +14,11 @@ namespace DevExpress.Utils
         {
         }
 
+        public DXMouseEventArgs(MouseEventArgs e)
+            : base(e.Button, e.Clicks, e.X, e.Y, e.Delta)
+        {
+        }
+
         public bool Handled { get; set; }
 
         internal static DXMouseEventArgs GetMouseArgs(MouseEventArgs e)

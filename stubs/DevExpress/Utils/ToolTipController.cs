@@ -32,6 +32,13 @@ namespace DevExpress.Utils
             (_hint ?? (_hint = new HintWindow())).ShowAt(toolTip, Cursor.Position);
         }
 
+        /// <summary>Shows the hint, under its title, at a point of the screen until HideHint.</summary>
+        public void ShowHint(ToolTipControllerShowEventArgs e, System.Drawing.Point screenPoint)
+        {
+            var text = string.IsNullOrEmpty(e.Title) ? e.ToolTip : e.Title + "\n" + e.ToolTip;
+            (_hint ?? (_hint = new HintWindow())).ShowAt(text ?? string.Empty, screenPoint);
+        }
+
         public void HideHint()
         {
             _hint?.Hide();

@@ -74,6 +74,23 @@ namespace DevExpress.XtraEditors
             set => _properties.BorderStyle = value;
         }
 
+        /// <summary>Shows the editor's hints (such as an error beside a grid cell).</summary>
+        public ToolTipController ToolTipController { get; set; }
+
+        /// <summary>The editor has the focus, so the user is editing in it.</summary>
+        public bool IsEditorActive => ContainsFocus;
+
+        /// <summary>Selects the whole text (editors that have one).</summary>
+        public virtual void SelectAll()
+        {
+        }
+
+        /// <summary>Clicks the editor as the user would (a grid hands on the click of a cell).</summary>
+        internal void PerformClickCore(EventArgs e)
+        {
+            OnClick(e);
+        }
+
         /// <summary>Shows the editor's popup menus; without one the editor shows them itself.</summary>
         public IDXMenuManager MenuManager { get; set; }
 
@@ -111,6 +128,7 @@ namespace DevExpress.XtraEditors
             return new RepositoryItem();
         }
 
+        /// <summary>The settings registered for the editor's name (an editor registered under its own name), or null.</summary>
         protected virtual void OnEditValueChanging(ChangingEventArgs e)
         {
             EditValueChanging?.Invoke(this, e);
@@ -119,6 +137,25 @@ namespace DevExpress.XtraEditors
         protected virtual void OnEditValueChanged()
         {
             EditValueChanged?.Invoke(this, EventArgs.Empty);
+            _properties.RaiseEditValueChanged(this);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            _properties.RaiseClick(this, e);
+        }
+
+        protected override void OnKeyDown(System.Windows.Forms.KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            _properties.RaiseKeyDown(this, e);
+        }
+
+        protected override void OnKeyUp(System.Windows.Forms.KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            _properties.RaiseKeyUp(this, e);
         }
 
         /// <summary>

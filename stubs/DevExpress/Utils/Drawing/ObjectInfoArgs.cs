@@ -6,6 +6,10 @@ namespace DevExpress.Utils.Drawing
     /// <summary>What an object painter draws: where, on which cache, in which state.</summary>
     public class ObjectInfoArgs
     {
+        public ObjectInfoArgs()
+        {
+        }
+
         public ObjectInfoArgs(GraphicsCache cache, Rectangle bounds, ObjectState state)
         {
             Cache = cache;

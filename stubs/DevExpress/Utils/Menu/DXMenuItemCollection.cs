@@ -43,5 +43,8 @@ namespace DevExpress.Utils.Menu
         {
             return InnerList.Cast<DXMenuItem>().GetEnumerator();
         }
+
+        /// <summary>The first item with the caption, or null.</summary>
+        public DXMenuItem this[string caption] => System.Linq.Enumerable.FirstOrDefault(this, i => i.Caption == caption);
     }
 }

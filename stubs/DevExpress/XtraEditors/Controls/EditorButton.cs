@@ -49,7 +49,20 @@ namespace DevExpress.XtraEditors.Controls
 
         public bool Enabled { get; set; } = true;
 
-        public bool Visible { get; set; } = true;
+        /// <summary>A hidden button takes no room and cannot be pressed.</summary>
+        public bool Visible
+        {
+            get => _visible;
+            set
+            {
+                _visible = value;
+                Changed?.Invoke(this, System.EventArgs.Empty);
+            }
+        }
+
+        internal event System.EventHandler Changed;
+
+        private bool _visible = true;
 
         public bool IsLeft { get; set; }
 

@@ -23,5 +23,14 @@ namespace DevExpress.XtraEditors.Repository
         {
             return new CheckEditPainter();
         }
+
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemCheckEdit source)
+            {
+                AutoWidth = source.AutoWidth;
+            }
+        }
     }
 }

@@ -15,5 +15,7 @@ namespace DevExpress.XtraEditors.ViewInfo
         }
 
         internal bool? CheckState => EditValue == null ? (bool?)null : EditValue is bool value && value;
+
+        internal bool Checked => EditValue is bool value && value;
     }
 }

@@ -1,0 +1,774 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using VALNEVIK.Huxley.API.Core.Validation;
+using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Controls.External;
+using VALNEVIK.Huxley.UI.Framework.Skin;
+using Xunit;
+
+namespace VALNEVIK.Huxley.UI.Controls.Tests
+{
+    /// <summary>An invoice row of a grid; it raises {Property}Changed as Mono's bindings need.</summary>
+    public class Invoice : IUICheckable, INotifyPropertyChanged
+    {
+        private string _customer;
+        private decimal _amount;
+        private bool _checked;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public event EventHandler CustomerChanged;
+
+        public event EventHandler AmountChanged;
+
+        public int Number { get; set; }
+
+        public string Customer { get => _customer; set => Set(ref _customer, value, CustomerChanged); }
+
+        public decimal Amount { get => _amount; set => Set(ref _amount, value, AmountChanged); }
+
+        public bool Checked { get => _checked; set => Set(ref _checked, value, null); }
+
+        public bool ReadOnly { get; set; }
+
+        private void Set<T>(ref T field, T value, EventHandler changed, [CallerMemberName] string name = null)
+        {
+            field = value;
+            changed?.Invoke(this, EventArgs.Empty);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+    }
+
+    /// <summary>The host of a grid: a form that is the grid's view container and hears its refresh requests.</summary>
+    internal class GridWindow : Form, IViewContainer
+    {
+        public readonly List<UINotificationArgs> Refreshes = new List<UINotificationArgs>();
+
+        public IController Controller => null;
+
+        public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
+        {
+        }
+
+        public void ClearBlinky(Control control)
+        {
+        }
+
+        public void InvokeUIRefresh(UINotificationArgs args)
+        {
+            Refreshes.Add(args);
+        }
+    }
+
+    /// <summary>
+    /// A list screen whose controller's context keeps saved layouts under one folder for the run:
+    /// the grid keeps the layout folders it first sees for the whole process.
+    /// </summary>
+    internal class LayoutWindow : Form, IViewContainer, IViewForm, IController, IUIContext, IUIValidationContext
+    {
+        public static readonly string Root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "HuxleyGridLayouts");
+
+        public IController Controller => this;
+
+        public UIViewType UIViewType => UIViewType.List;
+
+        public bool IsActiveForm => true;
+
+        public IUIProductProfile ProductProfile => null;
+
+        public IUIContext Context => this;
+
+        public IUIValidationContext Validation => this;
+
+        public ObjectValidationState ValidationStatus => ObjectValidationState.None;
+
+        public IDisposable CreateValidationStatusScope(ObjectValidationState state) => null;
+
+        public static string File(string folder, string name, string extension = "xml")
+        {
+            return System.IO.Path.Combine(Root, folder, "Grid.List." + name + "." + extension);
+        }
+
+        public string GetSavedLayoutPath() => Folder("2.0");
+
+        public string GetResetLayoutFilePath() => Folder(System.IO.Path.Combine("2.0", "Reset"));
+
+        public string GetPreviousVersionSavedLayoutPath() => Folder("1.0");
+
+        private static string Folder(string name) => System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Root, name)).FullName;
+
+        public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
+        {
+        }
+
+        public void ClearBlinky(Control control)
+        {
+        }
+
+        public void InvokeUIRefresh(UINotificationArgs args)
+        {
+        }
+    }
+
+    public class GridTests
+    {
+        internal static BindingList<Invoice> Invoices()
+        {
+            return new BindingList<Invoice>
+            {
+                new Invoice { Number = 1, Customer = "Acme", Amount = 120.5m },
+                new Invoice { Number = 2, Customer = "Bolt & Co", Amount = 80m },
+                new Invoice { Number = 3, Customer = "Crane", Amount = 310m }
+            };
+        }
+
+        /// <summary>An ExtGridControl with an ExtGridView over the list, set up as a designer would and shown.</summary>
+        internal static ExtGridView Grid(object list, Action<ExtGridView> setUp = null, Form window = null)
+        {
+            window = window ?? new GridWindow { Size = new Size(640, 400) };
+            var grid = new ExtGridControl { Bounds = new Rectangle(10, 10, 600, 300) };
+            var view = new ExtGridView();
+            ((ISupportInitialize)grid).BeginInit();
+            view.BeginInit();
+            grid.MainView = view;
+            foreach (var field in new[] { "Number", "Customer", "Amount" })
+            {
+                var column = new ExtGridColumn { FieldName = field, Caption = field, Name = "col" + field };
+                view.Columns.Add(column);
+                column.Visible = true;
+            }
+
+            setUp?.Invoke(view);
+            view.EndInit();
+            ((ISupportInitialize)grid).EndInit();
+            grid.DataSource = list;
+            window.Controls.Add(grid);
+            window.Show();
+            Application.DoEvents();
+            return view;
+        }
+
+        private const int WmLButtonDown = 0x0201;
+        private const int WmLButtonUp = 0x0202;
+        private const int WmLButtonDblClk = 0x0203;
+        private const int WmKeyDown = 0x0100;
+        private const int WmKeyUp = 0x0101;
+        private static readonly System.Reflection.MethodInfo WndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        private static readonly System.Reflection.MethodInfo ProcessCmdKey = typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+        private static Rectangle CellBounds(ExtGridView view, int rowHandle, string field)
+        {
+            var info = (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo();
+            return info.GetGridCellInfo(rowHandle, view.Columns.First(c => c.FieldName == field)).Bounds;
+        }
+
+        /// <summary>Clicks (or double-clicks) a point of the grid: the pointer goes there and the button messages follow.</summary>
+        private static void ClickAt(Control grid, Point point, bool doubleClick = false)
+        {
+            Cursor.Position = grid.PointToScreen(point);
+            var position = (IntPtr)((point.Y << 16) | (point.X & 0xFFFF));
+            Send(grid, WmLButtonDown, 1, position);
+            Send(grid, WmLButtonUp, 0, position);
+            if (doubleClick)
+            {
+                Send(grid, WmLButtonDblClk, 1, position);
+                Send(grid, WmLButtonUp, 0, position);
+            }
+
+            Application.DoEvents();
+        }
+
+        private static void ClickCell(ExtGridView view, int rowHandle, string field, bool doubleClick = false)
+        {
+            var bounds = CellBounds(view, rowHandle, field);
+            ClickAt(view.GridControl, new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2), doubleClick);
+        }
+
+        /// <summary>A key as the keyboard gives it: first to the command keys of the control and its parents, then to the control.</summary>
+        private static void Press(Control control, Keys key)
+        {
+            var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)key, IntPtr.Zero);
+            if (!control.PreProcessMessage(ref message))
+            {
+                Send(control, WmKeyDown, (int)key, IntPtr.Zero);
+            }
+
+            Send(control, WmKeyUp, (int)key, IntPtr.Zero);
+            Application.DoEvents();
+        }
+
+        /// <summary>A key with modifiers, handed to the control's command keys as the keyboard would.</summary>
+        private static bool Command(Control control, Keys keyData)
+        {
+            var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)(keyData & Keys.KeyCode), IntPtr.Zero);
+            return (bool)ProcessCmdKey.Invoke(control, new object[] { message, keyData });
+        }
+
+        private static void Send(Control control, int message, int wParam, IntPtr lParam)
+        {
+            WndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)wParam, lParam) });
+        }
+
+        /// <summary>Runs the message loop until the condition holds or two seconds pass.</summary>
+        private static void Pump(Func<bool> done)
+        {
+            var until = DateTime.Now.AddSeconds(2);
+            while (!done() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        internal static void Close(ExtGridView view)
+        {
+            view.GridControl.FindForm()?.Close();
+        }
+
+        [Fact]
+        public void Grid_shows_the_list_and_gives_and_takes_the_selected_item()
+        {
+            var list = Invoices();
+            var view = Grid(list, v => v.OptionsSelection.MultiSelect = true);
+            var grid = (ExtGridControl)view.GridControl;
+            var bound = new Holder();
+            grid.DataBindings.Add(nameof(grid.SelectedItem), bound, nameof(Holder.Item), false, DataSourceUpdateMode.OnPropertyChanged);
+
+            Assert.Equal(3, view.RowCount);
+            Assert.Equal("Bolt & Co", view.GetRowCellDisplayText(1, view.Columns.ColumnByFieldName("Customer")));
+            grid.SetSelectedItem(list[2]);
+            Assert.Same(list[2], grid.GetSelectedItem<Invoice>());
+            Assert.Same(list[2], bound.Item);
+            view.SelectRow(0);
+            Assert.Equal(new[] { list[0], list[2] }, grid.GetSelectedItems<Invoice>());
+
+            var reloaded = new BindingList<Invoice>(new[] { list[1], list[2], list[0] });
+            grid.RefreshDataSource(reloaded);
+            Assert.Same(list[2], grid.GetSelectedItem<Invoice>());
+
+            grid.ApplyFilterText("co");
+            Assert.Equal(new[] { list[1] }, grid.GetFilteredDataSource<Invoice>());
+            grid.ApplyFilterText("");
+            Assert.Equal(reloaded, grid.GetFilteredDataSource<Invoice>());
+            Close(view);
+        }
+
+        [Fact]
+        public void Check_column_header_menu_and_edit_menu_tick_every_editable_row()
+        {
+            var list = Invoices();
+            list[1].ReadOnly = true;
+            var window = new GridWindow { Size = new Size(640, 400), ContextMenuStrip = new Standard.StaContextMenuStrip() };
+            var edit = new ToolStripMenuItem("Edit") { Name = "editMenuStrip" };
+            edit.DropDownItems.Add(new ToolStripMenuItem("Select All") { Name = "selectDropItem" });
+            window.MainMenuStrip = new MenuStrip();
+            window.MainMenuStrip.Items.Add(edit);
+            window.Controls.Add(window.MainMenuStrip);
+            var changes = new List<CheckedChangedArgs>();
+            var view = Grid(list, v =>
+            {
+                v.HasCheckableColumn = true;
+                v.CheckColumnCheckedChanged += (s, e) => changes.Add(e);
+            }, window);
+
+            var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
+            ClickAt(view.GridControl, new Point(CellBounds(view, 0, "CheckMarkSelection").Left + 11, header.Top + header.Height / 2));
+            Assert.Equal(new[] { true, false, true }, list.Select(i => i.Checked));
+            Assert.Equal(new[] { list[0], list[2] }, view.GetCheckedRows<Invoice>());
+            Assert.True(changes.Last().IsAllRows && changes.Last().IsChecked);
+
+            var menu = view.GridControl.ContextMenuStrip;
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Deselect All").PerformClick();
+            Assert.Empty(view.GetCheckedRows<Invoice>());
+
+            Assert.True(Command(window, Keys.Control | Keys.A));
+            Assert.Equal(new[] { true, false, true }, list.Select(i => i.Checked));
+            Assert.Equal("Deselect All", edit.DropDownItems.Cast<ToolStripItem>().First(i => i.Available).Text);
+
+            ClickCell(view, 2, "CheckMarkSelection");
+            Assert.False(list[2].Checked);
+            Assert.Same(list[2], changes.Last().Row);
+            ClickCell(view, 1, "CheckMarkSelection");
+            Assert.False(list[1].Checked);
+            window.Close();
+        }
+
+        [Fact]
+        public void Checked_rows_are_only_asked_of_a_grid_with_a_check_column()
+        {
+            var view = Grid(Invoices());
+
+            var error = Assert.Throws<InvalidOperationException>(() => view.GetCheckedRows<Invoice>());
+            Assert.Equal("Grid does not have a checkable column", error.Message);
+            Close(view);
+        }
+
+        [Fact]
+        public void Drill_down_and_delete_columns_raise_their_events_with_the_row_unless_hidden()
+        {
+            var list = Invoices();
+            var drilled = new List<object>();
+            var deleted = new List<object>();
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.HasDeleteColumn = true;
+                v.DeleteColumnIndex = -1;
+                v.InvokeDrillDownOnEnterKeyUp = true;
+                v.OptionsBehavior.Editable = false;
+                v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
+                v.DeleteClicked += (s, e) => deleted.Add(e.Row);
+                v.DrillDownState += (s, e) => e.DrillDownState = e.Row == list[2] ? DrillDownState.Hidden : e.Row == list[1] ? DrillDownState.Disabled : DrillDownState.Enabled;
+                v.DeleteState += (s, e) => e.DrillDownState = e.Row == list[0] ? DeleteState.Hidden : DeleteState.Enabled;
+            });
+
+            ClickCell(view, 0, ExtGridView.DrillDownColumnName);
+            ClickCell(view, 1, "Customer", doubleClick: true);
+            ClickCell(view, 2, ExtGridView.DrillDownColumnName);
+            view.FocusedRowHandle = 0;
+            Press(view.GridControl, Keys.Enter);
+            Assert.Equal(new object[] { list[0], list[1], list[0] }, drilled);
+
+            ClickCell(view, 1, ExtGridView.DeleteColumnName);
+            ClickCell(view, 0, ExtGridView.DeleteColumnName);
+            view.FocusedColumn = view.Columns.ColumnByName(ExtGridView.DeleteColumnName);
+            view.FocusedRowHandle = 2;
+            Press(view.GridControl, Keys.Space);
+            Assert.Equal(new object[] { list[1], list[2] }, deleted);
+
+            var drill = view.Columns.ColumnByName(ExtGridView.DrillDownColumnName);
+            Assert.Same(ExtGridView.EmptyBitmap, view.GetRowCellValue(2, drill));
+            Assert.NotSame(ExtGridView.EmptyBitmap, view.GetRowCellValue(0, drill));
+            Assert.Same(ExtGridView.EmptyBitmap, view.GetRowCellValue(0, view.Columns.ColumnByName(ExtGridView.DeleteColumnName)));
+            Close(view);
+        }
+
+        [Fact]
+        public void Copy_puts_captions_and_rows_without_the_drill_down_column_and_keeps_grouping_and_selection()
+        {
+            var list = Invoices();
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.ShowCopyToClipboardInContext = true;
+                v.OptionsSelection.MultiSelect = true;
+                v.OptionsBehavior.Editable = false;
+            }, window);
+            view.Columns.ColumnByFieldName("Customer").GroupIndex = 0;
+            view.ExpandAllGroups();
+            var acme = view.GetRowHandle(0);
+            view.FocusedRowHandle = acme;
+
+            var menu = view.GridControl.ContextMenuStrip;
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Copy to Clipboard...").PerformClick();
+            var nl = Environment.NewLine;
+            Assert.Equal("Number\tCustomer\tAmount" + nl + "1\tAcme\t120.5" + nl + "2\tBolt & Co\t80" + nl + "3\tCrane\t310" + nl, Clipboard.GetText());
+            Assert.Equal(new[] { "Customer" }, view.GroupedColumns.Select(c => c.FieldName));
+            Assert.Equal(new[] { acme }, view.GetSelectedRows());
+
+            view.ClearGrouping();
+            view.SelectRow(2);
+            view.ClipboardManager.CopyGrid(new[] { (ExtGridColumn)view.DrillDownColumn });
+            Assert.Equal("Number\tCustomer\tAmount" + nl + "1\tAcme\t120.5" + nl + "3\tCrane\t310" + nl, Clipboard.GetText());
+
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Refresh List").PerformClick();
+            Assert.Equal(typeof(Invoice), window.Refreshes.Single().ObjectType);
+            Assert.Equal(UIViewType.List, window.Refreshes.Single().ViewType);
+            Assert.Equal(UIActionTaken.Refresh, window.Refreshes.Single().ActionTaken);
+            window.Close();
+        }
+
+        [Fact]
+        public void Find_panel_searches_and_keys_move_through_the_grid_and_out_of_it()
+        {
+            var list = Invoices();
+            var view = Grid(list, v =>
+            {
+                v.OptionsFind.AlwaysVisible = true;
+                v.ShowFindPanelClearAsIcon = true;
+                v.OptionsBehavior.Editable = false;
+            });
+            var grid = (ExtGridControl)view.GridControl;
+            grid.EnhancedAccessibility = true;
+            var tabs = new List<ExtGridControl.GridControlRelativeTabDirection>();
+            grid.TabAvailable += e =>
+            {
+                tabs.Add(e.Direction);
+                e.Handled = true;
+            };
+            Application.DoEvents();
+
+            var find = view.FindPanel;
+            Assert.True(find.Visible);
+            var caption = (DevExpress.XtraLayout.LayoutControlItem)typeof(DevExpress.XtraGrid.Controls.FindControl)
+                .GetProperty("lciFind", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(find);
+            Assert.Equal("Search:", caption.Text);
+            Assert.True(caption.TextVisible);
+            Assert.Equal(300, find.FindEdit.MaximumSize.Width);
+            Assert.Equal(new Size(20, 20), find.ClearButtonSize);
+
+            Assert.True(Command(grid, Keys.Control | Keys.Shift | Keys.F));
+            Assert.True(find.FindEdit.ContainsFocus);
+            // Typing filters after the find delay (Enter here is the grid's Enter-as-Down).
+            find.FindEdit.Text = "cr";
+            Pump(() => view.RowCount == 1);
+            Assert.Equal(new[] { list[2] }, grid.GetFilteredDataSource<Invoice>());
+            var clear = find.Controls.Find("_btnClearSearch", true).Single();
+            UserInput.Click(clear);
+            Assert.Equal(3, view.RowCount);
+            Assert.False(Command(grid, Keys.Control | Keys.Shift | Keys.G));
+
+            // Enter is taken as Down; the Down itself goes by SendKeys, which Mono does not deliver.
+            grid.Focus();
+            var refreshed = 0;
+            grid.EnterKeyWorksLikeDownArrowRefresh += (s, e) => refreshed++;
+            Assert.True(Command(grid, Keys.Enter));
+            Assert.Equal(1, refreshed);
+
+            view.FocusedRowHandle = 1;
+            Press(grid, Keys.Down);
+            Assert.Equal(2, view.FocusedRowHandle);
+            Press(grid, Keys.Down);
+            view.FocusedRowHandle = 0;
+            Press(grid, Keys.Up);
+            Assert.Equal("Forward Backward", string.Join(" ", tabs));
+            Close(view);
+        }
+
+        /// <summary>Pixels of the colour the empty-grid message is written in, below the column headers.</summary>
+        private static int MessagePixels(ExtGridView view)
+        {
+            var grid = view.GridControl;
+            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                var count = 0;
+                for (var y = grid.Height / 3; y < grid.Height * 2 / 3; y++)
+                {
+                    for (var x = 0; x < grid.Width; x++)
+                    {
+                        count += bitmap.GetPixel(x, y).ToArgb() == SystemColors.ControlDark.ToArgb() ? 1 : 0;
+                    }
+                }
+
+                return count;
+            }
+        }
+
+        [Fact]
+        public void Look_empty_and_loading_text_alternate_rows_row_count_and_filter_panel_label()
+        {
+            var list = new BindingList<Invoice>();
+            var footers = new List<string>();
+            var labels = new List<string>();
+            var rowColours = new Dictionary<int, Color>();
+            var view = Grid(list, v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.OptionsView.ShowFooter = true;
+                v.OptionsView.ShowFilterPanelMode = DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode.ShowAlways;
+                v.Columns[0].SummaryItem.SummaryType = DevExpress.Data.SummaryItemType.Count;
+                v.Columns[0].SummaryItem.DisplayFormat = "{0} Items";
+                v.CustomiseRowCountText = true;
+                v.CustomiseEditFilterButtonLabel = true;
+                v.SetCustomAlternateRowHighlighting();
+            });
+            view.CustomDrawFooterCell += (s, e) => footers.Add(e.Info.DisplayText);
+            view.CustomDrawFilterPanel += (s, e) => labels.Add(((DevExpress.XtraGrid.Drawing.GridFilterPanelInfoArgs)e.Info).CustomizeText);
+            view.RowStyle += (s, e) => rowColours[e.RowHandle] = e.Appearance.BackColor;
+
+            var noRecords = MessagePixels(view);
+            view.StartLoadingData();
+            var loading = MessagePixels(view);
+            Assert.True(noRecords > 0 && loading > 0 && loading != noRecords);
+            view.LoadingDataComplete();
+            Assert.Equal("0 Items", footers.Last());
+            view.OptionsBehavior.Editable = true;
+            view.EmptyOrNullResultsMessage = "Nothing to show";
+            Assert.Equal(0, MessagePixels(view));
+            view.ShowNoDataMessageWhenEditable = true;
+            Assert.True(MessagePixels(view) > 0);
+            Assert.Equal("Edit", labels.Last());
+
+            list.Add(new Invoice { Number = 1, Customer = "Acme" });
+            MessagePixels(view);
+            Assert.Equal("1 Item", footers.Last());
+            list.Add(new Invoice { Number = 2, Customer = "Bolt" });
+            list.Add(new Invoice { Number = 3, Customer = "Crane" });
+            Assert.Equal(0, MessagePixels(view));
+            Assert.Equal("3 Items", footers.Last());
+            var skin = DevExpress.Skins.GridSkins.GetSkin(view.LookAndFeel);
+            Assert.Equal(skin[DevExpress.Skins.GridSkins.SkinGridEvenRow].Color.BackColor, rowColours[0]);
+            Assert.Equal(skin[DevExpress.Skins.GridSkins.SkinGridOddRow].Color.BackColor, rowColours[1]);
+            Assert.NotEqual(rowColours[0], rowColours[1]);
+            Close(view);
+        }
+
+        [Fact]
+        public void Look_up_editors_draw_their_border_and_search_every_ordered_column()
+        {
+            var list = Invoices();
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var lookUp = (ExtGridLookUpEdit)new ExtRepositoryItemGridLookUpEdit().CreateEditor();
+            lookUp.Bounds = new Rectangle(10, 10, 200, 24);
+            lookUp.Border = new Custom.Border.Border(2, Color.Red);
+            var search = new ExtSearchLookupEdit { Bounds = new Rectangle(10, 50, 200, 24) };
+            search.Properties.DataSource = list;
+            search.AddOrderedVisibleColumn("Amount", "Total");
+            search.AddOrderedVisibleColumn("Customer", "Client");
+            window.Controls.Add(lookUp);
+            window.Controls.Add(search);
+            window.Show();
+            Application.DoEvents();
+
+            using (var bitmap = new Bitmap(lookUp.Width, lookUp.Height))
+            {
+                lookUp.DrawToBitmap(bitmap, new Rectangle(Point.Empty, lookUp.Size));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(0, lookUp.Height / 2).ToArgb());
+            }
+
+            search.ShowPopup();
+            var view = search.Properties.View;
+            Assert.Equal(new[] { "Total", "Client" }, view.VisibleColumns.Select(c => c.Caption));
+            var popup = (DevExpress.XtraGrid.Editors.SearchEditLookUpPopup)search.PopupForm.Controls[2];
+            // "2" is in Acme's amount (120.5) and in Bolt's number, which is not shown.
+            popup.FindTextBox.Text = "2";
+            Assert.Equal(new[] { list[0] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));
+            popup.FindTextBox.Text = "CO";
+            Assert.Equal(new[] { list[1] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));
+            search.ClosePopup();
+            window.Close();
+        }
+
+        [Fact]
+        public void Grid_fits_its_height_to_its_rows_within_its_parent()
+        {
+            var list = Invoices();
+            var window = new GridWindow { Size = new Size(640, 600) };
+            // The grid's panel sits below a bar, so its foot is in its own coordinates, not the window's.
+            var panel = new Panel { Dock = DockStyle.Fill };
+            window.Controls.Add(panel);
+            window.Controls.Add(new Panel { Dock = DockStyle.Top, Height = 60 });
+            var view = Grid(list, null, window);
+            var grid = view.GridControl;
+            panel.Controls.Add(grid);
+            var info = (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo();
+
+            view.AutoResizeBasedOnRows = true;
+            Application.DoEvents();
+            Assert.True(grid.Height < 300);
+            Assert.Equal(0, info.ViewRects.EmptyRows.Height);
+            Assert.Equal(RowVisibleState.Visible, view.IsRowVisible(2));
+
+            var limit = panel.ClientSize.Height - 15 - grid.Top;
+            for (var number = 4; number < 40; number++)
+            {
+                list.Add(new Invoice { Number = number, Customer = "C" + number });
+            }
+
+            Assert.Equal(limit, grid.Height);
+            list.Clear();
+            Assert.Equal(limit, grid.Height);
+            Close(view);
+        }
+
+        [Fact]
+        public void Automation_clicks_reach_the_cells_they_name()
+        {
+            var list = Invoices();
+            var drilled = new List<object>();
+            var menus = new List<int>();
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.OptionsBehavior.Editable = false;
+                v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
+            });
+            view.PopupMenuShowing += (s, e) =>
+            {
+                menus.Add(e.HitInfo.RowHandle);
+                e.Allow = false;
+            };
+            var grid = (ExtGridControl)view.GridControl;
+
+            grid.InvokeClickCellAt(1, "Customer");
+            Assert.Equal(1, view.FocusedRowHandle);
+            Assert.Equal("Customer", view.FocusedColumn.FieldName);
+            grid.InvokeClickCellXYAt(2, view.Columns.ColumnByFieldName("Amount").VisibleIndex.ToString(), 2, 2);
+            Assert.Equal(2, view.FocusedRowHandle);
+            Assert.Equal("Amount", view.FocusedColumn.FieldName);
+            grid.InvokeDblClickCellAt(0, "Number");
+            Assert.Equal(new[] { list[0] }, drilled);
+            grid.InvokeClickCellRAt(2, "Customer");
+            grid.InvokeClickCellRXYAt(1, "Customer", 2, 2);
+            Assert.Equal(new[] { 2, 1 }, menus);
+            Close(view);
+        }
+
+        /// <summary>A grid of a list screen, named so its layout files are its own, after a fresh start.</summary>
+        private static ExtGridView LayoutGrid(string name, Action<ExtGridView> setUp = null)
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.Name = name;
+                v.OptionsBehavior.Editable = false;
+                setUp?.Invoke(v);
+            }, new LayoutWindow { Size = new Size(640, 400) });
+            view.LoadCachedState();
+            return view;
+        }
+
+        private static IEnumerable<string> Order(ExtGridView view)
+        {
+            return view.VisibleColumns.Select(c => c.FieldName);
+        }
+
+        /// <summary>Right-clicks the header of a column and gives the menu the grid would show.</summary>
+        private static DevExpress.XtraGrid.Menu.GridViewMenu ColumnMenu(ExtGridView view, string field)
+        {
+            DevExpress.XtraGrid.Menu.GridViewMenu menu = null;
+            DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventHandler take = (s, e) =>
+            {
+                menu = e.Menu;
+                e.Allow = false;
+            };
+            view.PopupMenuShowing += take;
+            var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
+            var cell = CellBounds(view, 0, field);
+            var point = new Point(cell.Left + cell.Width / 2, header.Top + header.Height / 2);
+            var position = (IntPtr)((point.Y << 16) | point.X);
+            Send(view.GridControl, 0x0204, 2, position);
+            Send(view.GridControl, 0x0205, 0, position);
+            view.PopupMenuShowing -= take;
+            return menu;
+        }
+
+        private static void Click(DevExpress.Utils.Menu.DXMenuItem item)
+        {
+            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("PerformClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(item, null);
+        }
+
+        [Fact]
+        public void Column_layout_is_saved_per_screen_restored_and_reset()
+        {
+            const string name = "LayoutInvoices";
+            foreach (var file in new[] { LayoutWindow.File("2.0", name), LayoutWindow.File("2.0/Reset", name), LayoutWindow.File("2.0", name, "donotcopy") })
+            {
+                System.IO.File.Delete(file);
+            }
+
+            var view = LayoutGrid(name);
+            Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0/Reset", name)));
+            Assert.False(ColumnMenu(view, "Number").Items["Reset Layout"].Enabled);
+
+            view.Columns.ColumnByFieldName("Amount").VisibleIndex = 0;
+            Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
+            var again = LayoutGrid(name);
+            Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(again));
+
+            var resets = 0;
+            view.OnResetLayout += e => e.Cancel = resets++ == 0;
+            var reset = ColumnMenu(view, "Number").Items["Reset Layout"];
+            Assert.True(reset.Enabled);
+            Click(reset);
+            Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(view));
+            Click(reset);
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(view));
+            Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
+            Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name, "donotcopy")));
+            Close(view);
+            Close(again);
+        }
+
+        [Fact]
+        public void Layout_comes_from_the_previous_version_an_unreadable_one_is_dropped_and_persistence_can_be_off()
+        {
+            const string name = "LayoutPrevious";
+            var previous = LayoutWindow.File("1.0", name);
+            var saved = LayoutWindow.File("2.0", name);
+            System.IO.File.Delete(saved);
+            System.IO.File.Delete(LayoutWindow.File("2.0", name, "donotcopy"));
+            var old = LayoutGrid("LayoutOld");
+            old.Columns.ColumnByFieldName("Customer").VisibleIndex = 0;
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(previous));
+            old.SaveLayoutToXml(previous);
+
+            var view = LayoutGrid(name);
+            Assert.Equal(new[] { "Customer", "Number", "Amount" }, Order(view));
+            Assert.True(System.IO.File.Exists(saved));
+
+            System.IO.File.WriteAllText(LayoutWindow.File("2.0", "LayoutBroken"), "not a layout");
+            var broken = LayoutGrid("LayoutBroken");
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(broken));
+            Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", "LayoutBroken")));
+
+            var off = LayoutGrid("LayoutOff", v => v.DisableLayoutPersistence = true);
+            off.Columns.ColumnByFieldName("Amount").VisibleIndex = 0;
+            Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", "LayoutOff")));
+            foreach (var grid in new[] { old, view, broken, off })
+            {
+                Close(grid);
+            }
+        }
+
+        private class Holder
+        {
+            public event EventHandler ItemChanged;
+
+            private object _item;
+
+            public object Item { get => _item; set { _item = value; ItemChanged?.Invoke(this, EventArgs.Empty); } }
+        }
+    }
+
+    /// <summary>The grid's behaviours, which follow the application's skin.</summary>
+    [Collection("Skin")]
+    public class GridSkinTests : IDisposable
+    {
+        public void Dispose()
+        {
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Standard;
+        }
+
+        [Fact]
+        public void Grid_find_panel_and_look_up_restyle_with_the_skin_and_come_back()
+        {
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var item = new ExtRepositoryItemGridLookUpEdit { TurnOnNewSkin = true };
+            var view = GridTests.Grid(GridTests.Invoices(), v =>
+            {
+                v.OptionsFind.AlwaysVisible = true;
+                v.GridControl.ExternalRepository = new DevExpress.XtraEditors.Repository.PersistentRepository();
+                v.GridControl.ExternalRepository.Items.Add(item);
+            }, window);
+            var grid = (ExtGridControl)view.GridControl;
+            var lookUp = (ExtGridLookUpEdit)item.CreateEditor();
+            window.Controls.Add(lookUp);
+            HuxleyBehaviorFactory.Instance.CreateBehaviorType(window);
+            var findBack = view.FindPanel.BackColor;
+            var rowHeight = view.RowHeight;
+
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.v2;
+            Assert.Equal("v2", grid.LookAndFeel.SkinName);
+            Assert.Equal("v2", view.FindPanel.LookAndFeel.SkinName);
+            Assert.Equal("v2", lookUp.LookAndFeel.SkinName);
+            Assert.Equal(HuxleySkinManager.Instance.SkinPalette.White, view.FindPanel.BackColor);
+            view.RowHeight = 40;
+
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Standard;
+            Assert.Equal(rowHeight, view.RowHeight);
+            Assert.Equal(findBack, view.FindPanel.BackColor);
+            GridTests.Close(view);
+        }
+    }
+}
