@@ -918,8 +918,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
             var oldExtras = CachedGridExtras[key];
             // The replaced extras are disposed, so a cached instance must not be used after it is
-            // superseded.
-            if (oldExtras != null)
+            // superseded; caching the same instance again keeps it.
+            if (oldExtras != null && oldExtras != gridExtras)
                 oldExtras.Dispose();
 
             CachedGridExtras[key] = gridExtras;

@@ -65,9 +65,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             }
             catch (Exception ex)
             {
-                // Only a SerializationException removes the file, so a bad file is not read again.
-                // Any other failure leaves it in place, and defaults are returned in both cases.
-                if (ex is SerializationException)
+                // A file that does not deserialize (XmlSerializer throws InvalidOperationException) is
+                // removed, so it is not read again. Other failures leave it; defaults are returned.
+                if (ex is SerializationException || ex is InvalidOperationException)
                 {
                     try
                     {

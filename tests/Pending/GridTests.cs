@@ -721,6 +721,51 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             }
         }
 
+        [Fact]
+        public void Grid_extras_are_saved_and_loaded_back_and_an_unsearchable_column_is_left_out_of_the_find()
+        {
+            const string name = "ExtrasInvoices";
+            var file = System.IO.Path.Combine(LayoutWindow.Root, "2.0", "GridExtras.List." + name + ".xml");
+            System.IO.File.Delete(file);
+            Action<ExtGridView> setUp = v =>
+            {
+                v.AllowSearchableColumnCustomisation = true;
+                v.AllowGroupStatePersistence = true;
+            };
+            var view = LayoutGrid(name, setUp);
+            view.RequireSaveExtras += view.SaveGridExtras;
+            Assert.Empty(view.LoadGridExtras().GroupedColumns);
+
+            var searchable = (DevExpress.Utils.Menu.DXMenuCheckItem)ColumnMenu(view, "Customer").Items["Is Searchable"];
+            Assert.True(searchable.Checked);
+            Click(searchable);
+            Assert.Equal("Customer*", view.Columns.ColumnByFieldName("Customer").Caption);
+            view.ApplyFindFilter("Acme");
+            Assert.Equal(0, view.RowCount);
+            view.ApplyFindFilter(string.Empty);
+            view.OptionsView.ShowGroupPanel = true;
+            view.Columns.ColumnByFieldName("Customer").GroupIndex = 0;
+            view.SaveGridExtras(true);
+
+            // Twice: the second load comes from the cache.
+            foreach (var again in new[] { LayoutGrid(name, setUp), LayoutGrid(name, setUp) })
+            {
+                Assert.True(again.LoadGridExtras().IsShowInactiveChecked);
+                Assert.True(again.OptionsView.ShowGroupPanel);
+                Assert.Equal(new[] { "Customer" }, again.GroupedColumns.Select(c => c.FieldName));
+                Assert.False(((ExtGridColumn)again.Columns.ColumnByFieldName("Customer")).IsSearchable);
+                Close(again);
+            }
+
+            var broken = System.IO.Path.Combine(LayoutWindow.Root, "2.0", "GridExtras.List.ExtrasBroken.xml");
+            System.IO.File.WriteAllText(broken, "<GridExtras><IsShowingGroupingPanel>maybe");
+            var fresh = LayoutGrid("ExtrasBroken", setUp);
+            Assert.Null(fresh.LoadGridExtras().IsShowInactiveChecked);
+            Assert.False(System.IO.File.Exists(broken));
+            Close(fresh);
+            Close(view);
+        }
+
         private class Holder
         {
             public event EventHandler ItemChanged;

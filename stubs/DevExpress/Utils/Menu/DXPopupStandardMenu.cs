@@ -18,9 +18,6 @@ namespace DevExpress.Utils.Menu
 
         protected DXPopupMenu Menu { get; }
 
-        /// <summary>Raised when the shown menu closes.</summary>
-        internal event EventHandler Closed;
-
         /// <summary>Shows the menu at the point given in the control's coordinates.</summary>
         public virtual void Show(Control control, Point pos)
         {
@@ -32,7 +29,8 @@ namespace DevExpress.Utils.Menu
             var strip = new ContextMenuStrip();
             AddItems(strip.Items, Menu.Items);
             strip.Closed += (s, e) => control.BeginInvoke(new Action(strip.Dispose));
-            strip.Closed += (s, e) => Closed?.Invoke(this, EventArgs.Empty);
+            // After the chosen item's Click, which the strip may raise once it has closed.
+            strip.Closed += (s, e) => control.BeginInvoke(new Action(Menu.RaiseCloseUp));
             strip.Show(control, pos);
         }
 

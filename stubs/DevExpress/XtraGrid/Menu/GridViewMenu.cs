@@ -20,8 +20,6 @@ namespace DevExpress.XtraGrid.Menu
             View = view;
         }
 
-        public event EventHandler CloseUp;
-
         public GridView View { get; }
 
         /// <summary>Shows the menu at a point of the control.</summary>
@@ -34,9 +32,7 @@ namespace DevExpress.XtraGrid.Menu
                 return;
             }
 
-            var standard = new DXPopupStandardMenu(this);
-            standard.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
-            standard.Show(control, point);
+            new DXPopupStandardMenu(this).Show(control, point);
         }
 
         /// <summary>The menu of the group panel: expand, collapse, clear grouping.</summary>
