@@ -6,7 +6,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using VALNEVIK.Huxley.UI.Controls.Custom;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
-using VALNEVIK.Huxley.UI.Controls.Utility;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 using VALNEVIK.Huxley.UI.Framework.StyleBehavior;
 

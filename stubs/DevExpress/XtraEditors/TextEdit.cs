@@ -493,6 +493,10 @@ namespace DevExpress.XtraEditors
         internal void OnMaskBoxKeyDown(KeyEventArgs e)
         {
             OnKeyDown(e);
+            if (!e.Handled && e.KeyCode == Keys.Enter && Properties.ValidateOnEnterKey)
+            {
+                CommitText();
+            }
         }
 
         /// <summary>A typed character the mask does not allow at its place is dropped.</summary>

@@ -36,6 +36,9 @@ namespace DevExpress.XtraEditors.Repository
 
         public bool ShowPopupShadow { get; set; } = true;
 
+        /// <summary>Whether a click in the text opens the popup; only the button and keys open it here.</summary>
+        public ShowDropDown ShowDropDown { get; set; }
+
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
 
         /// <summary>The width of the popup; 0 for the editor's width.</summary>

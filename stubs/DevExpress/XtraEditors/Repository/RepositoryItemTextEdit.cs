@@ -22,6 +22,9 @@ namespace DevExpress.XtraEditors.Repository
 
         public MaskProperties Mask { get; } = new MaskProperties();
 
+        /// <summary>Enter commits the typed text as the value, as leaving the editor does.</summary>
+        public bool ValidateOnEnterKey { get; set; }
+
         /// <summary>The most characters the user may type; 0 means no limit.</summary>
         public int MaxLength { get => _maxLength; set => Set(ref _maxLength, value < 0 ? 0 : value, nameof(MaxLength)); }
 
@@ -43,6 +46,7 @@ namespace DevExpress.XtraEditors.Repository
                 PasswordChar = source.PasswordChar;
                 AllowNullInput = source.AllowNullInput;
                 Mask.Assign(source.Mask);
+                ValidateOnEnterKey = source.ValidateOnEnterKey;
             }
         }
 
