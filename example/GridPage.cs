@@ -166,10 +166,9 @@ namespace Huxley.UI.Controls.Example
             });
             var middle = new Panel { Dock = DockStyle.Fill };
             middle.Controls.Add(_invoices);
-            var page = new TabPage("Grid");
+            var page = tabs.TabPages.Add("Grid");
             page.Controls.AddRange(new Control[] { middle, bottom, top });
             view.AutoResizeBasedOnRows = true;
-            tabs.TabPages.Add(page);
         }
 
         /// <summary>The host loads the ledger again when the grid asks for it.</summary>

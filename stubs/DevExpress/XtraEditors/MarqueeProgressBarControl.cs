@@ -57,8 +57,10 @@ namespace DevExpress.XtraEditors
             DrawFrame(e.Graphics, false);
         }
 
+        /// <summary>Paint handlers draw first; the moving block is drawn over what they drew.</summary>
         protected override void OnPaint(PaintEventArgs e)
         {
+            base.OnPaint(e);
             if (Enabled)
             {
                 var area = ClientRectangle;
@@ -66,8 +68,6 @@ namespace DevExpress.XtraEditors
                 var block = Rectangle.Intersect(area, new Rectangle(area.X + _offset - BlockWidth, area.Y, BlockWidth, area.Height));
                 e.Graphics.FillRectangle(SystemBrushes.Highlight, block);
             }
-
-            base.OnPaint(e);
         }
 
         protected override void Dispose(bool disposing)

@@ -53,8 +53,10 @@ namespace DevExpress.XtraEditors
             DrawFrame(e.Graphics, false);
         }
 
+        /// <summary>Paint handlers draw first; the bar is drawn over what they drew.</summary>
         protected override void OnPaint(PaintEventArgs e)
         {
+            base.OnPaint(e);
             var range = Properties.Maximum - Properties.Minimum;
             if (range > 0)
             {
@@ -67,8 +69,6 @@ namespace DevExpress.XtraEditors
                     e.Graphics.FillRectangle(brush, area.X, area.Y, width, area.Height);
                 }
             }
-
-            base.OnPaint(e);
         }
 
         internal override void OnEditValueSet()

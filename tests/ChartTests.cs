@@ -215,10 +215,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
             MenuItem("Copy to Clipboard...").PerformClick();
 
-            using (var image = ClipboardImage())
-            {
-                Assert.Equal(_chart.chartControl.Size, image.Size);
-            }
+            // The image stays the clipboard's: a later paste reads it again.
+            Assert.Equal(_chart.chartControl.Size, ClipboardImage().Size);
         }
 
         [Fact]

@@ -540,7 +540,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             search.ShowPopup();
             var view = search.Properties.View;
             Assert.Equal(new[] { "Total", "Client" }, view.VisibleColumns.Select(c => c.Caption));
-            var popup = (DevExpress.XtraGrid.Editors.SearchEditLookUpPopup)search.PopupForm.Controls[2];
+            var popup = (DevExpress.XtraGrid.Editors.SearchEditLookUpPopup)search.GetPopupEditForm().Controls[2];
             // "2" is in Acme's amount (120.5) and in Bolt's number, which is not shown.
             popup.FindTextBox.Text = "2";
             Assert.Equal(new[] { list[0] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));

@@ -33,7 +33,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
     }
 
     /// <summary>An invoice whose amount lies between 0 and 1000 with two decimals, and whose units its own check limits.</summary>
-    public class Invoice : IUIObject
+    public class BillRecord : IUIObject
     {
         private decimal _amount = 12.5m;
         private int _units = 5;
@@ -58,7 +58,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            var t = typeof(Invoice);
+            var t = typeof(BillRecord);
             return new IUIBusinessRuleDescriptor[]
             {
                 new Rule(t, nameof(Amount), "DecimalMinValue", "0"),
@@ -262,11 +262,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         [Fact]
         public void Calculator_opens_on_an_operator_and_its_result_is_rounded_to_the_mask()
         {
-            var invoice = new Invoice();
+            var invoice = new BillRecord();
             var calc = new ExtCalculatorControl();
             using (UserInput.Host(calc))
             {
-                calc.ApplyBindingAndFormatting(invoice, nameof(Invoice.Amount));
+                calc.ApplyBindingAndFormatting(invoice, nameof(BillRecord.Amount));
                 Assert.True(calc.DisplayState.IsMandatory);
                 Enter(calc, "10");
                 Press(calc, Keys.Divide, "/");
@@ -303,11 +303,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         [Fact]
         public void Calculator_result_beyond_the_maximum_is_clamped_to_it()
         {
-            var invoice = new Invoice();
+            var invoice = new BillRecord();
             var calc = new ExtCalculatorControl();
             using (UserInput.Host(calc))
             {
-                calc.ApplyBindingAndFormatting(invoice, nameof(Invoice.Amount));
+                calc.ApplyBindingAndFormatting(invoice, nameof(BillRecord.Amount));
                 Enter(calc, "600");
                 Press(calc, Keys.Multiply, "*");
                 UserInput.Type(calc.MaskBox, "2");
@@ -319,11 +319,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         [Fact]
         public void Typed_value_beyond_the_limits_or_negative_puts_the_old_value_back()
         {
-            var invoice = new Invoice();
+            var invoice = new BillRecord();
             var calc = new ExtCalculatorControl();
             using (UserInput.Host(calc))
             {
-                calc.ApplyBindingAndFormatting(invoice, nameof(Invoice.Amount));
+                calc.ApplyBindingAndFormatting(invoice, nameof(BillRecord.Amount));
                 Enter(calc, "2000");
                 Assert.Equal(12.5m, calc.EditValue);
 
@@ -336,12 +336,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         [Fact]
         public void Range_error_of_the_bound_object_shows_the_Numeric_message_and_keeps_the_focus()
         {
-            var invoice = new Invoice();
+            var invoice = new BillRecord();
             var calc = new ExtCalculatorControl();
             var next = new TextBox();
             using (var view = UserInput.HostOn(new ViewWindow(), calc, next))
             {
-                calc.ApplyBindingAndFormatting(invoice, nameof(Invoice.Units));
+                calc.ApplyBindingAndFormatting(invoice, nameof(BillRecord.Units));
                 // Mono's Binding constructor drops formattingEnabled, and with it BindingComplete.
                 calc.DataBindings[0].FormattingEnabled = true;
                 Enter(calc, "13");
@@ -355,12 +355,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         [Fact]
         public void Rebinding_the_calculator_drops_the_limits_of_the_earlier_binding()
         {
-            var invoice = new Invoice();
+            var invoice = new BillRecord();
             var calc = new ExtCalculatorControl();
             using (UserInput.Host(calc))
             {
-                calc.ApplyBindingAndFormatting(invoice, nameof(Invoice.Amount));
-                calc.ApplyBindingAndFormatting(invoice, nameof(Invoice.Units));
+                calc.ApplyBindingAndFormatting(invoice, nameof(BillRecord.Amount));
+                calc.ApplyBindingAndFormatting(invoice, nameof(BillRecord.Units));
                 Enter(calc, "5000");
                 Assert.Equal(5000m, calc.EditValue);
             }

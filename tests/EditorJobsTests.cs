@@ -458,7 +458,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 edit.Select(0, 6);
                 UserInput.RightClick(edit.MaskBox);
                 var items = manager.Menu.Items;
-                Assert.Equal(new[] { "Undo", "Cut", "Copy", "Paste", "Clear" }, items.Select(i => i.Caption));
+                Assert.Equal(new[] { "Undo", "Cut", "Copy", "Paste", "Clear", "Spelling" }, items.Select(i => i.Caption));
                 Assert.All(items.Skip(1), i => Assert.Same(edit, i.Tag));
 
                 HuxleyMenuManager.CutControlInTag(items[1], EventArgs.Empty);
