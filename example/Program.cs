@@ -252,7 +252,7 @@ namespace Huxley.UI.Controls.Example
             _spellChecker.LoadDictionary();
 
             // The host's one call: it gives every control on the window its style behaviour.
-            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
+            VALNEVIK.Huxley.UI.Controls.ControlUtilities.SetDefaultSkin();
             HuxleyBehaviorFactory.Instance.CreateBehaviorType(this);
             // The panel centres its children once they are shown.
             Shown += (s, e) => buttons.CalculateMiddleCenterPadding();

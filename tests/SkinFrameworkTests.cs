@@ -72,6 +72,54 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void A_type_that_inherits_several_declarations_gets_the_behaviour_declared_for_it()
+        {
+            Assert.IsType<SharedStaToolStripItemBehavior<StaToolStripButton>>(_factory.CreateBehaviorType(new StaToolStripButton()));
+            Assert.IsType<ExtComboBoxBehavior>(_factory.CreateBehaviorType(new External.ExtComboBox()));
+        }
+
+        [Fact]
+        public void Strips_hand_their_items_to_the_factory_and_a_reskin_restores_them()
+        {
+            var form = new Form();
+            var save = new StaToolStripButton { Text = "Save", Padding = new Padding(3), ForeColor = Color.Navy };
+            var strip = new StaToolStrip();
+            strip.Items.Add(save);
+            form.Controls.Add(strip);
+            _factory.CreateBehaviorType(form);
+
+            save.Padding = new Padding(9);
+            save.ForeColor = Color.Red;
+            strip.ForeColor = Color.Red;
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
+
+            Assert.Equal(new Padding(3), save.Padding);
+            Assert.Equal(Color.Navy, save.ForeColor);
+            Assert.NotEqual(Color.Red, strip.ForeColor);
+        }
+
+        [Fact]
+        public void Company_file_button_swaps_its_images_hides_for_Unknown_and_a_reskin_puts_its_offset_back()
+        {
+            var button = new CusCompanyFileStatusStripDropDownButton { Text = "File" };
+            var strip = new CusStatusStrip();
+            strip.Items.Add(button);
+            _factory.CreateBehaviorType(strip);
+            var local = button.ImageNormal;
+
+            button.CompanyFileType = CompanyFileType.Network;
+            Assert.NotSame(local, button.ImageNormal);
+            Assert.Same(button.ImageNormal, button.Image);
+            button.TextOffset = 2;
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Skinned;
+            Assert.Equal(10, button.TextOffset);
+
+            Assert.True(button.Available);
+            button.CompanyFileType = CompanyFileType.Unknown;
+            Assert.False(button.Available);
+        }
+
+        [Fact]
         public void A_null_component_does_nothing()
         {
             Assert.Null(_factory.CreateBehaviorType(null));
