@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
 using VALNEVIK.Huxley.UI.Controls.Custom.Validation;
 using VALNEVIK.Huxley.UI.Controls.Standard;
 using VALNEVIK.Huxley.UI.Controls.StyleBehaviors;
+using VALNEVIK.Huxley.UI.Controls.StyleBehaviors.States;
 using VALNEVIK.Huxley.UI.Controls.Widgets;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 using VALNEVIK.Huxley.UI.Framework.StyleBehavior;
@@ -117,6 +118,39 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(button.Available);
             button.CompanyFileType = CompanyFileType.Unknown;
             Assert.False(button.Available);
+        }
+
+        [Fact]
+        public void Editors_restyle_on_hover_focus_and_disabled_and_a_reskin_puts_their_look_back()
+        {
+            var palette = HuxleySkinManager.Instance.SkinPalette;
+            HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Normal;
+            var edit = new External.ExtTextEdit { BackColor = Color.Linen };
+            var other = new TextBox();
+            using (UserInput.Host(edit, other))
+            {
+                UserInput.Focus(other);
+                _factory.CreateBehaviorType(edit.FindForm());
+                Assert.Equal(palette.White, edit.BackColor);
+
+                // Mono raises MouseEnter from the X server's crossing events, not from a moved pointer message.
+                typeof(Control).GetMethod("OnMouseEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(edit.MaskBox, new object[] { EventArgs.Empty });
+                Assert.Equal(ControlState.Hover, edit.CurrentState);
+                Assert.Equal(palette.NeutralWeakestAlt, edit.BackColor);
+
+                UserInput.Focus(edit.MaskBox);
+                Assert.Equal(ControlState.Focus, edit.CurrentState);
+                UserInput.Focus(other);
+                Assert.Equal(ControlState.Default, edit.CurrentState);
+
+                edit.Enabled = false;
+                Assert.Equal(ControlState.Disabled, edit.CurrentState);
+                Assert.Equal(palette.NeutralStrongestDisabled, edit.ForeColor);
+
+                HuxleySkinManager.Instance.CurrentSkin = HuxleySkin.Standard;
+                Assert.Equal(Color.Linen, edit.BackColor);
+            }
         }
 
         [Fact]
