@@ -766,6 +766,83 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Close(view);
         }
 
+        private static string[] Shown(DevExpress.Utils.Menu.DXMenuItemCollection items)
+        {
+            return items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Where(i => i.Visible).Select(i => i.Caption).ToArray();
+        }
+
+        [Fact]
+        public void Column_menu_loses_the_items_its_options_forbid_and_has_the_projects_conditional_formatting()
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.OptionsMenu.ShowAutoFilterRowItem = true;
+                v.OptionsMenu.ShowConditionalFormattingItem = true;
+                v.UseSmartConditionalFormatting = true;
+            });
+            var stock = new[] { "Sort Ascending", "Sort Descending", "Group By This Column", "Show Group By Box", "Remove This Column", "Column Chooser", "Best Fit", "Best Fit (all columns)" };
+
+            var full = Shown(ColumnMenu(view, "Customer").Items);
+            Assert.Equal(stock, full.Intersect(stock));
+            Assert.DoesNotContain("Show Auto Filter Row", full);
+            Assert.DoesNotContain("Show Find Panel", full);
+            var rules = (DevExpress.Utils.Menu.DXSubMenuItem)((DevExpress.Utils.Menu.DXSubMenuItem)ColumnMenu(view, "Customer").Items["Conditional Formatting"]).Items["Highlight Cell Rules"];
+            Assert.Equal(new[] { "Equals...", "Contains..." }, Shown(rules.Items));
+            rules = (DevExpress.Utils.Menu.DXSubMenuItem)((DevExpress.Utils.Menu.DXSubMenuItem)ColumnMenu(view, "Amount").Items["Conditional Formatting"]).Items["Highlight Cell Rules"];
+            Assert.Equal(new[] { "Is greater than...", "Is less than...", "Is between...", "Equals..." }, Shown(rules.Items));
+
+            view.PreventColumnRemoval = view.PreventColumnChooser = view.PreventGrouping = view.PreventBestFit = view.HideAdvancedSorting = true;
+            Assert.Empty(Shown(ColumnMenu(view, "Customer").Items).Intersect(stock));
+            Close(view);
+        }
+
+        [Fact]
+        public void Customised_filter_editor_offers_no_helper_columns_and_trims_its_menus()
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.OptionsBehavior.Editable = false;
+                v.CustomiseFilterEditor = true;
+                v.UseModifiedFilterEditor = true;
+            });
+            string title = null;
+            string[] fields = null;
+            string[] clauses = null;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                var builder = Application.OpenForms.OfType<DevExpress.XtraGrid.FilterEditor.FilterBuilder>().Single();
+                title = builder.Text;
+                var editor = ((DevExpress.XtraFilterEditor.FilterEditorControl)builder.FilterControl).FilterControl;
+                fields = editor.FilterColumns.Cast<DevExpress.XtraEditors.Filtering.FilterColumn>().Select(c => c.FieldName).ToArray();
+                editor.PopupMenuShowing += (o, m) =>
+                {
+                    clauses = Shown(m.Menu.Items);
+                    m.Cancel = true;
+                };
+                // The condition's line: its remove mark, its field ("Customer"), then its comparison.
+                using (var graphics = editor.CreateGraphics())
+                {
+                    var x = 22 + TextRenderer.MeasureText(graphics, "\u00d7", editor.Font).Width + 4 + TextRenderer.MeasureText(graphics, "Customer", editor.Font).Width + 4 + 3;
+                    ClickAt(editor, new Point(x, 34));
+                }
+
+                builder.Close();
+            };
+            timer.Start();
+            view.ShowFilterEditor(view.Columns.ColumnByFieldName("Customer"));
+
+            Assert.Equal("Customise Filter", title);
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, fields);
+            Assert.Contains("Contains", clauses);
+            Assert.DoesNotContain("Is between", clauses);
+            Assert.DoesNotContain("Is less than", clauses);
+            Close(view);
+        }
+
         private class Holder
         {
             public event EventHandler ItemChanged;
