@@ -40,6 +40,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public bool ReadOnly { get; set; }
 
+        public DateTime Due { get; set; }
+
         private void Set<T>(ref T field, T value, EventHandler changed, [CallerMemberName] string name = null)
         {
             field = value;
@@ -125,9 +127,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             return new BindingList<Invoice>
             {
-                new Invoice { Number = 1, Customer = "Acme", Amount = 120.5m },
-                new Invoice { Number = 2, Customer = "Bolt & Co", Amount = 80m },
-                new Invoice { Number = 3, Customer = "Crane", Amount = 310m }
+                new Invoice { Number = 1, Customer = "Acme", Amount = 120.5m, Due = new DateTime(2020, 1, 2) },
+                new Invoice { Number = 2, Customer = "Bolt & Co", Amount = 80m, Due = new DateTime(2020, 2, 1) },
+                new Invoice { Number = 3, Customer = "Crane", Amount = 310m, Due = new DateTime(2021, 6, 30) }
             };
         }
 
@@ -840,6 +842,44 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.Contains("Contains", clauses);
             Assert.DoesNotContain("Is between", clauses);
             Assert.DoesNotContain("Is less than", clauses);
+            Close(view);
+        }
+
+        [Fact]
+        public void Auto_filter_row_reads_comparisons_ranges_dates_and_wildcards()
+        {
+            var list = Invoices();
+            var view = Grid(list, v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.OptionsView.ShowAutoFilterRow = true;
+                var due = new ExtGridColumn { FieldName = "Due", Caption = "Due", Name = "colDue" };
+                v.Columns.Add(due);
+                due.Visible = true;
+            });
+            IEnumerable<int> Filter(string field, string text)
+            {
+                view.FocusedRowHandle = view.GridControl.AutoFilterRowHandle;
+                view.FocusedColumn = view.Columns.ColumnByFieldName(field);
+                view.ShowEditor();
+                view.ActiveEditor.Text = text;
+                view.CloseEditor();
+                var shown = Enumerable.Range(0, view.RowCount).Select(h => ((Invoice)view.GetRow(view.GetVisibleRowHandle(h))).Number).ToList();
+                view.ActiveFilterCriteria = null;
+                return shown;
+            }
+
+            Assert.Equal(new[] { 1, 3 }, Filter("Amount", ">100"));
+            Assert.Equal(new[] { 2 }, Filter("Amount", "<100"));
+            Assert.Equal(new[] { 2 }, Filter("Amount", "=80"));
+            Assert.Equal(new[] { 1, 3 }, Filter("Amount", ">=120.5"));
+            Assert.Equal(new[] { 2 }, Filter("Amount", "<=80"));
+            Assert.Equal(new[] { 1, 2 }, Filter("Amount", "80-200"));
+            Assert.Equal(new[] { 1, 2, 3 }, Filter("Amount", ">lots"));
+            Assert.Equal(new[] { 3 }, Filter("Due", ">" + new DateTime(2020, 12, 31).ToString("d").Replace('/', '.')));
+            Assert.Equal(new[] { 2 }, Filter("Customer", "*co"));
+            Assert.Equal(new[] { 3 }, Filter("Customer", "%ra"));
+            Assert.Equal(new[] { 1 }, Filter("Customer", "ac"));
             Close(view);
         }
 
