@@ -883,6 +883,43 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Close(view);
         }
 
+        /// <summary>How wide the gold behind a cell's text is, and where it starts from the cell's left.</summary>
+        private static (int Start, int Width) Gold(ExtGridView view, int rowHandle, string field)
+        {
+            var grid = view.GridControl;
+            var cell = CellBounds(view, rowHandle, field);
+            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                var y = cell.Top + cell.Height / 2;
+                var xs = Enumerable.Range(cell.Left, cell.Width).Where(x => bitmap.GetPixel(x, y).ToArgb() == Color.Gold.ToArgb()).ToList();
+                return xs.Count == 0 ? (-1, 0) : (xs.Min() - cell.Left, xs.Max() - xs.Min() + 1);
+            }
+        }
+
+        [Fact]
+        public void Filter_matches_are_highlighted_and_a_not_filter_highlights_the_whole_cell()
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.HighlightFilterResults = true;
+            });
+
+            view.ActiveFilterString = "Contains([Customer], 'ra')";
+            Assert.Equal(1, view.RowCount);
+            var part = Gold(view, 0, "Customer");
+            Assert.Equal(0, Gold(view, 0, "Number").Width);
+
+            view.ActiveFilterString = "Not Contains([Customer], 'ra')";
+            Assert.Equal(2, view.RowCount);
+            var whole = Gold(view, 1, "Customer");
+            // "ra" inside "Crane" against the whole of "Bolt & Co".
+            Assert.True(part.Start > whole.Start && part.Width > 0);
+            Assert.True(whole.Width > 3 * part.Width);
+            Close(view);
+        }
+
         private class Holder
         {
             public event EventHandler ItemChanged;
