@@ -561,7 +561,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 {
                     // Errors take precedence over warnings. A row with both shows only the error
                     // icon.
-                    if (iUIValidationResults.Any(s => s.Severity == Severity.Validation))
+                    if (iUIValidationResults.Any(s => s.Severity == Severity.Error))
                     {
                         noValidationResults = false;
                         e.Value = Resources.hux_error_14x14;

@@ -50,6 +50,57 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
     }
 
+    /// <summary>An invoice that checks itself on a worker thread: a negative amount is an error, a large one a warning.</summary>
+    public class CheckedInvoice : Invoice, IUIValidatableOnThread, IUIObjectInDefaultState
+    {
+        public bool IsObjectInDefaultState { get; set; }
+
+        public IEnumerable<IUIValidationResult> ValidationResults(List<string> fieldNames, bool synchronous)
+        {
+            return ValidationResultsNoThread(fieldNames);
+        }
+
+        public IEnumerable<IUIValidationResult> ValidationResultsNoThread(List<string> fieldNames)
+        {
+            if (Amount < 0)
+            {
+                yield return new Finding(this, Severity.Error, "The amount can't be negative");
+            }
+
+            if (Amount > 1000)
+            {
+                yield return new Finding(this, Severity.Warning, "That is a large amount");
+            }
+        }
+    }
+
+    /// <summary>A finding about an invoice's amount.</summary>
+    public class Finding : IUIValidationResult
+    {
+        private readonly string _text;
+
+        public Finding(object row, Severity severity, string text)
+        {
+            UIObject = row;
+            Severity = severity;
+            _text = text;
+        }
+
+        public Severity Severity { get; }
+
+        public string PropertyName => "Amount";
+
+        public UIViewType ScreenInError { get; set; }
+
+        public UIValidationCode PrimaryCode => (UIValidationCode)1;
+
+        public int SecondaryCode => 0;
+
+        public object UIObject { get; }
+
+        public string GetLocalisedText(IUIProductProfile productProfile) => _text;
+    }
+
     /// <summary>The host of a grid: a form that is the grid's view container and hears its refresh requests.</summary>
     internal class GridWindow : Form, IViewContainer
     {
@@ -917,6 +968,54 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             // "ra" inside "Crane" against the whole of "Bolt & Co".
             Assert.True(part.Start > whole.Start && part.Width > 0);
             Assert.True(whole.Width > 3 * part.Width);
+            Close(view);
+        }
+
+        /// <summary>The pixels of a cell's picture, to tell icons apart.</summary>
+        private static string Icon(ExtGridView view, int rowHandle)
+        {
+            var image = (Bitmap)view.GetRowCellValue(rowHandle, view.Columns.ColumnByName(ExtGridView.ValidationBlinkyColumnName));
+            return image == ExtGridView.EmptyBitmap ? "none" : string.Join(",", Enumerable.Range(0, image.Width * image.Height).Select(i => image.GetPixel(i % image.Width, i / image.Width).ToArgb()));
+        }
+
+        [Fact]
+        public void Validation_column_shows_each_rows_worst_finding_and_cells_their_errors()
+        {
+            var list = new BindingList<CheckedInvoice>
+            {
+                new CheckedInvoice { Number = 1, Customer = "Acme", Amount = -5m },
+                new CheckedInvoice { Number = 2, Customer = "Bolt & Co", Amount = 5000m },
+                new CheckedInvoice { Number = 3, Customer = "Crane", Amount = -1m, IsObjectInDefaultState = true }
+            };
+            var view = Grid(list, v => v.SuppressValidationRules = false);
+            var amount = view.Columns.ColumnByFieldName("Amount");
+            view.GridControl.Focus();
+            foreach (var handle in new[] { 1, 2, 0 })
+            {
+                view.FocusedRowHandle = handle;
+            }
+
+            Pump(() => Icon(view, 0) != "none" && Icon(view, 1) != "none" && view.GetColumnError(amount) != null && view.GetColumnError(amount) != "");
+            // The icons themselves are blank placeholders here, so only their presence is told.
+            Assert.NotEqual("none", Icon(view, 0));
+            Assert.NotEqual("none", Icon(view, 1));
+            Assert.Equal("none", Icon(view, 2));
+            Assert.Equal("The amount can't be negative", view.GetColumnError(amount));
+            Assert.Equal(DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical, view.GetColumnErrorType(amount));
+            view.FocusedRowHandle = 1;
+            Assert.Equal("That is a large amount", view.GetColumnError(amount));
+            Assert.Equal(DevExpress.XtraEditors.DXErrorProvider.ErrorType.Warning, view.GetColumnErrorType(amount));
+
+            view.ClearValidationErrors(false);
+            Assert.Equal("none", Icon(view, 1));
+            Assert.True(string.IsNullOrEmpty(view.GetColumnError(amount)));
+            view.InjectValidationErrors(1, new[] { new Finding(list[1], Severity.Error, "Refused") });
+            Assert.NotEqual("none", Icon(view, 1));
+
+            view.FocusedRowHandle = 1;
+            Assert.True(view.SetFocusToFirstBlinky());
+            Assert.Equal(0, view.FocusedRowHandle);
+            Assert.Same(amount, view.FocusedColumn);
             Close(view);
         }
 
