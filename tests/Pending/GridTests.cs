@@ -11,6 +11,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Controls.Custom.Validation;
 using VALNEVIK.Huxley.UI.Controls.External;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 using Xunit;
@@ -1016,6 +1017,39 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(view.SetFocusToFirstBlinky());
             Assert.Equal(0, view.FocusedRowHandle);
             Assert.Same(amount, view.FocusedColumn);
+            Close(view);
+        }
+
+        [Fact]
+        public void Blinky_column_pops_a_cells_tip_over_the_cell_as_the_pointer_crosses_it()
+        {
+            var list = Invoices();
+            var view = Grid(list, v => v.OptionsBehavior.Editable = false);
+            var amount = view.Columns.ColumnByFieldName("Amount");
+            view.CellBlinkyBehavior.BlinkyColumn = amount;
+            view.CellBlinkyBehavior.ShowingBlinky += (s, e) =>
+            {
+                e.Cancel = ((Invoice)view.GetRow(e.RowHandle)).Amount < 100;
+                e.Message = "Above the limit";
+                e.Severity = Severity.Warning;
+            };
+            Cursor.Position = new Point(1200, 1000);
+            void MoveOver(int rowHandle, string field)
+            {
+                var cell = CellBounds(view, rowHandle, field);
+                var point = new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2);
+                Send(view.GridControl, 0x0200, 0, (IntPtr)((point.Y << 16) | point.X));
+                Application.DoEvents();
+            }
+
+            BlinkyTipForm Tip() => Application.OpenForms.OfType<BlinkyTipForm>().SingleOrDefault(f => f.Visible);
+            MoveOver(1, "Amount");
+            Assert.Null(Tip());
+            MoveOver(2, "Customer");
+            Assert.Null(Tip());
+            MoveOver(2, "Amount");
+            Pump(() => Tip() != null);
+            Assert.Equal("Warning", Tip().ControlInfoSeverity);
             Close(view);
         }
 
