@@ -102,6 +102,69 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public string GetLocalisedText(IUIProductProfile productProfile) => _text;
     }
 
+    /// <summary>Money in a currency: it shows values in its culture's currency format.</summary>
+    public class Money : IUIAmount, IUIAmountProjector, IFormattable
+    {
+        private readonly System.Globalization.CultureInfo _culture;
+        private readonly decimal _value;
+
+        public Money(string culture, decimal value)
+        {
+            _culture = System.Globalization.CultureInfo.GetCultureInfo(culture);
+            _value = value;
+        }
+
+        public IUIAmount GetProjectedAmount(decimal value) => new Money(_culture.Name, value);
+
+        public string ToString(string format, IFormatProvider formatProvider) => _value.ToString(format, _culture);
+    }
+
+    /// <summary>A bill in a foreign currency with business rules: a short reference, a bounded amount.</summary>
+    public class ForeignBill : Invoice
+    {
+        private decimal _total;
+
+        public Money Money { get; } = new Money("de-DE", 0m);
+
+        [VALNEVIK.Huxley.UI.Framework.Attributes.MultiCurrencyAmountMapping(nameof(Money))]
+        public decimal Total
+        {
+            get => _total;
+            set
+            {
+                if (value > 1000000m)
+                {
+                    throw new VALNEVIK.Huxley.API.HuxleyDataException(VALNEVIK.Huxley.API.ExceptionCodes.NumericOutsideValidRange);
+                }
+
+                _total = value;
+            }
+        }
+
+        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
+        {
+            yield return new Rule(nameof(Customer), "CommonBusinessRules.StringMaxLength", "5");
+        }
+
+        private class Rule : IUIBusinessRuleDescriptor
+        {
+            public Rule(string property, string name, string parameter)
+            {
+                PropertyName = property;
+                RuleName = name;
+                Parameter = parameter;
+            }
+
+            public string PropertyName { get; }
+
+            public Type ObjectType => typeof(ForeignBill);
+
+            public string RuleName { get; }
+
+            public string Parameter { get; }
+        }
+    }
+
     /// <summary>The host of a grid: a form that is the grid's view container and hears its refresh requests.</summary>
     internal class GridWindow : Form, IViewContainer
     {
@@ -1050,6 +1113,43 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             MoveOver(2, "Amount");
             Pump(() => Tip() != null);
             Assert.Equal("Warning", Tip().ControlInfoSeverity);
+            Close(view);
+        }
+
+        [Fact]
+        public void Cells_edit_by_the_rows_rules_show_amounts_in_their_currency_and_a_bad_value_as_a_cell_error()
+        {
+            var bill = new ForeignBill { Number = 7, Customer = "Acme", Total = 1234.5m };
+            var currency = true;
+            var view = Grid(new BindingList<ForeignBill> { bill }, v =>
+            {
+                v.SuppressValidationRules = false;
+                var total = new ExtGridColumn { FieldName = "Total", Caption = "Total", Name = "colTotal" };
+                total.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+                total.DisplayFormat.FormatString = "c2";
+                v.Columns.Add(total);
+                total.Visible = true;
+                v.CheckForCurrencyColumn += (s, e) => e.ColumnIsCurrencyColumn = currency && e.ColumnIsCurrencyColumn;
+            });
+            var totalColumn = view.Columns.ColumnByFieldName("Total");
+
+            Assert.Equal(1234.5m.ToString("c2", System.Globalization.CultureInfo.GetCultureInfo("de-DE")), view.GetRowCellDisplayText(0, totalColumn));
+            currency = false;
+            view.RefreshData();
+            Assert.Equal(1234.5m.ToString("c2"), view.GetRowCellDisplayText(0, totalColumn));
+
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("Customer");
+            view.ShowEditor();
+            Assert.Equal(5, ((DevExpress.XtraEditors.TextEdit)view.ActiveEditor).Properties.MaxLength);
+            view.CloseEditor();
+
+            view.FocusedColumn = totalColumn;
+            view.ShowEditor();
+            view.ActiveEditor.EditValue = 2000000m;
+            view.PostEditor();
+            Assert.Equal("The number is outside the allowed range.", view.GetColumnError(totalColumn));
+            Assert.Equal(1234.5m, bill.Total);
             Close(view);
         }
 
