@@ -1153,6 +1153,57 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Close(view);
         }
 
+        [Fact]
+        public void Grouping_helper_names_group_rows_by_their_entities_and_totals_them_and_keys_walk_the_groups()
+        {
+            var list = Invoices();
+            list.Add(new Invoice { Number = 4, Customer = "Acme", Amount = 79.5m });
+            var groupTexts = new List<string>();
+            var footers = new List<string>();
+            var view = Grid(list, v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                // Without reselection, which would take the first focus change after new data back.
+                v.SuspendAutoRowReselection = true;
+                v.Columns.ColumnByFieldName("Amount").DisplayFormat.FormatString = "c2";
+            });
+            var customer = view.Columns.ColumnByFieldName("Customer");
+            new VALNEVIK.Huxley.UI.Controls.Utilities.GroupingHelper(new VALNEVIK.Huxley.UI.Controls.Utilities.GroupingHelperContext
+            {
+                GridView = view,
+                EntityTypeName = "Invoice",
+                AllowPluralisationOfEntityTypeName = true,
+                FirstColumnInGroupingMustBe = customer,
+                ColumnSummaryInfos = new List<VALNEVIK.Huxley.UI.Controls.Utilities.GridColumnSummaryItemInfo>
+                {
+                    new VALNEVIK.Huxley.UI.Controls.Utilities.GridColumnSummaryItemInfo { Column = view.Columns.ColumnByFieldName("Amount"), SummaryItemType = DevExpress.Data.SummaryItemType.Sum }
+                }
+            });
+            view.CustomDrawGroupRow += (s, e) => groupTexts.Add(((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridGroupRowInfo)e.Info).GroupText);
+            view.CustomDrawRowFooterCell += (s, e) => footers.Add(e.Info.DisplayText);
+
+            customer.GroupIndex = 0;
+            view.ExpandAllGroups();
+            MessagePixels(view);
+            Assert.True(view.OptionsView.ShowGroupPanel);
+            Assert.Contains("Customer: Acme (2 Invoices)", groupTexts);
+            Assert.Contains("Customer: Crane (1 Invoice)", groupTexts);
+            Assert.Contains(200m.ToString("c2"), footers);
+
+            var acme = view.GetVisibleRowHandle(0);
+            view.FocusedRowHandle = acme;
+            Press(view.GridControl, Keys.Left);
+            Assert.False(view.GetRowExpanded(acme));
+            Press(view.GridControl, Keys.Right);
+            Assert.True(view.GetRowExpanded(acme));
+            Press(view.GridControl, Keys.Down);
+            Assert.Equal("Acme", ((Invoice)view.GetFocusedRow()).Customer);
+
+            view.ClearGrouping();
+            Assert.False(view.OptionsView.ShowGroupPanel);
+            Close(view);
+        }
+
         private class Holder
         {
             public event EventHandler ItemChanged;

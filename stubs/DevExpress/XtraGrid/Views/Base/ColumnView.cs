@@ -718,14 +718,15 @@ namespace DevExpress.XtraGrid.Views.Base
                 index++;
             }
 
+            // The grouped columns are the new ones by the time the rows start to regroup.
             var groupsAfter = SortInfo.GroupColumns.ToList();
             var groupingChanged = !groupsBefore.SequenceEqual(groupsAfter);
+            GroupedColumns.Set(groupsAfter);
             if (groupingChanged)
             {
                 OnStartGrouping();
             }
 
-            GroupedColumns.Set(groupsAfter);
             UpdateVisibleColumns();
             RefreshRows();
             if (groupingChanged)
