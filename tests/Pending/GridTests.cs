@@ -1204,6 +1204,71 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Close(view);
         }
 
+        /// <summary>Reddish pixels in a cell of the grid.</summary>
+        private static int RedPixels(ExtGridView view, int rowHandle, string field)
+        {
+            var grid = view.GridControl;
+            var cell = CellBounds(view, rowHandle, field);
+            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                return Enumerable.Range(0, cell.Width * cell.Height)
+                    .Select(i => bitmap.GetPixel(cell.Left + i % cell.Width, cell.Top + i / cell.Width))
+                    .Count(c => c.R > 150 && c.G < 80 && c.B < 80);
+            }
+        }
+
+        [Fact]
+        public void Text_colour_rules_colour_the_cells_while_enabled()
+        {
+            var view = Grid(Invoices(), v => v.OptionsBehavior.Editable = false);
+            var red = new ExtGridCellToRedRegularFontBehavior(view);
+            Assert.Equal(0, RedPixels(view, 1, "Customer"));
+
+            red.Enable();
+            Assert.Contains(red.StyleCondition, view.FormatConditions.Cast<DevExpress.XtraGrid.StyleFormatCondition>());
+            Assert.True(RedPixels(view, 1, "Customer") > 0);
+            red.Disable();
+            red.Disable();
+            Assert.Equal(0, RedPixels(view, 1, "Customer"));
+            Close(view);
+        }
+
+        [Fact]
+        public void Banded_grid_shows_its_find_panel_and_copies_its_selected_rows()
+        {
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var grid = new ExtGridControl { Bounds = new Rectangle(10, 10, 600, 300) };
+            var view = new ExtBandedGridView();
+            grid.MainView = view;
+            view.OptionsFind.AlwaysVisible = true;
+            view.OptionsSelection.MultiSelect = true;
+            foreach (var field in new[] { "Number", "Customer", "Amount" })
+            {
+                var column = new ExtBandedGridColumn { FieldName = field, Caption = field, Name = "col" + field };
+                view.Columns.Add(column);
+                column.Visible = true;
+            }
+
+            grid.DataSource = Invoices();
+            window.Controls.Add(grid);
+            window.Show();
+            Application.DoEvents();
+
+            var find = (ExtBandedGridFindControl)grid.Controls.OfType<DevExpress.XtraGrid.Controls.FindControl>().Single();
+            Assert.True(find.Visible);
+            var caption = (DevExpress.XtraLayout.LayoutControlItem)typeof(DevExpress.XtraGrid.Controls.FindControl)
+                .GetProperty("lciFind", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(find);
+            Assert.Equal("Search:", caption.Text);
+
+            view.SelectRow(0);
+            view.SelectRow(2);
+            view.ClipboardManager.CopyGrid(new ExtBandedGridColumn[0]);
+            var nl = Environment.NewLine;
+            Assert.Equal("Number\tCustomer\tAmount" + nl + "1\tAcme\t120.5" + nl + "3\tCrane\t310" + nl, Clipboard.GetText());
+            window.Close();
+        }
+
         private class Holder
         {
             public event EventHandler ItemChanged;
