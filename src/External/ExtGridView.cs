@@ -887,6 +887,7 @@ EndFragment:{3:000000}
             }
 
             KeyUp -= ExtGridView_KeyUp;
+            _hasBoundKeyUpEvent = false;
             DoubleClick -= ExtGridView_DoubleClick;
         }
 

@@ -1269,6 +1269,27 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             window.Close();
         }
 
+        [Fact]
+        public void Drill_down_column_taken_off_and_put_back_still_drills_on_enter()
+        {
+            var list = Invoices();
+            var drilled = new List<object>();
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.InvokeDrillDownOnEnterKeyUp = true;
+                v.OptionsBehavior.Editable = false;
+                v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
+            });
+
+            view.HasDrilldownColumn = false;
+            view.HasDrilldownColumn = true;
+            view.FocusedRowHandle = 1;
+            Press(view.GridControl, Keys.Enter);
+            Assert.Equal(new object[] { list[1] }, drilled);
+            Close(view);
+        }
+
         private class Holder
         {
             public event EventHandler ItemChanged;
