@@ -84,6 +84,14 @@ namespace Huxley.UI.Controls.Example
         public string CustomerCode { get => _customerCode; set { _customerCode = value; CustomerCodeChanged?.Invoke(this, EventArgs.Empty); } }
     }
 
+    /// <summary>The part of the window that is a list screen, whose grid layouts are saved as such.</summary>
+    public class ListScreen : Panel, IViewForm
+    {
+        public UIViewType UIViewType => UIViewType.List;
+
+        public bool IsActiveForm => true;
+    }
+
     public partial class MainWindow
     {
         private readonly Payment _payment = new Payment();
@@ -120,6 +128,18 @@ namespace Huxley.UI.Controls.Example
             view.OptionsView.ShowFilterPanelMode = ShowFilterPanelMode.ShowAlways;
             view.CustomiseEditFilterButtonLabel = true;
             view.EmptyOrNullResultsMessage = "No invoices match the search";
+            // Its layout, the searchable columns and the grouping are kept between runs; the
+            // auto-filter row reads comparisons, the matches are highlighted, the filter editor is
+            // trimmed and the column menu has the conditional formatting rules.
+            view.AllowSearchableColumnCustomisation = true;
+            view.AllowGroupStatePersistence = true;
+            view.RequireSaveExtras += view.SaveGridExtras;
+            view.OptionsView.ShowAutoFilterRow = true;
+            view.HighlightFilterResults = true;
+            view.CustomiseFilterEditor = true;
+            view.UseModifiedFilterEditor = true;
+            view.OptionsMenu.ShowConditionalFormattingItem = true;
+            view.UseSmartConditionalFormatting = true;
             view.DrillDownState += (s, e) => e.DrillDownState = e.Row is Invoice i && i.IsOverdue ? DrillDownState.Special : DrillDownState.Enabled;
             view.DeleteState += (s, e) => e.DrillDownState = e.Row is Invoice i && i.Paid ? DeleteState.Hidden : DeleteState.Enabled;
             view.DrillDownClicked += (s, e) => SetBlinkyMessage(_invoices, "Open invoice " + ((Invoice)e.Row).Number + ".", Severity.Information);
@@ -164,11 +184,16 @@ namespace Huxley.UI.Controls.Example
                 new Label { Text = "Paid by", Location = new Point(10, 15), AutoSize = true }, lookUp,
                 new Label { Text = "Search", Location = new Point(340, 15), AutoSize = true }, search
             });
-            var middle = new Panel { Dock = DockStyle.Fill };
+            var middle = new ListScreen { Dock = DockStyle.Fill };
             middle.Controls.Add(_invoices);
             var page = new TabPage("Grid");
             page.Controls.AddRange(new Control[] { middle, bottom, top });
             view.AutoResizeBasedOnRows = true;
+            Load += (s, e) =>
+            {
+                _invoices.LoadCachedState();
+                view.LoadGridExtras();
+            };
             tabs.TabPages.Add(page);
         }
 
