@@ -808,6 +808,36 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void Reset_layout_asks_first_when_told_to_and_no_keeps_the_layout()
+        {
+            const string name = "LayoutAsked";
+            System.IO.File.Delete(LayoutWindow.File("2.0", name));
+            var view = LayoutGrid(name, v => v.WarnOnLayoutReset = true);
+            view.Columns.ColumnByFieldName("Amount").VisibleIndex = 0;
+            var asked = new List<string>();
+            void Answer(string answer)
+            {
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    var box = Application.OpenForms.Cast<Form>().Last();
+                    asked.Add(box.Text);
+                    box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                };
+                timer.Start();
+                Click(ColumnMenu(view, "Number").Items["Reset Layout"]);
+            }
+
+            Answer("No");
+            Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(view));
+            Answer("Yes");
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(view));
+            Assert.Equal(new[] { "Reset the layout?", "Reset the layout?" }, asked);
+            Close(view);
+        }
+
+        [Fact]
         public void Layout_comes_from_the_previous_version_an_unreadable_one_is_dropped_and_persistence_can_be_off()
         {
             const string name = "LayoutPrevious";
