@@ -11,6 +11,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Controls.Custom.Validation;
 using VALNEVIK.Huxley.UI.Controls.External;
 using VALNEVIK.Huxley.UI.Framework.Skin;
 using Xunit;
@@ -40,11 +41,127 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public bool ReadOnly { get; set; }
 
+        public DateTime Due { get; set; }
+
         private void Set<T>(ref T field, T value, EventHandler changed, [CallerMemberName] string name = null)
         {
             field = value;
             changed?.Invoke(this, EventArgs.Empty);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+    }
+
+    /// <summary>An invoice that checks itself on a worker thread: a negative amount is an error, a large one a warning.</summary>
+    public class CheckedInvoice : Invoice, IUIValidatableOnThread, IUIObjectInDefaultState
+    {
+        public bool IsObjectInDefaultState { get; set; }
+
+        public IEnumerable<IUIValidationResult> ValidationResults(List<string> fieldNames, bool synchronous)
+        {
+            return ValidationResultsNoThread(fieldNames);
+        }
+
+        public IEnumerable<IUIValidationResult> ValidationResultsNoThread(List<string> fieldNames)
+        {
+            if (Amount < 0)
+            {
+                yield return new Finding(this, Severity.Error, "The amount can't be negative");
+            }
+
+            if (Amount > 1000)
+            {
+                yield return new Finding(this, Severity.Warning, "That is a large amount");
+            }
+        }
+    }
+
+    /// <summary>A finding about an invoice's amount.</summary>
+    public class Finding : IUIValidationResult
+    {
+        private readonly string _text;
+
+        public Finding(object row, Severity severity, string text)
+        {
+            UIObject = row;
+            Severity = severity;
+            _text = text;
+        }
+
+        public Severity Severity { get; }
+
+        public string PropertyName => "Amount";
+
+        public UIViewType ScreenInError { get; set; }
+
+        public UIValidationCode PrimaryCode => (UIValidationCode)1;
+
+        public int SecondaryCode => 0;
+
+        public object UIObject { get; }
+
+        public string GetLocalisedText(IUIProductProfile productProfile) => _text;
+    }
+
+    /// <summary>Money in a currency: it shows values in its culture's currency format.</summary>
+    public class Money : IUIAmount, IUIAmountProjector, IFormattable
+    {
+        private readonly System.Globalization.CultureInfo _culture;
+        private readonly decimal _value;
+
+        public Money(string culture, decimal value)
+        {
+            _culture = System.Globalization.CultureInfo.GetCultureInfo(culture);
+            _value = value;
+        }
+
+        public IUIAmount GetProjectedAmount(decimal value) => new Money(_culture.Name, value);
+
+        public string ToString(string format, IFormatProvider formatProvider) => _value.ToString(format, _culture);
+    }
+
+    /// <summary>A bill in a foreign currency with business rules: a short reference, a bounded amount.</summary>
+    public class ForeignBill : Invoice
+    {
+        private decimal _total;
+
+        public Money Money { get; } = new Money("de-DE", 0m);
+
+        [VALNEVIK.Huxley.UI.Framework.Attributes.MultiCurrencyAmountMapping(nameof(Money))]
+        public decimal Total
+        {
+            get => _total;
+            set
+            {
+                if (value > 1000000m)
+                {
+                    throw new VALNEVIK.Huxley.API.HuxleyDataException(VALNEVIK.Huxley.API.ExceptionCodes.NumericOutsideValidRange);
+                }
+
+                _total = value;
+            }
+        }
+
+        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
+        {
+            yield return new Rule(nameof(Customer), "CommonBusinessRules.StringMaxLength", "5");
+        }
+
+        private class Rule : IUIBusinessRuleDescriptor
+        {
+            public Rule(string property, string name, string parameter)
+            {
+                PropertyName = property;
+                RuleName = name;
+                Parameter = parameter;
+            }
+
+            public string PropertyName { get; }
+
+            public Type ObjectType => typeof(ForeignBill);
+
+            public string RuleName { get; }
+
+            public string Parameter { get; }
         }
     }
 
@@ -125,9 +242,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             return new BindingList<Invoice>
             {
-                new Invoice { Number = 1, Customer = "Acme", Amount = 120.5m },
-                new Invoice { Number = 2, Customer = "Bolt & Co", Amount = 80m },
-                new Invoice { Number = 3, Customer = "Crane", Amount = 310m }
+                new Invoice { Number = 1, Customer = "Acme", Amount = 120.5m, Due = new DateTime(2020, 1, 2) },
+                new Invoice { Number = 2, Customer = "Bolt & Co", Amount = 80m, Due = new DateTime(2020, 2, 1) },
+                new Invoice { Number = 3, Customer = "Crane", Amount = 310m, Due = new DateTime(2021, 6, 30) }
             };
         }
 
@@ -691,6 +808,36 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void Reset_layout_asks_first_when_told_to_and_no_keeps_the_layout()
+        {
+            const string name = "LayoutAsked";
+            System.IO.File.Delete(LayoutWindow.File("2.0", name));
+            var view = LayoutGrid(name, v => v.WarnOnLayoutReset = true);
+            view.Columns.ColumnByFieldName("Amount").VisibleIndex = 0;
+            var asked = new List<string>();
+            void Answer(string answer)
+            {
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    var box = Application.OpenForms.Cast<Form>().Last();
+                    asked.Add(box.Text);
+                    box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                };
+                timer.Start();
+                Click(ColumnMenu(view, "Number").Items["Reset Layout"]);
+            }
+
+            Answer("No");
+            Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(view));
+            Answer("Yes");
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(view));
+            Assert.Equal(new[] { "Reset the layout?", "Reset the layout?" }, asked);
+            Close(view);
+        }
+
+        [Fact]
         public void Layout_comes_from_the_previous_version_an_unreadable_one_is_dropped_and_persistence_can_be_off()
         {
             const string name = "LayoutPrevious";
@@ -763,6 +910,413 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.Null(fresh.LoadGridExtras().IsShowInactiveChecked);
             Assert.False(System.IO.File.Exists(broken));
             Close(fresh);
+            Close(view);
+        }
+
+        private static string[] Shown(DevExpress.Utils.Menu.DXMenuItemCollection items)
+        {
+            return items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Where(i => i.Visible).Select(i => i.Caption).ToArray();
+        }
+
+        [Fact]
+        public void Column_menu_loses_the_items_its_options_forbid_and_has_the_projects_conditional_formatting()
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.OptionsMenu.ShowAutoFilterRowItem = true;
+                v.OptionsMenu.ShowConditionalFormattingItem = true;
+                v.UseSmartConditionalFormatting = true;
+            });
+            var stock = new[] { "Sort Ascending", "Sort Descending", "Group By This Column", "Show Group By Box", "Remove This Column", "Column Chooser", "Best Fit", "Best Fit (all columns)" };
+
+            var full = Shown(ColumnMenu(view, "Customer").Items);
+            Assert.Equal(stock, full.Intersect(stock));
+            Assert.DoesNotContain("Show Auto Filter Row", full);
+            Assert.DoesNotContain("Show Find Panel", full);
+            var rules = (DevExpress.Utils.Menu.DXSubMenuItem)((DevExpress.Utils.Menu.DXSubMenuItem)ColumnMenu(view, "Customer").Items["Conditional Formatting"]).Items["Highlight Cell Rules"];
+            Assert.Equal(new[] { "Equals...", "Contains..." }, Shown(rules.Items));
+            rules = (DevExpress.Utils.Menu.DXSubMenuItem)((DevExpress.Utils.Menu.DXSubMenuItem)ColumnMenu(view, "Amount").Items["Conditional Formatting"]).Items["Highlight Cell Rules"];
+            Assert.Equal(new[] { "Is greater than...", "Is less than...", "Is between...", "Equals..." }, Shown(rules.Items));
+
+            view.PreventColumnRemoval = view.PreventColumnChooser = view.PreventGrouping = view.PreventBestFit = view.HideAdvancedSorting = true;
+            Assert.Empty(Shown(ColumnMenu(view, "Customer").Items).Intersect(stock));
+            Close(view);
+        }
+
+        [Fact]
+        public void Customised_filter_editor_offers_no_helper_columns_and_trims_its_menus()
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.OptionsBehavior.Editable = false;
+                v.CustomiseFilterEditor = true;
+                v.UseModifiedFilterEditor = true;
+            });
+            string title = null;
+            string[] fields = null;
+            string[] clauses = null;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                var builder = Application.OpenForms.OfType<DevExpress.XtraGrid.FilterEditor.FilterBuilder>().Single();
+                title = builder.Text;
+                var editor = ((DevExpress.XtraFilterEditor.FilterEditorControl)builder.FilterControl).FilterControl;
+                fields = editor.FilterColumns.Cast<DevExpress.XtraEditors.Filtering.FilterColumn>().Select(c => c.FieldName).ToArray();
+                editor.PopupMenuShowing += (o, m) =>
+                {
+                    clauses = Shown(m.Menu.Items);
+                    m.Cancel = true;
+                };
+                // The condition's line: its remove mark, its field ("Customer"), then its comparison.
+                using (var graphics = editor.CreateGraphics())
+                {
+                    var x = 22 + TextRenderer.MeasureText(graphics, "\u00d7", editor.Font).Width + 4 + TextRenderer.MeasureText(graphics, "Customer", editor.Font).Width + 4 + 3;
+                    ClickAt(editor, new Point(x, 34));
+                }
+
+                builder.Close();
+            };
+            timer.Start();
+            view.ShowFilterEditor(view.Columns.ColumnByFieldName("Customer"));
+
+            Assert.Equal("Customise Filter", title);
+            Assert.Equal(new[] { "Number", "Customer", "Amount" }, fields);
+            Assert.Contains("Contains", clauses);
+            Assert.DoesNotContain("Is between", clauses);
+            Assert.DoesNotContain("Is less than", clauses);
+            Close(view);
+        }
+
+        [Fact]
+        public void Auto_filter_row_reads_comparisons_ranges_dates_and_wildcards()
+        {
+            var list = Invoices();
+            var view = Grid(list, v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.OptionsView.ShowAutoFilterRow = true;
+                var due = new ExtGridColumn { FieldName = "Due", Caption = "Due", Name = "colDue" };
+                v.Columns.Add(due);
+                due.Visible = true;
+            });
+            IEnumerable<int> Filter(string field, string text)
+            {
+                view.FocusedRowHandle = view.GridControl.AutoFilterRowHandle;
+                view.FocusedColumn = view.Columns.ColumnByFieldName(field);
+                view.ShowEditor();
+                view.ActiveEditor.Text = text;
+                view.CloseEditor();
+                var shown = Enumerable.Range(0, view.RowCount).Select(h => ((Invoice)view.GetRow(view.GetVisibleRowHandle(h))).Number).ToList();
+                view.ActiveFilterCriteria = null;
+                return shown;
+            }
+
+            Assert.Equal(new[] { 1, 3 }, Filter("Amount", ">100"));
+            Assert.Equal(new[] { 2 }, Filter("Amount", "<100"));
+            Assert.Equal(new[] { 2 }, Filter("Amount", "=80"));
+            Assert.Equal(new[] { 1, 3 }, Filter("Amount", ">=120.5"));
+            Assert.Equal(new[] { 2 }, Filter("Amount", "<=80"));
+            Assert.Equal(new[] { 1, 2 }, Filter("Amount", "80-200"));
+            Assert.Equal(new[] { 1, 2, 3 }, Filter("Amount", ">lots"));
+            Assert.Equal(new[] { 3 }, Filter("Due", ">" + new DateTime(2020, 12, 31).ToString("d").Replace('/', '.')));
+            Assert.Equal(new[] { 2 }, Filter("Customer", "*co"));
+            Assert.Equal(new[] { 3 }, Filter("Customer", "%ra"));
+            Assert.Equal(new[] { 1 }, Filter("Customer", "ac"));
+            Close(view);
+        }
+
+        /// <summary>How wide the gold behind a cell's text is, and where it starts from the cell's left.</summary>
+        private static (int Start, int Width) Gold(ExtGridView view, int rowHandle, string field)
+        {
+            var grid = view.GridControl;
+            var cell = CellBounds(view, rowHandle, field);
+            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                var y = cell.Top + cell.Height / 2;
+                var xs = Enumerable.Range(cell.Left, cell.Width).Where(x => bitmap.GetPixel(x, y).ToArgb() == Color.Gold.ToArgb()).ToList();
+                return xs.Count == 0 ? (-1, 0) : (xs.Min() - cell.Left, xs.Max() - xs.Min() + 1);
+            }
+        }
+
+        [Fact]
+        public void Filter_matches_are_highlighted_and_a_not_filter_highlights_the_whole_cell()
+        {
+            var view = Grid(Invoices(), v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                v.HighlightFilterResults = true;
+            });
+
+            view.ActiveFilterString = "Contains([Customer], 'ra')";
+            Assert.Equal(1, view.RowCount);
+            var part = Gold(view, 0, "Customer");
+            Assert.Equal(0, Gold(view, 0, "Number").Width);
+
+            view.ActiveFilterString = "Not Contains([Customer], 'ra')";
+            Assert.Equal(2, view.RowCount);
+            var whole = Gold(view, 1, "Customer");
+            // "ra" inside "Crane" against the whole of "Bolt & Co".
+            Assert.True(part.Start > whole.Start && part.Width > 0);
+            Assert.True(whole.Width > 3 * part.Width);
+            Close(view);
+        }
+
+        /// <summary>The pixels of a cell's picture, to tell icons apart.</summary>
+        private static string Icon(ExtGridView view, int rowHandle)
+        {
+            var image = (Bitmap)view.GetRowCellValue(rowHandle, view.Columns.ColumnByName(ExtGridView.ValidationBlinkyColumnName));
+            return image == ExtGridView.EmptyBitmap ? "none" : string.Join(",", Enumerable.Range(0, image.Width * image.Height).Select(i => image.GetPixel(i % image.Width, i / image.Width).ToArgb()));
+        }
+
+        [Fact]
+        public void Validation_column_shows_each_rows_worst_finding_and_cells_their_errors()
+        {
+            var list = new BindingList<CheckedInvoice>
+            {
+                new CheckedInvoice { Number = 1, Customer = "Acme", Amount = -5m },
+                new CheckedInvoice { Number = 2, Customer = "Bolt & Co", Amount = 5000m },
+                new CheckedInvoice { Number = 3, Customer = "Crane", Amount = -1m, IsObjectInDefaultState = true }
+            };
+            var view = Grid(list, v => v.SuppressValidationRules = false);
+            var amount = view.Columns.ColumnByFieldName("Amount");
+            view.GridControl.Focus();
+            foreach (var handle in new[] { 1, 2, 0 })
+            {
+                view.FocusedRowHandle = handle;
+            }
+
+            Pump(() => Icon(view, 0) != "none" && Icon(view, 1) != "none" && view.GetColumnError(amount) != null && view.GetColumnError(amount) != "");
+            // The icons themselves are blank placeholders here, so only their presence is told.
+            Assert.NotEqual("none", Icon(view, 0));
+            Assert.NotEqual("none", Icon(view, 1));
+            Assert.Equal("none", Icon(view, 2));
+            Assert.Equal("The amount can't be negative", view.GetColumnError(amount));
+            Assert.Equal(DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical, view.GetColumnErrorType(amount));
+            view.FocusedRowHandle = 1;
+            Assert.Equal("That is a large amount", view.GetColumnError(amount));
+            Assert.Equal(DevExpress.XtraEditors.DXErrorProvider.ErrorType.Warning, view.GetColumnErrorType(amount));
+
+            view.ClearValidationErrors(false);
+            Assert.Equal("none", Icon(view, 1));
+            Assert.True(string.IsNullOrEmpty(view.GetColumnError(amount)));
+            view.InjectValidationErrors(1, new[] { new Finding(list[1], Severity.Error, "Refused") });
+            Assert.NotEqual("none", Icon(view, 1));
+
+            view.FocusedRowHandle = 1;
+            Assert.True(view.SetFocusToFirstBlinky());
+            Assert.Equal(0, view.FocusedRowHandle);
+            Assert.Same(amount, view.FocusedColumn);
+            Close(view);
+        }
+
+        [Fact]
+        public void Blinky_column_pops_a_cells_tip_over_the_cell_as_the_pointer_crosses_it()
+        {
+            var list = Invoices();
+            var view = Grid(list, v => v.OptionsBehavior.Editable = false);
+            var amount = view.Columns.ColumnByFieldName("Amount");
+            view.CellBlinkyBehavior.BlinkyColumn = amount;
+            view.CellBlinkyBehavior.ShowingBlinky += (s, e) =>
+            {
+                e.Cancel = ((Invoice)view.GetRow(e.RowHandle)).Amount < 100;
+                e.Message = "Above the limit";
+                e.Severity = Severity.Warning;
+            };
+            Cursor.Position = new Point(1200, 1000);
+            void MoveOver(int rowHandle, string field)
+            {
+                var cell = CellBounds(view, rowHandle, field);
+                var point = new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2);
+                Send(view.GridControl, 0x0200, 0, (IntPtr)((point.Y << 16) | point.X));
+                Application.DoEvents();
+            }
+
+            BlinkyTipForm Tip() => Application.OpenForms.OfType<BlinkyTipForm>().SingleOrDefault(f => f.Visible);
+            MoveOver(1, "Amount");
+            Assert.Null(Tip());
+            MoveOver(2, "Customer");
+            Assert.Null(Tip());
+            MoveOver(2, "Amount");
+            Pump(() => Tip() != null);
+            Assert.Equal("Warning", Tip().ControlInfoSeverity);
+            Close(view);
+        }
+
+        [Fact]
+        public void Cells_edit_by_the_rows_rules_show_amounts_in_their_currency_and_a_bad_value_as_a_cell_error()
+        {
+            var bill = new ForeignBill { Number = 7, Customer = "Acme", Total = 1234.5m };
+            var currency = true;
+            var view = Grid(new BindingList<ForeignBill> { bill }, v =>
+            {
+                v.SuppressValidationRules = false;
+                var total = new ExtGridColumn { FieldName = "Total", Caption = "Total", Name = "colTotal" };
+                total.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+                total.DisplayFormat.FormatString = "c2";
+                v.Columns.Add(total);
+                total.Visible = true;
+                v.CheckForCurrencyColumn += (s, e) => e.ColumnIsCurrencyColumn = currency && e.ColumnIsCurrencyColumn;
+            });
+            var totalColumn = view.Columns.ColumnByFieldName("Total");
+
+            Assert.Equal(1234.5m.ToString("c2", System.Globalization.CultureInfo.GetCultureInfo("de-DE")), view.GetRowCellDisplayText(0, totalColumn));
+            currency = false;
+            view.RefreshData();
+            Assert.Equal(1234.5m.ToString("c2"), view.GetRowCellDisplayText(0, totalColumn));
+
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("Customer");
+            view.ShowEditor();
+            Assert.Equal(5, ((DevExpress.XtraEditors.TextEdit)view.ActiveEditor).Properties.MaxLength);
+            view.CloseEditor();
+
+            view.FocusedColumn = totalColumn;
+            view.ShowEditor();
+            view.ActiveEditor.EditValue = 2000000m;
+            view.PostEditor();
+            Assert.Equal("The number is outside the allowed range.", view.GetColumnError(totalColumn));
+            Assert.Equal(1234.5m, bill.Total);
+            Close(view);
+        }
+
+        [Fact]
+        public void Grouping_helper_names_group_rows_by_their_entities_and_totals_them_and_keys_walk_the_groups()
+        {
+            var list = Invoices();
+            list.Add(new Invoice { Number = 4, Customer = "Acme", Amount = 79.5m });
+            var groupTexts = new List<string>();
+            var footers = new List<string>();
+            var view = Grid(list, v =>
+            {
+                v.OptionsBehavior.Editable = false;
+                // Without reselection, which would take the first focus change after new data back.
+                v.SuspendAutoRowReselection = true;
+                v.Columns.ColumnByFieldName("Amount").DisplayFormat.FormatString = "c2";
+            });
+            var customer = view.Columns.ColumnByFieldName("Customer");
+            new VALNEVIK.Huxley.UI.Controls.Utilities.GroupingHelper(new VALNEVIK.Huxley.UI.Controls.Utilities.GroupingHelperContext
+            {
+                GridView = view,
+                EntityTypeName = "Invoice",
+                AllowPluralisationOfEntityTypeName = true,
+                FirstColumnInGroupingMustBe = customer,
+                ColumnSummaryInfos = new List<VALNEVIK.Huxley.UI.Controls.Utilities.GridColumnSummaryItemInfo>
+                {
+                    new VALNEVIK.Huxley.UI.Controls.Utilities.GridColumnSummaryItemInfo { Column = view.Columns.ColumnByFieldName("Amount"), SummaryItemType = DevExpress.Data.SummaryItemType.Sum }
+                }
+            });
+            view.CustomDrawGroupRow += (s, e) => groupTexts.Add(((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridGroupRowInfo)e.Info).GroupText);
+            view.CustomDrawRowFooterCell += (s, e) => footers.Add(e.Info.DisplayText);
+
+            customer.GroupIndex = 0;
+            view.ExpandAllGroups();
+            MessagePixels(view);
+            Assert.True(view.OptionsView.ShowGroupPanel);
+            Assert.Contains("Customer: Acme (2 Invoices)", groupTexts);
+            Assert.Contains("Customer: Crane (1 Invoice)", groupTexts);
+            Assert.Contains(200m.ToString("c2"), footers);
+
+            var acme = view.GetVisibleRowHandle(0);
+            view.FocusedRowHandle = acme;
+            Press(view.GridControl, Keys.Left);
+            Assert.False(view.GetRowExpanded(acme));
+            Press(view.GridControl, Keys.Right);
+            Assert.True(view.GetRowExpanded(acme));
+            Press(view.GridControl, Keys.Down);
+            Assert.Equal("Acme", ((Invoice)view.GetFocusedRow()).Customer);
+
+            view.ClearGrouping();
+            Assert.False(view.OptionsView.ShowGroupPanel);
+            Close(view);
+        }
+
+        /// <summary>Reddish pixels in a cell of the grid.</summary>
+        private static int RedPixels(ExtGridView view, int rowHandle, string field)
+        {
+            var grid = view.GridControl;
+            var cell = CellBounds(view, rowHandle, field);
+            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                return Enumerable.Range(0, cell.Width * cell.Height)
+                    .Select(i => bitmap.GetPixel(cell.Left + i % cell.Width, cell.Top + i / cell.Width))
+                    .Count(c => c.R > 150 && c.G < 80 && c.B < 80);
+            }
+        }
+
+        [Fact]
+        public void Text_colour_rules_colour_the_cells_while_enabled()
+        {
+            var view = Grid(Invoices(), v => v.OptionsBehavior.Editable = false);
+            var red = new ExtGridCellToRedRegularFontBehavior(view);
+            Assert.Equal(0, RedPixels(view, 1, "Customer"));
+
+            red.Enable();
+            Assert.Contains(red.StyleCondition, view.FormatConditions.Cast<DevExpress.XtraGrid.StyleFormatCondition>());
+            Assert.True(RedPixels(view, 1, "Customer") > 0);
+            red.Disable();
+            red.Disable();
+            Assert.Equal(0, RedPixels(view, 1, "Customer"));
+            Close(view);
+        }
+
+        [Fact]
+        public void Banded_grid_shows_its_find_panel_and_copies_its_selected_rows()
+        {
+            var window = new GridWindow { Size = new Size(640, 400) };
+            var grid = new ExtGridControl { Bounds = new Rectangle(10, 10, 600, 300) };
+            var view = new ExtBandedGridView();
+            grid.MainView = view;
+            view.OptionsFind.AlwaysVisible = true;
+            view.OptionsSelection.MultiSelect = true;
+            foreach (var field in new[] { "Number", "Customer", "Amount" })
+            {
+                var column = new ExtBandedGridColumn { FieldName = field, Caption = field, Name = "col" + field };
+                view.Columns.Add(column);
+                column.Visible = true;
+            }
+
+            grid.DataSource = Invoices();
+            window.Controls.Add(grid);
+            window.Show();
+            Application.DoEvents();
+
+            var find = (ExtBandedGridFindControl)grid.Controls.OfType<DevExpress.XtraGrid.Controls.FindControl>().Single();
+            Assert.True(find.Visible);
+            var caption = (DevExpress.XtraLayout.LayoutControlItem)typeof(DevExpress.XtraGrid.Controls.FindControl)
+                .GetProperty("lciFind", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(find);
+            Assert.Equal("Search:", caption.Text);
+
+            view.SelectRow(0);
+            view.SelectRow(2);
+            view.ClipboardManager.CopyGrid(new ExtBandedGridColumn[0]);
+            var nl = Environment.NewLine;
+            Assert.Equal("Number\tCustomer\tAmount" + nl + "1\tAcme\t120.5" + nl + "3\tCrane\t310" + nl, Clipboard.GetText());
+            window.Close();
+        }
+
+        [Fact]
+        public void Drill_down_column_taken_off_and_put_back_still_drills_on_enter()
+        {
+            var list = Invoices();
+            var drilled = new List<object>();
+            var view = Grid(list, v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.InvokeDrillDownOnEnterKeyUp = true;
+                v.OptionsBehavior.Editable = false;
+                v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
+            });
+
+            view.HasDrilldownColumn = false;
+            view.HasDrilldownColumn = true;
+            view.FocusedRowHandle = 1;
+            Press(view.GridControl, Keys.Enter);
+            Assert.Equal(new object[] { list[1] }, drilled);
             Close(view);
         }
 
