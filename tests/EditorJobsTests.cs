@@ -477,7 +477,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         /// <summary>Hands menus on to the library's menu manager and keeps the last one.</summary>
-        private class RecordingMenuManager : IDXMenuManager
+        internal class RecordingMenuManager : IDXMenuManager
         {
             public DXPopupMenu Menu;
 

@@ -118,6 +118,26 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void Editor_menu_offers_the_suggestions_for_the_word_under_the_pointer_and_Spelling()
+        {
+            var edit = new ExtTextEdit { Text = "We recieve it", Top = 80, Width = 200, CheckSpellingAsYouType = true };
+            var menus = new EditorJobsTests.RecordingMenuManager();
+            edit.MenuManager = menus;
+            _host.Controls.Add(edit);
+            UserInput.Focus(edit.MaskBox);
+
+            UserInput.RightClick(edit.MaskBox, edit.MaskBox.GetPositionFromCharIndex(5));
+            var captions = menus.Menu.Items.Select(i => i.Caption).ToList();
+            Assert.Contains("receive", captions);
+            Assert.Equal("Spelling", captions.Last());
+            Assert.True(captions.IndexOf("receive") < captions.IndexOf("Cut"));
+
+            var receive = menus.Menu.Items.Single(i => i.Caption == "receive");
+            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("PerformClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(receive, null);
+            Assert.Equal("We receive it", edit.Text);
+        }
+
+        [Fact]
         public void Culture_without_a_dictionary_finds_no_misspelled_words()
         {
             Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("ja-JP");

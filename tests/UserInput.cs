@@ -110,6 +110,15 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Right-clicks at a point of the control: the pointer goes there and the menu is asked for.</summary>
+        public static void RightClick(Control control, Point at)
+        {
+            var screen = control.PointToScreen(at);
+            Cursor.Position = screen;
+            Send(control, WmContextMenu, 0, (screen.Y << 16) | (screen.X & 0xFFFF));
+            Application.DoEvents();
+        }
+
         private static void Post(Control control, int message, IntPtr wParam, IntPtr lParam)
         {
             // Mono's own message queue: XplatUI.PostMessage(hwnd, Msg, wParam, lParam).
