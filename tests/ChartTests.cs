@@ -139,6 +139,43 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void Axis_and_legend_settings_take_effect_when_the_series_are_set()
+        {
+            var diagram = (XYDiagram)_chart.chartControl.Diagram;
+            var above = new Rectangle(60, 0, 330, 40);
+            var below = new Rectangle(60, 276, 330, 20);
+            _chart.Series = new SeriesInfoList { Sales(ViewType.Bar, Color.Red) };
+            using (var image = Draw())
+            {
+                Assert.Equal(0, Dark(image, above));
+                Assert.NotEqual(0, Dark(image, below));
+            }
+
+            _chart.UseVerticalLegend = _chart.HideTickmarks = _chart.HasAxisXOnTop = _chart.ShowSmallFont = _chart.ShowSmallYAxisFont = true;
+            _chart.AxisXTitle = "Month";
+            Assert.Equal(LegendDirection.LeftToRight, _chart.chartControl.Legend.Direction);
+            _chart.Series = _chart.Series;
+            Assert.Equal(LegendDirection.TopToBottom, _chart.chartControl.Legend.Direction);
+            Assert.False(diagram.AxisX.Tickmarks.Visible || diagram.AxisY.Tickmarks.Visible);
+            Assert.Equal(new[] { 7f, 7f }, new[] { diagram.AxisX.Label.Font.Size, diagram.AxisY.Label.Font.Size });
+            // The argument labels, now small, and the axis title sit above the bars.
+            using (var image = Draw())
+            {
+                Assert.NotEqual(0, Dark(image, above));
+                Assert.Equal(0, Dark(image, below));
+            }
+
+            _chart.HideAxisXLabel = true;
+            _chart.AxisXTitle = null;
+            _chart.Series = _chart.Series;
+            // No text is left but the value labels on the left.
+            using (var image = Draw())
+            {
+                Assert.Equal(0, Dark(image, new Rectangle(60, 0, 336, 296)));
+            }
+        }
+
+        [Fact]
         public void Hovering_a_bar_shows_its_value_through_the_custom_tool_tip_handle()
         {
             _chart.Series = new SeriesInfoList { Sales(ViewType.Bar, Color.Red, Color.Green, Color.Blue) };

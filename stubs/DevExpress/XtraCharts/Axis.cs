@@ -5,6 +5,7 @@ namespace DevExpress.XtraCharts
     /// An axis of an XY diagram. On the value axis the labels show the tick values through the
     /// label's TextPattern and, when Logarithmic, the ticks are the powers of LogarithmicBase; on
     /// the argument axis the labels are the arguments, or the custom labels when there are any.
+    /// Alignment puts the argument axis, its labels and its title on the near or far side of the pane.
     /// VisibleInPanesSerializable is kept; there is only the default pane.
     /// </summary>
     public class Axis
@@ -18,6 +19,10 @@ namespace DevExpress.XtraCharts
         public GridLines GridLines { get; } = new GridLines();
 
         public WholeRange WholeRange { get; } = new WholeRange();
+
+        public AxisTitle Title { get; } = new AxisTitle();
+
+        public AxisAlignment Alignment { get; set; }
 
         public string VisibleInPanesSerializable { get; set; }
 

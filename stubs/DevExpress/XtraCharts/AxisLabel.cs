@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.Text.RegularExpressions;
 
@@ -8,7 +9,7 @@ namespace DevExpress.XtraCharts
     /// <summary>
     /// The labels of an axis. TextPattern holds placeholders such as "{V:C0}": each one is replaced
     /// by the label's value in the format after the colon. Angle turns the labels counter-clockwise,
-    /// in degrees.
+    /// in degrees. The labels are drawn in Font, and not at all unless Visible.
     /// </summary>
     public class AxisLabel
     {
@@ -17,6 +18,10 @@ namespace DevExpress.XtraCharts
         public string TextPattern { get; set; } = "{V}";
 
         public int Angle { get; set; }
+
+        public bool Visible { get; set; } = true;
+
+        public Font Font { get; set; } = new Font("Tahoma", 8.25f);
 
         internal string Format(double value)
         {

@@ -89,22 +89,31 @@ namespace DevExpress.XtraCharts
                 return area;
             }
 
-            var textWidth = items.Max(item => _graphics.MeasureString(item.Item1, legend.Font).Width);
+            var widths = items.Select(item => legend.MarkerSize.Width + 4 + _graphics.MeasureString(item.Item1, legend.Font).Width).ToList();
             var row = Math.Max(legend.MarkerSize.Height, legend.Font.Height);
-            var width = legend.Padding.Left + legend.MarkerSize.Width + 4 + textWidth + legend.Padding.Right;
-            var height = legend.Padding.Top + items.Count * row + (items.Count - 1) * legend.VerticalIndent + legend.Padding.Bottom;
+            var inRow = legend.Direction == LegendDirection.LeftToRight;
+            var width = legend.Padding.Left + (inRow ? widths.Sum() + (items.Count - 1) * Gap : widths.Max()) + legend.Padding.Right;
+            var height = legend.Padding.Top + (inRow ? row : items.Count * row + (items.Count - 1) * legend.VerticalIndent) + legend.Padding.Bottom;
             var box = new RectangleF(area.Right - legend.Margins.Right - width, area.Y + legend.Margins.Top, width, height);
             _graphics.DrawRectangle(Pens.Gray, box.X, box.Y, box.Width, box.Height);
+            var x = box.X + legend.Padding.Left;
             var y = box.Y + legend.Padding.Top;
-            foreach (var item in items)
+            for (var i = 0; i < items.Count; i++)
             {
-                using (var marker = new SolidBrush(item.Item2))
+                using (var marker = new SolidBrush(items[i].Item2))
                 {
-                    _graphics.FillRectangle(marker, box.X + legend.Padding.Left, y + (row - legend.MarkerSize.Height) / 2f, legend.MarkerSize.Width, legend.MarkerSize.Height);
+                    _graphics.FillRectangle(marker, x, y + (row - legend.MarkerSize.Height) / 2f, legend.MarkerSize.Width, legend.MarkerSize.Height);
                 }
 
-                _graphics.DrawString(item.Item1, legend.Font, _text, box.X + legend.Padding.Left + legend.MarkerSize.Width + 4, y + (row - legend.Font.Height) / 2f);
-                y += row + legend.VerticalIndent;
+                _graphics.DrawString(items[i].Item1, legend.Font, _text, x + legend.MarkerSize.Width + 4, y + (row - legend.Font.Height) / 2f);
+                if (inRow)
+                {
+                    x += widths[i] + Gap;
+                }
+                else
+                {
+                    y += row + legend.VerticalIndent;
+                }
             }
 
             return new Rectangle(area.X, area.Y, Math.Max(0, (int)box.X - legend.Margins.Left - area.X), area.Height);
@@ -159,26 +168,49 @@ namespace DevExpress.XtraCharts
             var scale = new ValueScale(diagram.AxisY, series.SelectMany(s => s.Points.Select(p => p.Values[0])).ToList());
             var valueLabels = scale.Ticks.Select(diagram.AxisY.Label.Format).ToList();
             var argumentLabels = arguments.Select(a => ArgumentLabel(diagram.AxisX, a)).ToList();
-            var font = _chart.Font;
-            var valueWidth = valueLabels.Max(l => _graphics.MeasureString(l, font).Width);
-            var argumentWidth = argumentLabels.Select(l => l == null ? 0 : _graphics.MeasureString(l, font).Width).DefaultIfEmpty(0).Max();
+            var valueFont = diagram.AxisY.Label.Font;
+            var argumentFont = diagram.AxisX.Label.Font;
+            var valueWidth = valueLabels.Max(l => _graphics.MeasureString(l, valueFont).Width);
+            var argumentWidth = argumentLabels.Select(l => l == null ? 0 : _graphics.MeasureString(l, argumentFont).Width).DefaultIfEmpty(0).Max();
             var angle = diagram.AxisX.Label.Angle * Math.PI / 180;
+            var across = diagram.Rotated ? Math.Cos(angle) : Math.Sin(angle);
+            var along = diagram.Rotated ? Math.Sin(angle) : Math.Cos(angle);
+            var title = diagram.AxisX.Title.Visibility == DefaultBoolean.True && !string.IsNullOrEmpty(diagram.AxisX.Title.Text);
+
+            // The argument axis takes the room of its labels and title on its side; the value axis'
+            // end labels stick out half their size on the opposite side.
+            var argumentSide = (diagram.AxisX.Label.Visible ? (int)(Math.Abs(across) * argumentWidth + Math.Abs(along) * argumentFont.Height) : 0) + Gap + (title ? _chart.Font.Height + Gap : 0);
+            var opposite = diagram.Rotated ? (int)(valueWidth / 2) : valueFont.Height / 2;
+            var far = diagram.AxisX.Alignment == AxisAlignment.Far;
             var pane = diagram.Rotated
-                ? Rectangle.FromLTRB(area.X + (int)(Math.Abs(Math.Cos(angle)) * argumentWidth + Math.Abs(Math.Sin(angle)) * font.Height) + Gap, area.Y + font.Height / 2,
-                    area.Right - (int)(valueWidth / 2), area.Bottom - font.Height - Gap)
-                : Rectangle.FromLTRB(area.X + (int)valueWidth + Gap, area.Y + font.Height / 2,
-                    area.Right - Gap, area.Bottom - (int)(Math.Abs(Math.Sin(angle)) * argumentWidth + Math.Abs(Math.Cos(angle)) * font.Height) - Gap);
+                ? Rectangle.FromLTRB(area.X + (far ? opposite : argumentSide), area.Y + valueFont.Height / 2,
+                    area.Right - (far ? argumentSide : opposite), area.Bottom - valueFont.Height - Gap)
+                : Rectangle.FromLTRB(area.X + (int)valueWidth + Gap, area.Y + (far ? argumentSide : opposite),
+                    area.Right - Gap, area.Bottom - (far ? opposite : argumentSide));
             if (pane.Width <= 0 || pane.Height <= 0)
             {
                 return;
             }
 
-            var axis = new DiagramAxes(pane, diagram.Rotated, scale, arguments.Count);
+            var axis = new DiagramAxes(pane, diagram.Rotated, far, scale, arguments.Count);
             DrawValueAxis(diagram, axis, scale, valueLabels);
+            var tick = diagram.AxisX.Tickmarks.Visible ? TickLength : 0;
             for (var i = 0; i < arguments.Count; i++)
             {
-                _graphics.DrawLine(Pens.Gray, axis.ArgumentTick(i, 0), axis.ArgumentTick(i, TickLength));
-                DrawArgumentLabel(argumentLabels[i], axis.ArgumentTick(i, TickLength + 2), diagram);
+                if (tick > 0)
+                {
+                    _graphics.DrawLine(Pens.Gray, axis.ArgumentTick(i, 0), axis.ArgumentTick(i, tick));
+                }
+
+                if (diagram.AxisX.Label.Visible)
+                {
+                    DrawArgumentLabel(argumentLabels[i], axis.ArgumentTick(i, tick + 2), diagram);
+                }
+            }
+
+            if (title)
+            {
+                DrawAxisTitle(diagram.AxisX.Title.Text, area, axis);
             }
 
             if (diagram.DefaultPane.BorderVisible)
@@ -196,32 +228,47 @@ namespace DevExpress.XtraCharts
 
         private void DrawValueAxis(XYDiagram diagram, DiagramAxes axis, ValueScale scale, List<string> labels)
         {
+            var font = diagram.AxisY.Label.Font;
+            var tick = diagram.AxisY.Tickmarks.Visible ? TickLength : 0;
             using (var grid = new Pen(diagram.AxisY.GridLines.Color))
             {
                 for (var i = 0; i < scale.Ticks.Count; i++)
                 {
                     var position = axis.Value(scale.Ticks[i]);
-                    var size = _graphics.MeasureString(labels[i], _chart.Font);
+                    var size = _graphics.MeasureString(labels[i], font);
                     if (diagram.Rotated)
                     {
                         _graphics.DrawLine(grid, position, axis.Pane.Top, position, axis.Pane.Bottom);
-                        _graphics.DrawLine(Pens.Gray, position, axis.Pane.Bottom, position, axis.Pane.Bottom + TickLength);
-                        _graphics.DrawString(labels[i], _chart.Font, _text, position - size.Width / 2, axis.Pane.Bottom + TickLength + 2);
+                        if (tick > 0)
+                        {
+                            _graphics.DrawLine(Pens.Gray, position, axis.Pane.Bottom, position, axis.Pane.Bottom + tick);
+                        }
+
+                        _graphics.DrawString(labels[i], font, _text, position - size.Width / 2, axis.Pane.Bottom + tick + 2);
                     }
                     else
                     {
                         _graphics.DrawLine(grid, axis.Pane.Left, position, axis.Pane.Right, position);
-                        _graphics.DrawLine(Pens.Gray, axis.Pane.Left - TickLength, position, axis.Pane.Left, position);
-                        _graphics.DrawString(labels[i], _chart.Font, _text, axis.Pane.Left - TickLength - 2 - size.Width, position - size.Height / 2);
+                        if (tick > 0)
+                        {
+                            _graphics.DrawLine(Pens.Gray, axis.Pane.Left - tick, position, axis.Pane.Left, position);
+                        }
+
+                        _graphics.DrawString(labels[i], font, _text, axis.Pane.Left - tick - 2 - size.Width, position - size.Height / 2);
                     }
                 }
             }
 
-            _graphics.DrawLine(Pens.Gray, axis.Pane.Left, axis.Pane.Top, axis.Pane.Left, axis.Pane.Bottom);
-            _graphics.DrawLine(Pens.Gray, axis.Pane.Left, axis.Pane.Bottom, axis.Pane.Right, axis.Pane.Bottom);
+            var x = axis.Far && axis.Rotated ? axis.Pane.Right : axis.Pane.Left;
+            var y = axis.Far && !axis.Rotated ? axis.Pane.Top : axis.Pane.Bottom;
+            _graphics.DrawLine(Pens.Gray, x, axis.Pane.Top, x, axis.Pane.Bottom);
+            _graphics.DrawLine(Pens.Gray, axis.Pane.Left, y, axis.Pane.Right, y);
         }
 
-        /// <summary>An argument label ending at its tick, turned by the axis label's angle.</summary>
+        /// <summary>
+        /// An argument label starting or ending at its tick, turned by the axis label's angle: below
+        /// or left of a near axis, above or right of a far one.
+        /// </summary>
         private void DrawArgumentLabel(string text, PointF at, XYDiagram diagram)
         {
             if (text == null)
@@ -229,14 +276,35 @@ namespace DevExpress.XtraCharts
                 return;
             }
 
-            var size = _graphics.MeasureString(text, _chart.Font);
+            var font = diagram.AxisX.Label.Font;
+            var size = _graphics.MeasureString(text, font);
+            var far = diagram.AxisX.Alignment == AxisAlignment.Far;
             var state = _graphics.Save();
             _graphics.TranslateTransform(at.X, at.Y);
             _graphics.RotateTransform(-diagram.AxisX.Label.Angle);
             var origin = diagram.AxisX.Label.Angle != 0 || diagram.Rotated
-                ? new PointF(-size.Width, -size.Height / 2)
-                : new PointF(-size.Width / 2, 0);
-            _graphics.DrawString(text, _chart.Font, _text, origin);
+                ? new PointF(far ? 0 : -size.Width, -size.Height / 2)
+                : new PointF(-size.Width / 2, far ? -size.Height : 0);
+            _graphics.DrawString(text, font, _text, origin);
+            _graphics.Restore(state);
+        }
+
+        /// <summary>The argument axis' title on the outer edge of its side, centred along the pane; upright beside a rotated diagram.</summary>
+        private void DrawAxisTitle(string text, Rectangle area, DiagramAxes axis)
+        {
+            var size = _graphics.MeasureString(text, _chart.Font);
+            var state = _graphics.Save();
+            if (axis.Rotated)
+            {
+                _graphics.TranslateTransform(axis.Far ? area.Right - size.Height : area.X, axis.Pane.Y + (axis.Pane.Height + size.Width) / 2);
+                _graphics.RotateTransform(-90);
+            }
+            else
+            {
+                _graphics.TranslateTransform(axis.Pane.X + (axis.Pane.Width - size.Width) / 2, axis.Far ? area.Y : area.Bottom - size.Height);
+            }
+
+            _graphics.DrawString(text, _chart.Font, _text, 0, 0);
             _graphics.Restore(state);
         }
 

@@ -5,16 +5,18 @@ namespace DevExpress.XtraCharts
 {
     /// <summary>
     /// Where arguments and values fall in a diagram's pane: arguments in equal slots along the
-    /// bottom (down the left side when rotated), values up the pane (along it when rotated).
+    /// bottom (down the left side when rotated), or along the opposite side when Far; values up the
+    /// pane (along it when rotated).
     /// </summary>
     internal sealed class DiagramAxes
     {
         private readonly ValueScale _scale;
 
-        public DiagramAxes(Rectangle pane, bool rotated, ValueScale scale, int arguments)
+        public DiagramAxes(Rectangle pane, bool rotated, bool far, ValueScale scale, int arguments)
         {
             Pane = pane;
             Rotated = rotated;
+            Far = far;
             _scale = scale;
             Slot = (rotated ? pane.Height : pane.Width) / (float)arguments;
         }
@@ -22,6 +24,8 @@ namespace DevExpress.XtraCharts
         public Rectangle Pane { get; }
 
         public bool Rotated { get; }
+
+        public bool Far { get; }
 
         public float Slot { get; }
 
@@ -46,7 +50,9 @@ namespace DevExpress.XtraCharts
         public PointF ArgumentTick(int argument, float distance)
         {
             var middle = SlotStart(argument) + Slot / 2;
-            return Rotated ? new PointF(Pane.Left - distance, middle) : new PointF(middle, Pane.Bottom + distance);
+            return Rotated
+                ? new PointF(Far ? Pane.Right + distance : Pane.Left - distance, middle)
+                : new PointF(middle, Far ? Pane.Top - distance : Pane.Bottom + distance);
         }
     }
 }

@@ -7,11 +7,13 @@ namespace DevExpress.XtraCharts
     /// <summary>
     /// The legend on the right of the diagram, unless its Visibility is False: a marker and a name
     /// per series, or per point of a pie. Margins keep it from the chart's edge, Padding keeps its
-    /// items from its own border, VerticalIndent separates the items.
+    /// items from its own border, VerticalIndent separates the items. Direction lines the items up
+    /// in a column or in a row.
     /// </summary>
     public class Legend
     {
         private DefaultBoolean _visibility;
+        private LegendDirection _direction;
 
         internal Legend(ChartControl owner)
         {
@@ -24,6 +26,16 @@ namespace DevExpress.XtraCharts
             set
             {
                 _visibility = value;
+                Owner.Invalidate();
+            }
+        }
+
+        public LegendDirection Direction
+        {
+            get => _direction;
+            set
+            {
+                _direction = value;
                 Owner.Invalidate();
             }
         }
