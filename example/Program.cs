@@ -17,6 +17,7 @@ using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Controls;
+using VALNEVIK.Huxley.UI.Controls.Abn;
 using VALNEVIK.Huxley.UI.Controls.CSMDIParent;
 using VALNEVIK.Huxley.UI.Controls.Custom;
 using VALNEVIK.Huxley.UI.Controls.Custom.AnchorTip;
@@ -27,7 +28,6 @@ using VALNEVIK.Huxley.UI.Controls.Layouts;
 using VALNEVIK.Huxley.UI.Controls.Standard;
 using VALNEVIK.Huxley.UI.Controls.Widgets;
 using VALNEVIK.Huxley.UI.Framework.Skin;
-using VALNEVIK.Huxley.Utilities.ARLive.ABN;
 
 namespace Huxley.UI.Controls.Example
 {
@@ -425,12 +425,13 @@ namespace Huxley.UI.Controls.Example
     }
 
     /// <summary>
-    /// The custom controls: a supplier's ABN checked against the register with a validation tip,
+    /// The custom controls: a supplier's ABN checked against the register by the ABN badge,
     /// dashboard tiles, shapes and lines, and a notification popup.
     /// </summary>
     public class CustomPage : UserControl
     {
-        private readonly TextBox _abn = new TextBox { Name = "abn", Location = new Point(110, 26), Width = 160 };
+        private readonly ExtTextEdit _abn = new ExtTextEdit { Name = "abn", Location = new Point(110, 26), Width = 160 };
+        private readonly AbnInformation _abnInformation = new AbnInformation { Location = new Point(276, 26) };
         private readonly CusBlinky _blinky = new CusBlinky();
 
         public CustomPage()
@@ -438,7 +439,10 @@ namespace Huxley.UI.Controls.Example
             var group = new CusGroupControl { Location = new Point(10, 10), Size = new Size(340, 90), HasGradientBorder = true };
             group.Controls.Add(new Label { Text = "Supplier ABN", Location = new Point(20, 30), AutoSize = true });
             group.Controls.Add(_abn);
-            _abn.Validated += (s, e) => CheckAbn();
+            group.Controls.Add(_abnInformation);
+            // Once on the window, the badge looks the ABN up whenever the field is left; its
+            // warnings go to the page's blinky.
+            Load += (s, e) => _abnInformation.InjectAssociatedControl(_abn, abn => abn.Text, (abn, text, severity) => _blinky.SetMessage(abn, severity, text), abn => _blinky.Clear(abn));
             _blinky.ParentContainer = this;
             _blinky.BlinkStyle = ErrorBlinkStyle.BlinkIfDifferentError;
             _blinky.ErrorIcon = Dot(Color.Firebrick);
@@ -461,31 +465,21 @@ namespace Huxley.UI.Controls.Example
             // Bound once on the page, whose binding context it takes.
             tiles.DataSource = new BindingList<Widget>
             {
-                new TextWidget(() => "12 invoices due"), new TextWidget(() => "$4,310 owing"), new TextWidget(() => throw new TimeoutException("Bank feed"))
+                new TextWidget("Invoices", () => "12 invoices due"), new TextWidget("Owing", () => "$4,310 owing"), new TextWidget("Bank feed", () => throw new TimeoutException("Bank feed"))
             };
+            foreach (TextWidget widget in tiles.DataSource)
+            {
+                widget.Failed += failed => tiles.BeginInvoke((Action)(() => ShowError(tiles, failed)));
+            }
         }
 
         /// <summary>
-        /// The host's rule for a supplier: the ABN must be valid and active in the register.
+        /// A tile that failed to load makes way for an error tile that names it.
         /// </summary>
-        private void CheckAbn()
+        private static void ShowError(TilePanel tiles, TextWidget failed)
         {
-            var information = new AbnOnLineValidator().GetAbnOnLineInformation(_abn.Text.Replace(" ", ""));
-            switch (information.Status)
-            {
-                case AbnOnLineStatus.Active:
-                    _blinky.SetMessage(_abn, Severity.Information, information.EntityName + ", active since " + information.StatusEfectiveFrom.ToString("dd MMM yyyy"));
-                    break;
-                case AbnOnLineStatus.Cancelled:
-                    _blinky.SetMessage(_abn, Severity.Warning, "This ABN was cancelled on " + information.StatusEfectiveFrom.ToString("dd MMM yyyy") + ".");
-                    break;
-                case AbnOnLineStatus.NotFound:
-                    _blinky.SetMessage(_abn, Severity.Warning, "We couldn't check the ABN for you. Please try again later.");
-                    break;
-                default:
-                    _blinky.SetMessage(_abn, Severity.Error, "This ABN is invalid. Contact the supplier to confirm their details.");
-                    break;
-            }
+            tiles.DataSource[tiles.DataSource.IndexOf(failed)] = new ErrorTile { Description = failed.Description };
+            tiles.DataSource.ResetBindings();
         }
 
         private void ShowNotification()
@@ -524,12 +518,19 @@ namespace Huxley.UI.Controls.Example
         private readonly Label _text = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
         private readonly LoadingSkeleton _skeleton = new LoadingSkeleton { Dock = DockStyle.Fill, Visible = false };
 
-        public TextWidget(Func<string> load)
+        public TextWidget(string description, Func<string> load)
         {
+            Description = description;
             _load = load;
             Size = new Size(170, 70);
             Controls.AddRange(new Control[] { _skeleton, _text });
         }
+
+        /// <summary>What the tile shows, for an error tile to name.</summary>
+        public string Description { get; }
+
+        /// <summary>Raised when the load fails, before the panel hears of it.</summary>
+        public event Action<TextWidget> Failed;
 
         public override async Task Execute(CancellationToken cancellationToken = default)
         {
@@ -540,7 +541,7 @@ namespace Huxley.UI.Controls.Example
             }
             catch (Exception)
             {
-                _text.Text = "Not available";
+                Failed?.Invoke(this);
                 throw;
             }
             finally

@@ -15,7 +15,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                                         "12856015628,Active,2004-03-15,2004-07-01,Australian Private Company,HARBOUR LANE TRADING PTY LTD,Harbour Lane Coffee,2000\n" +
                                         "34284389589,Cancelled,2019-06-30,,Discretionary Trading Trust,The Trustee for Ridge Family Trust,,4000\n";
 
-        private static RegisterServer StartRegister()
+        /// <summary>The register on the tests' port, with an active and a cancelled ABN.</summary>
+        internal static RegisterServer StartRegister()
         {
             var csv = Path.GetTempFileName();
             File.WriteAllText(csv, Register);

@@ -68,6 +68,33 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void An_error_tile_in_the_panel_names_the_failed_item_on_hover()
+        {
+            var form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(100, 100), Size = new Size(420, 200) };
+            var panel = new TilePanel { Dock = DockStyle.Fill };
+            form.Controls.Add(panel);
+            var error = new ErrorTile { Description = "Bank feed" };
+            panel.DataSource = new BindingList<Widget> { new CountingWidget(), error };
+            form.Show();
+            Assert.True(Screen.PumpUntil(() => !panel.Updating));
+
+            var icon = Screen.Find(error, "BlinkyControl");
+            Screen.Pump(200);
+            var red = Screen.Pixel(icon.PointToScreen(new Point(4, 10)));
+            Assert.True(red.R > 180 && red.G < 100, "the error icon, not " + red);
+            Cursor.Position = icon.PointToScreen(new Point(10, 10));
+            Assert.True(Screen.PumpUntil(() => error.TipWindow.Visible));
+            Assert.Equal("Failed to load Bank feed. Try again later.", error.TipWindow.ControlInfo.Message);
+            Assert.Equal("Error", error.TipWindow.ControlInfoSeverity);
+
+            // Hiding the tile's icon takes its tip along.
+            icon.Visible = false;
+            Assert.False(error.TipWindow.Visible);
+            Cursor.Position = new Point(1200, 1000);
+            form.Close();
+        }
+
+        [Fact]
         public void Loading_skeleton_pulses_between_its_greys_and_stops_when_hidden()
         {
             var skeleton = new SteppedSkeleton { BackColor = Color.FromArgb(240, 240, 240) };

@@ -403,6 +403,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Abn
 
             TipWindow.VisibleChanged -= OnTipWindowVisibleChanged;
             TipWindow.OnOwnerClosing();
+            TipWindow.Closed -= OnTipWindowVisibleChanged;
             TipWindow.Owner = null;
             TipWindow.Dispose();
             TipWindow = null;

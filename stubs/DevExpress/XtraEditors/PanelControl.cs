@@ -20,6 +20,13 @@ namespace DevExpress.XtraEditors
 
         protected override Size DefaultSize => new Size(200, 100);
 
+        /// <summary>The appearance's back colour, where it is used, is the panel's own.</summary>
+        public override Color BackColor
+        {
+            get => Appearance.GetBackColor(base.BackColor);
+            set => base.BackColor = value;
+        }
+
         public override Rectangle DisplayRectangle
         {
             get
