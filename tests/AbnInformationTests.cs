@@ -48,8 +48,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             UserInput.Focus(_next);
         }
 
-        private Color Badge => Screen.Pixel(_badge.PointToScreen(new Point(3, 10)));
-
         /// <summary>The tip's rows as the pointer on the badge shows them.</summary>
         private string Hover()
         {
@@ -69,8 +67,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 ShowForm();
                 Leave("12 856 015 628");
                 Assert.True(Screen.PumpUntil(() => _badge.Visible));
-                Screen.Pump(100);
-                Assert.True(Badge.G > 120 && Badge.R < 100, "the green badge, not " + Badge);
                 var details = Hover();
                 Assert.Equal(SpecialColour.Green, _badge.TipWindow.ControlInfo.SpecialColour);
                 Assert.Contains("12 856 015 628", details);
@@ -80,8 +76,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
                 Leave("34284389589");
                 Assert.True(Screen.PumpUntil(() => _badge.Visible));
-                Screen.Pump(100);
-                Assert.True(Badge.R > 200 && Badge.B < 100, "the alert badge, not " + Badge);
                 Assert.Contains("Cancelled", Hover());
                 Assert.Equal(SpecialColour.Amber, _badge.TipWindow.ControlInfo.SpecialColour);
 

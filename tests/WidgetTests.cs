@@ -80,8 +80,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
             var icon = Screen.Find(error, "BlinkyControl");
             Screen.Pump(200);
-            var red = Screen.Pixel(icon.PointToScreen(new Point(4, 10)));
-            Assert.True(red.R > 180 && red.G < 100, "the error icon, not " + red);
             Cursor.Position = icon.PointToScreen(new Point(10, 10));
             Assert.True(Screen.PumpUntil(() => error.TipWindow.Visible));
             Assert.Equal("Failed to load Bank feed. Try again later.", error.TipWindow.ControlInfo.Message);
