@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -62,6 +63,31 @@ namespace Huxley.UI.Controls.Example
             handler?.Invoke(this, EventArgs.Empty);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
+    }
+
+    /// <summary>A receipt against the ledger: when and how much. Its rule: the amount is never negative.</summary>
+    public class Receipt
+    {
+        public DateTime Received { get; set; }
+
+        public decimal Amount { get; set; }
+
+        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
+        {
+            yield return new NoNegativeReceipt();
+        }
+    }
+
+    /// <summary>The rule that a receipt's amount is never negative.</summary>
+    public class NoNegativeReceipt : IUIBusinessRuleDescriptor
+    {
+        public string PropertyName => nameof(Receipt.Amount);
+
+        public Type ObjectType => typeof(Receipt);
+
+        public string RuleName => "CommonBusinessRules.DecimalMinValue";
+
+        public string Parameter => "0";
     }
 
     /// <summary>A client to pick for a payment.</summary>
@@ -185,7 +211,7 @@ namespace Huxley.UI.Controls.Example
                 new Label { Text = "Search", Location = new Point(340, 15), AutoSize = true }, search
             });
             var middle = new ListScreen { Dock = DockStyle.Fill };
-            middle.Controls.Add(_invoices);
+            middle.Controls.AddRange(new Control[] { _invoices, Receipts() });
             var page = tabs.TabPages.Add("Grid");
             page.Controls.AddRange(new Control[] { middle, bottom, top });
             view.AutoResizeBasedOnRows = true;
@@ -219,6 +245,29 @@ namespace Huxley.UI.Controls.Example
                 view.LoadingDataComplete();
             };
             timer.Start();
+        }
+
+        /// <summary>The receipts, whose dates and amounts edit in their cells, in a calendar and a calculator, by their rules.</summary>
+        private static ExtGridControl Receipts()
+        {
+            var receipts = new ExtGridControl { Name = "Receipts", Location = new Point(790, 0), Size = new Size(380, 160) };
+            var view = new ExtGridView { Name = "ReceiptsView", SuppressValidationRules = false };
+            ((ISupportInitialize)receipts).BeginInit();
+            view.BeginInit();
+            receipts.MainView = view;
+            AddColumn(view, nameof(Receipt.Received), "Received", 150).ColumnEdit = new RepositoryItemExtDateEdit();
+            var amount = AddColumn(view, nameof(Receipt.Amount), "Amount", 150);
+            amount.ColumnEdit = new ExtRepositoryItemCalcEdit();
+            amount.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            amount.DisplayFormat.FormatString = "c2";
+            view.EndInit();
+            ((ISupportInitialize)receipts).EndInit();
+            receipts.DataSource = new BindingList<Receipt>
+            {
+                new Receipt { Received = DateTime.Today.AddDays(-3), Amount = 480.5m },
+                new Receipt { Received = DateTime.Today, Amount = 1000m }
+            };
+            return receipts;
         }
 
         private static ExtGridColumn AddColumn(ExtGridView view, string field, string caption, int width)

@@ -119,6 +119,26 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public string ToString(string format, IFormatProvider formatProvider) => _value.ToString(format, _culture);
     }
 
+    /// <summary>A business rule of a row type.</summary>
+    public class RowRule : IUIBusinessRuleDescriptor
+    {
+        public RowRule(Type objectType, string property, string name, string parameter)
+        {
+            ObjectType = objectType;
+            PropertyName = property;
+            RuleName = name;
+            Parameter = parameter;
+        }
+
+        public string PropertyName { get; }
+
+        public Type ObjectType { get; }
+
+        public string RuleName { get; }
+
+        public string Parameter { get; }
+    }
+
     /// <summary>A bill in a foreign currency with business rules: a short reference, a bounded amount.</summary>
     public class ForeignBill : Invoice
     {
@@ -143,25 +163,37 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            yield return new Rule(nameof(Customer), "CommonBusinessRules.StringMaxLength", "5");
+            yield return new RowRule(typeof(ForeignBill), nameof(Customer), "CommonBusinessRules.StringMaxLength", "5");
         }
+    }
 
-        private class Rule : IUIBusinessRuleDescriptor
+    /// <summary>A credit note in a foreign currency: its total is never negative.</summary>
+    public class CreditNote : Invoice
+    {
+        public Money Money { get; } = new Money("de-DE", 0m);
+
+        [VALNEVIK.Huxley.UI.Framework.Attributes.MultiCurrencyAmountMapping(nameof(Money))]
+        public decimal Total { get; set; } = 12m;
+
+        public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            public Rule(string property, string name, string parameter)
-            {
-                PropertyName = property;
-                RuleName = name;
-                Parameter = parameter;
-            }
+            yield return new RowRule(typeof(CreditNote), nameof(Total), "CommonBusinessRules.DecimalMinValue", "0");
+        }
+    }
 
-            public string PropertyName { get; }
-
-            public Type ObjectType => typeof(ForeignBill);
-
-            public string RuleName { get; }
-
-            public string Parameter { get; }
+    /// <summary>Starts a grid of a list screen in an application whose settings switch layout persistence off.</summary>
+    public class LayoutOffApplication : MarshalByRefObject
+    {
+        /// <summary>Moves a column of a fresh grid; true when its layout file was written.</summary>
+        public bool MoveAndSave(string name)
+        {
+            var file = LayoutWindow.File("2.0", name);
+            System.IO.File.Delete(file);
+            var view = GridTests.Grid(GridTests.Invoices(), v => v.Name = name, new LayoutWindow { Size = new Size(640, 400) });
+            view.LoadCachedState();
+            view.Columns.ColumnByFieldName("Amount").VisibleIndex = 0;
+            GridTests.Close(view);
+            return System.IO.File.Exists(file);
         }
     }
 
@@ -279,6 +311,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private const int WmLButtonDblClk = 0x0203;
         private const int WmKeyDown = 0x0100;
         private const int WmKeyUp = 0x0101;
+        private const int WmChar = 0x0102;
         private static readonly System.Reflection.MethodInfo WndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
         private static readonly System.Reflection.MethodInfo ProcessCmdKey = typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
@@ -310,8 +343,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             ClickAt(view.GridControl, new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2), doubleClick);
         }
 
-        /// <summary>A key as the keyboard gives it: first to the command keys of the control and its parents, then to the control.</summary>
-        private static void Press(Control control, Keys key)
+        /// <summary>
+        /// A key as the keyboard gives it: first to the command keys of the control and its parents,
+        /// then to the control, with its character when it types one. A key that closes the control
+        /// (an in-place editor) ends there.
+        /// </summary>
+        private static void Press(Control control, Keys key, char? character = null)
         {
             var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)key, IntPtr.Zero);
             if (!control.PreProcessMessage(ref message))
@@ -319,8 +356,26 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 Send(control, WmKeyDown, (int)key, IntPtr.Zero);
             }
 
-            Send(control, WmKeyUp, (int)key, IntPtr.Zero);
+            if (character.HasValue)
+            {
+                Send(control, WmChar, character.Value, IntPtr.Zero);
+            }
+
+            if (!control.IsDisposed)
+            {
+                Send(control, WmKeyUp, (int)key, IntPtr.Zero);
+            }
+
             Application.DoEvents();
+        }
+
+        /// <summary>Types capitals, digits and minus signs key by key.</summary>
+        private static void Type(Control control, string text)
+        {
+            foreach (var c in text)
+            {
+                Press(control, c == '-' ? Keys.Subtract : (Keys)c, c);
+            }
         }
 
         /// <summary>A key with modifiers, handed to the control's command keys as the keyboard would.</summary>
@@ -657,11 +712,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             search.ShowPopup();
             var view = search.Properties.View;
             Assert.Equal(new[] { "Total", "Client" }, view.VisibleColumns.Select(c => c.Caption));
-            var popup = (DevExpress.XtraGrid.Editors.SearchEditLookUpPopup)search.GetPopupEditForm().Controls[2];
+            var popup = search.GetPopupEditForm().Controls.OfType<DevExpress.XtraGrid.Editors.SearchEditLookUpPopup>().Single();
             // "2" is in Acme's amount (120.5) and in Bolt's number, which is not shown.
-            popup.FindTextBox.Text = "2";
+            Type(popup.FindTextBox.MaskBox, "2");
             Assert.Equal(new[] { list[0] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));
-            popup.FindTextBox.Text = "CO";
+            popup.FindTextBox.SelectAll();
+            Type(popup.FindTextBox.MaskBox, "CO");
             Assert.Equal(new[] { list[1] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow));
             search.ClosePopup();
             window.Close();
@@ -866,6 +922,58 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             {
                 Close(grid);
             }
+        }
+
+        [Fact]
+        public void Application_setting_switches_layout_persistence_off()
+        {
+            // The grid reads the setting once per application, so a second application (domain) is started with it.
+            var config = System.IO.Path.Combine(LayoutWindow.Root, "LayoutOff.config");
+            System.IO.Directory.CreateDirectory(LayoutWindow.Root);
+            System.IO.File.WriteAllText(config, "<configuration><appSettings><add key=\"DisableLayoutPersistence\" value=\"true\" /></appSettings></configuration>");
+            var domain = AppDomain.CreateDomain("LayoutOff", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                var application = (LayoutOffApplication)domain.CreateInstanceAndUnwrap(typeof(LayoutOffApplication).Assembly.FullName, typeof(LayoutOffApplication).FullName);
+                Assert.False(application.MoveAndSave("LayoutOffBySetting"));
+                Assert.True(new LayoutOffApplication().MoveAndSave("LayoutOnBySetting"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        [Fact]
+        public void Reset_layout_brings_back_the_designers_grouping_in_place_of_the_users()
+        {
+            const string name = "LayoutGrouped";
+            System.IO.File.Delete(LayoutWindow.File("2.0", name));
+            System.IO.File.Delete(LayoutWindow.File("2.0/Reset", name));
+            var view = Grid(Invoices(), v =>
+            {
+                v.Name = name;
+                v.OptionsBehavior.Editable = false;
+                v.Columns.ColumnByFieldName("Customer").GroupIndex = 0;
+            }, new LayoutWindow { Size = new Size(640, 400) });
+            new VALNEVIK.Huxley.UI.Controls.Utilities.GroupingHelper(new VALNEVIK.Huxley.UI.Controls.Utilities.GroupingHelperContext
+            {
+                GridView = view,
+                EntityTypeName = "Invoice",
+                FirstColumnInGroupingMustBe = view.Columns.ColumnByFieldName("Customer"),
+                ColumnSummaryInfos = new List<VALNEVIK.Huxley.UI.Controls.Utilities.GridColumnSummaryItemInfo>()
+            });
+            view.WarnOnLayoutReset = false;
+            view.LoadCachedState();
+
+            view.Columns.ColumnByFieldName("Amount").GroupIndex = 0;
+            view.Columns.ColumnByFieldName("Customer").GroupIndex = -1;
+            view.ExpandAllGroups();
+            Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
+            Click(ColumnMenu(view, "Number").Items["Reset Layout"]);
+            Assert.Equal(new[] { "Customer" }, view.GroupedColumns.Select(c => c.FieldName));
+            Assert.True(view.OptionsView.ShowGroupPanel);
+            Close(view);
         }
 
         [Fact]
@@ -1180,6 +1288,90 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             view.PostEditor();
             Assert.Equal("The number is outside the allowed range.", view.GetColumnError(totalColumn));
             Assert.Equal(1234.5m, bill.Total);
+            Close(view);
+        }
+
+        [Fact]
+        public void Currency_cell_edits_in_a_calculator_of_its_culture_with_the_mask_asked_for_refusing_the_minus_sign_its_rules_forbid_but_not_subtraction()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("en-AU");
+            try
+            {
+                var bound = new List<string>();
+                var view = Grid(new BindingList<CreditNote> { new CreditNote { Number = 1, Customer = "Acme" } }, v =>
+                {
+                    v.SuppressValidationRules = false;
+                    var total = new ExtGridColumn { FieldName = "Total", Caption = "Total", Name = "colTotal", ColumnEdit = new ExtRepositoryItemCalcEdit() };
+                    total.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+                    total.DisplayFormat.FormatString = "n2";
+                    v.Columns.Add(total);
+                    total.Visible = true;
+                    v.ColumnBinding += (s, e) => bound.Add(e.Column.FieldName);
+                    v.GetEditMask += (s, e) => e.Mask = "##0.00";
+                });
+                view.FocusedRowHandle = 0;
+                view.FocusedColumn = view.Columns.ColumnByFieldName("Total");
+                view.ShowEditor();
+
+                var calc = Assert.IsType<ExtCalculatorControl>(view.ActiveEditor);
+                Assert.Contains("Total", bound);
+                Assert.Equal(",##0.00", calc.Properties.Mask.EditMask);
+                Assert.Equal("en-AU", calc.Properties.Mask.Culture.Name);
+                Assert.True(calc.Properties.ValidateOnEnterKey);
+                Assert.False(calc.Properties.LookAndFeel.UseWindowsXPTheme);
+                calc.SelectAll();
+                Type(calc.MaskBox, "-5");
+                Assert.Equal(5m, calc.EditValue);
+                calc.SelectAll();
+                Type(calc.MaskBox, "10-3");
+                Press(calc.MaskBox, Keys.Enter);
+                Assert.Equal(7m, calc.EditValue);
+                Close(view);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void Amount_and_date_cells_edit_through_the_calculator_and_the_calendar_and_post_to_the_row()
+        {
+            var list = Invoices();
+            var view = Grid(list, v =>
+            {
+                v.Columns.ColumnByFieldName("Amount").ColumnEdit = new ExtRepositoryItemCalcEdit();
+                var due = new ExtGridColumn { FieldName = "Due", Caption = "Due", Name = "colDue", ColumnEdit = new RepositoryItemExtDateEdit() };
+                v.Columns.Add(due);
+                due.Visible = true;
+            });
+            view.GridControl.Focus();
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("Amount");
+            view.ShowEditor();
+            var calc = Assert.IsType<ExtCalculatorControl>(view.ActiveEditor);
+            calc.SelectAll();
+            Type(calc.MaskBox, "10-");
+            Assert.True(calc.IsPopupOpen);
+            Type(calc.MaskBox, "3");
+            Press(calc.MaskBox, Keys.Enter);
+            Assert.False(calc.IsPopupOpen);
+            Press(calc.MaskBox, Keys.Down);
+            Assert.Equal(7m, list[0].Amount);
+            Assert.Equal(1, view.FocusedRowHandle);
+
+            view.FocusedColumn = view.Columns.ColumnByFieldName("Due");
+            view.ShowEditor();
+            var date = Assert.IsType<ExtDateEdit>(view.ActiveEditor);
+            Press(date.MaskBox, Keys.Space);
+            var calendar = ((ExtPopupDateEditForm)date.GetPopupEditForm()).Calendar;
+            calendar.Refresh();
+            UserInput.Click(calendar, CalendarAndComboTests.Center(CalendarAndComboTests.CellOf(calendar, new DateTime(2020, 2, 20))));
+            Assert.False(date.IsPopupOpen);
+            Press(date.MaskBox, Keys.Down);
+            Assert.Equal(new DateTime(2020, 2, 20), list[1].Due);
+            Assert.Equal(2, view.FocusedRowHandle);
             Close(view);
         }
 

@@ -451,6 +451,14 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 return;
             }
 
+            // The editor of a cell whose rules forbid negatives (ShowEditor) takes no minus sign;
+            // an open calculator still takes it as subtraction.
+            if (_preventNegativeValues && (e.KeyCode == Keys.OemMinus || e.KeyCode == Keys.Subtract) && !(ActiveEditor is PopupBaseEdit popup && popup.IsPopupOpen))
+            {
+                e.SuppressKeyPress = e.Handled = true;
+                return;
+            }
+
             // Pressing Down on the last visible row moves focus out of the grid. When an editor is
             // open, focus leaves only if its value validates. The value is then committed and the
             // row is posted first, so no unsaved edit is left behind.

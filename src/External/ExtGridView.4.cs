@@ -246,8 +246,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         editCell.Click -= ActiveEditor_Click;
       }
 
-      // The flag is cleared after the base call so that it still applies while the editor is being
-      // closed and its value posted.
+      // The flag is cleared after the base call, so the minus key stays refused
+      // (ExtGridView_KeyDown) until the editor is gone.
       base.HideEditor();
 
       _preventNegativeValues = false;

@@ -113,6 +113,10 @@ namespace DevExpress.XtraEditors.Repository
                 AppearanceDisabled.Assign(item.AppearanceDisabled);
                 AppearanceFocused.Assign(item.AppearanceFocused);
                 AppearanceReadOnly.Assign(item.AppearanceReadOnly);
+                LookAndFeel.UseDefaultLookAndFeel = item.LookAndFeel.UseDefaultLookAndFeel;
+                LookAndFeel.UseWindowsXPTheme = item.LookAndFeel.UseWindowsXPTheme;
+                LookAndFeel.Style = item.LookAndFeel.Style;
+                LookAndFeel.SkinName = item.LookAndFeel.SkinName;
                 DisplayFormat.FormatType = item.DisplayFormat.FormatType;
                 DisplayFormat.FormatString = item.DisplayFormat.FormatString;
                 EditFormat.FormatType = item.EditFormat.FormatType;

@@ -20,6 +20,15 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>The decimals the calculator rounds its results to.</summary>
         public int Precision { get => _precision; set => Set(ref _precision, value < 0 ? 0 : value, nameof(Precision)); }
 
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemCalcEdit source && source != this)
+            {
+                Precision = source.Precision;
+            }
+        }
+
         /// <summary>Sets up the look-and-feel of the settings; called once, when they are made.</summary>
         protected virtual void CreateLookAndFeel()
         {

@@ -26,6 +26,23 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>The height of a list item; 0 for the font's height.</summary>
         public int DropDownItemHeight { get => _dropDownItemHeight; set => Set(ref _dropDownItemHeight, value < 0 ? 0 : value, nameof(DropDownItemHeight)); }
 
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemComboBox source && source != this)
+            {
+                Items.Clear();
+                foreach (var choice in source.Items)
+                {
+                    Items.Add(choice);
+                }
+
+                TextEditStyle = source.TextEditStyle;
+                AutoComplete = source.AutoComplete;
+                DropDownItemHeight = source.DropDownItemHeight;
+            }
+        }
+
         /// <summary>The items the list shows at once.</summary>
         internal int DropDownRows => 7;
     }

@@ -34,6 +34,17 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>The settings of the time part of the Vista calendar.</summary>
         public RepositoryItemButtonEdit VistaTimeProperties { get; } = new RepositoryItemButtonEdit();
 
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemDateEdit source && source != this)
+            {
+                NullDate = source.NullDate;
+                ShowClear = source.ShowClear;
+                VistaDisplayMode = source.VistaDisplayMode;
+            }
+        }
+
         internal override string GetDisplayText(object value)
         {
             return value != null && Equals(value, _nullDate) ? string.Empty : base.GetDisplayText(value);

@@ -51,6 +51,24 @@ namespace DevExpress.XtraEditors.Repository
             set => Mask.EditMask = value;
         }
 
+        /// <summary>Takes the popup settings and the popup event handlers too.</summary>
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemPopupBase source && source != this)
+            {
+                ShowPopupShadow = source.ShowPopupShadow;
+                ShowDropDown = source.ShowDropDown;
+                AppearanceDropDown.Assign(source.AppearanceDropDown);
+                PopupFormWidth = source.PopupFormWidth;
+                QueryPopUp = source.QueryPopUp;
+                BeforePopup = source.BeforePopup;
+                Popup = source.Popup;
+                CloseUp = source.CloseUp;
+                Closed = source.Closed;
+            }
+        }
+
         /// <summary>Adds the drop-down button.</summary>
         public void CreateDefaultButton()
         {

@@ -23,6 +23,16 @@ namespace DevExpress.XtraEditors.Repository
 
         public decimal MinValue { get => _minValue; set => Set(ref _minValue, value, nameof(MinValue)); }
 
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemSpinEdit source && source != this)
+            {
+                MaxValue = source.MaxValue;
+                MinValue = source.MinValue;
+            }
+        }
+
         internal decimal Increment => 1m;
 
         internal decimal Clamp(decimal value)
