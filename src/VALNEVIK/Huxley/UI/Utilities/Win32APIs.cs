@@ -22,6 +22,11 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// </summary>
         private static readonly Dictionary<IntPtr, (Message, PaintEventArgs)> MonoPaints = new Dictionary<IntPtr, (Message, PaintEventArgs)>();
 
+        /// <summary>
+        /// The windows shown on Mono that are not yet destroyed.
+        /// </summary>
+        private static readonly HashSet<IntPtr> MonoWindows = new HashSet<IntPtr>();
+
         public static void ShowWindow(IntPtr hWnd, int nCmdShow)
         {
             if (!IsMono)
@@ -36,6 +41,14 @@ namespace VALNEVIK.Huxley.UI.Utilities
             window?.ReleaseHandle();
             CallXplatUI("SetVisible", hWnd, nCmdShow != SW_HIDE, false);
             window?.AssignHandle(hWnd);
+
+            // Windows destroys a child window with its parent. Mono destroys only the parent's
+            // controls, so the window goes first, while its parent is being destroyed.
+            var parent = Control.FromHandle((IntPtr)CallXplatUI("GetParent", hWnd, false));
+            if (parent != null && MonoWindows.Add(hWnd))
+            {
+                parent.HandleDestroyed += (sender, e) => DestroyWindow(hWnd);
+            }
         }
 
         /// <summary>
@@ -49,12 +62,20 @@ namespace VALNEVIK.Huxley.UI.Utilities
                 return;
             }
 
-            // As user32 does, no window is destroyed for a null handle. Mono's DestroyWindow takes a
-            // window it knows as a control's, so the window is let go first.
-            if (hWnd != IntPtr.Zero)
+            // As user32 does, nothing is destroyed for a null or dead handle. Mono's DestroyWindow
+            // takes a window it knows as a control's, so the window is let go first; Mono marks only
+            // a control's windows dead, so this one is marked too: events still queued for it are
+            // then dropped instead of reaching a window the X server no longer has.
+            var hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd")
+                .GetMethod("ObjectFromHandle", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { hWnd });
+            var zombie = hwnd?.GetType().GetField("zombie", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (hwnd != null && !(bool)zombie.GetValue(hwnd))
             {
+                MonoWindows.Remove(hWnd);
                 NativeWindow.FromHandle(hWnd)?.ReleaseHandle();
                 CallXplatUI("DestroyWindow", hWnd);
+                zombie.SetValue(hwnd, true);
             }
         }
 
