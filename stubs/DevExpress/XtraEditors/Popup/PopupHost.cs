@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Popup
@@ -32,6 +33,15 @@ namespace DevExpress.XtraEditors.Popup
             _form.Visible = true;
             _form.LayoutPopup();
             Show(editor.PointToScreen(new Point(0, editor.Height)));
+
+            // A shown drop-down takes the keyboard (Mono's Application.KeyboardCapture) and drops
+            // the keys of controls that are not on it; here the editor keeps the keyboard and
+            // hands the popup its keys.
+            var capture = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.Static | BindingFlags.NonPublic);
+            if (capture?.GetValue(null) == this)
+            {
+                capture.SetValue(null, null);
+            }
         }
 
         protected override void Dispose(bool disposing)
