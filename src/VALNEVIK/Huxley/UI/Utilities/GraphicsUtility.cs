@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using VALNEVIK.Huxley.UI.Controls.Custom.Border;
 
 namespace VALNEVIK.Huxley.UI.Utilities
 {
@@ -29,35 +30,15 @@ namespace VALNEVIK.Huxley.UI.Utilities
             Corner corners = Corner.TopLeft | Corner.TopRight | Corner.BottomLeft | Corner.BottomRight)
         {
             rect.Inflate(-inset, -inset);
-            if (radius <= 0)
-            {
-                corners = 0;
-            }
+            int RadiusOf(Corner corner) => radius > 0 && corners.HasFlag(corner) ? radius : 0;
 
-            float diameter = radius * 2;
-            var path = new GraphicsPath();
-
-            AddCorner(path, corners.HasFlag(Corner.TopLeft), rect.Left, rect.Top, rect.Left, rect.Top, diameter, 180);
-            AddCorner(path, corners.HasFlag(Corner.TopRight), rect.Right - diameter, rect.Top, rect.Right, rect.Top, diameter, 270);
-            AddCorner(path, corners.HasFlag(Corner.BottomRight), rect.Right - diameter, rect.Bottom - diameter, rect.Right, rect.Bottom, diameter, 0);
-            AddCorner(path, corners.HasFlag(Corner.BottomLeft), rect.Left, rect.Bottom - diameter, rect.Left, rect.Bottom, diameter, 90);
-            path.CloseFigure();
-            return path;
-        }
-
-        /// <summary>
-        /// A quarter circle whose box starts at (arcX, arcY), or the square corner point itself.
-        /// </summary>
-        private static void AddCorner(GraphicsPath path, bool rounded, float arcX, float arcY, float cornerX, float cornerY, float diameter, float startAngle)
-        {
-            if (rounded)
+            return new BorderRadius(0)
             {
-                path.AddArc(arcX, arcY, diameter, diameter, startAngle, 90);
-            }
-            else
-            {
-                path.AddLine(cornerX, cornerY, cornerX, cornerY);
-            }
+                TopLeft = RadiusOf(Corner.TopLeft),
+                TopRight = RadiusOf(Corner.TopRight),
+                BottomLeft = RadiusOf(Corner.BottomLeft),
+                BottomRight = RadiusOf(Corner.BottomRight)
+            }.GetPath(rect);
         }
     }
 }
