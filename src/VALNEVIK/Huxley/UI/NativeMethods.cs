@@ -8,6 +8,12 @@ namespace VALNEVIK.Huxley.UI
     /// </summary>
     public static class NativeMethods
     {
+        /// <summary>
+        /// True under Mono, which has no user32 or gdi32: the wrappers of those calls then go
+        /// through Windows Forms instead.
+        /// </summary>
+        internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
         public const int WS_CHILD = 0x40000000;
 
         public const int WM_PAINT = 0x000F;

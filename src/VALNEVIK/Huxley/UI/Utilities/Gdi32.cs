@@ -11,11 +11,10 @@ namespace VALNEVIK.Huxley.UI.Utilities
     public static class Gdi32
     {
         private const int ClrInvalid = -1;
-        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         public static int GetPixel(IntPtr hdc, Point point)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 return GetPixel(hdc, point.X, point.Y);
             }

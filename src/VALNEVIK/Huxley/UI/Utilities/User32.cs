@@ -13,7 +13,6 @@ namespace VALNEVIK.Huxley.UI.Utilities
     /// </summary>
     public static class User32
     {
-        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         /// <summary>The pictures taken for window contexts on Mono, by context.</summary>
         private static readonly Dictionary<IntPtr, (Bitmap Picture, Graphics Graphics)> MonoWindowPictures = new Dictionary<IntPtr, (Bitmap, Graphics)>();
@@ -24,7 +23,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// </summary>
         public static IntPtr GetForegroundWindow()
         {
-            return IsMono ? (Form.ActiveForm ?? FocusedForm())?.Handle ?? IntPtr.Zero : NativeGetForegroundWindow();
+            return NativeMethods.IsMono ? (Form.ActiveForm ?? FocusedForm())?.Handle ?? IntPtr.Zero : NativeGetForegroundWindow();
         }
 
         private static Form FocusedForm()
@@ -41,7 +40,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// </summary>
         public static IntPtr GetWindowDC(IntPtr hWnd)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 return NativeGetWindowDC(hWnd);
             }
@@ -59,7 +58,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
         public static int ReleaseWindowDC(IntPtr hWnd, IntPtr hDC)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 return NativeReleaseWindowDC(hWnd, hDC);
             }

@@ -15,7 +15,6 @@ namespace VALNEVIK.Huxley.UI.Utilities
     {
         private const int SW_HIDE = 0;
 
-        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         /// <summary>
         /// The paints begun on Mono, by window, until they end.
@@ -29,7 +28,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
         public static void ShowWindow(IntPtr hWnd, int nCmdShow)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 NativeShowWindow(hWnd, nCmdShow);
                 return;
@@ -56,7 +55,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// </summary>
         public static void DestroyWindow(IntPtr hWnd)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 NativeDestroyWindow(hWnd);
                 return;
@@ -84,7 +83,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// </summary>
         public static IntPtr BeginPaint(IntPtr hWnd, ref NativeMethods.PAINTSTRUCT paintStruct)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 return NativeBeginPaint(hWnd, ref paintStruct);
             }
@@ -98,7 +97,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
         public static void EndPaint(IntPtr hWnd, ref NativeMethods.PAINTSTRUCT paintStruct)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 NativeEndPaint(hWnd, ref paintStruct);
                 return;
@@ -122,7 +121,7 @@ namespace VALNEVIK.Huxley.UI.Utilities
         /// </summary>
         public static void InvalidateRect(IntPtr hWnd, IntPtr rect, bool erase)
         {
-            if (!IsMono)
+            if (!NativeMethods.IsMono)
             {
                 NativeInvalidateRect(hWnd, rect, erase);
                 return;
