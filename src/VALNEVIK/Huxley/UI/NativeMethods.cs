@@ -23,6 +23,8 @@ namespace VALNEVIK.Huxley.UI
         public const int WM_LBUTTONDOWN = 0x0201;
         public const int WM_LBUTTONUP = 0x0202;
         public const int WM_LBUTTONDBLCLK = 0x0203;
+        public const int WM_RBUTTONDOWN = 0x0204;
+        public const int WM_RBUTTONUP = 0x0205;
 
         /// <summary>
         /// What BeginPaint hands out: the device context to paint with and the area to paint.
