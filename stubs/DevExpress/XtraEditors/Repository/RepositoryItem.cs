@@ -2,7 +2,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using DevExpress.XtraEditors.Registrator;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -84,7 +83,7 @@ namespace DevExpress.XtraEditors.Repository
         /// </summary>
         public virtual BaseEdit CreateEditor()
         {
-            var type = EditorRegistrationInfo.Default.Editors.FirstOrDefault(e => e.Name == EditorTypeName)?.EditorType
+            var type = EditorRegistrationInfo.Default.Editors.Find(EditorTypeName)?.EditorType
                        ?? typeof(BaseEdit).Assembly.GetType("DevExpress.XtraEditors." + EditorTypeName)
                        ?? GetType().Assembly.GetTypes().FirstOrDefault(t => t.Name == EditorTypeName && typeof(BaseEdit).IsAssignableFrom(t))
                        ?? typeof(TextEdit);

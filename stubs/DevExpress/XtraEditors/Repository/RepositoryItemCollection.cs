@@ -1,7 +1,6 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System;
 using System.Collections.ObjectModel;
-using System.Linq;
 using DevExpress.XtraEditors.Registrator;
 
 namespace DevExpress.XtraEditors.Repository
@@ -15,7 +14,7 @@ namespace DevExpress.XtraEditors.Repository
         /// </summary>
         public RepositoryItem Add(string editorName)
         {
-            var type = EditorRegistrationInfo.Default.Editors.FirstOrDefault(e => e.Name == editorName)?.PropertiesType
+            var type = EditorRegistrationInfo.Default.Editors.Find(editorName)?.PropertiesType
                        ?? typeof(RepositoryItem).Assembly.GetType("DevExpress.XtraEditors.Repository.RepositoryItem" + editorName);
             if (type == null)
             {
