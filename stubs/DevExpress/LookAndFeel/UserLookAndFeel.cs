@@ -55,7 +55,8 @@ namespace DevExpress.LookAndFeel
 
         public string ActiveSkinName => ActiveLookAndFeel._skinName;
 
-        internal LookAndFeelStyle ActiveStyle => ActiveLookAndFeel._style;
+        /// <summary>The active settings draw with a skin, not with the Windows XP theme.</summary>
+        internal bool ActiveSkinInUse => ActiveLookAndFeel._style == LookAndFeelStyle.Skin && !ActiveLookAndFeel._useWindowsXPTheme;
 
         public void SetSkinStyle(string skinName)
         {

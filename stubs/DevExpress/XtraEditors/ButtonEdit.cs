@@ -2,7 +2,6 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using DevExpress.LookAndFeel;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Drawing;
@@ -30,7 +29,7 @@ namespace DevExpress.XtraEditors
             base.OnPaint(e);
             using (var cache = new GraphicsCache(e.Graphics))
             {
-                var painter = CreateButtonPainter();
+                var painter = EditorButtonPainter.Create(LookAndFeel);
                 for (var i = 0; i < Properties.Buttons.Count; i++)
                 {
                     if (!Properties.Buttons[i].Visible)
@@ -83,14 +82,6 @@ namespace DevExpress.XtraEditors
             var position = Properties.Buttons.Take(index).Count(b => b.Visible);
             var right = Width - border - (ButtonsWidth - visible * ButtonWidth);
             return new Rectangle(right - (visible - position) * ButtonWidth, border, ButtonWidth, Height - 2 * border);
-        }
-
-        internal EditorButtonPainter CreateButtonPainter()
-        {
-            var active = LookAndFeel.ActiveLookAndFeel;
-            return active.Style == LookAndFeelStyle.Skin && !active.UseWindowsXPTheme
-                ? new SkinEditorButtonPainter(active)
-                : new EditorButtonPainter();
         }
 
         /// <summary>Called when the user presses one of the buttons.</summary>

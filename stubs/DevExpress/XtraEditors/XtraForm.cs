@@ -92,7 +92,7 @@ namespace DevExpress.XtraEditors
         /// <summary>Whether the form is drawn with the skin of its look-and-feel.</summary>
         protected virtual bool GetAllowSkin()
         {
-            return LookAndFeel.ActiveStyle == LookAndFeelStyle.Skin && !LookAndFeel.ActiveLookAndFeel.UseWindowsXPTheme;
+            return LookAndFeel.ActiveSkinInUse;
         }
 
         protected override void OnHandleCreated(EventArgs e)

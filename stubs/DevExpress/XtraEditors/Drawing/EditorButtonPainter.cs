@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.LookAndFeel;
 using DevExpress.Utils.Drawing;
 
 namespace DevExpress.XtraEditors.Drawing
@@ -11,6 +12,12 @@ namespace DevExpress.XtraEditors.Drawing
     /// </summary>
     public class EditorButtonPainter
     {
+        /// <summary>The painter for the look-and-feel: the skin painter while a skin is in use, otherwise the plain one.</summary>
+        internal static EditorButtonPainter Create(UserLookAndFeel lookAndFeel)
+        {
+            return lookAndFeel.ActiveSkinInUse ? new SkinEditorButtonPainter(lookAndFeel.ActiveLookAndFeel) : new EditorButtonPainter();
+        }
+
         /// <summary>Draws the face of the button in its state.</summary>
         public virtual void DrawObject(EditorButtonObjectInfoArgs e)
         {

@@ -1,5 +1,4 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
-using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors.Drawing;
 
 namespace DevExpress.XtraEditors.ViewInfo
@@ -27,10 +26,7 @@ namespace DevExpress.XtraEditors.ViewInfo
 
         protected virtual EditorButtonPainter GetButtonPainter()
         {
-            var active = LookAndFeel.ActiveLookAndFeel;
-            return active.Style == LookAndFeelStyle.Skin && !active.UseWindowsXPTheme
-                ? new SkinEditorButtonPainter(active)
-                : new EditorButtonPainter();
+            return EditorButtonPainter.Create(LookAndFeel);
         }
     }
 }
