@@ -443,16 +443,7 @@ namespace DevExpress.XtraEditors
             }
 
             var allSelected = _maskBox.TextLength > 0 && _maskBox.SelectionLength == _maskBox.TextLength;
-            _updatingText = true;
-            try
-            {
-                _maskBox.Text = text;
-            }
-            finally
-            {
-                _updatingText = false;
-            }
-
+            ShowText(text);
             if (allSelected)
             {
                 _maskBox.SelectAll();
