@@ -15,17 +15,14 @@ namespace DevExpress.LookAndFeel
         private LookAndFeelStyle _style = LookAndFeelStyle.Skin;
         private string _skinName = "DevExpress Style";
 
-        internal UserLookAndFeel(object owner)
+        internal UserLookAndFeel()
         {
-            Owner = owner;
         }
 
         public static UserLookAndFeel Default { get; } = CreateDefault();
 
         /// <summary>Raised when a setting of this object changes.</summary>
         internal event EventHandler StyleChanged;
-
-        internal object Owner { get; }
 
         public bool UseDefaultLookAndFeel
         {
@@ -73,7 +70,7 @@ namespace DevExpress.LookAndFeel
 
         private static UserLookAndFeel CreateDefault()
         {
-            var result = new UserLookAndFeel(null);
+            var result = new UserLookAndFeel();
             result._useDefaultLookAndFeel = false;
             return result;
         }

@@ -37,9 +37,6 @@ namespace DevExpress.Utils
         /// <summary>The control whose form owns the bubble.</summary>
         public Control OwnerControl { get; set; }
 
-        /// <summary>Whether the bubble is on screen.</summary>
-        internal bool IsBeakFormVisible => _beakForm != null;
-
         public void ShowBeakForm(Rectangle anchor)
         {
             HideBeakForm();

@@ -128,7 +128,6 @@ namespace DevExpress.XtraEditors
             return new RepositoryItem();
         }
 
-        /// <summary>The settings registered for the editor's name (an editor registered under its own name), or null.</summary>
         protected virtual void OnEditValueChanging(ChangingEventArgs e)
         {
             EditValueChanging?.Invoke(this, e);

@@ -15,7 +15,7 @@ namespace DevExpress.XtraEditors
     {
         public XtraForm()
         {
-            LookAndFeel = new UserLookAndFeel(this);
+            LookAndFeel = new UserLookAndFeel();
             LookAndFeel.StyleChanged += (s, e) => ApplySkin();
         }
 

@@ -10,7 +10,7 @@ namespace DevExpress.XtraEditors
     {
         public XtraUserControl()
         {
-            LookAndFeel = new UserLookAndFeel(this);
+            LookAndFeel = new UserLookAndFeel();
             LookAndFeel.StyleChanged += (s, e) => Invalidate(true);
         }
 

@@ -17,7 +17,6 @@ namespace DevExpress.Skins.XtraForm
         public FormPainter(Control owner, ISkinProvider provider)
         {
             Owner = owner;
-            Provider = provider;
         }
 
         public string Text => Owner.Text;
@@ -26,8 +25,6 @@ namespace DevExpress.Skins.XtraForm
         public Rectangle TextBounds { get; private set; }
 
         internal Control Owner { get; }
-
-        internal ISkinProvider Provider { get; }
 
         /// <summary>The look of the caption's text: the form's font, bold, in the caption text colour.</summary>
         public virtual AppearanceObject GetDefaultAppearance()

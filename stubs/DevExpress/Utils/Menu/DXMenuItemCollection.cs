@@ -8,11 +8,7 @@ namespace DevExpress.Utils.Menu
     /// <summary>The items of a menu, in display order (a CollectionBase, as callers cast it).</summary>
     public class DXMenuItemCollection : CollectionBase, IEnumerable<DXMenuItem>
     {
-        public DXMenuItem this[int index]
-        {
-            get => (DXMenuItem)List[index];
-            set => List[index] = value;
-        }
+        public DXMenuItem this[int index] => (DXMenuItem)List[index];
 
         public void Add(DXMenuItem item)
         {
@@ -27,16 +23,6 @@ namespace DevExpress.Utils.Menu
         public void Remove(DXMenuItem item)
         {
             List.Remove(item);
-        }
-
-        public bool Contains(DXMenuItem item)
-        {
-            return List.Contains(item);
-        }
-
-        public int IndexOf(DXMenuItem item)
-        {
-            return List.IndexOf(item);
         }
 
         public new IEnumerator<DXMenuItem> GetEnumerator()

@@ -9,14 +9,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         internal event EventHandler Changed;
 
-        public void AddRange(object[] items)
-        {
-            foreach (var item in items)
-            {
-                Add(item);
-            }
-        }
-
         protected override void InsertItem(int index, object item)
         {
             base.InsertItem(index, item);

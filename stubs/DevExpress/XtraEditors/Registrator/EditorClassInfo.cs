@@ -7,8 +7,8 @@ using DevExpress.XtraEditors.ViewInfo;
 namespace DevExpress.XtraEditors.Registrator
 {
     /// <summary>
-    /// An editor known by name: its control, settings and view-info types, its painter, its
-    /// toolbox image and its accessibility type. An editor whose EditorTypeName is registered
+    /// An editor known by name: its control, settings and view-info types, its painter and its
+    /// accessibility type. An editor whose EditorTypeName is registered
     /// takes the registered settings type; settings of that name draw through the registered
     /// view info and painter.
     /// </summary>
@@ -21,14 +21,12 @@ namespace DevExpress.XtraEditors.Registrator
             PropertiesType = propertiesType;
             ViewInfoType = viewInfoType;
             Painter = painter;
-            DesignTimeVisible = designTimeVisible;
         }
 
         public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, BaseEditPainter painter,
             bool designTimeVisible, EditImageIndexes imageIndex, Type accessibleType)
             : this(name, editorType, propertiesType, viewInfoType, painter, designTimeVisible)
         {
-            ImageIndex = imageIndex;
             AccessibleType = accessibleType;
         }
 
@@ -41,10 +39,6 @@ namespace DevExpress.XtraEditors.Registrator
         internal Type ViewInfoType { get; }
 
         internal BaseEditPainter Painter { get; }
-
-        internal bool DesignTimeVisible { get; }
-
-        internal EditImageIndexes ImageIndex { get; }
 
         internal Type AccessibleType { get; }
 

@@ -30,7 +30,7 @@ namespace DevExpress.XtraEditors.Repository
             AppearanceDisabled = CreateAppearance(nameof(AppearanceDisabled));
             AppearanceFocused = CreateAppearance(nameof(AppearanceFocused));
             AppearanceReadOnly = CreateAppearance(nameof(AppearanceReadOnly));
-            LookAndFeel = new UserLookAndFeel(this);
+            LookAndFeel = new UserLookAndFeel();
             LookAndFeel.StyleChanged += (s, e) => OnPropertiesChanged(nameof(LookAndFeel));
             DisplayFormat.Changed += (s, e) => OnPropertiesChanged(nameof(DisplayFormat));
             EditFormat.Changed += (s, e) => OnPropertiesChanged(nameof(EditFormat));

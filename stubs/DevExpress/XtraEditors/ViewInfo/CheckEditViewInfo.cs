@@ -15,7 +15,5 @@ namespace DevExpress.XtraEditors.ViewInfo
         }
 
         internal bool? CheckState => EditValue == null ? (bool?)null : EditValue is bool value && value;
-
-        internal bool Checked => EditValue is bool value && value;
     }
 }
