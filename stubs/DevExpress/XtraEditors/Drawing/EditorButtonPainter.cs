@@ -27,22 +27,12 @@ namespace DevExpress.XtraEditors.Drawing
             ControlPaint.DrawButton(e.Graphics, e.Bounds, state);
         }
 
-        internal Size GetDropDownArrowSize(EditorButtonObjectInfoArgs e)
-        {
-            return CalcArrowSize(e);
-        }
-
-        internal void DrawArrow(EditorButtonObjectInfoArgs e, Rectangle arrowRect)
-        {
-            DrawArrowCore(e, arrowRect);
-        }
-
-        private protected virtual Size CalcArrowSize(EditorButtonObjectInfoArgs e)
+        internal virtual Size GetDropDownArrowSize(EditorButtonObjectInfoArgs e)
         {
             return new Size(16, 16);
         }
 
-        private protected virtual void DrawArrowCore(EditorButtonObjectInfoArgs e, Rectangle arrowRect)
+        internal virtual void DrawArrow(EditorButtonObjectInfoArgs e, Rectangle arrowRect)
         {
             var color = (e.State & ObjectState.Disabled) != 0 ? SystemColors.GrayText : SystemColors.ControlText;
             var x = arrowRect.X + arrowRect.Width / 2;

@@ -56,12 +56,12 @@ namespace DevExpress.XtraEditors.Drawing
             return StateIndex(state);
         }
 
-        private protected override Size CalcArrowSize(EditorButtonObjectInfoArgs e)
+        internal override Size GetDropDownArrowSize(EditorButtonObjectInfoArgs e)
         {
             return CalcDropDownArrowSize(e);
         }
 
-        private protected override void DrawArrowCore(EditorButtonObjectInfoArgs e, Rectangle arrowRect)
+        internal override void DrawArrow(EditorButtonObjectInfoArgs e, Rectangle arrowRect)
         {
             DrawDropDownArrow(e, arrowRect);
         }
