@@ -15,17 +15,14 @@ namespace DevExpress.LookAndFeel
         private LookAndFeelStyle _style = LookAndFeelStyle.Skin;
         private string _skinName = "DevExpress Style";
 
-        internal UserLookAndFeel(object owner)
+        internal UserLookAndFeel()
         {
-            Owner = owner;
         }
 
         public static UserLookAndFeel Default { get; } = CreateDefault();
 
         /// <summary>Raised when a setting of this object changes.</summary>
         internal event EventHandler StyleChanged;
-
-        internal object Owner { get; }
 
         public bool UseDefaultLookAndFeel
         {
@@ -55,7 +52,8 @@ namespace DevExpress.LookAndFeel
 
         public string ActiveSkinName => ActiveLookAndFeel._skinName;
 
-        internal LookAndFeelStyle ActiveStyle => ActiveLookAndFeel._style;
+        /// <summary>The active settings draw with a skin, not with the Windows XP theme.</summary>
+        internal bool ActiveSkinInUse => ActiveLookAndFeel._style == LookAndFeelStyle.Skin && !ActiveLookAndFeel._useWindowsXPTheme;
 
         public void SetSkinStyle(string skinName)
         {
@@ -72,7 +70,7 @@ namespace DevExpress.LookAndFeel
 
         private static UserLookAndFeel CreateDefault()
         {
-            var result = new UserLookAndFeel(null);
+            var result = new UserLookAndFeel();
             result._useDefaultLookAndFeel = false;
             return result;
         }
