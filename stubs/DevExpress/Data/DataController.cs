@@ -83,11 +83,6 @@ namespace DevExpress.Data
             return _list != null && index >= 0 && index < _list.Count ? _list[index] : null;
         }
 
-        internal int IndexOf(object row)
-        {
-            return _list?.IndexOf(row) ?? -1;
-        }
-
         internal PropertyDescriptor FindProperty(string name)
         {
             return string.IsNullOrEmpty(name) ? null : _properties.Find(name, false);

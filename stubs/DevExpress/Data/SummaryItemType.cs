@@ -11,7 +11,6 @@ namespace DevExpress.Data
         Max,
         Count,
         Average,
-        Custom,
         None
     }
 }

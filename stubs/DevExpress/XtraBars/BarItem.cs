@@ -24,11 +24,6 @@ namespace DevExpress.XtraBars
             }
         }
 
-        public void PerformClick()
-        {
-            OnClick(null);
-        }
-
         internal virtual int CalcWidth(Font font)
         {
             return TextRenderer.MeasureText(_caption, font).Width + 12;

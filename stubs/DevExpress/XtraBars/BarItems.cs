@@ -18,10 +18,6 @@ namespace DevExpress.XtraBars
 
         public event CollectionChangeEventHandler CollectionChanged;
 
-        public int Count => _items.Count;
-
-        public BarItem this[int index] => _items[index];
-
         public void Add(BarItem item)
         {
             if (_items.Contains(item))
@@ -32,14 +28,6 @@ namespace DevExpress.XtraBars
             _items.Add(item);
             item.Manager = _manager;
             CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(CollectionChangeAction.Add, item));
-        }
-
-        public void Remove(BarItem item)
-        {
-            if (_items.Remove(item))
-            {
-                CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(CollectionChangeAction.Remove, item));
-            }
         }
 
         public IEnumerator<BarItem> GetEnumerator()

@@ -28,8 +28,6 @@ namespace DevExpress.XtraBars
 
         public BarManager Manager { get; set; }
 
-        public IReadOnlyList<BarItemLink> ItemLinks => _itemLinks;
-
         /// <summary>The menu on screen while the popup shows.</summary>
         internal ContextMenuStrip Menu { get; private set; }
 

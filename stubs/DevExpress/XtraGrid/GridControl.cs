@@ -20,7 +20,6 @@ namespace DevExpress.XtraGrid
     /// </summary>
     public class GridControl : BaseControl, ISupportInitialize
     {
-        internal const int InvalidRowHandleValue = int.MinValue;
         internal const int NewItemRowHandleValue = int.MinValue + 1;
         internal const int AutoFilterRowHandleValue = int.MinValue + 2;
 
@@ -138,15 +137,6 @@ namespace DevExpress.XtraGrid
             if (_initCount > 0)
             {
                 _initCount--;
-            }
-        }
-
-        /// <summary>Takes the data source's rows again.</summary>
-        public void RefreshDataSource()
-        {
-            foreach (var view in ViewCollection.OfType<ColumnView>())
-            {
-                view.RefreshData();
             }
         }
 

@@ -42,14 +42,6 @@ namespace DevExpress.XtraTab
             }
         }
 
-        public void AddRange(XtraTabPage[] pages)
-        {
-            foreach (var page in pages)
-            {
-                Add(page);
-            }
-        }
-
         public void Remove(XtraTabPage page)
         {
             if (_pages.Remove(page))

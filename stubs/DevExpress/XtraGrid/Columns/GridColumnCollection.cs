@@ -29,17 +29,6 @@ namespace DevExpress.XtraGrid.Columns
             return this.FirstOrDefault(c => c.Name == name);
         }
 
-        /// <summary>Adds a new shown column for the field, made by CreateColumn.</summary>
-        public GridColumn AddVisible(string fieldName, string caption)
-        {
-            var column = CreateColumn();
-            column.FieldName = fieldName;
-            column.Caption = caption;
-            Add(column);
-            column.Visible = true;
-            return column;
-        }
-
         /// <summary>Makes the columns this collection adds by itself (the view's own columns for its fields).</summary>
         protected virtual GridColumn CreateColumn()
         {

@@ -22,8 +22,6 @@ namespace DevExpress.XtraGrid.Columns
 
         public bool Contains(GridColumn column) => _columns.Contains(column);
 
-        public int IndexOf(GridColumn column) => _columns.IndexOf(column);
-
         public IEnumerator<GridColumn> GetEnumerator() => _columns.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -21,11 +21,7 @@ namespace DevExpress.XtraGrid.Columns
             _view = view;
         }
 
-        public int Count => _items.Count;
-
         public int GroupCount { get; private set; }
-
-        public GridColumnSortInfo this[int index] => _items[index];
 
         /// <summary>Replaces the sorting: the first groupCount entries group the rows.</summary>
         public void ClearAndAddRange(GridColumnSortInfo[] sortInfos, int groupCount)

@@ -10,8 +10,6 @@ namespace DevExpress.XtraGrid.Columns
 
         public bool AllowFocus { get; set; } = true;
 
-        public bool ReadOnly { get; set; }
-
         public bool AllowMove { get; set; } = true;
 
         public bool AllowSize { get; set; } = true;

@@ -18,10 +18,7 @@ namespace DevExpress.XtraTab.Drawing
 
         public BaseTabPainter(IXtraTab tabControl)
         {
-            TabControl = tabControl;
         }
-
-        internal IXtraTab TabControl { get; }
 
         public virtual void Draw(TabDrawArgs e)
         {

@@ -18,10 +18,7 @@ namespace DevExpress.XtraTab.ViewInfo
 
         public BaseTabHeaderViewInfo(BaseTabControlViewInfo viewInfo)
         {
-            ViewInfo = viewInfo;
         }
-
-        internal BaseTabControlViewInfo ViewInfo { get; }
 
         public BaseTabPageViewInfoCollection AllPages { get; } = new BaseTabPageViewInfoCollection();
 

@@ -10,8 +10,6 @@ namespace DevExpress.XtraTab.ViewInfo
     {
         private readonly List<BaseTabPageViewInfo> _pages = new List<BaseTabPageViewInfo>();
 
-        public int Count => _pages.Count;
-
         public BaseTabPageViewInfo FirstPage => _pages.FirstOrDefault();
 
         /// <summary>The header of the page, or null when the page has none.</summary>

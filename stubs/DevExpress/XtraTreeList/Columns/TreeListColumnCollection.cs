@@ -17,23 +17,11 @@ namespace DevExpress.XtraTreeList.Columns
 
         public int Count => _columns.Count;
 
-        public TreeListColumn this[int index] => _columns[index];
-
-        public TreeListColumn this[string fieldName] => _columns.Find(c => c.FieldName == fieldName);
-
         public void Add(TreeListColumn column)
         {
             column.TreeList = _owner;
             _columns.Add(column);
             _owner?.Invalidate();
-        }
-
-        public void AddRange(TreeListColumn[] columns)
-        {
-            foreach (var column in columns)
-            {
-                Add(column);
-            }
         }
 
         public IEnumerator<TreeListColumn> GetEnumerator()

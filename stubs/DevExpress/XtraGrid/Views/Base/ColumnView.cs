@@ -265,13 +265,6 @@ namespace DevExpress.XtraGrid.Views.Base
             return rowHandle == GridControl.AutoFilterRowHandleValue ? column.FilterInfo.Value : null;
         }
 
-        public object GetRowCellValue(int rowHandle, string fieldName)
-        {
-            return GetRowCellValue(rowHandle, Columns.ColumnByFieldName(fieldName));
-        }
-
-        public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(_focusedRowHandle, column);
-
         /// <summary>Writes a cell: to the row's property, or through CustomUnboundColumnData for an unbound column.</summary>
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
@@ -422,11 +415,6 @@ namespace DevExpress.XtraGrid.Views.Base
             RefreshRows();
         }
 
-        public void ClearColumnsFilter()
-        {
-            ActiveFilterCriteria = null;
-        }
-
         /// <summary>Marks a column's cell in the focused row with an error, shown as an icon with the text as its hint.</summary>
         public void SetColumnError(GridColumn column, string errorText)
         {
@@ -461,8 +449,6 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             return column != null && _columnErrors.TryGetValue(column, out var error) ? error.Value : ErrorType.None;
         }
-
-        public bool HasColumnErrors => _columnErrors.Count > 0;
 
         /// <summary>Gives the column its place among the shown columns (shifting the others); -1 hides it.</summary>
         public void SetColumnVisibleIndex(GridColumn column, int newIndex)

@@ -5,7 +5,7 @@ using DevExpress.XtraGrid.Columns;
 namespace DevExpress.XtraGrid.Views.Base
 {
     /// <summary>
-    /// Asks for (IsGetData) or hands over (IsSetData) the value of an unbound column's cell.
+    /// Asks for (IsGetData) or hands over the value of an unbound column's cell.
     /// </summary>
     public class CustomColumnDataEventArgs : EventArgs
     {
@@ -25,8 +25,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Row { get; }
 
         public bool IsGetData { get; }
-
-        public bool IsSetData => !IsGetData;
 
         public object Value { get; set; }
     }

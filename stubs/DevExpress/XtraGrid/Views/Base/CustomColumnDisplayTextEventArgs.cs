@@ -26,7 +26,5 @@ namespace DevExpress.XtraGrid.Views.Base
         public int ListSourceRowIndex { get; }
 
         public int GroupRowHandle { get; }
-
-        public bool IsForGroupRow => ListSourceRowIndex < 0;
     }
 }

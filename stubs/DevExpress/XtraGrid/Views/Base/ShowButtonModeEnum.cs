@@ -5,9 +5,6 @@ namespace DevExpress.XtraGrid.Views.Base
     public enum ShowButtonModeEnum
     {
         Default,
-        ShowAlways,
-        ShowForFocusedRow,
-        ShowForFocusedCell,
         ShowOnlyInEditor
     }
 }

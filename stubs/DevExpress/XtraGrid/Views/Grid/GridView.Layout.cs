@@ -22,11 +22,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             CreateLayout(options ?? OptionsLayout).Save(stream);
         }
 
-        public void SaveLayoutToStream(Stream stream)
-        {
-            SaveLayoutToStream(stream, OptionsLayout);
-        }
-
         public void SaveLayoutToXml(string xmlFile, OptionsLayoutGrid options)
         {
             CreateLayout(options ?? OptionsLayout).Save(xmlFile);
@@ -43,19 +38,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             ApplyLayout(XDocument.Load(stream), options ?? OptionsLayout);
         }
 
-        public void RestoreLayoutFromStream(Stream stream)
-        {
-            RestoreLayoutFromStream(stream, OptionsLayout);
-        }
-
         public void RestoreLayoutFromXml(string xmlFile, OptionsLayoutGrid options)
         {
             ApplyLayout(XDocument.Load(xmlFile), options ?? OptionsLayout);
-        }
-
-        public void RestoreLayoutFromXml(string xmlFile)
-        {
-            RestoreLayoutFromXml(xmlFile, OptionsLayout);
         }
 
         private XDocument CreateLayout(OptionsLayoutGrid options)

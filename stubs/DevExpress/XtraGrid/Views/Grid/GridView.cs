@@ -168,8 +168,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return ViewInfo.CalcHitInfo(point);
         }
 
-        public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
-
         /// <summary>Whether a row is on screen fully, partly, or not at all.</summary>
         public RowVisibleState IsRowVisible(int rowHandle)
         {
@@ -221,11 +219,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void ClearGrouping()
         {
             SortInfo.ClearAndAddRange(SortInfo.Skip(SortInfo.GroupCount).ToArray(), 0);
-        }
-
-        public void ClearSorting()
-        {
-            SortInfo.ClearAndAddRange(SortInfo.Take(SortInfo.GroupCount).ToArray(), SortInfo.GroupCount);
         }
 
         /// <summary>Moves the focus out of the grid to the next (or previous) control of its form.</summary>
@@ -289,11 +282,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
 
             _customizationForm.Show(GridControl?.FindForm());
-        }
-
-        public void HideCustomization()
-        {
-            _customizationForm?.Close();
         }
 
         /// <summary>Opens the filter editor (made by CreateFilterBuilderDialog) on the view's columns.</summary>
@@ -443,11 +431,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
 
             return e.Handled;
-        }
-
-        internal void SetTopRowIndexCore(int value)
-        {
-            _topRowIndex = Math.Max(0, value);
         }
 
         internal override void LayoutChanged()

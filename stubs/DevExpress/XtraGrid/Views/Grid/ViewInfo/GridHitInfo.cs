@@ -26,17 +26,11 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
         public bool InRowCell => HitTest == GridHitTest.RowCell;
 
-        public bool InColumn => HitTest == GridHitTest.Column;
-
         /// <summary>Over the column headers.</summary>
         public bool InColumnPanel => HitTest == GridHitTest.Column || HitTest == GridHitTest.ColumnPanel;
 
         public bool InGroupPanel => HitTest == GridHitTest.GroupPanel || HitTest == GridHitTest.GroupPanelColumn;
 
-        public bool InFilterPanel => HitTest == GridHitTest.FilterPanel || HitTest == GridHitTest.FilterPanelCloseButton || HitTest == GridHitTest.FilterPanelCustomizeButton;
-
         public bool InFooter => HitTest == GridHitTest.Footer;
-
-        public bool IsValid => HitTest != GridHitTest.None;
     }
 }

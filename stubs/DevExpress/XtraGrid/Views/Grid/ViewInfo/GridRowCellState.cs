@@ -13,7 +13,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         FocusedCell = 4,
         GridFocused = 8,
         Even = 16,
-        Odd = 32,
-        Hot = 64
+        Odd = 32
     }
 }
