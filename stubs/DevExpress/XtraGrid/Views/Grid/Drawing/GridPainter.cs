@@ -278,7 +278,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
             var appearance = new AppearanceObject();
             appearance.Assign(row.Appearance);
             Merge(appearance, column.AppearanceCell);
-            foreach (var condition in _view.FormatConditions.Where(c => row.IsDataRow && c.Applies(column, cell.CellValue, field => _view.GetListSourceRowCellValue(_view.GetDataSourceRowIndex(row.RowHandle), field))))
+            foreach (var condition in _view.FormatConditions.Where(c => row.IsDataRow && c.Applies(column, field => _view.GetListSourceRowCellValue(_view.GetDataSourceRowIndex(row.RowHandle), field))))
             {
                 Merge(appearance, condition.Appearance);
             }
