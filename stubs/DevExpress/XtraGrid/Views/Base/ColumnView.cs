@@ -472,26 +472,16 @@ namespace DevExpress.XtraGrid.Views.Base
                 }
             }
 
-            var changed = new List<GridColumn>();
+            var moved = newIndex < 0 || column.VisibleIndex != shown.IndexOf(column);
             for (var i = 0; i < shown.Count; i++)
             {
-                if (shown[i].VisibleIndex != i)
-                {
-                    changed.Add(shown[i]);
-                }
-
                 shown[i].SetVisibleIndexCore(i);
             }
 
-            if (newIndex < 0)
-            {
-                changed.Add(column);
-            }
-
             UpdateVisibleColumns();
-            foreach (var c in changed.Where(c => c == column))
+            if (moved)
             {
-                OnColumnPositionChanged(c);
+                OnColumnPositionChanged(column);
             }
         }
 
