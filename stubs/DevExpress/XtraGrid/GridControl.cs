@@ -328,7 +328,7 @@ namespace DevExpress.XtraGrid
                 var handled = ContextMenuHandled;
                 ContextMenuHandled = false;
                 var fromKeyboard = m.LParam.ToInt64() == -1;
-                if (handled || (fromKeyboard && FocusedView.Handler.ShowContextMenu(Point.Empty, false)))
+                if (handled || (fromKeyboard && FocusedView.Handler.ShowContextMenu()))
                 {
                     return;
                 }

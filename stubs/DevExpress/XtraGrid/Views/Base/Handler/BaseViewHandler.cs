@@ -48,7 +48,7 @@ namespace DevExpress.XtraGrid.Views.Base.Handler
         /// <summary>Handles a key before the grid control's own processing (Tab); true when used.</summary>
         internal virtual bool ProcessCmdKey(Keys keyData) => false;
 
-        /// <summary>Handles a request for the context menu; true when the view showed a menu.</summary>
-        internal virtual bool ShowContextMenu(System.Drawing.Point point, bool fromMouse) => false;
+        /// <summary>Handles a request for the context menu from the keyboard; true when the view showed a menu.</summary>
+        internal virtual bool ShowContextMenu() => false;
     }
 }

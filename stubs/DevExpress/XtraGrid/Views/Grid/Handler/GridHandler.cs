@@ -247,11 +247,11 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
             }
         }
 
-        /// <summary>Raises PopupMenuShowing for what is under the point and shows the menu; true when a menu showed.</summary>
-        internal override bool ShowContextMenu(Point point, bool fromMouse)
+        /// <summary>Raises PopupMenuShowing for the focused row and cell and shows the menu; true when a menu showed.</summary>
+        internal override bool ShowContextMenu()
         {
-            var hit = fromMouse ? View.CalcHitInfo(point) : new GridHitInfo(point) { HitTest = GridHitTest.Row, RowHandle = View.FocusedRowHandle, Column = View.FocusedColumn };
-            return ShowContextMenu(hit, point);
+            var hit = new GridHitInfo(Point.Empty) { HitTest = GridHitTest.Row, RowHandle = View.FocusedRowHandle, Column = View.FocusedColumn };
+            return ShowContextMenu(hit, Point.Empty);
         }
 
         private bool ShowContextMenu(GridHitInfo hit, Point point)
