@@ -67,17 +67,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
                 View.GridControl.Focus();
             }
 
-            if (!hit.InRow)
-            {
-                if (View.IsEditing && !View.CloseEditorCore())
-                {
-                    return;
-                }
-
-                return;
-            }
-
-            if (View.IsEditing && !View.CloseEditorCore())
+            if ((View.IsEditing && !View.CloseEditorCore()) || !hit.InRow)
             {
                 return;
             }
