@@ -196,8 +196,11 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
             }
 
             var textBounds = new Rectangle(box.Right + 6, row.Bounds.Top, row.Bounds.Right - box.Right - 6, row.Bounds.Height);
-            TextRenderer.DrawText(cache.Graphics, row.GroupText ?? string.Empty, new Font(appearance.GetFont(_info.Font), FontStyle.Bold), textBounds,
-                appearance.GetForeColor(SystemColors.ControlText), TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            using (var bold = new Font(appearance.GetFont(_info.Font), FontStyle.Bold))
+            {
+                TextRenderer.DrawText(cache.Graphics, row.GroupText ?? string.Empty, bold, textBounds,
+                    appearance.GetForeColor(SystemColors.ControlText), TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            }
         }
 
         private void DrawDataRow(GraphicsCache cache, GridRowInfo row)
@@ -344,9 +347,9 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
 
             var font = appearance.GetFont(_info.Font);
             var fore = appearance.GetForeColor(SystemColors.WindowText);
-            if (item is RepositoryItemHyperLinkEdit)
+            var link = item is RepositoryItemHyperLinkEdit;
+            if (link)
             {
-                font = new Font(font, FontStyle.Underline);
                 fore = appearance.Options.UseForeColor ? fore : Color.Blue;
             }
 
@@ -357,7 +360,10 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
                 flags |= TextFormatFlags.EndEllipsis;
             }
 
-            TextRenderer.DrawText(cache.Graphics, displayText ?? string.Empty, font, new Rectangle(bounds.Left + 3, bounds.Top, bounds.Width - 6, bounds.Height), fore, flags);
+            using (var underlined = link ? new Font(font, FontStyle.Underline) : null)
+            {
+                TextRenderer.DrawText(cache.Graphics, displayText ?? string.Empty, underlined ?? font, new Rectangle(bounds.Left + 3, bounds.Top, bounds.Width - 6, bounds.Height), fore, flags);
+            }
         }
 
         private void DrawCellError(GraphicsCache cache, GridCellInfo cell)
@@ -374,8 +380,11 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
             cache.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             cache.Graphics.FillEllipse(cache.GetSolidBrush(color), rect);
             cache.Graphics.SmoothingMode = SmoothingMode.Default;
-            TextRenderer.DrawText(cache.Graphics, type == ErrorType.Information ? "i" : "!", new Font(FontFamily.GenericSansSerif, Math.Max(6, size - 5), FontStyle.Bold, GraphicsUnit.Pixel), rect, Color.White,
-                TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+            using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(6, size - 5), FontStyle.Bold, GraphicsUnit.Pixel))
+            {
+                TextRenderer.DrawText(cache.Graphics, type == ErrorType.Information ? "i" : "!", font, rect, Color.White,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+            }
         }
 
         private void DrawGroupFooters(GraphicsCache cache)
