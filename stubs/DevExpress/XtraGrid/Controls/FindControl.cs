@@ -146,11 +146,6 @@ namespace DevExpress.XtraGrid.Controls
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        protected override bool ProcessTabKey(bool forward)
-        {
-            return base.ProcessTabKey(forward);
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing)
