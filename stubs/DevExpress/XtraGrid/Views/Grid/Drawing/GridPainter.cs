@@ -108,10 +108,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
                 header.Appearance.Assign(_view.Appearance.HeaderPanel);
                 Merge(header.Appearance, header.Column.AppearanceHeader);
                 header.InnerElements.Clear();
-                if (header.Column.SortOrder != Data.ColumnSortOrder.None)
-                {
-                    header.InnerElements.Add(new ObjectInfoArgs { Bounds = new Rectangle(header.Bounds.Right - 14, header.Bounds.Top + header.Bounds.Height / 2 - 3, 9, 6) });
-                }
+                AddSortArrow(header, header.Column.SortOrder);
 
                 var e = new ColumnHeaderCustomDrawEventArgs(cache, header.Column, painter, header, header.Appearance);
                 _view.RaiseCustomDrawColumnHeader(e);
@@ -126,12 +123,18 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
         {
             var info = new GridColumnInfoArgs(null) { Bounds = bounds, Caption = caption, Cache = cache };
             info.Appearance.Assign(appearance);
+            AddSortArrow(info, sortOrder);
+            DrawHeader(info, sortOrder);
+        }
+
+        /// <summary>Gives a header sorted by its column the inner element DrawHeader draws the sort arrow in.</summary>
+        private static void AddSortArrow(GridColumnInfoArgs info, Data.ColumnSortOrder sortOrder)
+        {
             if (sortOrder != Data.ColumnSortOrder.None)
             {
+                var bounds = info.Bounds;
                 info.InnerElements.Add(new ObjectInfoArgs { Bounds = new Rectangle(bounds.Right - 14, bounds.Top + bounds.Height / 2 - 3, 9, 6) });
             }
-
-            DrawHeader(info, sortOrder);
         }
 
         internal void DrawHeader(GridColumnInfoArgs info, Data.ColumnSortOrder sortOrder)
