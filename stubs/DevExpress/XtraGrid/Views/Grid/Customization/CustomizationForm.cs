@@ -12,7 +12,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Customization
     public class CustomizationForm : XtraForm
     {
         private readonly GridView _view;
-        private readonly ListBox _columns = new ListBox { Dock = DockStyle.Fill, DisplayMember = nameof(GridColumn.Caption) };
+        private readonly ListBox _columns = new ListBox { Dock = DockStyle.Fill };
 
         public CustomizationForm(GridView view)
         {
