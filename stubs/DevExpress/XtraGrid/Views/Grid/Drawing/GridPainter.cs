@@ -108,10 +108,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
                 header.Appearance.Assign(_view.Appearance.HeaderPanel);
                 Merge(header.Appearance, header.Column.AppearanceHeader);
                 header.InnerElements.Clear();
-                if (header.Column.SortOrder != Data.ColumnSortOrder.None)
-                {
-                    header.InnerElements.Add(new ObjectInfoArgs { Bounds = new Rectangle(header.Bounds.Right - 14, header.Bounds.Top + header.Bounds.Height / 2 - 3, 9, 6) });
-                }
+                AddSortArrow(header, header.Column.SortOrder);
 
                 var e = new ColumnHeaderCustomDrawEventArgs(cache, header.Column, painter, header, header.Appearance);
                 _view.RaiseCustomDrawColumnHeader(e);
@@ -126,12 +123,18 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
         {
             var info = new GridColumnInfoArgs(null) { Bounds = bounds, Caption = caption, Cache = cache };
             info.Appearance.Assign(appearance);
+            AddSortArrow(info, sortOrder);
+            DrawHeader(info, sortOrder);
+        }
+
+        /// <summary>Gives a header sorted by its column the inner element DrawHeader draws the sort arrow in.</summary>
+        private static void AddSortArrow(GridColumnInfoArgs info, Data.ColumnSortOrder sortOrder)
+        {
             if (sortOrder != Data.ColumnSortOrder.None)
             {
+                var bounds = info.Bounds;
                 info.InnerElements.Add(new ObjectInfoArgs { Bounds = new Rectangle(bounds.Right - 14, bounds.Top + bounds.Height / 2 - 3, 9, 6) });
             }
-
-            DrawHeader(info, sortOrder);
         }
 
         internal void DrawHeader(GridColumnInfoArgs info, Data.ColumnSortOrder sortOrder)
@@ -196,8 +199,11 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
             }
 
             var textBounds = new Rectangle(box.Right + 6, row.Bounds.Top, row.Bounds.Right - box.Right - 6, row.Bounds.Height);
-            TextRenderer.DrawText(cache.Graphics, row.GroupText ?? string.Empty, new Font(appearance.GetFont(_info.Font), FontStyle.Bold), textBounds,
-                appearance.GetForeColor(SystemColors.ControlText), TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            using (var bold = new Font(appearance.GetFont(_info.Font), FontStyle.Bold))
+            {
+                TextRenderer.DrawText(cache.Graphics, row.GroupText ?? string.Empty, bold, textBounds,
+                    appearance.GetForeColor(SystemColors.ControlText), TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            }
         }
 
         private void DrawDataRow(GraphicsCache cache, GridRowInfo row)
@@ -278,7 +284,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
             var appearance = new AppearanceObject();
             appearance.Assign(row.Appearance);
             Merge(appearance, column.AppearanceCell);
-            foreach (var condition in _view.FormatConditions.Where(c => row.IsDataRow && c.Applies(column, cell.CellValue, field => _view.GetListSourceRowCellValue(_view.GetDataSourceRowIndex(row.RowHandle), field))))
+            foreach (var condition in _view.FormatConditions.Where(c => row.IsDataRow && c.Applies(column, field => _view.GetListSourceRowCellValue(_view.GetDataSourceRowIndex(row.RowHandle), field))))
             {
                 Merge(appearance, condition.Appearance);
             }
@@ -344,9 +350,9 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
 
             var font = appearance.GetFont(_info.Font);
             var fore = appearance.GetForeColor(SystemColors.WindowText);
-            if (item is RepositoryItemHyperLinkEdit)
+            var link = item is RepositoryItemHyperLinkEdit;
+            if (link)
             {
-                font = new Font(font, FontStyle.Underline);
                 fore = appearance.Options.UseForeColor ? fore : Color.Blue;
             }
 
@@ -357,7 +363,10 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
                 flags |= TextFormatFlags.EndEllipsis;
             }
 
-            TextRenderer.DrawText(cache.Graphics, displayText ?? string.Empty, font, new Rectangle(bounds.Left + 3, bounds.Top, bounds.Width - 6, bounds.Height), fore, flags);
+            using (var underlined = link ? new Font(font, FontStyle.Underline) : null)
+            {
+                TextRenderer.DrawText(cache.Graphics, displayText ?? string.Empty, underlined ?? font, new Rectangle(bounds.Left + 3, bounds.Top, bounds.Width - 6, bounds.Height), fore, flags);
+            }
         }
 
         private void DrawCellError(GraphicsCache cache, GridCellInfo cell)
@@ -374,8 +383,11 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
             cache.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             cache.Graphics.FillEllipse(cache.GetSolidBrush(color), rect);
             cache.Graphics.SmoothingMode = SmoothingMode.Default;
-            TextRenderer.DrawText(cache.Graphics, type == ErrorType.Information ? "i" : "!", new Font(FontFamily.GenericSansSerif, Math.Max(6, size - 5), FontStyle.Bold, GraphicsUnit.Pixel), rect, Color.White,
-                TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+            using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(6, size - 5), FontStyle.Bold, GraphicsUnit.Pixel))
+            {
+                TextRenderer.DrawText(cache.Graphics, type == ErrorType.Information ? "i" : "!", font, rect, Color.White,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+            }
         }
 
         private void DrawGroupFooters(GraphicsCache cache)
