@@ -119,26 +119,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public string ToString(string format, IFormatProvider formatProvider) => _value.ToString(format, _culture);
     }
 
-    /// <summary>A business rule of a row type.</summary>
-    public class RowRule : IUIBusinessRuleDescriptor
-    {
-        public RowRule(Type objectType, string property, string name, string parameter)
-        {
-            ObjectType = objectType;
-            PropertyName = property;
-            RuleName = name;
-            Parameter = parameter;
-        }
-
-        public string PropertyName { get; }
-
-        public Type ObjectType { get; }
-
-        public string RuleName { get; }
-
-        public string Parameter { get; }
-    }
-
     /// <summary>A bill in a foreign currency with business rules: a short reference, a bounded amount.</summary>
     public class ForeignBill : Invoice
     {
@@ -163,7 +143,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            yield return new RowRule(typeof(ForeignBill), nameof(Customer), "CommonBusinessRules.StringMaxLength", "5");
+            yield return new Rule(typeof(ForeignBill), nameof(Customer), "StringMaxLength", "5");
         }
     }
 
@@ -177,7 +157,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            yield return new RowRule(typeof(CreditNote), nameof(Total), "CommonBusinessRules.DecimalMinValue", "0");
+            yield return new Rule(typeof(CreditNote), nameof(Total), "DecimalMinValue", "0");
         }
     }
 
