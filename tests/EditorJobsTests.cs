@@ -8,7 +8,6 @@ using System.Linq;
 using System.Security;
 using System.Threading;
 using System.Windows.Forms;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Controls;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core.Validation;
@@ -449,7 +448,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public void Editor_menu_offers_the_clipboard_commands_that_act_on_the_editor()
         {
             var edit = new ExtTextEdit();
-            var manager = new RecordingMenuManager();
+            var manager = new MenuRecorder(HuxleyMenuManager.Default);
             using (UserInput.Host(edit))
             {
                 edit.Text = "hello world";
@@ -474,24 +473,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 UserInput.RightClick(edit.MaskBox);
                 Assert.Equal("&Undo", manager.Menu.Items[0].Caption);
             }
-        }
-
-        /// <summary>Hands menus on to the library's menu manager and keeps the last one.</summary>
-        internal class RecordingMenuManager : IDXMenuManager
-        {
-            public DXPopupMenu Menu;
-
-            public void ShowPopupMenu(DXPopupMenu menu, Control control, Point pos)
-            {
-                Menu = menu;
-                HuxleyMenuManager.Default.ShowPopupMenu(menu, control, pos);
-            }
-
-            public void DisposeManager()
-            {
-            }
-
-            public IDXMenuManager Clone(Form newForm) => this;
         }
 
         [Fact]

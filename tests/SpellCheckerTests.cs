@@ -121,7 +121,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public void Editor_menu_offers_the_suggestions_for_the_word_under_the_pointer_and_Spelling()
         {
             var edit = new ExtTextEdit { Text = "We recieve it", Top = 80, Width = 200, CheckSpellingAsYouType = true };
-            var menus = new EditorJobsTests.RecordingMenuManager();
+            var menus = new MenuRecorder(HuxleyMenuManager.Default);
             edit.MenuManager = menus;
             _host.Controls.Add(edit);
             UserInput.Focus(edit.MaskBox);
