@@ -806,11 +806,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             return menu;
         }
 
-        private static void Click(DevExpress.Utils.Menu.DXMenuItem item)
-        {
-            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("PerformClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(item, null);
-        }
-
         [Fact]
         public void Column_layout_is_saved_per_screen_restored_and_reset()
         {
@@ -833,9 +828,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             view.OnResetLayout += e => e.Cancel = resets++ == 0;
             var reset = ColumnMenu(view, "Number").Items["Reset Layout"];
             Assert.True(reset.Enabled);
-            Click(reset);
+            UserInput.Choose(reset);
             Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(view));
-            Click(reset);
+            UserInput.Choose(reset);
             Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(view));
             Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
             Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name, "donotcopy")));
@@ -862,7 +857,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                     box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
                 };
                 timer.Start();
-                Click(ColumnMenu(view, "Number").Items["Reset Layout"]);
+                UserInput.Choose(ColumnMenu(view, "Number").Items["Reset Layout"]);
             }
 
             Answer("No");
@@ -950,7 +945,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             view.Columns.ColumnByFieldName("Customer").GroupIndex = -1;
             view.ExpandAllGroups();
             Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
-            Click(ColumnMenu(view, "Number").Items["Reset Layout"]);
+            UserInput.Choose(ColumnMenu(view, "Number").Items["Reset Layout"]);
             Assert.Equal(new[] { "Customer" }, view.GroupedColumns.Select(c => c.FieldName));
             Assert.True(view.OptionsView.ShowGroupPanel);
             Close(view);
@@ -973,7 +968,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
             var searchable = (DevExpress.Utils.Menu.DXMenuCheckItem)ColumnMenu(view, "Customer").Items["Is Searchable"];
             Assert.True(searchable.Checked);
-            Click(searchable);
+            UserInput.Choose(searchable);
             Assert.Equal("Customer*", view.Columns.ColumnByFieldName("Customer").Caption);
             view.ApplyFindFilter("Acme");
             Assert.Equal(0, view.RowCount);

@@ -122,12 +122,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             UserInput.Type(editor.MaskBox, text);
         }
 
-        /// <summary>Chooses a menu item, as a click on it in the shown menu does.</summary>
-        private static void Choose(DXMenuItem item)
-        {
-            typeof(DXMenuItem).GetMethod("PerformClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, null);
-        }
-
         private static void KeyDown(Control editor, Keys keyData)
         {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { new KeyEventArgs(keyData) });
@@ -404,7 +398,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 var items = manager.Menu.Items.ToList();
                 Assert.Equal(new[] { "Undo", "Cut", "Copy", "Paste", "Clear", "Find account   Ctrl +L" }, items.Select(i => i.Caption));
                 Assert.Equal(Shortcut.CtrlL, items.Last().Shortcut);
-                Choose(items.Last());
+                UserInput.Choose(items.Last());
                 Assert.Equal(1, searches);
             }
         }
@@ -420,12 +414,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             using (UserInput.Host(calc, date))
             {
                 UserInput.RightClick(calc.MaskBox);
-                Choose(manager.Menu.Items.Single(i => i.Caption == "Calculator"));
+                UserInput.Choose(manager.Menu.Items.Single(i => i.Caption == "Calculator"));
                 Assert.True(calc.IsPopupOpen);
                 calc.CancelPopup();
 
                 UserInput.RightClick(date.MaskBox);
-                Choose(manager.Menu.Items.Single(i => i.Caption == "Calendar"));
+                UserInput.Choose(manager.Menu.Items.Single(i => i.Caption == "Calendar"));
                 Assert.True(date.IsPopupOpen);
             }
         }

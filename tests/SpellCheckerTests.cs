@@ -133,7 +133,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(captions.IndexOf("receive") < captions.IndexOf("Cut"));
 
             var receive = menus.Menu.Items.Single(i => i.Caption == "receive");
-            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("PerformClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(receive, null);
+            UserInput.Choose(receive);
             Assert.Equal("We receive it", edit.Text);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.Utils.Menu;
 
 namespace VALNEVIK.Huxley.UI.Controls.Tests
 {
@@ -20,6 +21,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private const int WmMouseMove = 0x0200;
         private const int WmMouseWheel = 0x020A;
         private static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly MethodInfo PerformClick = typeof(DXMenuItem).GetMethod("PerformClick", BindingFlags.Instance | BindingFlags.NonPublic);
 
         public static Form Host(params Control[] controls)
         {
@@ -117,6 +119,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Cursor.Position = screen;
             Send(control, WmContextMenu, 0, (screen.Y << 16) | (screen.X & 0xFFFF));
             Application.DoEvents();
+        }
+
+        /// <summary>Chooses a menu item, as a click on it in the shown menu does.</summary>
+        public static void Choose(DXMenuItem item)
+        {
+            PerformClick.Invoke(item, null);
         }
 
         private static void Post(Control control, int message, IntPtr wParam, IntPtr lParam)
