@@ -292,7 +292,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private const int WmKeyDown = 0x0100;
         private const int WmKeyUp = 0x0101;
         private const int WmChar = 0x0102;
-        private static readonly System.Reflection.MethodInfo WndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
         private static readonly System.Reflection.MethodInfo ProcessCmdKey = typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
         private static Rectangle CellBounds(ExtGridView view, int rowHandle, string field)
@@ -305,13 +304,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private static void ClickAt(Control grid, Point point, bool doubleClick = false)
         {
             Cursor.Position = grid.PointToScreen(point);
-            var position = (IntPtr)((point.Y << 16) | (point.X & 0xFFFF));
-            Send(grid, WmLButtonDown, 1, position);
-            Send(grid, WmLButtonUp, 0, position);
+            var position = (point.Y << 16) | (point.X & 0xFFFF);
+            UserInput.Send(grid, WmLButtonDown, 1, position);
+            UserInput.Send(grid, WmLButtonUp, 0, position);
             if (doubleClick)
             {
-                Send(grid, WmLButtonDblClk, 1, position);
-                Send(grid, WmLButtonUp, 0, position);
+                UserInput.Send(grid, WmLButtonDblClk, 1, position);
+                UserInput.Send(grid, WmLButtonUp, 0, position);
             }
 
             Application.DoEvents();
@@ -333,17 +332,17 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)key, IntPtr.Zero);
             if (!control.PreProcessMessage(ref message))
             {
-                Send(control, WmKeyDown, (int)key, IntPtr.Zero);
+                UserInput.Send(control, WmKeyDown, (int)key);
             }
 
             if (character.HasValue)
             {
-                Send(control, WmChar, character.Value, IntPtr.Zero);
+                UserInput.Send(control, WmChar, character.Value);
             }
 
             if (!control.IsDisposed)
             {
-                Send(control, WmKeyUp, (int)key, IntPtr.Zero);
+                UserInput.Send(control, WmKeyUp, (int)key);
             }
 
             Application.DoEvents();
@@ -363,22 +362,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)(keyData & Keys.KeyCode), IntPtr.Zero);
             return (bool)ProcessCmdKey.Invoke(control, new object[] { message, keyData });
-        }
-
-        private static void Send(Control control, int message, int wParam, IntPtr lParam)
-        {
-            WndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)wParam, lParam) });
-        }
-
-        /// <summary>Runs the message loop until the condition holds or two seconds pass.</summary>
-        private static void Pump(Func<bool> done)
-        {
-            var until = DateTime.Now.AddSeconds(2);
-            while (!done() && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
         }
 
         internal static void Close(ExtGridView view)
@@ -573,7 +556,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(find.FindEdit.ContainsFocus);
             // Typing filters after the find delay (Enter here is the grid's Enter-as-Down).
             find.FindEdit.Text = "cr";
-            Pump(() => view.RowCount == 1);
+            Screen.PumpUntil(() => view.RowCount == 1, 2000);
             Assert.Equal(new[] { list[2] }, grid.GetFilteredDataSource<Invoice>());
             var clear = find.Controls.Find("_btnClearSearch", true).Single();
             UserInput.Click(clear);
@@ -799,9 +782,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
             var cell = CellBounds(view, 0, field);
             var point = new Point(cell.Left + cell.Width / 2, header.Top + header.Height / 2);
-            var position = (IntPtr)((point.Y << 16) | point.X);
-            Send(view.GridControl, 0x0204, 2, position);
-            Send(view.GridControl, 0x0205, 0, position);
+            var position = (point.Y << 16) | point.X;
+            UserInput.Send(view.GridControl, 0x0204, 2, position);
+            UserInput.Send(view.GridControl, 0x0205, 0, position);
             view.PopupMenuShowing -= take;
             return menu;
         }
@@ -1172,7 +1155,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 view.FocusedRowHandle = handle;
             }
 
-            Pump(() => Icon(view, 0) != "none" && Icon(view, 1) != "none" && view.GetColumnError(amount) != null && view.GetColumnError(amount) != "");
+            Screen.PumpUntil(() => Icon(view, 0) != "none" && Icon(view, 1) != "none" && view.GetColumnError(amount) != null && view.GetColumnError(amount) != "", 2000);
             // The icons themselves are blank placeholders here, so only their presence is told.
             Assert.NotEqual("none", Icon(view, 0));
             Assert.NotEqual("none", Icon(view, 1));
@@ -1213,9 +1196,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             void MoveOver(int rowHandle, string field)
             {
                 var cell = CellBounds(view, rowHandle, field);
-                var point = new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2);
-                Send(view.GridControl, 0x0200, 0, (IntPtr)((point.Y << 16) | point.X));
-                Application.DoEvents();
+                UserInput.Hover(view.GridControl, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
             }
 
             BlinkyTipForm Tip() => Application.OpenForms.OfType<BlinkyTipForm>().SingleOrDefault(f => f.Visible);
@@ -1224,7 +1205,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             MoveOver(2, "Customer");
             Assert.Null(Tip());
             MoveOver(2, "Amount");
-            Pump(() => Tip() != null);
+            Screen.PumpUntil(() => Tip() != null, 2000);
             Assert.Equal("Warning", Tip().ControlInfoSeverity);
             Close(view);
         }

@@ -142,7 +142,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             }
         }
 
-        private static void Send(Control control, int message, int wParam, int lParam = 0)
+        /// <summary>Hands one window message to the control's window procedure.</summary>
+        public static void Send(Control control, int message, int wParam, int lParam = 0)
         {
             var m = Message.Create(control.Handle, message, (IntPtr)wParam, (IntPtr)lParam);
             WndProc.Invoke(control, new object[] { m });
