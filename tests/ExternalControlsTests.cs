@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Controls.Custom;
 using VALNEVIK.Huxley.UI.Controls.Custom.Border;
@@ -181,23 +180,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             }
         }
 
-        private class ViewHost : Form, IViewContainer
-        {
-            public IController Controller => null;
-
-            public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
-            {
-            }
-
-            public void ClearBlinky(Control control)
-            {
-            }
-
-            public void InvokeUIRefresh(UINotificationArgs args)
-            {
-            }
-        }
-
         private class Part : ExtUserControl
         {
             public IViewContainer Container => GetViewContainerForForm();
@@ -210,7 +192,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var panel = new ExtPanelControlSimple();
             panel.Controls.Add(part);
             Assert.Null(part.Container);
-            using (var host = new ViewHost())
+            using (var host = new ViewWindow())
             {
                 host.Controls.Add(panel);
                 Assert.Same(host, part.Container);
