@@ -271,12 +271,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var account = new Account();
             var spin = new ExtSpinEdit();
             var next = new TextBox();
-            using (var window = new ViewWindow())
+            using (var window = UserInput.HostOn(new ViewWindow(), spin, next))
             {
-                window.Controls.Add(spin);
-                window.Controls.Add(next);
-                next.Top = 40;
-                window.Show();
                 spin.ApplyBindingAndFormatting(account, nameof(Account.Quantity));
                 // Mono's Binding constructor drops formattingEnabled, and with it BindingComplete.
                 spin.DataBindings[0].FormattingEnabled = true;
