@@ -12,11 +12,12 @@ using VALNEVIK.Huxley.UI.Controls.External;
 
 namespace Huxley.UI.Controls.Example
 {
-    /// <summary>One business rule of the example's order.</summary>
+    /// <summary>One business rule of an object of the example.</summary>
     public class Rule : IUIBusinessRuleDescriptor
     {
-        public Rule(string propertyName, string ruleName, string parameter = "")
+        public Rule(Type objectType, string propertyName, string ruleName, string parameter = "")
         {
+            ObjectType = objectType;
             PropertyName = propertyName;
             RuleName = "CommonBusinessRules." + ruleName;
             Parameter = parameter;
@@ -24,7 +25,7 @@ namespace Huxley.UI.Controls.Example
 
         public string PropertyName { get; }
 
-        public Type ObjectType => typeof(Order);
+        public Type ObjectType { get; }
 
         public string RuleName { get; }
 
@@ -94,17 +95,18 @@ namespace Huxley.UI.Controls.Example
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
+            var t = typeof(Order);
             return new IUIBusinessRuleDescriptor[]
             {
-                new Rule(nameof(Code), "StringMaxLength", "8"),
-                new Rule(nameof(Code), "StringRequired"),
-                new Rule(nameof(Code), "RegularExpressionMatch", "^[A-Z0-9]*$"),
-                new Rule(nameof(Code), "UpperCaseRequired"),
-                new Rule(nameof(Notes), "StringMaxLength", "200"),
-                new Rule(nameof(Quantity), "IntegerMinValue", "0"),
-                new Rule(nameof(Quantity), "IntegerMaxValue", "500"),
-                new Rule(nameof(Password), "StringMaxLength", "12"),
-                new Rule(nameof(Password), "StringRequired"),
+                new Rule(t, nameof(Code), "StringMaxLength", "8"),
+                new Rule(t, nameof(Code), "StringRequired"),
+                new Rule(t, nameof(Code), "RegularExpressionMatch", "^[A-Z0-9]*$"),
+                new Rule(t, nameof(Code), "UpperCaseRequired"),
+                new Rule(t, nameof(Notes), "StringMaxLength", "200"),
+                new Rule(t, nameof(Quantity), "IntegerMinValue", "0"),
+                new Rule(t, nameof(Quantity), "IntegerMaxValue", "500"),
+                new Rule(t, nameof(Password), "StringMaxLength", "12"),
+                new Rule(t, nameof(Password), "StringRequired"),
             };
         }
     }

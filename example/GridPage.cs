@@ -74,20 +74,8 @@ namespace Huxley.UI.Controls.Example
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            yield return new NoNegativeReceipt();
+            yield return new Rule(typeof(Receipt), nameof(Amount), "DecimalMinValue", "0");
         }
-    }
-
-    /// <summary>The rule that a receipt's amount is never negative.</summary>
-    public class NoNegativeReceipt : IUIBusinessRuleDescriptor
-    {
-        public string PropertyName => nameof(Receipt.Amount);
-
-        public Type ObjectType => typeof(Receipt);
-
-        public string RuleName => "CommonBusinessRules.DecimalMinValue";
-
-        public string Parameter => "0";
     }
 
     /// <summary>A client to pick for a payment.</summary>

@@ -54,34 +54,16 @@ namespace Huxley.UI.Controls.Example
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
+            var t = typeof(Booking);
             return new IUIBusinessRuleDescriptor[]
             {
-                new BookingRule(nameof(Start), "DateTimeRequired"),
-                new BookingRule(nameof(Deposit), "DecimalMinValue", "0"),
-                new BookingRule(nameof(Deposit), "DecimalMaxValue", "5000"),
-                new BookingRule(nameof(Deposit), "DecimalPrecision", "2"),
-                new BookingRule(nameof(Guests), "IntegerNotZero")
+                new Rule(t, nameof(Start), "DateTimeRequired"),
+                new Rule(t, nameof(Deposit), "DecimalMinValue", "0"),
+                new Rule(t, nameof(Deposit), "DecimalMaxValue", "5000"),
+                new Rule(t, nameof(Deposit), "DecimalPrecision", "2"),
+                new Rule(t, nameof(Guests), "IntegerNotZero")
             };
         }
-    }
-
-    /// <summary>One business rule of the booking.</summary>
-    public class BookingRule : IUIBusinessRuleDescriptor
-    {
-        public BookingRule(string propertyName, string ruleName, string parameter = "")
-        {
-            PropertyName = propertyName;
-            RuleName = "CommonBusinessRules." + ruleName;
-            Parameter = parameter;
-        }
-
-        public string PropertyName { get; }
-
-        public Type ObjectType => typeof(Booking);
-
-        public string RuleName { get; }
-
-        public string Parameter { get; }
     }
 
     public partial class PopupEditorsPage
