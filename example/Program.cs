@@ -595,7 +595,7 @@ namespace Huxley.UI.Controls.Example
             var bars = new ExtBarManager { Form = window, HoverBorderRadius = 6, HoverBackgroundColor = Color.LightSteelBlue };
             var bar = new Bar(bars, "Departments");
             bar.AddItem(new BarButtonItem(bars, "Spelling")).Item.ItemClick += (s, e) => ((ISpellCheckerForm)window).CheckSpelling(notes);
-            bar.AddItem(new ExtBarEditItem { Caption = "Find", EditValue = string.Empty }).Item.ItemClick += (s, e) => { };
+            bar.AddItem(new ExtBarEditItem { Caption = "Find", EditValue = string.Empty });
             HuxleyBehaviorFactory.Instance.CreateBehaviorType(bars);
             Current = departments[0];
         }
