@@ -157,9 +157,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             panel.BackColors.Add(new GradientInfo { Color = Color.Red, Position = 0f });
             panel.BackColors.Add(new GradientInfo { Color = Color.Blue, Position = 1f });
             using (UserInput.Host(panel))
-            using (var bitmap = new Bitmap(60, 100))
+            using (var bitmap = Screen.Draw(panel))
             {
-                panel.DrawToBitmap(bitmap, new Rectangle(0, 0, 60, 100));
                 var top = bitmap.GetPixel(30, 4);
                 var bottom = bitmap.GetPixel(30, 95);
                 Assert.True(top.R > 200 && top.B < 50, top.ToString());
@@ -172,9 +171,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var panel = new ExtBorderPanelControl { Size = new Size(60, 40), Border = new Border(3, Color.Red) };
             using (UserInput.Host(panel))
-            using (var bitmap = new Bitmap(60, 40))
+            using (var bitmap = Screen.Draw(panel))
             {
-                panel.DrawToBitmap(bitmap, new Rectangle(0, 0, 60, 40));
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(30, 1).ToArgb());
                 Assert.NotEqual(Color.Red.ToArgb(), bitmap.GetPixel(30, 20).ToArgb());
             }

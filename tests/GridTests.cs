@@ -584,9 +584,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private static int MessagePixels(ExtGridView view)
         {
             var grid = view.GridControl;
-            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            using (var bitmap = Screen.Draw(grid))
             {
-                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
                 var count = 0;
                 for (var y = grid.Height / 3; y < grid.Height * 2 / 3; y++)
                 {
@@ -666,9 +665,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             window.Show();
             Application.DoEvents();
 
-            using (var bitmap = new Bitmap(lookUp.Width, lookUp.Height))
+            using (var bitmap = Screen.Draw(lookUp))
             {
-                lookUp.DrawToBitmap(bitmap, new Rectangle(Point.Empty, lookUp.Size));
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(0, lookUp.Height / 2).ToArgb());
             }
 
@@ -1099,9 +1097,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var grid = view.GridControl;
             var cell = CellBounds(view, rowHandle, field);
-            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            using (var bitmap = Screen.Draw(grid))
             {
-                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
                 var y = cell.Top + cell.Height / 2;
                 var xs = Enumerable.Range(cell.Left, cell.Width).Where(x => bitmap.GetPixel(x, y).ToArgb() == Color.Gold.ToArgb()).ToList();
                 return xs.Count == 0 ? (-1, 0) : (xs.Min() - cell.Left, xs.Max() - xs.Min() + 1);
@@ -1387,9 +1384,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var grid = view.GridControl;
             var cell = CellBounds(view, rowHandle, field);
-            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            using (var bitmap = Screen.Draw(grid))
             {
-                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
                 return Enumerable.Range(0, cell.Width * cell.Height)
                     .Select(i => bitmap.GetPixel(cell.Left + i % cell.Width, cell.Top + i / cell.Width))
                     .Count(c => c.R > 150 && c.G < 80 && c.B < 80);
