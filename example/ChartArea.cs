@@ -31,7 +31,8 @@ namespace Huxley.UI.Controls.Example
 
     public partial class MainWindow
     {
-        partial void AddChartPage(ExtXtraTabControl tabs)
+        /// <summary>Adds the sales charts.</summary>
+        private void AddChartPage(ExtXtraTabControl tabs)
         {
             tabs.TabPages.Add("Sales").Controls.Add(new SalesPage { Dock = DockStyle.Fill });
         }

@@ -115,7 +115,8 @@ namespace Huxley.UI.Controls.Example
     {
         private readonly Order _order = new Order();
 
-        partial void AddEditors(Control area)
+        /// <summary>Adds the rule-driven editors and buttons.</summary>
+        private void AddEditors(Control area)
         {
             var code = new ExtTextEdit { Name = "Code", Width = 160 };
             code.ApplyBindingAndFormatting(_order, nameof(Order.Code));

@@ -113,7 +113,7 @@ namespace Huxley.UI.Controls.Example
         private ExtGridControl _invoices;
 
         /// <summary>The ledger's invoices in a grid, with a filter box, and two look-ups of the customers.</summary>
-        partial void AddGridPage(ExtXtraTabControl tabs)
+        private void AddGridPage(ExtXtraTabControl tabs)
         {
             _invoices = new ExtGridControl { Name = "Invoices", Location = new Point(10, 0), Size = new Size(760, 300), EnhancedAccessibility = true };
             var view = new ExtGridView { Name = "InvoicesView" };
@@ -211,7 +211,7 @@ namespace Huxley.UI.Controls.Example
         }
 
         /// <summary>The host loads the ledger again when the grid asks for it.</summary>
-        partial void RefreshList(UINotificationArgs args)
+        private void RefreshList(UINotificationArgs args)
         {
             if (args.ObjectType == typeof(Invoice))
             {

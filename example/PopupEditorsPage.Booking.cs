@@ -70,7 +70,8 @@ namespace Huxley.UI.Controls.Example
     {
         private readonly Booking _booking = new Booking();
 
-        partial void AddPendingEditors()
+        /// <summary>Adds the date, calculator and popup-container editors.</summary>
+        private void AddBookingEditors()
         {
             // The host switches the skin on for its main window.
             ((SkinConfiguration)HuxleyBehaviorFactory.Instance.SkinConfiguration).ScreensOn.Add(typeof(MainWindow));

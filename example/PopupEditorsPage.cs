@@ -36,8 +36,8 @@ namespace Huxley.UI.Controls.Example
     }
 
     /// <summary>
-    /// The page of the editors with a popup: a delivery combo, the courier's days and, once they
-    /// are in the build, the date, calculator and popup-container editors.
+    /// The page of the editors with a popup: a delivery combo, the courier's days, and the date,
+    /// calculator and popup-container editors.
     /// </summary>
     public partial class PopupEditorsPage : UserControl
     {
@@ -65,11 +65,8 @@ namespace Huxley.UI.Controls.Example
             AddRow(string.Empty, _days);
             ShowDays();
 
-            AddPendingEditors();
+            AddBookingEditors();
         }
-
-        /// <summary>Adds the date, calculator and popup-container editors, which come in with the grid and the spell checker.</summary>
-        partial void AddPendingEditors();
 
         private void ShowDays()
         {

@@ -338,18 +338,6 @@ namespace Huxley.UI.Controls.Example
             RefreshList(args);
         }
 
-        /// <summary>Adds the grid page, which comes in with the grid.</summary>
-        partial void AddGridPage(ExtXtraTabControl tabs);
-
-        /// <summary>Loads a list of the grid page again.</summary>
-        partial void RefreshList(UINotificationArgs args);
-
-        /// <summary>Adds the rule-driven editors and buttons, which come in with the skin framework and the grid.</summary>
-        partial void AddEditors(Control area);
-
-        /// <summary>Adds the sales charts, which come in with the grid (the chart's menu items need it).</summary>
-        partial void AddChartPage(ExtXtraTabControl tabs);
-
         private void AddSuiteControls(Control area)
         {
             _rowTops[0] = _rowTops[1] = area.DisplayRectangle.Top + 6;
