@@ -119,26 +119,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public string ToString(string format, IFormatProvider formatProvider) => _value.ToString(format, _culture);
     }
 
-    /// <summary>A business rule of a row type.</summary>
-    public class RowRule : IUIBusinessRuleDescriptor
-    {
-        public RowRule(Type objectType, string property, string name, string parameter)
-        {
-            ObjectType = objectType;
-            PropertyName = property;
-            RuleName = name;
-            Parameter = parameter;
-        }
-
-        public string PropertyName { get; }
-
-        public Type ObjectType { get; }
-
-        public string RuleName { get; }
-
-        public string Parameter { get; }
-    }
-
     /// <summary>A bill in a foreign currency with business rules: a short reference, a bounded amount.</summary>
     public class ForeignBill : Invoice
     {
@@ -163,7 +143,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            yield return new RowRule(typeof(ForeignBill), nameof(Customer), "CommonBusinessRules.StringMaxLength", "5");
+            yield return new Rule(typeof(ForeignBill), nameof(Customer), "StringMaxLength", "5");
         }
     }
 
@@ -177,7 +157,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
-            yield return new RowRule(typeof(CreditNote), nameof(Total), "CommonBusinessRules.DecimalMinValue", "0");
+            yield return new Rule(typeof(CreditNote), nameof(Total), "DecimalMinValue", "0");
         }
     }
 
@@ -312,7 +292,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private const int WmKeyDown = 0x0100;
         private const int WmKeyUp = 0x0101;
         private const int WmChar = 0x0102;
-        private static readonly System.Reflection.MethodInfo WndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
         private static readonly System.Reflection.MethodInfo ProcessCmdKey = typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
         private static Rectangle CellBounds(ExtGridView view, int rowHandle, string field)
@@ -325,13 +304,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private static void ClickAt(Control grid, Point point, bool doubleClick = false)
         {
             Cursor.Position = grid.PointToScreen(point);
-            var position = (IntPtr)((point.Y << 16) | (point.X & 0xFFFF));
-            Send(grid, WmLButtonDown, 1, position);
-            Send(grid, WmLButtonUp, 0, position);
+            var position = (point.Y << 16) | (point.X & 0xFFFF);
+            UserInput.Send(grid, WmLButtonDown, 1, position);
+            UserInput.Send(grid, WmLButtonUp, 0, position);
             if (doubleClick)
             {
-                Send(grid, WmLButtonDblClk, 1, position);
-                Send(grid, WmLButtonUp, 0, position);
+                UserInput.Send(grid, WmLButtonDblClk, 1, position);
+                UserInput.Send(grid, WmLButtonUp, 0, position);
             }
 
             Application.DoEvents();
@@ -353,17 +332,17 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)key, IntPtr.Zero);
             if (!control.PreProcessMessage(ref message))
             {
-                Send(control, WmKeyDown, (int)key, IntPtr.Zero);
+                UserInput.Send(control, WmKeyDown, (int)key);
             }
 
             if (character.HasValue)
             {
-                Send(control, WmChar, character.Value, IntPtr.Zero);
+                UserInput.Send(control, WmChar, character.Value);
             }
 
             if (!control.IsDisposed)
             {
-                Send(control, WmKeyUp, (int)key, IntPtr.Zero);
+                UserInput.Send(control, WmKeyUp, (int)key);
             }
 
             Application.DoEvents();
@@ -383,22 +362,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var message = Message.Create(control.Handle, WmKeyDown, (IntPtr)(int)(keyData & Keys.KeyCode), IntPtr.Zero);
             return (bool)ProcessCmdKey.Invoke(control, new object[] { message, keyData });
-        }
-
-        private static void Send(Control control, int message, int wParam, IntPtr lParam)
-        {
-            WndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)wParam, lParam) });
-        }
-
-        /// <summary>Runs the message loop until the condition holds or two seconds pass.</summary>
-        private static void Pump(Func<bool> done)
-        {
-            var until = DateTime.Now.AddSeconds(2);
-            while (!done() && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
         }
 
         internal static void Close(ExtGridView view)
@@ -593,7 +556,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(find.FindEdit.ContainsFocus);
             // Typing filters after the find delay (Enter here is the grid's Enter-as-Down).
             find.FindEdit.Text = "cr";
-            Pump(() => view.RowCount == 1);
+            Screen.PumpUntil(() => view.RowCount == 1, 2000);
             Assert.Equal(new[] { list[2] }, grid.GetFilteredDataSource<Invoice>());
             var clear = find.Controls.Find("_btnClearSearch", true).Single();
             UserInput.Click(clear);
@@ -621,9 +584,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private static int MessagePixels(ExtGridView view)
         {
             var grid = view.GridControl;
-            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            using (var bitmap = Screen.Draw(grid))
             {
-                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
                 var count = 0;
                 for (var y = grid.Height / 3; y < grid.Height * 2 / 3; y++)
                 {
@@ -703,9 +665,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             window.Show();
             Application.DoEvents();
 
-            using (var bitmap = new Bitmap(lookUp.Width, lookUp.Height))
+            using (var bitmap = Screen.Draw(lookUp))
             {
-                lookUp.DrawToBitmap(bitmap, new Rectangle(Point.Empty, lookUp.Size));
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(0, lookUp.Height / 2).ToArgb());
             }
 
@@ -819,16 +780,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
             var cell = CellBounds(view, 0, field);
             var point = new Point(cell.Left + cell.Width / 2, header.Top + header.Height / 2);
-            var position = (IntPtr)((point.Y << 16) | point.X);
-            Send(view.GridControl, 0x0204, 2, position);
-            Send(view.GridControl, 0x0205, 0, position);
+            var position = (point.Y << 16) | point.X;
+            UserInput.Send(view.GridControl, 0x0204, 2, position);
+            UserInput.Send(view.GridControl, 0x0205, 0, position);
             view.PopupMenuShowing -= take;
             return menu;
-        }
-
-        private static void Click(DevExpress.Utils.Menu.DXMenuItem item)
-        {
-            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("PerformClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(item, null);
         }
 
         [Fact]
@@ -853,9 +809,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             view.OnResetLayout += e => e.Cancel = resets++ == 0;
             var reset = ColumnMenu(view, "Number").Items["Reset Layout"];
             Assert.True(reset.Enabled);
-            Click(reset);
+            UserInput.Choose(reset);
             Assert.Equal(new[] { "Amount", "Number", "Customer" }, Order(view));
-            Click(reset);
+            UserInput.Choose(reset);
             Assert.Equal(new[] { "Number", "Customer", "Amount" }, Order(view));
             Assert.False(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
             Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name, "donotcopy")));
@@ -882,7 +838,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                     box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
                 };
                 timer.Start();
-                Click(ColumnMenu(view, "Number").Items["Reset Layout"]);
+                UserInput.Choose(ColumnMenu(view, "Number").Items["Reset Layout"]);
             }
 
             Answer("No");
@@ -970,7 +926,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             view.Columns.ColumnByFieldName("Customer").GroupIndex = -1;
             view.ExpandAllGroups();
             Assert.True(System.IO.File.Exists(LayoutWindow.File("2.0", name)));
-            Click(ColumnMenu(view, "Number").Items["Reset Layout"]);
+            UserInput.Choose(ColumnMenu(view, "Number").Items["Reset Layout"]);
             Assert.Equal(new[] { "Customer" }, view.GroupedColumns.Select(c => c.FieldName));
             Assert.True(view.OptionsView.ShowGroupPanel);
             Close(view);
@@ -993,7 +949,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
             var searchable = (DevExpress.Utils.Menu.DXMenuCheckItem)ColumnMenu(view, "Customer").Items["Is Searchable"];
             Assert.True(searchable.Checked);
-            Click(searchable);
+            UserInput.Choose(searchable);
             Assert.Equal("Customer*", view.Columns.ColumnByFieldName("Customer").Caption);
             view.ApplyFindFilter("Acme");
             Assert.Equal(0, view.RowCount);
@@ -1141,9 +1097,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var grid = view.GridControl;
             var cell = CellBounds(view, rowHandle, field);
-            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            using (var bitmap = Screen.Draw(grid))
             {
-                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
                 var y = cell.Top + cell.Height / 2;
                 var xs = Enumerable.Range(cell.Left, cell.Width).Where(x => bitmap.GetPixel(x, y).ToArgb() == Color.Gold.ToArgb()).ToList();
                 return xs.Count == 0 ? (-1, 0) : (xs.Min() - cell.Left, xs.Max() - xs.Min() + 1);
@@ -1197,7 +1152,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 view.FocusedRowHandle = handle;
             }
 
-            Pump(() => Icon(view, 0) != "none" && Icon(view, 1) != "none" && view.GetColumnError(amount) != null && view.GetColumnError(amount) != "");
+            Screen.PumpUntil(() => Icon(view, 0) != "none" && Icon(view, 1) != "none" && view.GetColumnError(amount) != null && view.GetColumnError(amount) != "", 2000);
             // The icons themselves are blank placeholders here, so only their presence is told.
             Assert.NotEqual("none", Icon(view, 0));
             Assert.NotEqual("none", Icon(view, 1));
@@ -1238,9 +1193,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             void MoveOver(int rowHandle, string field)
             {
                 var cell = CellBounds(view, rowHandle, field);
-                var point = new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2);
-                Send(view.GridControl, 0x0200, 0, (IntPtr)((point.Y << 16) | point.X));
-                Application.DoEvents();
+                UserInput.Hover(view.GridControl, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
             }
 
             BlinkyTipForm Tip() => Application.OpenForms.OfType<BlinkyTipForm>().SingleOrDefault(f => f.Visible);
@@ -1249,7 +1202,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             MoveOver(2, "Customer");
             Assert.Null(Tip());
             MoveOver(2, "Amount");
-            Pump(() => Tip() != null);
+            Screen.PumpUntil(() => Tip() != null, 2000);
             Assert.Equal("Warning", Tip().ControlInfoSeverity);
             Close(view);
         }
@@ -1431,9 +1384,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var grid = view.GridControl;
             var cell = CellBounds(view, rowHandle, field);
-            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            using (var bitmap = Screen.Draw(grid))
             {
-                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
                 return Enumerable.Range(0, cell.Width * cell.Height)
                     .Select(i => bitmap.GetPixel(cell.Left + i % cell.Width, cell.Top + i / cell.Width))
                     .Count(c => c.R > 150 && c.G < 80 && c.B < 80);

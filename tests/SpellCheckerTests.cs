@@ -121,7 +121,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public void Editor_menu_offers_the_suggestions_for_the_word_under_the_pointer_and_Spelling()
         {
             var edit = new ExtTextEdit { Text = "We recieve it", Top = 80, Width = 200, CheckSpellingAsYouType = true };
-            var menus = new EditorJobsTests.RecordingMenuManager();
+            var menus = new MenuRecorder(HuxleyMenuManager.Default);
             edit.MenuManager = menus;
             _host.Controls.Add(edit);
             UserInput.Focus(edit.MaskBox);
@@ -133,7 +133,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(captions.IndexOf("receive") < captions.IndexOf("Cut"));
 
             var receive = menus.Menu.Items.Single(i => i.Caption == "receive");
-            typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("PerformClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(receive, null);
+            UserInput.Choose(receive);
             Assert.Equal("We receive it", edit.Text);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.Utils.Menu;
 
 namespace VALNEVIK.Huxley.UI.Controls.Tests
 {
@@ -20,6 +21,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         private const int WmMouseMove = 0x0200;
         private const int WmMouseWheel = 0x020A;
         private static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly MethodInfo PerformClick = typeof(DXMenuItem).GetMethod("PerformClick", BindingFlags.Instance | BindingFlags.NonPublic);
 
         public static Form Host(params Control[] controls)
         {
@@ -119,6 +121,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Chooses a menu item, as a click on it in the shown menu does.</summary>
+        public static void Choose(DXMenuItem item)
+        {
+            PerformClick.Invoke(item, null);
+        }
+
         private static void Post(Control control, int message, IntPtr wParam, IntPtr lParam)
         {
             // Mono's own message queue: XplatUI.PostMessage(hwnd, Msg, wParam, lParam).
@@ -134,7 +142,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             }
         }
 
-        private static void Send(Control control, int message, int wParam, int lParam = 0)
+        /// <summary>Hands one window message to the control's window procedure.</summary>
+        public static void Send(Control control, int message, int wParam, int lParam = 0)
         {
             var m = Message.Create(control.Handle, message, (IntPtr)wParam, (IntPtr)lParam);
             WndProc.Invoke(control, new object[] { m });
