@@ -127,7 +127,21 @@ namespace DevExpress.Utils
         }
 
         /// <summary>A string format with this appearance's alignment, wrapping and trimming.</summary>
-        public StringFormat GetStringFormat() => TextOptions.GetStringFormat();
+        public StringFormat GetStringFormat()
+        {
+            var format = new StringFormat();
+            format.Alignment = TextOptions.HAlignment == HorzAlignment.Center ? StringAlignment.Center : TextOptions.HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+            format.LineAlignment = TextOptions.VAlignment == VertAlignment.Top ? StringAlignment.Near : TextOptions.VAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
+            if (TextOptions.WordWrap != WordWrap.Wrap)
+            {
+                format.FormatFlags |= StringFormatFlags.NoWrap;
+            }
+
+            format.Trimming = TextOptions.Trimming == Trimming.EllipsisCharacter ? StringTrimming.EllipsisCharacter
+                : TextOptions.Trimming == Trimming.EllipsisWord ? StringTrimming.EllipsisWord
+                : TextOptions.Trimming == Trimming.EllipsisPath ? StringTrimming.EllipsisPath : StringTrimming.None;
+            return format;
+        }
 
         /// <summary>Draws the text in bounds with the font, fore colour and text options in force.</summary>
         public void DrawString(GraphicsCache cache, string text, Rectangle bounds)

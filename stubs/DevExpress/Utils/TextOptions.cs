@@ -98,15 +98,7 @@ namespace DevExpress.Utils
                 format.FormatFlags |= StringFormatFlags.NoWrap;
             }
 
-            switch (_trimming)
-            {
-                case Trimming.Character: format.Trimming = StringTrimming.Character; break;
-                case Trimming.EllipsisCharacter: format.Trimming = StringTrimming.EllipsisCharacter; break;
-                case Trimming.EllipsisWord: format.Trimming = StringTrimming.EllipsisWord; break;
-                case Trimming.EllipsisPath: format.Trimming = StringTrimming.EllipsisPath; break;
-                default: format.Trimming = StringTrimming.None; break;
-            }
-
+            format.Trimming = _trimming == Trimming.None ? StringTrimming.None : _trimming == Trimming.Character ? StringTrimming.Character : StringTrimming.EllipsisCharacter;
             return format;
         }
 
