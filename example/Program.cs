@@ -441,9 +441,11 @@ namespace Huxley.UI.Controls.Example
 
             var popup = new Button { Name = "popup", Text = "What's new", Location = new Point(370, 30), AutoSize = true };
             popup.Click += (s, e) => ShowNotification();
+            // Clicks on the button go through the overlay laid over it.
+            var overlay = new MouseOverlay { Location = new Point(360, 20), Size = new Size(110, 45) };
             Controls.AddRange(new Control[]
             {
-                group, popup, tiles,
+                overlay, group, popup, tiles,
                 new CusLineControl { Location = new Point(10, 210), Width = 560 },
                 new CusShapeControl { ShapeOption = ShapeOption.Line, Direction = ShapeDirection.Right, Location = new Point(10, 230), Size = new Size(120, 40) },
                 new CusShapeControl { ShapeOption = ShapeOption.LShape, Direction = ShapeDirection.DownRight, LineWidth = 2, Location = new Point(150, 230), Size = new Size(60, 60) },
