@@ -1,9 +1,9 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.Controls.External;
+using VALNEVIK.Huxley.UI.Framework.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Controls.Widgets
 {
@@ -88,14 +88,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
             return false;
          }
 
-         var client = beneath.PointToClient(screen);
-         ControlWndProc.Invoke(beneath, new object[] { Message.Create(beneath.Handle, m.Msg, m.WParam, (IntPtr)((client.Y << 16) | (client.X & 0xFFFF))) });
+         MouseOperations.Send(beneath, m.Msg, (int)m.WParam, screen);
          return true;
       }
 
       private const int Transparent = 0x20;
       private const int HitTransparent = -1;
       private const int LastButtonMessage = 0x0209;
-      private static readonly MethodInfo ControlWndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
    }
 }
