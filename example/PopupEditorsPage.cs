@@ -59,7 +59,7 @@ namespace Huxley.UI.Controls.Example
 
             var days = new ExtBusinessCalendarControl { Name = "Days", MinDate = Shipment.FirstDay, MaxDate = Shipment.LastDay, CurrentMonth = Shipment.FirstDay };
             days.ApplyBindingAndFormatting(_shipment, nameof(Shipment.Days));
-            days.Click += (s, e) => ShowDays();
+            days.SelectionChanged += (s, e) => ShowDays();
             days.MonthChanged += (s, e) => _days.Text = "Showing " + days.CurrentMonth.ToString("MMMM yyyy");
             AddRow("Courier days", days);
             AddRow(string.Empty, _days);

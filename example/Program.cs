@@ -233,7 +233,7 @@ namespace Huxley.UI.Controls.Example
             var suite = tabs.TabPages.Add("Suite controls");
             suite.Controls.Add(controls);
             var custom = tabs.TabPages.Add("Custom");
-            custom.Controls.Add(new CustomPage { Dock = DockStyle.Fill });
+            custom.Controls.Add(new CustomPage(text => _status.Text = text) { Dock = DockStyle.Fill });
             var popups = tabs.TabPages.Add("Popup editors");
             popups.Controls.Add(new PopupEditorsPage { Dock = DockStyle.Fill });
             AddGridPage(tabs);
@@ -422,7 +422,7 @@ namespace Huxley.UI.Controls.Example
         private readonly AbnInformation _abnInformation = new AbnInformation { Location = new Point(276, 26) };
         private readonly CusBlinky _blinky = new CusBlinky();
 
-        public CustomPage()
+        public CustomPage(Action<string> showStatus)
         {
             var group = new CusGroupControl { Location = new Point(10, 10), Size = new Size(340, 90), HasGradientBorder = true };
             group.Controls.Add(new Label { Text = "Supplier ABN", Location = new Point(20, 30), AutoSize = true });
@@ -441,8 +441,9 @@ namespace Huxley.UI.Controls.Example
 
             var popup = new Button { Name = "popup", Text = "What's new", Location = new Point(370, 30), AutoSize = true };
             popup.Click += (s, e) => ShowNotification();
-            // Clicks on the button go through the overlay laid over it.
-            var overlay = new MouseOverlay { Location = new Point(360, 20), Size = new Size(110, 45) };
+            // The overlay lets the rounded shape beneath show through and takes the mouse itself.
+            var overlay = new MouseOverlay { Location = new Point(300, 220), Size = new Size(140, 80) };
+            overlay.MouseClick += (s, e) => showStatus($"Overlay clicked at {e.Location}");
             Controls.AddRange(new Control[]
             {
                 overlay, group, popup, tiles,

@@ -114,6 +114,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             _value = value;
         }
 
+        public System.Globalization.CultureInfo Culture => _culture;
+
         public IUIAmount GetProjectedAmount(decimal value) => new Money(_culture.Name, value);
 
         public string ToString(string format, IFormatProvider formatProvider) => _value.ToString(format, _culture);
@@ -150,7 +152,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
     /// <summary>A credit note in a foreign currency: its total is never negative.</summary>
     public class CreditNote : Invoice
     {
-        public Money Money { get; } = new Money("de-DE", 0m);
+        public Money Money { get; } = new Money("fr-FR", 0m);
 
         [VALNEVIK.Huxley.UI.Framework.Attributes.MultiCurrencyAmountMapping(nameof(Money))]
         public decimal Total { get; set; } = 12m;
@@ -459,6 +461,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 v.HasDeleteColumn = true;
                 v.DeleteColumnIndex = -1;
                 v.InvokeDrillDownOnEnterKeyUp = true;
+                ((ExtGridControl)v.GridControl).EnterKeyWorksLikeDownArrow = false;
                 v.OptionsBehavior.Editable = false;
                 v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
                 v.DeleteClicked += (s, e) => deleted.Add(e.Row);
@@ -563,12 +566,14 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.Equal(3, view.RowCount);
             Assert.False(Command(grid, Keys.Control | Keys.Shift | Keys.G));
 
-            // Enter is taken as Down; the Down itself goes by SendKeys, which Mono does not deliver.
+            // Enter is taken as Down: the next row is focused, and the refresh follows.
             grid.Focus();
+            view.FocusedRowHandle = 0;
             var refreshed = 0;
             grid.EnterKeyWorksLikeDownArrowRefresh += (s, e) => refreshed++;
             Assert.True(Command(grid, Keys.Enter));
             Assert.Equal(1, refreshed);
+            Assert.Equal(1, view.FocusedRowHandle);
 
             view.FocusedRowHandle = 1;
             Press(grid, Keys.Down);
@@ -951,6 +956,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.True(searchable.Checked);
             UserInput.Choose(searchable);
             Assert.Equal("Customer*", view.Columns.ColumnByFieldName("Customer").Caption);
+            Assert.True(System.IO.File.Exists(file));
+            var reread = LayoutGrid(name, setUp);
+            reread.LoadGridExtras();
+            Assert.False(((ExtGridColumn)reread.Columns.ColumnByFieldName("Customer")).IsSearchable);
+            Close(reread);
             view.ApplyFindFilter("Acme");
             Assert.Equal(0, view.RowCount);
             view.ApplyFindFilter(string.Empty);
@@ -1270,7 +1280,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 var calc = Assert.IsType<ExtCalculatorControl>(view.ActiveEditor);
                 Assert.Contains("Total", bound);
                 Assert.Equal(",##0.00", calc.Properties.Mask.EditMask);
-                Assert.Equal("en-AU", calc.Properties.Mask.Culture.Name);
+                Assert.Equal("fr-FR", calc.Properties.Mask.Culture.Name);
                 Assert.True(calc.Properties.ValidateOnEnterKey);
                 Assert.False(calc.Properties.LookAndFeel.UseWindowsXPTheme);
                 calc.SelectAll();
@@ -1280,6 +1290,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 Type(calc.MaskBox, "10-3");
                 Press(calc.MaskBox, Keys.Enter);
                 Assert.Equal(7m, calc.EditValue);
+                calc.SelectAll();
+                calc.MaskBox.SelectedText = "2,5";
+                Press(calc.MaskBox, Keys.Enter);
+                Assert.Equal(2.5m, calc.EditValue);
                 Close(view);
             }
             finally
@@ -1452,6 +1466,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             {
                 v.HasDrilldownColumn = true;
                 v.InvokeDrillDownOnEnterKeyUp = true;
+                ((ExtGridControl)v.GridControl).EnterKeyWorksLikeDownArrow = false;
                 v.OptionsBehavior.Editable = false;
                 v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
             });

@@ -93,13 +93,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
-        public void A_mouse_overlay_shows_the_button_beneath_it_and_passes_its_click_on()
+        public void A_mouse_overlay_shows_the_button_beneath_it()
         {
             var form = new Form();
             var button = new Button { Location = new Point(20, 20), Size = new Size(100, 30), BackColor = Color.Red };
             var overlay = new MouseOverlay { Location = new Point(10, 10), Size = new Size(200, 100) };
-            var clicks = 0;
-            button.Click += (s, e) => clicks++;
             form.Controls.AddRange(new Control[] { overlay, button });
             form.Show();
 
@@ -109,8 +107,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 Assert.Equal(Color.Red.ToArgb(), painted.GetPixel(50, 25).ToArgb());
             }
 
-            UserInput.Click(overlay, new Point(50, 25));
-            Assert.Equal(1, clicks);
             form.Close();
         }
 

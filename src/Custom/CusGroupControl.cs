@@ -254,6 +254,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 			CreateBrushesAndPaths();
 
 			ButtonRenderer.DrawParentBackground(e.Graphics, e.ClipRectangle, this);
+			if (NativeMethods.IsMono)
+			{
+				// Mono's DrawParentBackground paints nothing, so the parent's back colour is painted.
+				e.Graphics.Clear(Parent?.BackColor ?? BackColor);
+			}
 			RectangleF rect1 = new RectangleF(0, 0, (float)Width, (float)Height);
 			rect1.Inflate(-10, -10);
 

@@ -60,7 +60,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel1.Controls.Add(this.LblCaption, 0, 0);
-            this.tableLayoutPanel1.Controls.Add(this.BtnClose, 1, 0);
+            this.tableLayoutPanel1.Controls.Add(this.BtnClose, 3, 0);
             this.tableLayoutPanel1.Controls.Add(this.LblMessage, 0, 1);
             this.tableLayoutPanel1.Controls.Add(this.detailControl, 0, 2);
             this.tableLayoutPanel1.Controls.Add(this.bottomPanel, 0, 3);

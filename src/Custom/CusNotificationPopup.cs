@@ -25,6 +25,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
             _telemetryOnFormVisible = telemetryOnFormVisible;
             _telemetryOnLinkAction = telemetryOnLinkAction;
             InitializeComponent();
+            if (NativeMethods.IsMono)
+            {
+                // Mono's table layout sizes no column for a control spanning more than half of
+                // them, so there the caption spans two of the three columns left of the X.
+                tableLayoutPanel1.SetColumnSpan(LblCaption, 2);
+            }
+
             LblCaption.Text = caption;
             if (!string.IsNullOrEmpty(linkUrl))
             {

@@ -134,8 +134,16 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     return base.ProcessCmdKey(ref msg, keyData);
                 }
 
-                // SendWait is fine since this is running on the main thread.
-                SendKeys.SendWait("{DOWN}");
+                // SendWait is fine since this is running on the main thread. Mono's SendKeys reaches
+                // no control, so there the Down goes to the focused control through Win32APIs.
+                if (NativeMethods.IsMono)
+                {
+                    Win32APIs.SendKeyWait(Keys.Down);
+                }
+                else
+                {
+                    SendKeys.SendWait("{DOWN}");
+                }
 
                 // Raised after the simulated Down Arrow so that subscribers can refresh the row
                 // that is now focused.

@@ -50,13 +50,17 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
                     if (!File.Exists(fileName))
                     {
-                        return new GridExtras();
+                        // With no file the view keeps its own panels, and its columns are
+                        // followed as for a loaded file.
+                        gridExtras = new GridExtras { IsShowingGroupingPanel = OptionsView.ShowGroupPanel, IsShowingAutoFilterRow = OptionsView.ShowAutoFilterRow };
                     }
+                    else
+                    {
+                        var serializer = new XmlSerializer(typeof(GridExtras));
 
-                    var serializer = new XmlSerializer(typeof(GridExtras));
-
-                    readStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                    gridExtras = (GridExtras)serializer.Deserialize(readStream);
+                        readStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                        gridExtras = (GridExtras)serializer.Deserialize(readStream);
+                    }
                 }
 
                 ProcessExtrasState(gridExtras);

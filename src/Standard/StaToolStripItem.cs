@@ -191,7 +191,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Standard
 
             if (_forceHidden && Available)
             {
+                // Setting false raises AvailableChanged once more, and that pass records false, so
+                // record the outside true again.
                 Available = false;
+                _savedAvailableState = true;
             }
 
             base.OnAvailableChanged(e);

@@ -36,9 +36,10 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
         {
             base.Store(state);
             // These restore actions do not all put back the stored value: the image is reset to
-            // the normal status image and the drop-down back colour to Color.Empty.
+            // the button's own normal image, which its company file type set, and the drop-down
+            // back colour to Color.Empty.
             state
-                .Store(c => c.Image, (c, v) => c.Image = Properties.Resources.StatusBtn_LocalNormal)
+                .Store(c => c.Image, (c, v) => c.Image = c.ImageNormal)
                 .Store(c => c.TextOffset, (c, v) => c.TextOffset = v)
                 .Store(c => c.DropDownDirection, (c, v) => c.DropDownDirection = v)
                 .Store(c => c.Margin, (c, v) => c.Margin = v)

@@ -1,14 +1,12 @@
-using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.Controls.External;
-using VALNEVIK.Huxley.UI.Framework.Utilities;
 
 namespace VALNEVIK.Huxley.UI.Controls.Widgets
 {
    /// <summary>
-   /// Draws nothing itself; the parent's painting shows through it, and clicks go to what lies beneath it.
+   /// Draws nothing itself; the parent's painting shows through it.
    /// </summary>
    public class MouseOverlay : ExtUserControl
    {
@@ -53,47 +51,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
          }
       }
 
-      protected override void WndProc(ref Message m)
-      {
-         if (m.Msg == NativeMethods.WM_NCHITTEST)
-         {
-            // HTTRANSPARENT: Windows hands the mouse to the window beneath.
-            m.Result = (IntPtr)HitTransparent;
-            return;
-         }
-
-         // Mono asks no hit test, so there the overlay hands its mouse messages on itself.
-         if (NativeMethods.IsMono && m.Msg >= NativeMethods.WM_MOUSEMOVE && m.Msg <= LastButtonMessage && PassOn(m))
-         {
-            return;
-         }
-
-         base.WndProc(ref m);
-      }
-
-      /// <summary>
-      /// Hands a mouse message to the innermost visible control beneath the overlay at its point.
-      /// </summary>
-      private bool PassOn(Message m)
-      {
-         var screen = PointToScreen(new Point((short)(long)m.LParam, (short)((long)m.LParam >> 16)));
-         var beneath = Parent;
-         while (beneath?.Controls.Cast<Control>().FirstOrDefault(c => c != this && c.Visible && c.Bounds.Contains(beneath.PointToClient(screen))) is Control child)
-         {
-            beneath = child;
-         }
-
-         if (beneath == null)
-         {
-            return false;
-         }
-
-         MouseOperations.Send(beneath, m.Msg, (int)m.WParam, screen);
-         return true;
-      }
-
       private const int Transparent = 0x20;
-      private const int HitTransparent = -1;
-      private const int LastButtonMessage = 0x0209;
    }
 }

@@ -50,6 +50,9 @@ namespace DevExpress.XtraEditors.Controls
         /// <summary>Raised after OnDateTimeCommit, for the popup that shows the calendar.</summary>
         internal event EventHandler DateTimeCommit;
 
+        /// <summary>Raised when a picked day has changed the selection, after OnDateTimeCommit.</summary>
+        public event EventHandler SelectionChanged;
+
         /// <summary>The value last picked: a date, or null for Clear.</summary>
         internal object CommittedValue { get; private set; }
 
@@ -235,6 +238,7 @@ namespace DevExpress.XtraEditors.Controls
         {
             DateTime = date;
             OnDateTimeCommit(date);
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private CalendarViewInfoBase EnsureViewInfo()

@@ -9,12 +9,11 @@ namespace VALNEVIK.Huxley.UI.Utilities
     public static class CultureHelper
     {
         /// <summary>
-        /// The culture of the amount's currency. An amount carries no currency of its own here, so
-        /// this is the culture of the running thread.
+        /// The culture of the amount's currency.
         /// </summary>
         public static CultureInfo GetCultureInfo(IUIAmount amount)
         {
-            return CultureInfo.CurrentCulture;
+            return amount.Culture;
         }
     }
 }

@@ -14,6 +14,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
     public static class Win32APIs
     {
         private const int SW_HIDE = 0;
+        private const int WM_KEYDOWN = 0x0100;
+        private const int WM_KEYUP = 0x0101;
 
 
         /// <summary>
@@ -128,6 +130,21 @@ namespace VALNEVIK.Huxley.UI.Utilities
             }
 
             CallXplatUI("Invalidate", hWnd, new Rectangle(0, 0, short.MaxValue, short.MaxValue), false);
+        }
+
+        /// <summary>
+        /// Presses and releases the key at the focused control on Mono, and waits while they are
+        /// handled: Mono's SendKeys hands keys to the active window, which it doesn't know without
+        /// a window manager, so there they go through Mono's message queue instead.
+        /// </summary>
+        public static void SendKeyWait(Keys key)
+        {
+            var focus = CallXplatUI("GetFocus");
+            var message = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            var post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), message, typeof(IntPtr), typeof(IntPtr) }, null);
+            post.Invoke(null, new[] { focus, Enum.ToObject(message, WM_KEYDOWN), (IntPtr)key, IntPtr.Zero });
+            post.Invoke(null, new[] { focus, Enum.ToObject(message, WM_KEYUP), (IntPtr)key, IntPtr.Zero });
+            Application.DoEvents();
         }
 
         private static object CallXplatUI(string method, params object[] args)

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace VALNEVIK.Huxley.UI.API.Base
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace VALNEVIK.Huxley.UI.API.Base
     /// </summary>
     public interface IUIAmount
     {
+        /// <summary>The culture of the amount's currency, which it is typed and shown in.</summary>
+        CultureInfo Culture { get; }
     }
 }

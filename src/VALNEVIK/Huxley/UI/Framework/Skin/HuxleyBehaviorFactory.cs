@@ -80,6 +80,9 @@ namespace VALNEVIK.Huxley.UI.Framework.Skin
                 {
                     CreateBehaviorType(child);
                 }
+
+                // A control's own context menu is none of its children, so it is handed on too.
+                CreateBehaviorType(control.ContextMenuStrip);
             }
 
             if (component is IComponentCollection collection && collection.Components != null)
