@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
+using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core.Validation;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Controls.External;
@@ -65,12 +66,21 @@ namespace Huxley.UI.Controls.Example
         }
     }
 
-    /// <summary>A receipt against the ledger: when and how much. Its rule: the amount is never negative.</summary>
+    /// <summary>
+    /// A receipt against the ledger: when and how much. Its rule: the amount is never negative;
+    /// an amount over 100,000 is refused, as a business check would.
+    /// </summary>
     public class Receipt
     {
+        private decimal _amount;
+
         public DateTime Received { get; set; }
 
-        public decimal Amount { get; set; }
+        public decimal Amount
+        {
+            get => _amount;
+            set => _amount = value <= 100000m ? value : throw new HuxleyDataException(ExceptionCodes.NumericOutsideValidRange);
+        }
 
         public IEnumerable<IUIBusinessRuleDescriptor> GetObjectRules()
         {
@@ -238,7 +248,7 @@ namespace Huxley.UI.Controls.Example
         /// <summary>The receipts, whose dates and amounts edit in their cells, in a calendar and a calculator, by their rules.</summary>
         private static ExtGridControl Receipts()
         {
-            var receipts = new ExtGridControl { Name = "Receipts", Location = new Point(790, 0), Size = new Size(380, 160) };
+            var receipts = new ExtGridControl { Name = "Receipts", Location = new Point(790, 0), Size = new Size(380, 160), ToolTipController = new ExtToolTipController() };
             var view = new ExtGridView { Name = "ReceiptsView", SuppressValidationRules = false };
             ((ISupportInitialize)receipts).BeginInit();
             view.BeginInit();

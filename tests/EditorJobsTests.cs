@@ -155,6 +155,14 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 Assert.Equal("XYZ", edit.Text);
                 UserInput.Focus(next);
                 Assert.Equal("XYZ", account.Code);
+
+                // Emptied, the field is left with an empty code and keeps its mandatory mark.
+                UserInput.Focus(edit);
+                edit.SelectAll();
+                edit.MaskBox.SelectedText = string.Empty;
+                UserInput.Focus(next);
+                Assert.Equal(string.Empty, account.Code);
+                Assert.Equal(FormattingColors.MandatoryFieldBackColor, edit.MaskBox.BackColor);
             }
         }
 

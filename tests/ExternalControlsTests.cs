@@ -146,6 +146,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
                 work.Wait();
                 Assert.Equal(3, progress.Value);
+                progress.Value = 999;
+                Assert.Equal(3, progress.Value);
                 Assert.Equal("Done", progress.DisplayText);
             }
         }

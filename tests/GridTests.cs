@@ -1246,11 +1246,22 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             view.CloseEditor();
 
             view.FocusedColumn = totalColumn;
+            view.GridControl.ToolTipController = new ExtToolTipController();
             view.ShowEditor();
             view.ActiveEditor.EditValue = 2000000m;
             view.PostEditor();
             Assert.Equal("The number is outside the allowed range.", view.GetColumnError(totalColumn));
             Assert.Equal(1234.5m, bill.Total);
+
+            // The refusal shows as a hint, and so does the error icon of the cell under the mouse.
+            var hint = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "HintWindow" && f.Visible);
+            Assert.Equal("The number is outside the allowed range.", hint.Text);
+            view.HideEditor();
+            hint.Hide();
+            var cell = CellBounds(view, 0, "Total");
+            UserInput.Hover(view.GridControl, new Point(cell.Right - 9, cell.Top + cell.Height / 2));
+            Assert.True(hint.Visible);
+            view.GridControl.ToolTipController.Dispose();
             Close(view);
         }
 

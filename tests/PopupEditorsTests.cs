@@ -197,7 +197,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             {
                 UserInput.Focus(edit);
                 UserInput.Key(edit.MaskBox, Keys.Add);
+                UserInput.Type(edit.MaskBox, "+");
                 Assert.Equal(new DateTime(2020, 6, 16), edit.EditValue);
+                Assert.DoesNotContain("+", edit.Text);
                 UserInput.Key(edit.MaskBox, Keys.Subtract);
                 UserInput.Key(edit.MaskBox, Keys.Subtract);
                 Assert.Equal(new DateTime(2020, 6, 14), edit.EditValue);

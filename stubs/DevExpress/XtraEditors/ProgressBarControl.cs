@@ -21,6 +21,13 @@ namespace DevExpress.XtraEditors
 
         public new RepositoryItemProgressBar Properties => (RepositoryItemProgressBar)base.Properties;
 
+        /// <summary>The position, kept within Minimum..Maximum.</summary>
+        public override object EditValue
+        {
+            get => base.EditValue;
+            set => base.EditValue = value is int position ? Math.Max(Properties.Minimum, Math.Min(Properties.Maximum, position)) : value;
+        }
+
         /// <summary>Moves the position on by Step, stopping at Maximum.</summary>
         public void PerformStep()
         {

@@ -198,7 +198,7 @@ namespace DevExpress.XtraEditors
             var mask = new MaskManager(Properties.Mask);
             _mask = mask;
             _maskBox.Mask.Assign(Properties.Mask);
-            if (always || !_maskBox.Focused)
+            if (always || !_textInvalid)
             {
                 RefreshText(_maskBox.Focused);
             }
@@ -415,7 +415,7 @@ namespace DevExpress.XtraEditors
                 return false;
             }
 
-            if (value == null && _mask.MaskType == MaskType.None)
+            if (value == null && (_mask.MaskType == MaskType.None || _mask.MaskType == MaskType.RegEx))
             {
                 value = text;
             }

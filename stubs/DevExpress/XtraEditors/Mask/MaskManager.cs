@@ -25,6 +25,7 @@ namespace DevExpress.XtraEditors.Mask
         private readonly int _maxDecimals = -1;
         private readonly bool _percentFormat;
         private readonly CultureInfo _culture;
+        private readonly string _dateSample;
 
         public MaskManager(MaskProperties mask)
         {
@@ -44,7 +45,7 @@ namespace DevExpress.XtraEditors.Mask
                     1m.ToString(_numberFormat, _culture);
                     break;
                 case MaskType.DateTime:
-                    DateTime.Today.ToString(DateFormat, _culture);
+                    _dateSample = new DateTime(2000, 12, 28, 23, 59, 59).ToString(DateFormat, _culture);
                     break;
             }
         }
@@ -63,7 +64,8 @@ namespace DevExpress.XtraEditors.Mask
                 case MaskType.RegEx:
                     return _prefix.IsPrefix(text);
                 case MaskType.DateTime:
-                    return text.All(c => char.IsDigit(c) || char.IsLetter(c) || char.IsPunctuation(c) || c == ' ' || char.IsSymbol(c));
+                    // Digits, and the separators and letters that a date of the pattern holds.
+                    return text.All(c => char.IsDigit(c) || (char.IsLetter(c) ? _dateSample.Any(char.IsLetter) : _dateSample.IndexOf(c) >= 0));
                 default:
                     return true;
             }

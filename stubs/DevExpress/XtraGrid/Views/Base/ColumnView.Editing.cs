@@ -51,6 +51,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
             var editor = item.CreateEditor();
             editor.Bounds = bounds;
+            editor.ToolTipController = GridControl.ToolTipController;
             editor.EditValue = GetRowCellValue(rowHandle, column);
             if (rowHandle == GridControl.AutoFilterRowHandleValue)
             {

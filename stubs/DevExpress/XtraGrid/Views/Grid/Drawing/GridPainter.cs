@@ -378,8 +378,8 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
             }
 
             var color = type == ErrorType.Warning ? Color.Orange : type == ErrorType.Information ? Color.SteelBlue : Color.Firebrick;
-            var size = Math.Min(12, cell.Bounds.Height - 4);
-            var rect = new Rectangle(cell.Bounds.Right - size - 3, cell.Bounds.Top + (cell.Bounds.Height - size) / 2, size, size);
+            var rect = ErrorIconBounds(cell.Bounds);
+            var size = rect.Width;
             cache.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             cache.Graphics.FillEllipse(cache.GetSolidBrush(color), rect);
             cache.Graphics.SmoothingMode = SmoothingMode.Default;
@@ -388,6 +388,13 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
                 TextRenderer.DrawText(cache.Graphics, type == ErrorType.Information ? "i" : "!", font, rect, Color.White,
                     TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
             }
+        }
+
+        /// <summary>Where a cell's error icon is drawn: at its right end, up to 12 pixels square.</summary>
+        internal static Rectangle ErrorIconBounds(Rectangle cell)
+        {
+            var size = Math.Min(12, cell.Height - 4);
+            return new Rectangle(cell.Right - size - 3, cell.Top + (cell.Height - size) / 2, size, size);
         }
 
         private void DrawGroupFooters(GraphicsCache cache)

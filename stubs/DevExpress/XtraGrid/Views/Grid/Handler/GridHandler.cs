@@ -11,6 +11,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Base.Handler;
+using DevExpress.XtraGrid.Views.Grid.Drawing;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid.Views.Grid.Handler
@@ -27,6 +28,8 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
     {
         private int _selectionAnchor = ColumnView.InvalidRowHandle;
         private bool _editorShownOnDown;
+        private ToolTipController _errorHints;
+        private bool _errorHintShown;
 
         public GridHandler(GridView gridView)
             : base(gridView)
@@ -135,6 +138,29 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
         internal override void OnMouseMove(MouseEventArgs e)
         {
             View.RaiseMouseMove(new DXMouseEventArgs(e));
+            ShowErrorHint(e.Location);
+        }
+
+        /// <summary>
+        /// Over the error icon of a focused row's cell the column's error text shows as a hint,
+        /// through the grid's tool tip controller; it goes when the mouse leaves the icon.
+        /// </summary>
+        private void ShowErrorHint(Point point)
+        {
+            var hit = View.CalcHitInfo(point);
+            var cell = hit.InRowCell && hit.RowHandle == View.FocusedRowHandle ? View.ViewInfo.GetGridCellInfo(hit.RowHandle, hit.Column) : null;
+            var error = View.GetColumnError(hit.Column);
+            var hints = View.GridControl.ToolTipController ?? _errorHints ?? (_errorHints = new ToolTipController());
+            if (cell != null && error.Length > 0 && GridPainter.ErrorIconBounds(cell.Bounds).Contains(point))
+            {
+                hints.ShowHint(new ToolTipControllerShowEventArgs { ToolTip = error }, View.GridControl.PointToScreen(point));
+                _errorHintShown = true;
+            }
+            else if (_errorHintShown)
+            {
+                hints.HideHint();
+                _errorHintShown = false;
+            }
         }
 
         internal override void OnMouseWheel(MouseEventArgs e)
