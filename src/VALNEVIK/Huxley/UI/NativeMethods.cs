@@ -17,6 +17,8 @@ namespace VALNEVIK.Huxley.UI
         public const int WS_CHILD = 0x40000000;
 
         public const int WM_PAINT = 0x000F;
+        public const int WM_KEYDOWN = 0x0100;
+        public const int WM_KEYUP = 0x0101;
         public const int WM_NCHITTEST = 0x0084;
         public const int WM_NCPAINT = 0x0085;
         public const int WM_MOUSEMOVE = 0x0200;

@@ -14,8 +14,6 @@ namespace VALNEVIK.Huxley.UI.Utilities
     public static class Win32APIs
     {
         private const int SW_HIDE = 0;
-        private const int WM_KEYDOWN = 0x0100;
-        private const int WM_KEYUP = 0x0101;
 
 
         /// <summary>
@@ -142,8 +140,8 @@ namespace VALNEVIK.Huxley.UI.Utilities
             var focus = CallXplatUI("GetFocus");
             var message = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
             var post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), message, typeof(IntPtr), typeof(IntPtr) }, null);
-            post.Invoke(null, new[] { focus, Enum.ToObject(message, WM_KEYDOWN), (IntPtr)key, IntPtr.Zero });
-            post.Invoke(null, new[] { focus, Enum.ToObject(message, WM_KEYUP), (IntPtr)key, IntPtr.Zero });
+            post.Invoke(null, new[] { focus, Enum.ToObject(message, NativeMethods.WM_KEYDOWN), (IntPtr)key, IntPtr.Zero });
+            post.Invoke(null, new[] { focus, Enum.ToObject(message, NativeMethods.WM_KEYUP), (IntPtr)key, IntPtr.Zero });
             Application.DoEvents();
         }
 
