@@ -31,7 +31,7 @@ namespace DevExpress.XtraEditors
         /// <summary>Moves the position on by Step, stopping at Maximum.</summary>
         public void PerformStep()
         {
-            EditValue = Math.Min(Properties.Maximum, Position + Properties.Step);
+            EditValue = Position + Properties.Step;
         }
 
         private int Position
