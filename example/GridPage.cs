@@ -138,12 +138,18 @@ namespace Huxley.UI.Controls.Example
             amount.DisplayFormat.FormatString = "c2";
             amount.SummaryItem.SummaryType = SummaryItemType.Count;
             amount.SummaryItem.DisplayFormat = "{0} Items";
+            // A read-only list with a check column: the view stays editable, so that a click ticks
+            // a row, and the invoice columns themselves are not.
+            foreach (ExtGridColumn column in view.Columns)
+            {
+                column.OptionsColumn.AllowEdit = false;
+            }
+
             view.HasCheckableColumn = true;
             view.HasDrilldownColumn = true;
             view.HasDeleteColumn = true;
             view.ShowCopyToClipboardInContext = true;
             view.OptionsSelection.MultiSelect = true;
-            view.OptionsBehavior.Editable = false;
             view.OptionsView.ShowFooter = true;
             view.CustomiseRowCountText = true;
             view.ColoriseRowCountCell = true;
@@ -218,6 +224,7 @@ namespace Huxley.UI.Controls.Example
                 _invoices.LoadCachedState();
                 view.LoadGridExtras();
             };
+            FormClosed += (s, e) => view.SaveGridExtras();
         }
 
         /// <summary>The host loads the ledger again when the grid asks for it.</summary>

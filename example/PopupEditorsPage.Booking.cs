@@ -84,8 +84,10 @@ namespace Huxley.UI.Controls.Example
 
             var end = new ExtDateEdit { Name = "End", Width = 120, DateTimeKind = DateTimeKind.Local };
             end.ApplyBindingAndFormatting(_booking, nameof(Booking.End));
-            // Mono's Binding writes null as DBNull, which a Nullable<T> property does not take.
+            // Mono's Binding writes null as DBNull, which a Nullable<T> property does not take, and
+            // formats a null End as DBNull, which it then parses back as it is.
             end.DataBindings[0].DataSourceNullValue = null;
+            end.DataBindings[0].Parse += (s, e) => e.Value = e.Value == DBNull.Value ? null : e.Value;
             AddRow("Ends", end);
 
             var deposit = new ExtCalculatorControl { Name = "Deposit", Width = 120 };

@@ -14,7 +14,7 @@ namespace Huxley.UI.Controls.Example
     }
 
     /// <summary>
-    /// A shipment: how it is delivered and the days the courier may come (weekdays of next month
+    /// A shipment: how it is delivered and the days the courier may come (days of next month
     /// only). Its setters raise {Property}Changed, which Mono's bindings follow.
     /// </summary>
     public class Shipment

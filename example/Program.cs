@@ -324,11 +324,19 @@ namespace Huxley.UI.Controls.Example
         public void SetBlinkyMessage(Control control, string message, Severity severity = Severity.Error)
         {
             _status.Text = $"{severity} at {control.Name}: {message}";
+            if (control is IQAControl qaControl)
+            {
+                qaControl.BlinkyMessage = message;
+            }
         }
 
         public void ClearBlinky(Control control)
         {
             _status.Text = "Ready";
+            if (control is IQAControl qaControl)
+            {
+                qaControl.BlinkyMessage = string.Empty;
+            }
         }
 
         /// <summary>The host loads the asked-for list again.</summary>

@@ -97,7 +97,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.Equal(1, shown);
             var editor = Bars.Controls.Cast<Control>().Single();
             editor.Text = "invoices";
-            UserInput.Focus(_field);
+            // A field in a container of its own, as on a page of a window.
+            var field = new TextBox();
+            _form.Controls.Add(new UserControl { Top = 200, Controls = { field } });
+            UserInput.Focus(field);
             Assert.Equal("invoices", _searchItem.EditValue);
             Assert.Empty(Bars.Controls);
         }

@@ -993,6 +993,31 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void Right_click_on_a_column_header_asks_the_view_for_its_menu_before_the_grids_own_menu()
+        {
+            // Mono asks for the menu before it raises the button's release, Windows after.
+            var view = Grid(Invoices(), v => v.ShowCopyToClipboardInContext = true);
+            var asked = new List<string>();
+            view.GridControl.ContextMenuStrip.Opening += (s, e) =>
+            {
+                asked.Add("grid");
+                e.Cancel = true;
+            };
+            view.PopupMenuShowing += (s, e) =>
+            {
+                asked.Add(e.MenuType + " menu");
+                e.Allow = false;
+            };
+            var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
+            var cell = CellBounds(view, 0, "Customer");
+            var position = (header.Top + header.Height / 2 << 16) | (cell.Left + cell.Width / 2);
+            UserInput.Send(view.GridControl, 0x0204, 2, position);
+            UserInput.Send(view.GridControl, 0x0205, 0, position);
+            Assert.Equal(new[] { "Column menu", "grid" }, asked);
+            Close(view);
+        }
+
+        [Fact]
         public void Column_menu_loses_the_items_its_options_forbid_and_has_the_projects_conditional_formatting()
         {
             var view = Grid(Invoices(), v =>
@@ -1256,6 +1281,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             // The refusal shows as a hint, and so does the error icon of the cell under the mouse.
             var hint = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "HintWindow" && f.Visible);
             Assert.Equal("The number is outside the allowed range.", hint.Text);
+            Assert.True(view.ActiveEditor.ContainsFocus);
             view.HideEditor();
             hint.Hide();
             var cell = CellBounds(view, 0, "Total");

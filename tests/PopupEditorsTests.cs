@@ -144,8 +144,15 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             {
                 edit.ApplyBindingAndFormatting(booking, nameof(Booking.Start));
                 Assert.Equal("6/15/2020", edit.Text);
-                Enter(edit, "3.4.2024");
-                Assert.Equal("3/4/2024", edit.Text);
+                // Over the whole date, selected, key by key: a digit narrows the selection to the day.
+                UserInput.Focus(edit);
+                edit.SelectAll();
+                foreach (var c in "3.04.2024")
+                {
+                    Press(edit, c == '.' ? Keys.OemPeriod : Keys.D0 + (c - '0'), c.ToString());
+                }
+
+                Assert.Equal("3/04/2024", edit.Text);
                 UserInput.Focus(next);
                 Assert.Equal(new DateTime(2024, 3, 4), booking.Start);
                 Assert.Equal(DateTimeKind.Utc, booking.Start.Kind);
@@ -231,7 +238,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
 
                 edit.MinDateRestriction = null;
                 edit.SelectAll();
-                UserInput.Type(edit.MaskBox, "1/1/1700");
+                UserInput.Type(edit.MaskBox, "01/01/1700");
                 UserInput.Focus(next);
                 Assert.Equal("Error: The date cannot be earlier than 1/1/1753.", view.Messages.Last());
             }

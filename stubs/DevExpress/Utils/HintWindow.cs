@@ -1,14 +1,17 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    /// <summary>A borderless window that shows a hint below and right of a screen point, without taking the focus.</summary>
+    /// <summary>
+    /// A borderless window that shows a hint below and right of a screen point, within the screen's
+    /// working area, without taking the focus. It is disabled: Mono focuses a form it shows when the
+    /// form has no control to focus, whatever ShowWithoutActivation says, and a disabled form can't take it.
+    /// </summary>
     internal sealed class HintWindow : Form
     {
-        private readonly Label _label = new Label { AutoSize = true, Location = new Point(4, 3), BackColor = SystemColors.Info, ForeColor = SystemColors.InfoText };
-
         public HintWindow()
         {
             FormBorderStyle = FormBorderStyle.None;
@@ -16,17 +19,24 @@ namespace DevExpress.Utils
             StartPosition = FormStartPosition.Manual;
             TopMost = true;
             BackColor = SystemColors.Info;
-            Controls.Add(_label);
+            Enabled = false;
         }
 
         protected override bool ShowWithoutActivation => true;
 
         public void ShowAt(string text, Point screenPoint)
         {
-            Text = _label.Text = text;
-            Size = new Size(_label.PreferredWidth + 8, _label.PreferredHeight + 6);
-            Location = new Point(screenPoint.X + 12, screenPoint.Y + 18);
+            Text = text;
+            Size = TextRenderer.MeasureText(text, Font) + new Size(8, 6);
+            var area = Screen.GetWorkingArea(screenPoint);
+            Location = new Point(Math.Max(area.Left, Math.Min(screenPoint.X + 12, area.Right - Width)), Math.Max(area.Top, Math.Min(screenPoint.Y + 18, area.Bottom - Height)));
             Show();
+            Invalidate();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            TextRenderer.DrawText(e.Graphics, Text, Font, new Point(4, 3), SystemColors.InfoText);
         }
     }
 }

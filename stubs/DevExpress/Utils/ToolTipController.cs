@@ -6,17 +6,19 @@ namespace DevExpress.Utils
 {
     /// <summary>
     /// Settings for the tool tips of the controls that use this controller. ShowHint shows a hint
-    /// beside the pointer until HideHint.
+    /// beside the pointer until HideHint, or until its auto-pop delay (5 seconds) has passed.
     /// </summary>
     public class ToolTipController : Component
     {
+        private readonly Timer _autoPop = new Timer { Interval = 5000 };
         private HintWindow _hint;
 
         public ToolTipController()
         {
+            _autoPop.Tick += (s, e) => HideHint();
         }
 
-        public ToolTipController(IContainer container)
+        public ToolTipController(IContainer container) : this()
         {
             container.Add(this);
         }
@@ -29,25 +31,34 @@ namespace DevExpress.Utils
 
         public void ShowHint(string toolTip)
         {
-            (_hint ?? (_hint = new HintWindow())).ShowAt(toolTip, Cursor.Position);
+            ShowAt(toolTip, Cursor.Position);
         }
 
-        /// <summary>Shows the hint, under its title, at a point of the screen until HideHint.</summary>
+        /// <summary>Shows the hint, under its title, at a point of the screen.</summary>
         public void ShowHint(ToolTipControllerShowEventArgs e, System.Drawing.Point screenPoint)
         {
             var text = string.IsNullOrEmpty(e.Title) ? e.ToolTip : e.Title + "\n" + e.ToolTip;
-            (_hint ?? (_hint = new HintWindow())).ShowAt(text ?? string.Empty, screenPoint);
+            ShowAt(text ?? string.Empty, screenPoint);
         }
 
         public void HideHint()
         {
+            _autoPop.Stop();
             _hint?.Hide();
+        }
+
+        private void ShowAt(string text, System.Drawing.Point screenPoint)
+        {
+            (_hint ?? (_hint = new HintWindow())).ShowAt(text, screenPoint);
+            _autoPop.Stop();
+            _autoPop.Start();
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                _autoPop.Dispose();
                 _hint?.Dispose();
             }
 

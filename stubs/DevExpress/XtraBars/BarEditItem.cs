@@ -10,7 +10,8 @@ namespace DevExpress.XtraBars
     /// <summary>
     /// An item that edits a value on a bar. Its link shows EditValue; a click on it shows an
     /// editor for Edit over the link (a check editor for check settings, a text editor otherwise)
-    /// and raises ShownEditor. When the editor loses focus its value becomes EditValue and it goes.
+    /// and raises ShownEditor. When the editor loses focus its value becomes EditValue and it goes; a
+    /// second Leave, raised as it goes, finds nothing left to hide.
     /// </summary>
     public class BarEditItem : BarItem
     {
@@ -78,6 +79,11 @@ namespace DevExpress.XtraBars
         private void HideEditor()
         {
             var editor = ActiveEditor;
+            if (editor == null)
+            {
+                return;
+            }
+
             ActiveEditor = null;
             EditValue = editor.EditValue;
             editor.Parent?.Controls.Remove(editor);

@@ -490,7 +490,10 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        /// <summary>A typed character the mask does not allow at its place is dropped.</summary>
+        /// <summary>
+        /// A typed character the mask does not allow at its place is dropped. Under a date mask a
+        /// typed character takes the place of the one at the caret, as long as there is one.
+        /// </summary>
         internal void OnMaskBoxKeyPress(KeyPressEventArgs e)
         {
             OnKeyPress(e);
@@ -505,10 +508,17 @@ namespace DevExpress.XtraEditors
             var text = _maskBox.Text;
             var start = Math.Min(_maskBox.SelectionStart, text.Length);
             var length = Math.Min(_maskBox.SelectionLength, text.Length - start);
-            var next = text.Remove(start, length).Insert(start, c.ToString());
+            var overwrite = _mask.MaskType == MaskType.DateTime && start < text.Length;
+            var next = text.Remove(start, overwrite ? 1 : length).Insert(start, c.ToString());
             if (!_mask.IsTextAcceptable(next))
             {
                 e.Handled = true;
+            }
+            else if (overwrite)
+            {
+                e.Handled = true;
+                _maskBox.Text = next;
+                _maskBox.Select(start + 1, 0);
             }
         }
 

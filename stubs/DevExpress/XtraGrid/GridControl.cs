@@ -124,9 +124,6 @@ namespace DevExpress.XtraGrid
 
         internal InfoCollection AvailableViews { get; }
 
-        /// <summary>A right mouse button release showed the view's menu, so the context menu request after it is spent.</summary>
-        internal bool ContextMenuHandled { get; set; }
-
         public virtual void BeginInit()
         {
             _initCount++;
@@ -212,11 +209,6 @@ namespace DevExpress.XtraGrid
         {
             base.OnMouseDown(e);
             _mouseDown = true;
-            if (e.Button == MouseButtons.Right)
-            {
-                ContextMenuHandled = false;
-            }
-
             FocusedView?.Handler.OnMouseDown(e);
         }
 
@@ -319,16 +311,16 @@ namespace DevExpress.XtraGrid
         /// <summary>
         /// A context menu request shows the view's menu for what is under the mouse (or for the
         /// focused row from the keyboard); only when the view shows none does the control's own
-        /// ContextMenuStrip show.
+        /// ContextMenuStrip show. The request comes after the right button's release on Windows and
+        /// before it under Mono, so the release shows no menu itself.
         /// </summary>
         protected override void WndProc(ref Message m)
         {
             if (m.Msg == WmContextMenu && FocusedView != null)
             {
-                var handled = ContextMenuHandled;
-                ContextMenuHandled = false;
-                var fromKeyboard = m.LParam.ToInt64() == -1;
-                if (handled || (fromKeyboard && FocusedView.Handler.ShowContextMenu()))
+                var position = m.LParam.ToInt64();
+                var point = position == -1 ? (Point?)null : PointToClient(new Point((short)position, (short)(position >> 16)));
+                if (FocusedView.Handler.ShowContextMenu(point))
                 {
                     return;
                 }

@@ -1,4 +1,5 @@
 // Stand-in for the DevExpress WinForms suite, which is not available here: only the members this project uses, with plain behaviour.
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraGrid.Views.Base.Handler
@@ -48,7 +49,7 @@ namespace DevExpress.XtraGrid.Views.Base.Handler
         /// <summary>Handles a key before the grid control's own processing (Tab); true when used.</summary>
         internal virtual bool ProcessCmdKey(Keys keyData) => false;
 
-        /// <summary>Handles a request for the context menu from the keyboard; true when the view showed a menu.</summary>
-        internal virtual bool ShowContextMenu() => false;
+        /// <summary>Handles a request for the context menu at a point of the control, or from the keyboard (no point); true when the view showed a menu.</summary>
+        internal virtual bool ShowContextMenu(Point? point) => false;
     }
 }

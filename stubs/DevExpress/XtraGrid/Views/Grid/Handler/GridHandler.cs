@@ -102,12 +102,6 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
 
             var down = DownPointHitInfo;
             var hit = View.CalcHitInfo(e.Location);
-            if (e.Button == MouseButtons.Right)
-            {
-                View.GridControl.ContextMenuHandled = ShowContextMenu(hit, e.Location);
-                return;
-            }
-
             if (e.Button != MouseButtons.Left)
             {
                 return;
@@ -263,11 +257,11 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
             }
         }
 
-        /// <summary>Raises PopupMenuShowing for the focused row and cell and shows the menu; true when a menu showed.</summary>
-        internal override bool ShowContextMenu()
+        /// <summary>Raises PopupMenuShowing for what is under the point, or for the focused row and cell from the keyboard, and shows the menu; true when a menu showed.</summary>
+        internal override bool ShowContextMenu(Point? point)
         {
-            var hit = new GridHitInfo(Point.Empty) { HitTest = GridHitTest.Row, RowHandle = View.FocusedRowHandle, Column = View.FocusedColumn };
-            return ShowContextMenu(hit, Point.Empty);
+            var hit = point.HasValue ? View.CalcHitInfo(point.Value) : new GridHitInfo(Point.Empty) { HitTest = GridHitTest.Row, RowHandle = View.FocusedRowHandle, Column = View.FocusedColumn };
+            return ShowContextMenu(hit, point ?? Point.Empty);
         }
 
         private bool ShowContextMenu(GridHitInfo hit, Point point)
