@@ -1003,16 +1003,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 asked.Add("grid");
                 e.Cancel = true;
             };
-            view.PopupMenuShowing += (s, e) =>
-            {
-                asked.Add(e.MenuType + " menu");
-                e.Allow = false;
-            };
-            var header = ((DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo)view.GetViewInfo()).ViewRects.ColumnPanel;
-            var cell = CellBounds(view, 0, "Customer");
-            var position = (header.Top + header.Height / 2 << 16) | (cell.Left + cell.Width / 2);
-            UserInput.Send(view.GridControl, 0x0204, 2, position);
-            UserInput.Send(view.GridControl, 0x0205, 0, position);
+            view.PopupMenuShowing += (s, e) => asked.Add(e.MenuType + " menu");
+            ColumnMenu(view, "Customer");
             Assert.Equal(new[] { "Column menu", "grid" }, asked);
             Close(view);
         }
