@@ -170,7 +170,7 @@ namespace Huxley.UI.Controls.Example
             view.UseModifiedFilterEditor = true;
             view.OptionsMenu.ShowConditionalFormattingItem = true;
             view.UseSmartConditionalFormatting = true;
-            view.DrillDownState += (s, e) => e.DrillDownState = e.Row is Invoice i && i.IsOverdue ? DrillDownState.Special : DrillDownState.Enabled;
+            view.DrillDownState += (s, e) => e.DrillDownState = !(e.Row is Invoice i) ? DrillDownState.Hidden : i.IsOverdue ? DrillDownState.Special : DrillDownState.Enabled;
             view.DeleteState += (s, e) => e.DrillDownState = e.Row is Invoice i && i.Paid ? DeleteState.Hidden : DeleteState.Enabled;
             view.DrillDownClicked += (s, e) => SetBlinkyMessage(_invoices, "Open invoice " + ((Invoice)e.Row).Number + ".", Severity.Information);
             view.DeleteClicked += (s, e) => _ledger.Remove((Invoice)e.Row);

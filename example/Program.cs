@@ -327,6 +327,7 @@ namespace Huxley.UI.Controls.Example
             if (control is IQAControl qaControl)
             {
                 qaControl.BlinkyMessage = message;
+                qaControl.IsBlinkyVisible = true;
             }
         }
 
@@ -336,6 +337,7 @@ namespace Huxley.UI.Controls.Example
             if (control is IQAControl qaControl)
             {
                 qaControl.BlinkyMessage = string.Empty;
+                qaControl.IsBlinkyVisible = false;
             }
         }
 

@@ -153,8 +153,17 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 UserInput.Focus(edit);
                 UserInput.Type(edit.MaskBox, "xy1z");
                 Assert.Equal("XYZ", edit.Text);
+
+                // A paste is taken only whole, where the text it gives fits the pattern and the length.
+                foreach (var paste in new[] { "ab-c", "abc", "d" })
+                {
+                    Clipboard.SetText(paste);
+                    edit.Paste();
+                }
+
+                Assert.Equal("XYZABC", edit.Text);
                 UserInput.Focus(next);
-                Assert.Equal("XYZ", account.Code);
+                Assert.Equal("XYZABC", account.Code);
 
                 // Emptied, the field is left with an empty code and keeps its mandatory mark.
                 UserInput.Focus(edit);
@@ -295,7 +304,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
-        public void Simple_button_logs_its_click_and_fits_its_width_to_its_text()
+        public void Simple_button_logs_its_click_answers_its_mnemonic_and_fits_its_width_to_its_text()
         {
             var listener = new StringListener();
             Trace.Listeners.Add(listener);
@@ -308,10 +317,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                     button.Click += (s, e) => clicks++;
                     button.Text = "&Save";
                     Assert.Equal(80, button.Width);
+                    var altS = Message.Create(button.Handle, 0x0106, (IntPtr)'s', IntPtr.Zero);
+                    Assert.True(button.PreProcessMessage(ref altS));
+                    Assert.Equal(1, clicks);
                     button.Text = "A much longer caption than fits";
                     Assert.Equal(150, button.Width);
                     UserInput.Click(button);
-                    Assert.Equal(1, clicks);
+                    Assert.Equal(2, clicks);
                     Assert.Contains("Unspecified: A much longer caption than fits", listener.Text);
 
                     button.ImageAlign = ContentAlignment.TopRight;

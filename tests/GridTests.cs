@@ -491,6 +491,31 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         }
 
         [Fact]
+        public void The_filter_panel_close_box_clears_the_filter_and_drills_down_into_no_row_it_brings_under_the_mouse()
+        {
+            var drilled = new List<object>();
+            var view = Grid(Invoices(), v =>
+            {
+                v.HasDrilldownColumn = true;
+                v.OptionsBehavior.Editable = false;
+                v.OptionsView.ShowFilterPanelMode = DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode.ShowAlways;
+                v.AutoResizeBasedOnRows = true;
+                v.DrillDownClicked += (s, e) => drilled.Add(e.Row);
+            });
+            view.ActiveFilterString = "[Customer] = 'Acme'";
+            Application.DoEvents();
+            var grid = view.GridControl;
+            var closeBox = Enumerable.Range(0, grid.Height * 20).Select(i => new Point(i / grid.Height, i % grid.Height))
+                .First(p => view.CalcHitInfo(p).HitTest == DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.FilterPanelCloseButton);
+
+            ClickAt(grid, closeBox);
+            Assert.Equal(3, view.RowCount);
+            Assert.Equal(ExtGridView.DrillDownColumnName, view.CalcHitInfo(closeBox).Column?.FieldName);
+            Assert.Empty(drilled);
+            Close(view);
+        }
+
+        [Fact]
         public void Copy_puts_captions_and_rows_without_the_drill_down_column_and_keeps_grouping_and_selection()
         {
             var list = Invoices();

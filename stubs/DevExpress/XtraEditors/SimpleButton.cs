@@ -14,7 +14,7 @@ namespace DevExpress.XtraEditors
     /// A push button drawn through its view info: the face comes from the view info's button
     /// painter, unless the appearance of the state (disabled, pressed, hovered or normal) gives a
     /// back colour; then the image at ImageLocation and the text with the text options. A click,
-    /// Space or Enter raises Click.
+    /// Space, Enter or the mnemonic raises Click.
     /// </summary>
     public class SimpleButton : BaseStyleControl
     {
@@ -148,6 +148,18 @@ namespace DevExpress.XtraEditors
             {
                 OnClick(EventArgs.Empty);
             }
+        }
+
+        protected override bool ProcessMnemonic(char charCode)
+        {
+            if (CanSelect && IsMnemonic(charCode, Text))
+            {
+                Focus();
+                OnClick(EventArgs.Empty);
+                return true;
+            }
+
+            return base.ProcessMnemonic(charCode);
         }
 
         protected override void OnEnabledChanged(EventArgs e)

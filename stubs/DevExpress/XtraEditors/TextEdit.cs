@@ -114,9 +114,17 @@ namespace DevExpress.XtraEditors
             _maskBox.Copy();
         }
 
+        /// <summary>Pastes the clipboard's text only where the text it gives fits the mask and MaxLength.</summary>
         public void Paste()
         {
-            _maskBox.Paste();
+            var paste = Clipboard.GetText();
+            if (Properties.CharacterCasing == CharacterCasing.Upper) paste = paste.ToUpper();
+            if (Properties.CharacterCasing == CharacterCasing.Lower) paste = paste.ToLower();
+            var next = _maskBox.Text.Remove(_maskBox.SelectionStart, _maskBox.SelectionLength).Insert(_maskBox.SelectionStart, paste);
+            if (_mask.IsTextAcceptable(next) && next.Length <= _maskBox.MaxLength)
+            {
+                _maskBox.Paste();
+            }
         }
 
         public override Size CalcBestSize()
@@ -487,6 +495,11 @@ namespace DevExpress.XtraEditors
             if (!e.Handled && e.KeyCode == Keys.Enter && Properties.ValidateOnEnterKey)
             {
                 CommitText();
+            }
+            else if (!e.Handled && (e.KeyData == (Keys.Control | Keys.V) || e.KeyData == (Keys.Shift | Keys.Insert)))
+            {
+                e.SuppressKeyPress = true;
+                if (!_maskBox.ReadOnly) Paste();
             }
         }
 

@@ -113,6 +113,7 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
             }
 
             _editorShownOnDown = false;
+            View.RaiseClick(new DXMouseEventArgs(e));
             if (down.Column != null && (down.HitTest == GridHitTest.Column || down.HitTest == GridHitTest.GroupPanelColumn))
             {
                 HeaderMouseUp(down, hit);
@@ -125,8 +126,6 @@ namespace DevExpress.XtraGrid.Views.Grid.Handler
             {
                 View.ShowFilterEditor(null);
             }
-
-            View.RaiseClick(new DXMouseEventArgs(e));
         }
 
         internal override void OnMouseMove(MouseEventArgs e)
