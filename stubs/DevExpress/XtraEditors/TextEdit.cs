@@ -117,9 +117,7 @@ namespace DevExpress.XtraEditors
         /// <summary>Pastes the clipboard's text only where the text it gives fits the mask and MaxLength.</summary>
         public void Paste()
         {
-            var paste = Clipboard.GetText();
-            if (Properties.CharacterCasing == CharacterCasing.Upper) paste = paste.ToUpper();
-            if (Properties.CharacterCasing == CharacterCasing.Lower) paste = paste.ToLower();
+            var paste = CaseAdjusted(Clipboard.GetText());
             var next = _maskBox.Text.Remove(_maskBox.SelectionStart, _maskBox.SelectionLength).Insert(_maskBox.SelectionStart, paste);
             if (_mask.IsTextAcceptable(next) && next.Length <= _maskBox.MaxLength)
             {
@@ -515,14 +513,12 @@ namespace DevExpress.XtraEditors
                 return;
             }
 
-            var c = e.KeyChar;
-            if (Properties.CharacterCasing == CharacterCasing.Upper) c = char.ToUpper(c);
-            if (Properties.CharacterCasing == CharacterCasing.Lower) c = char.ToLower(c);
+            var c = CaseAdjusted(e.KeyChar.ToString());
             var text = _maskBox.Text;
             var start = Math.Min(_maskBox.SelectionStart, text.Length);
             var length = Math.Min(_maskBox.SelectionLength, text.Length - start);
             var overwrite = _mask.MaskType == MaskType.DateTime && start < text.Length;
-            var next = text.Remove(start, overwrite ? 1 : length).Insert(start, c.ToString());
+            var next = text.Remove(start, overwrite ? 1 : length).Insert(start, c);
             if (!_mask.IsTextAcceptable(next))
             {
                 e.Handled = true;
@@ -533,6 +529,12 @@ namespace DevExpress.XtraEditors
                 _maskBox.Text = next;
                 _maskBox.Select(start + 1, 0);
             }
+        }
+
+        /// <summary>The text in the case the editor's CharacterCasing asks for.</summary>
+        private string CaseAdjusted(string text)
+        {
+            return Properties.CharacterCasing == CharacterCasing.Upper ? text.ToUpper() : Properties.CharacterCasing == CharacterCasing.Lower ? text.ToLower() : text;
         }
 
         internal void OnMaskBoxKeyUp(KeyEventArgs e)
