@@ -28,6 +28,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Abn
         private IViewContainer _container;
         private AbnOnLineInformation _abnInformation;
         private BackgroundWorker _worker;
+        private string _pendingAbn;
         private Func<string, AbnOnLineInformation> _getAbnOnLineInformation;
 
         /// <summary>
@@ -215,10 +216,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Abn
             }
             else if (_worker.IsBusy)
             {
-                //nomatter what do not need to do anything here
-                //this means new text is add to the textbox,
-                //the worker is still busy, will check the status
-                //after new text is append to the textbox
+                //new text was added to the textbox while the worker
+                //is still busy, so the latest ABN is looked up
+                //once the current lookup completes
+                _pendingAbn = abn;
                 return;
             }
 
@@ -250,6 +251,14 @@ namespace VALNEVIK.Huxley.UI.Controls.Abn
                 }
 
                 TipWindow.Hide();
+
+                var pendingAbn = _pendingAbn;
+                if (pendingAbn != null)
+                {
+                    _pendingAbn = null;
+                    _worker.RunWorkerAsync(pendingAbn);
+                    return;
+                }
 
                 if (e.Cancelled)
                 {
