@@ -63,9 +63,8 @@ namespace VALNEVIK.Huxley.UI.Controls
             }
             // this is actually the format string to use when producing the display string from the EditValue (decimal)
             string fullText = calcControl.Properties.Mask.EditMask;
-            // The check is for "$," specifically, so a mask that starts with '$' but is not
-            // followed by ',' gets a second '$' prepended.
-            bool startWithCurrencySign = fullText.StartsWith("$,");
+            // Any mask that starts with '$' counts as already having the currency sign.
+            bool startWithCurrencySign = fullText.StartsWith("$", StringComparison.Ordinal);
             if (includeCurrencySymbol && !startWithCurrencySign)
             {
                 fullText = "$" + fullText;
