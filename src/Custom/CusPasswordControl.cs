@@ -51,9 +51,24 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
                 
             set
             {
-                // The assigned instance is replaced with EditValue's characters on the next read,
-                // so setting this does not change the edit text.
-                _secureEntry = value;
+                // The assigned characters become the edit text; the assigned instance itself is
+                // not kept, so later reads never clear it.
+                EditValue = value == null ? null : ToPlainText(value);
+            }
+        }
+
+        private static string ToPlainText(System.Security.SecureString secure)
+        {
+            IntPtr ptr = IntPtr.Zero;
+            try
+            {
+                ptr = System.Runtime.InteropServices.Marshal.SecureStringToGlobalAllocUnicode(secure);
+                return System.Runtime.InteropServices.Marshal.PtrToStringUni(ptr);
+            }
+            finally
+            {
+                if (ptr != IntPtr.Zero)
+                    System.Runtime.InteropServices.Marshal.ZeroFreeGlobalAllocUnicode(ptr);
             }
         }
 
