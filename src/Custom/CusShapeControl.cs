@@ -96,15 +96,17 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
         /// </summary>
         private ShapeDirection _direction = ShapeDirection.DownLeft;
 
+        private bool _initializing;
+
         public ShapeDirection Direction
         {
             get { return this._direction; }
             set
             {
-                // A direction is checked against the ShapeOption set at that moment, so
-                // ShapeOption must be assigned first. An invalid direction is ignored without an
-                // error, and the previous one stays.
-                if (this.IsValidDirection(value))
+                // Outside BeginInit and EndInit, a direction is checked against the ShapeOption set
+                // at that moment, so ShapeOption must be assigned first. An invalid direction is
+                // ignored without an error, and the previous one stays.
+                if (this._initializing || this.IsValidDirection(value))
                 {
                     this._direction = value;
                     this.Invalidate();
@@ -772,15 +774,19 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
         }
 
         /// <summary>
-        /// These are empty on purpose so that designer-generated BeginInit and EndInit calls have
-        /// nothing to defer. They are virtual so that derived controls can add batching.
+        /// Between designer-generated BeginInit and EndInit calls, Direction is stored without
+        /// being checked, so property order does not matter. They are virtual so that derived
+        /// controls can add batching.
         /// </summary>
         public virtual void BeginInit()
         {
+            this._initializing = true;
         }
 
         public virtual void EndInit()
         {
+            this._initializing = false;
+            this.Invalidate();
         }
     }
 }
