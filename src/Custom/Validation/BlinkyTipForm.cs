@@ -149,19 +149,19 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
 
         private void UpdateStaLink()
         {
+            // Iterates backwards because removing a control shifts the indexes of the ones
+            // after it.
+            for (int i = Controls.Count - 1; i >= 0; i--)
+            {
+                var control = Controls[i];
+                if (control is Standard.StaLinkLabel && control != _controlInfo.StaLink)
+                {
+                    Controls.Remove(control);
+                }
+            }
+
             if (_controlInfo.StaLink == null)
             {
-                // Iterates backwards because removing a control shifts the indexes of the ones
-                // after it.
-                for (int i = Controls.Count - 1; i >= 0; i--)
-                {
-                    var control = Controls[i];
-                    if (control is Standard.StaLinkLabel)
-                    {
-                        Controls.Remove(control);
-                    }
-                }
-
                 return;
             }
 
