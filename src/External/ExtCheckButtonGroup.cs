@@ -478,8 +478,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 }
 
                 // Example: buttons 50 and 70 wide from left 10 with spacing 6 end at left 142; 142
-                // - 6 - 10 = 126. The panel only grows, never shrinks.
-                var requiredWidth = left - ButtonSpacing - buttons.Min(b => b.Left);
+                // - 6 = 136. The panel only grows, never shrinks.
+                var requiredWidth = left - ButtonSpacing;
                 if (requiredWidth > 0 && Width < requiredWidth)
                 {
                     Width = requiredWidth;
