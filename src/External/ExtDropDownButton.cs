@@ -240,6 +240,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             if (_forceDisabled && Enabled)
             {
                 Enabled = false;
+                _savedEnabledState = true;
             }
 
             base.OnEnabledChanged(e);
