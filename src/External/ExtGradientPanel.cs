@@ -31,12 +31,19 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             // The whole panel is filled, inset by one pixel, regardless of the clip rectangle.
             var rect = new RectangleF(0, 0, Width, Height);
             rect.Inflate(-1, -1);
+            if (rect.Width <= 0 || rect.Height <= 0)
+                return;
             using (var brush = new LinearGradientBrush(rect, Color.Transparent, Color.Transparent, LinearGradientMode.Vertical))
             {
                 // With no stops nothing is drawn over the base background. ColorBlend needs
                 // positions starting at 0 and ending at 1 in ascending order, one per colour, or
                 // assigning it throws.
-                if (_gradientColors.Count > 0)
+                if (_gradientColors.Count == 1)
+                {
+                    using (var solid = new SolidBrush(_gradientColors[0].Color))
+                        e.Graphics.FillRectangle(solid, rect);
+                }
+                else if (_gradientColors.Count > 1)
                 {
                     var colorBlend = new ColorBlend(_gradientColors.Count);
                     colorBlend.Colors = _gradientColors.GetColors().ToArray();
