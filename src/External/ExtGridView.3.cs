@@ -325,9 +325,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         public void FocusLastRow()
         {
-            // The last visible index is used as the row handle. When there are no visible rows
-            // this is -1.
-            FocusedRowHandle = DataController.VisibleCount - 1;
+            // The row handle of the last visible index is used. When there are no visible rows
+            // this is an invalid handle.
+            FocusedRowHandle = GetVisibleRowHandle(DataController.VisibleCount - 1);
             FocusedColumn = LastFocusableColumn;
 
             MakeRowVisible(FocusedRowHandle);
