@@ -272,12 +272,12 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 // including nullable ones, keep whatever format was already set.
                 if (!SuppressAutoFormatting)
                 {
-                    // GetProperty returns null when the name does not match a public property, so
-                    // the PropertyType access below needs a real property name.
-                    var prop = objectToBindTo.GetType().GetProperty(propertyToBind);
+                    // GetProperty returns null when the name does not match a public property, and
+                    // then no format is chosen.
+                    var propertyType = objectToBindTo.GetType().GetProperty(propertyToBind)?.PropertyType;
 
-                    if (prop.PropertyType == typeof(int) || prop.PropertyType == typeof(decimal) ||
-                        prop.PropertyType == typeof(double) || prop.PropertyType == typeof(short))
+                    if (propertyType == typeof(int) || propertyType == typeof(decimal) ||
+                        propertyType == typeof(double) || propertyType == typeof(short))
                     {
                         Properties.DisplayFormat.FormatType = FormatType.Numeric;
                         Properties.EditFormat.FormatType = FormatType.Numeric;
@@ -285,13 +285,13 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         Properties.Appearance.TextOptions.HAlignment = HorzAlignment.Far;
                         Properties.Appearance.Options.UseTextOptions = true;
                     }
-                    else if (prop.PropertyType == typeof(DateTime))
+                    else if (propertyType == typeof(DateTime))
                     {
                         Properties.DisplayFormat.FormatType = FormatType.DateTime;
                         Properties.EditFormat.FormatType = FormatType.DateTime;
                         Properties.Mask.MaskType = MaskType.DateTime;
                     }
-                    else if (prop.PropertyType == typeof(string))
+                    else if (propertyType == typeof(string))
                     {
                         Properties.DisplayFormat.FormatType = FormatType.None;
                         Properties.EditFormat.FormatType = FormatType.None;
