@@ -64,9 +64,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 _forceDisabled = value;
                 if (_forceDisabled)
                 {
-                    // The saved state is taken from Enabled but restored into PageEnabled, so both
-                    // properties need to agree for the restore to be correct.
-                    bool enabled = Enabled;
+                    // The saved state is taken from PageEnabled, the same property it is restored into,
+                    // so the restore is correct.
+                    bool enabled = PageEnabled;
                     PageEnabled = false;
                     _savedEnabledState = enabled;
                 }
@@ -84,9 +84,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         /// </summary>
         public void SetPageEnabled(bool enabled)
         {
-            if (_forceDisabled && PageEnabled)
+            if (_forceDisabled)
             {
                 PageEnabled = false;
+                _savedEnabledState = enabled;
             }
             else
             {
