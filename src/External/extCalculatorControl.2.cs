@@ -613,8 +613,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         protected override void OnValidating(CancelEventArgs e)
         {
-            e.Cancel = true;
-
             if (_hasShownInvalidMessage)
             {
                 e.Cancel = true;
