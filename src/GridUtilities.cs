@@ -103,7 +103,9 @@ namespace VALNEVIK.Huxley.UI.Controls
                 // clickPoint is an offset from the cell's top-left corner; for example a cell at
                 // (40, 60) with offset (5, 3) clicks at (45, 63).
                 var cellPoint = GetCellTopLeft(gridView, rowHandle, column);
-                clickPosition = new Point(cellPoint.X + clickPoint.Value.X, cellPoint.Y + clickPoint.Value.Y);
+                clickPosition = cellPoint.Equals(Point.Empty)
+                    ? Point.Empty
+                    : new Point(cellPoint.X + clickPoint.Value.X, cellPoint.Y + clickPoint.Value.Y);
             }
             else
             {
