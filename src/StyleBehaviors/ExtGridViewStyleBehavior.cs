@@ -81,9 +81,11 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
             _originalFilterPanelFont = component.Appearance.FilterPanel.Font;
             _originalFilterOptionUseFont = component.Appearance.FilterPanel.Options.UseFont;
 
-            // This returns the live appearance object, not a copy, so it changes with later
+            // This returns a copy of the appearance object, so it does not change with later
             // theming.
-            return component.Appearance;
+            var appearance = new GridViewAppearances();
+            appearance.AssignInternal(component.Appearance);
+            return appearance;
         }
 
         protected void Restore()
