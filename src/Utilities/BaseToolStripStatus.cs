@@ -8,8 +8,8 @@ using VALNEVIK.Huxley.UI.Utilities;
 namespace VALNEVIK.Huxley.UI.Controls.Utilities
 {
     /// <summary>
-    /// Wraps a window device context; Context holds the last handle from GetHdc, which Dispose
-    /// releases.
+    /// Wraps a window device context; Context holds the handle from GetHdc until ReleaseHdc, and
+    /// Dispose releases any handle still held.
     /// </summary>
     internal class DeviceContext
         : IDeviceContext
@@ -34,7 +34,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
 
         public void ReleaseHdc()
         {
+            if (Context == IntPtr.Zero)
+                return;
             User32.ReleaseWindowDC(Handle, Context);
+            Context = IntPtr.Zero;
         }
 
         protected virtual void Dispose(bool disposing)
