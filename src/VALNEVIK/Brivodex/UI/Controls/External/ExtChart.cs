@@ -95,7 +95,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         // Throws if no palette named "VALNEVIKPalette" has been registered with
                         // the chart.
                         Palette palette = chartControl.PaletteRepository["VALNEVIKPalette"];
-                        PaletteEntry paletteEntry = palette[i];
+                        PaletteEntry paletteEntry = i < palette.Count ? palette[i] : null;
                         // Points beyond the palette length reuse its last entry.
                         if (paletteEntry == null)
                             paletteEntry = palette[palette.Count - 1];
@@ -118,9 +118,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         PropertyInfo propertyInfo = item.GetType().GetProperty(Series[0].ValueDataMember);
                         if (propertyInfo == null || !propertyInfo.CanRead)
                             continue;
-                        // The direct cast needs the property to be exactly decimal; any other type
-                        // throws InvalidCastException.
-                        decimal value = (decimal)propertyInfo.GetValue(item, null);
+                        // The value is converted to decimal from any convertible numeric type.
+                        decimal value = Convert.ToDecimal(propertyInfo.GetValue(item, null));
                     }
                 }
             }
@@ -169,7 +168,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
                     if (propertyInfo == null || !propertyInfo.CanRead)
                         continue;
-                    decimal val = (decimal)propertyInfo.GetValue(item, null);
+                    decimal val = Convert.ToDecimal(propertyInfo.GetValue(item, null));
                     total += val;
                 }
             }
@@ -376,7 +375,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             {
                 Filter = "JPEG|*.Jpeg|PNG|*.png|BMP|*.bmp|TIFF|*.Tiff|GIF|*.gif",
                 RestoreDirectory = true,
-                FileName = chartControl.Titles[0].Text.Replace('/', ' ').Trim() + "_" + DateUtility.TodayForClient().Day.ToString() + "-" + DateUtility.TodayForClient().Month.ToString() + "-" + DateUtility.TodayForClient().Year.ToString()
+                FileName = ChartTitle.Text.Replace('/', ' ').Trim() + "_" + DateUtility.TodayForClient().Day.ToString() + "-" + DateUtility.TodayForClient().Month.ToString() + "-" + DateUtility.TodayForClient().Year.ToString()
             };
 
             if (sf.ShowDialog() == DialogResult.OK)
