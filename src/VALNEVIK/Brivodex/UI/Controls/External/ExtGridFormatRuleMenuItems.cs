@@ -67,7 +67,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             var filterColumns = new FilterColumnCollection();
             // Offers visible columns plus those shown in customization or sort-grouped by another
             // column.
-            foreach (ExtGridColumn column in ExtGridView.VisibleColumns)
+            foreach (ExtGridColumn column in ExtGridView.Columns)
             {
                 if (column.Visible || column.OptionsColumn.ShowInCustomizationForm ||
                     IsParentColumnFieldNameSortGroupExist(column))
