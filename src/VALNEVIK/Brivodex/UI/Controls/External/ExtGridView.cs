@@ -326,6 +326,18 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
 			if (_editToolStripSelectAll != null)
 			{
+				var editMenu = GetEditMenu(GridControl);
+
+				if (editMenu != null)
+				{
+					editMenu.DropDownItems.Remove(_editToolStripSelectAll);
+				}
+
+				if (_originalToolStripItem != null)
+				{
+					_originalToolStripItem.Available = true;
+				}
+
 				_editToolStripSelectAll.Click -= selectAll_Click;
 				_editToolStripSelectAll = null;
 			}
