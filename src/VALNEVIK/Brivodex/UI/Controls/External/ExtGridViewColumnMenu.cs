@@ -28,16 +28,16 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 return;
             }
 
-            if (!RemoveConditionalFormattingSubMenu())
+            DXSubMenuItem subMenuItem = CreateConditionalFormattingSubMenuItem();
+            // A CreateConditionalFormattingSubMenuItem result of null, from an empty rule menu, leaves
+            // the stock submenu in place.
+            if (subMenuItem == null || !RemoveConditionalFormattingSubMenu())
             {
                 return;
             }
 
-            DXSubMenuItem subMenuItem = CreateConditionalFormattingSubMenuItem();
             ConfigureConditionalFormattingSubMenu(subMenuItem, extGridColumn);
 
-            // A CreateConditionalFormattingSubMenuItem result of null, from an empty rule menu, is
-            // passed here unchecked.
             Items.Add(subMenuItem);
         }
 
