@@ -87,6 +87,14 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                     Assert.Equal("This ABN is invalid. Contact the supplier to confirm their details.", Hover());
                 }
 
+                // A number given while the one before is still looked up is looked up after it.
+                _field.Text = "34284389589";
+                _badge.RefreshInformation();
+                _field.Text = "12856015628";
+                _badge.RefreshInformation();
+                Assert.True(Screen.PumpUntil(() => _badge.Visible));
+                Assert.Contains("Active", Hover());
+
                 Assert.False(_field.IsBlinkyVisible);
                 Close();
             }

@@ -67,6 +67,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             {
                 Assert.Equal(new[] { Color.Red, Color.Green, Color.Green }, ColoursAcross(image, image.Height - 40, Color.Red, Color.Green));
             }
+
+            // Whole-number values draw as well.
+            _chart.Series = new SeriesInfoList { Counts(ViewType.Bar) };
+            Draw().Dispose();
+            Assert.Equal(3, _chart.chartControl.Series[0].Points.Count);
         }
 
         [Fact]
@@ -84,6 +89,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 // the second half (Blue), the first eighth (Red), then the next three (Green).
                 Assert.Equal(new[] { Color.Blue, Color.Red, Color.Green }, ColoursAcross(image, image.Height / 2 - 20, Color.Red, Color.Green, Color.Blue));
             }
+
+            // Whole-number values share the total the same way.
+            labels.Clear();
+            _chart.Series = new SeriesInfoList { Counts(ViewType.Pie) };
+            Draw().Dispose();
+            Assert.Equal(new[] { "12.5 %", "37.5 %", "50.0 %" }, labels);
         }
 
         [Fact]
@@ -311,6 +322,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             var info = new SeriesInfo { Name = "Sales", DataSource = _sales, ArgumentDataMember = "Month", ValueDataMember = "Amount", ViewType = viewType };
             info.SetColor(colours.ToList());
             return info;
+        }
+
+        /// <summary>The sales as whole numbers, in items of an anonymous type.</summary>
+        private SeriesInfo Counts(ViewType viewType)
+        {
+            var counts = _sales.Select(s => new { s.Month, Count = (int)s.Amount }).ToList();
+            return new SeriesInfo { Name = "Counts", DataSource = counts, ArgumentDataMember = "Month", ValueDataMember = "Count", ViewType = viewType };
         }
 
         private Bitmap Draw()

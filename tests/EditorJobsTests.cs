@@ -141,10 +141,14 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         {
             var account = new Account();
             var edit = new ExtTextEdit();
+            var nested = new ExtTextEdit();
             var next = new TextBox();
-            using (UserInput.Host(edit, next))
+            using (UserInput.Host(edit, nested, next))
             {
                 edit.ApplyBindingAndFormatting(account, nameof(Account.Code));
+                // A nested member path is bound too; no format is chosen for it.
+                nested.ApplyBindingAndFormatting(account, "Code.Length");
+                Assert.Equal("2", nested.Text);
                 Assert.Equal(6, edit.Properties.MaxLength);
                 Assert.Equal(CharacterCasing.Upper, edit.Properties.CharacterCasing);
                 Assert.Equal("[A-Z]{0,6}", edit.Properties.Mask.EditMask);
@@ -444,11 +448,14 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public void Password_control_gives_its_text_as_a_secure_string_and_takes_its_length_rule()
         {
             var account = new Account();
+            "secret".ToList().ForEach(account.Password.AppendChar);
             var password = new CusPasswordControl();
             var next = new TextBox();
             using (UserInput.Host(password, next))
             {
                 password.ApplyBindingAndFormatting(account, nameof(Account.Password));
+                Assert.Equal("secret", password.NonSecureText);
+                Assert.Equal(6, account.Password.Length);
                 Assert.Equal(8, password.Properties.MaxLength);
                 Assert.Equal('*', password.MaskBox.PasswordChar);
                 Assert.Equal(FormattingColors.MandatoryFieldBackColor, password.MaskBox.BackColor);
