@@ -1,926 +1,1008 @@
 using System;
-using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
+using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using DevExpress.Data;
+using DevExpress.Data.Filtering;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
+using DevExpress.Utils.Paint;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
+using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraTab;
 using VALNEVIK.Huxley.UI.API.Base;
+using VALNEVIK.Huxley.UI.API.Enums;
+using VALNEVIK.Huxley.UI.Controls.External.ExtGridViewClipboard;
 using VALNEVIK.Huxley.UI.Controls.Standard;
-using VALNEVIK.Huxley.Utilities;
+using VALNEVIK.Huxley.VersionIndependent.Utilities.Logging;
 
 namespace VALNEVIK.Huxley.UI.Controls.External
 {
-    public partial class ExtGridView : GridView
-    {
-        #region Checkbox columns and ContextMenuStrip
-
-        private void SetupCopyToClipboard()
-        {
-            if (!ShowCopyToClipboardInContext)
-                return;
-            if (GridControl == null)
-                return;
-            if (_copyAllToClipboard == null)
-            {
-                StaContextMenuStrip menu = GridControl.ContextMenuStrip as StaContextMenuStrip;
-                if (menu == null)
-                {
-                    menu = CreateContextMenuStrip();
-                    // Dispose previous ContextMenu before replacing
-                    GridControl.ContextMenuStrip?.Dispose();
-                    GridControl.ContextMenuStrip = menu;
-                }
-                _copyAllToClipboard = new StaToolStripItem {Text = "Copy to Clipboard..."};
-                _copyAllToClipboard.Click += copyAllToClipboard_Click;
-                // Index 0 keeps the copy item at the top of the menu. The null check above ensures
-                // it is inserted only once per view.
-                menu.Items.Insert(0, _copyAllToClipboard);
-                _copyAllToClipboard.Available = true;
-            }
-            RefreshContextMenu(false);
-        }
-
-        private void ConstructGridContextMenu()
-        {
-            // Does nothing if the grid already has a populated menu, so items are not cloned
-            // twice.
-            if (GridControl.ContextMenuStrip?.Items.Count > 0)
-                return;
-
-            //We want to copy the outer guys context menu, as the ctx menu on the grid control will get reset on tab switch.
-            var gridCtxMenuStrip = GetContextMenuStrip(GridControl);
-
-            if (gridCtxMenuStrip == null)
-                return;
-
-            var newGridCtxMenu = CreateContextMenuStrip();
-
-            // Only StaToolStripItem entries and separators are carried over. Other item types from
-            // the outer menu are dropped.
-            for (int i = 0; i < gridCtxMenuStrip.Items.Count; i++)
-            {
-                if (gridCtxMenuStrip.Items[i] is StaToolStripItem)
-                    newGridCtxMenu.Items.Add(((StaToolStripItem) gridCtxMenuStrip.Items[i]).Clone());
-                else if(gridCtxMenuStrip.Items[i] is ToolStripSeparator)
-                    newGridCtxMenu.Items.Add(new ToolStripSeparator());                
-            }
-
-            // The opening handler keeps the menu in step with the grid's visibility and checked
-            // state. It is wired only when the header does not offer select-all/none.
-            if (!HasCheckableColumn || (HasCheckableColumn && !HasCheckableHeaderSelectAllNone))
-            {
-                newGridCtxMenu.Opening += contextMenu_Opening;
-            }
-
-            GridControl.ContextMenuStrip = newGridCtxMenu;
-        }
-
-        /// <summary>
-        /// The menu is registered in a container when one can be found, so it is disposed with its
-        /// owner. Otherwise it stands alone.
-        /// </summary>
-        private StaContextMenuStrip CreateContextMenuStrip()
-        {
-            var container = GetContextMenuContainer();
-
-            if (container == null)
-            {
-                return new StaContextMenuStrip();
-            }
-
-            return new StaContextMenuStrip(container);
-        }
-
-        private System.ComponentModel.IContainer GetContextMenuContainer()
-        {
-            var container = GridControl?.Container;
-
-            if (container != null)
-            {
-                return container;
-            }
-
-            var hostForm = GridControl?.FindForm();
-
-            if (hostForm == null)
-            {
-                return null;
-            }
-
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-            // Falls back to the host form's private designer "components" field so the menu is
-            // disposed with the form. The result is null if the form has no such field.
-            var field = hostForm.GetType().GetField("components", flags);
-
-            return field?.GetValue(hostForm) as System.ComponentModel.IContainer;
-        }
-
-        private void SetupRefreshData()
-        {
-            // Editable grids never get the refresh item.
-            if(IsGridEditable())
-                return;
-
-            if (!HasRefreshableGrid)
-                return;
-
-            if (GridControl == null || GridControl.ContextMenuStrip == null)
-                return;
-
-            if (!RefreshListMenuItemExist())
-            {
-                _refreshGrid = new StaToolStripItem {Text = "Refresh List", Name = "Refresh List"};
-                _refreshGrid.Click += refreshGridData_Click;
-                // Also inserted at index 0. If SetupRefreshData runs after SetupCopyToClipboard,
-                // Refresh List ends up above Copy to Clipboard.
-                GridControl.ContextMenuStrip.Items.Insert(0, _refreshGrid);
-                _refreshGrid.Available = true;
-            }
-        }
-
-        private bool RefreshListMenuItemExist()
-        {
-            // The duplicate check matches the item's Name, so it must stay equal to the Name set
-            // when the item is created.
-            return GridControl.ContextMenuStrip.Items.OfType<ToolStripMenuItem>()
-                .Any(item => item.Name == "Refresh List");
-        }
-
-        private void copyAllToClipboard_Click(object sender, EventArgs e)
-        {
-            CopyAllToClipboard();
-        }
-
-        public void CopyAllToClipboard()
-        {
-            Clipboard.Clear();
-            var selectedRows = GetSelectedRows();
-            var hasMultiselect = OptionsSelection.MultiSelect;
-            // MultiSelect is forced on so SelectAll can select every row for the copy. The
-            // caller's setting is restored further down.
-            OptionsSelection.MultiSelect = true;
-
-            // Copying runs on the ungrouped grid. Grouping, multiselect, the selection and
-            // expanded groups are saved here and restored after ClipboardManager.CopyGrid returns.
-            var groupedColumns = GroupedColumns;
-            var expandedGroupRows = new List<int>();
-
-            var groupedColumnCount = groupedColumns.Count;
-            var groupingRestoreList = new List<GroupingRestoreInfo>(groupedColumnCount);
-            if (groupedColumnCount > 0)
-            {
-                SelectAll();
-
-                var allRows = GetSelectedRows();
-
-                // Expanded group rows are captured while everything is selected, because
-                // ClearGrouping below throws away these handles and the expansion state. They are
-                // re-expanded after the grouping is restored.
-                expandedGroupRows.AddRange(allRows.Where(rowHandle => IsGroupRow(rowHandle) && GetRowExpanded(rowHandle)));
-
-                groupedColumns.ForEach(column =>
-                {
-                    groupingRestoreList.Add(new GroupingRestoreInfo { Column = column, SortOrder = column.SortOrder });
-                });
-
-                // Remove grouping to allow copy to work.
-                ClearGrouping();
-            }
-
-            // Select everything
-            SelectAll();
-
-            // Copy selected rows
-            ExtGridColumn[] removedColumns = new[] { _drilldownColumn, _validationBlinkyColumn };
-            // The drill-down and validation columns are left out of the copied data.
-            ClipboardManager.CopyGrid(removedColumns);
-            // Deselect everything
-            foreach (var rowHandle in GetSelectedRows())
-            {
-                UnselectRow(rowHandle);
-            }
-
-            if (groupedColumnCount > 0)
-            {
-                var infos = new List<GridColumnSortInfo>(groupedColumnCount);
-                infos.AddRange(groupingRestoreList.Select(info => new GridColumnSortInfo(info.Column, info.SortOrder)));
-                // The saved grouped columns are put back with their own sort orders, in the order
-                // they had before ClearGrouping.
-                SortInfo.ClearAndAddRange(infos.ToArray(), groupedColumnCount);
-            }
-
-            OptionsSelection.MultiSelect = hasMultiselect;
-            // If any group row was expanded, the groups are re-expanded and only the first
-            // previously selected row gets focus, and the method returns early. Otherwise every
-            // previously selected row is reselected.
-            foreach (var rowHandle in selectedRows)
-            {
-                if (groupedColumnCount > 0 && expandedGroupRows.Any())
-                {
-                    expandedGroupRows.ForEach(ExpandGroupRow);
-                    FocusedRowHandle = rowHandle;
-                    return;
-                }
-                SelectRow(rowHandle);
-            }
-        }
-        
-        public static void CopyHtmlToClipBoard(string html)
-        {
-            var encoding = Encoding.UTF8;
-
-            string htmlHeader = @"<html>
-<head>
-<meta http-equiv=""Content-Type"" content=""text/html; charset=" + encoding.WebName + @""">
-<title>HTML clipboard</title>
-</head>
-<body>
-<!--StartFragment-->";
-
-            string htmlFooter =
-@"<!--EndFragment-->
-</body>
-</html>
-";
-
-            string dataString =
-@"Version:0.9
-StartHTML:{0:000000}
-EndHTML:{1:000000}
-StartFragment:{2:000000}
-EndFragment:{3:000000}
-";
-
-            // Offsets are counted in UTF-8 bytes rather than characters, because the clipboard
-            // data is stored as a byte stream in this encoding. Any non-ASCII character in the
-            // fragment would shift every offset if characters were counted.
-            int dataStringByteCount = encoding.GetByteCount(string.Format(dataString, 0, 0, 0, 0));
-            int headerByteCount = encoding.GetByteCount(htmlHeader);
-            int htmlByteCount = encoding.GetByteCount(html);
-            int footerByteCount = encoding.GetByteCount(htmlFooter);
-
-            // The header holds four offsets, each zero-padded to six digits, so its byte length
-            // does not depend on the values written into it. Measuring it once with zeros
-            // therefore gives the real header size. Example: a 105-byte header, a 120-byte
-            // htmlHeader, a 40-byte fragment and a 34-byte footer give StartHTML 105,
-            // StartFragment 225, EndFragment 265 and EndHTML 299.
-            string formattedClipboardData =
-                string.Format(dataString, dataStringByteCount, dataStringByteCount + headerByteCount + htmlByteCount + footerByteCount,
-                                            dataStringByteCount + headerByteCount, dataStringByteCount + headerByteCount + htmlByteCount);
-            formattedClipboardData += htmlHeader + html + htmlFooter;
-
-            DataObject dataObject = new DataObject();
-            // The HTML is handed over as a stream of the encoded bytes, so the byte offsets in the
-            // header line up with what readers of the clipboard see.
-            dataObject.SetData(DataFormats.Html, new System.IO.MemoryStream(encoding.GetBytes(formattedClipboardData)));
-
-            // Passing true keeps the data on the clipboard after the application exits.
-            Clipboard.SetDataObject(dataObject, true);
-        }
-
-        private void contextMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
-        {
-            RefreshContextMenu(_allChecked);
-        }
-
-        private void deSelectAll_Click(object sender, EventArgs e)
-        {
-            CheckAll(false);
-        }
-
-        private void selectAll_Click(object sender, EventArgs e)
-        {
-            // Toggles the state: if everything is already checked, this unchecks it.
-            CheckAll(!_allChecked);
-        }
-
-        private IViewContainer GetViewContainerForForm()
-        {
-            IViewContainer viewContainer = null;
-            Control gridControl = GridControl;
-            if (gridControl == null)
-                return null;
-
-            // Walks up the parents to the nearest IViewContainer, starting with the grid control
-            // itself. Returns null if no ancestor implements it.
-            do
-            {
-                IViewContainer container = gridControl as IViewContainer;
-                if (container != null)
-                    viewContainer = container;
-
-                gridControl = gridControl.Parent;
-            } while (gridControl != null && viewContainer == null);
-
-            return viewContainer;
-        }
-
-        private void refreshGridData_Click(object sender, EventArgs e)
-        {
-            var viewContainer = GetViewContainerForForm();
-            if (viewContainer != null)
-            {
-                var list = DataSource as IList;
-                if (DataSource == null && GridControl != null && GridControl.DataSource != null)
-                {
-                    list = GridControl.DataSource as IList;
-                }
-
-                if (list != null)
-                {
-                    var uiCheckables = list.Cast<IUICheckable>();
-                    // On an empty list the cast sequence's type parameter, IUICheckable, is used
-                    // as the refresh target. When the first item is an IUICheckable, its concrete
-                    // type is used instead.
-                    var targetType = uiCheckables.GetType().GetGenericArguments().FirstOrDefault();
-
-                    try
-                    {
-                        if (list.Count > 0 && list[0] is IUICheckable &&
-                            uiCheckables.Count() > 0)
-                        {
-                            targetType = uiCheckables.First().GetType();
-                        }
-                    }
-                    catch (InvalidCastException) { }
-
-                    if (targetType != null)
-                        viewContainer.InvokeUIRefresh(new UINotificationArgs(
-                            targetType, UIViewType.List, UIActionTaken.Refresh, new object[0]));
-                }
-
-            }
-        }
-
-        #endregion
-
-        #region SelectAllEdit Toolstrip
-
-        private static StaContextMenuStrip GetContextMenuStrip(Control control)
-        {
-            if (control == null)
-                return null;
-
-            if (control.ContextMenuStrip != null)
-                return control.ContextMenuStrip as StaContextMenuStrip;
-
-            if (control.Parent == null)
-                return null;
-
-            return GetContextMenuStrip(control.Parent);
-        }
-
-        private static Control RecurseGetCsmdiParent(Control control)
-        {
-            if (control == null)
-                return null;
-            if (control.Parent == null)
-                return control;
-            return RecurseGetCsmdiParent(control.Parent);
-        }
-
-        private static ExtXtraTabControl RecurseGetTabControl(Control control)
-        {
-            if (control == null)
-                return null;
-            if (control is ExtXtraTabPage)
-                return ((ExtXtraTabPage) control).TabControl as ExtXtraTabControl;
-            return RecurseGetTabControl(control.Parent);
-        }
-
-        private void BindUpTabPageChanging()
-        {
-            ExtXtraTabControl parentTabControl = RecurseGetTabControl(GridControl);
-            if (parentTabControl != null)
-            {
-                parentTabControl.SelectedPageChanged += control_SelectedPageChanged;
-                _hasSubscribedToSelectedChangedEvent = true;
-            }
-        }
-
-        private void control_SelectedPageChanged(object sender, TabPageChangedEventArgs e)
-        {
-            UpdateSelectAllEditMenu();
-
-            var isEditToolStripSelectAllVisible = false;
-            var selectedPage = e.Page;
-            if (selectedPage != null)
-            {
-                isEditToolStripSelectAllVisible = FindGridControlInTabControl(selectedPage);
-                // Layout is restored only when a page was actually selected.
-                RestoreGridViewLayout();
-            }
-
-            SetEditToolStripSelectAllVisibility(isEditToolStripSelectAllVisible);
-        }
-
-        private void SetEditToolStripSelectAllVisibility(bool visible)
-        {
-            // Applies only when a checkable column shows the select-all/none header.
-            if (!HasCheckableColumn || (HasCheckableColumn && !HasCheckableHeaderSelectAllNone))
-                return;
-            if (GridControl == null)
-                return;
-
-            var editmenu = GetEditMenu(GridControl);
-
-            if (editmenu == null)
-                return;
-
-            // Changed only if the item is still in the Edit menu. The menu itself is cached in
-            // _editMenu after the first lookup.
-            if (_editToolStripSelectAll != null && editmenu.DropDownItems.Contains(_editToolStripSelectAll))
-            {
-                _editToolStripSelectAll.Available = visible;
-                _editToolStripSelectAll.Enabled = visible;
-            }
-        }
-
-        private void form_Activated(object sender, EventArgs e)
-        {
-            if (GridControl == null) 
-                return;
-            // When the form becomes active, the Edit menu item follows whether this grid is
-            // visible.
-            SetEditToolStripSelectAllVisibility(GridControl.Visible);
-        }
-
-        private void form_Deactivate(object sender, EventArgs e)
-        {
-            SetEditToolStripSelectAllVisibility(false);
-        }
-
-        private bool FindGridControlInTabControl(Control tabControl)
-        {
-            foreach (Control kid in tabControl.Controls)
-            {
-                if (kid == GridControl)
-                    return true;
-
-                // This is in case the design changes and the grid is no longer directly parented to the page
-                if (kid.Controls.Contains(GridControl))
-                    return true;
-
-                if (FindGridControlInTabControl(kid))
-                    return true;
-            }
-
-            return false;
-        }
-
-        private static ToolStripItem GetEditMenuSelectAllItem(ToolStripMenuItem editmenu)
-        {
-            ToolStripItem item = editmenu.DropDownItems["selectDropItem"];
-            if (item == null)
-                return null;
-            return item;
-        }
-
-        private ToolStripMenuItem GetEditMenu(Control control)
-        {
-            if (_editMenu != null)
-            {
-                return _editMenu;
-            }
-
-            // Goes up to the topmost parent. The Edit menu is looked up only when that parent is a
-            // Form with a main menu.
-            control = RecurseGetCsmdiParent(control);
-            var form = control as Form;
-            if (form == null)
-            {
-                return null;
-            }
-
-            if (form.MainMenuStrip == null)
-            {
-                return null;
-            }
-
-            var menu = form.MainMenuStrip.Items["editMenuStrip"] as ToolStripMenuItem;
-            _editMenu = menu;
-            return menu;
-        }
-
-        private void edit_EditValueChanged(object sender, EventArgs e)
-        {
-            // The value is posted at once, so the row is updated and the header checkbox is
-            // redrawn.
-            PostEditor();
-            InvalidateColumnHeader(_checkColumn);
-        }                
-
-        private void View_CustomDrawColumnHeader(object sender, ColumnHeaderCustomDrawEventArgs e)
-        {
-            if (e.Column == _checkColumn)
-            {
-                // Runs only for the checkbox column. The header is painted by its painter first,
-                // then the aggregate checkbox is drawn over it, and the event is marked handled.
-                if (e == null || e.Info == null || e.Painter == null || _checkColumnEdit == null || _checkColumn == null)
-                    return;
-                try
-                {
-                    // The inner elements are cleared before drawing, so nothing else is painted
-                    // over the checkbox.
-                    e.Info.InnerElements.Clear();
-                    e.Painter.DrawObject(e.Info);
-                    DrawCheckBox(e.Graphics, e.Bounds, _allChecked);
-                    e.Handled = true;
-                }
-                catch (Exception ex) when (IsRecoverablePaintException(ex))
-                {
-                    _logger.ErrorException("Recoverable paint exception in ExtGridView.View_CustomDrawColumnHeader.", ex);
-                }
-            }
-        }
-
-        private void CheckAll(bool isChecked)
-        {
-            // While the Edit menu's select-all item exists but is disabled, the grid is not the
-            // active target, so checking is ignored.
-            if (_editToolStripSelectAll != null && !_editToolStripSelectAll.Enabled)
-                return;
-
-            _allChecked = isChecked;
-
-            // Only data rows are visited, and rows whose item is ReadOnly keep their state.
-            // _allChecked can therefore be true while some rows are still unchecked.
-            for (int i = 0; i < DataRowCount; i++)
-            {
-                var r = this.GetRow(i);
-
-                var uiCheckable = r as IUICheckable;
-                if (uiCheckable != null && uiCheckable.ReadOnly == false)
-                    uiCheckable.Checked = isChecked;
-            }
-
-            RefreshContextMenu(isChecked);
-
-            if (CheckColumnCheckedChanged != null)
-                CheckColumnCheckedChanged(this, new CheckedChangedArgs(null, true, isChecked));
-
-
-            SetToolStripSelectAllText(isChecked);
-
-            Invalidate();
-        }
-
-        private void SetToolStripSelectAllText(bool isChecked)
-        {
-            if (_editToolStripSelectAll == null || !_editToolStripSelectAll.Enabled)
-                return;
-
-            _editToolStripSelectAll.Text = !isChecked ? "Select All" : "Deselect All";
-        }
-
-        private void RefreshContextMenu(bool isChecked)
-        {
-            if (_refreshGrid != null)
-                _refreshGrid.Available = GridControl.Visible;
-
-            if (!HasCheckableColumn || (HasCheckableColumn && !HasCheckableHeaderSelectAllNone))
-                return;
-
-            if (GridControl == null)
-                return;
-
-            // Only one of Select All and Deselect All is shown at a time, depending on isChecked.
-            if (_selectAll != null)
-                _selectAll.Available = !isChecked && GridControl.Visible;
-
-            if (_deSelectAll != null)
-                _deSelectAll.Available = isChecked && GridControl.Visible;
-
-            if (_separator != null)
-                _separator.Available = GridControl.Visible;
-        }
-
-        private void DrawCheckBox(Graphics g, Rectangle r, bool Checked)
-        {
-            if (g == null)
-                return;
-            if (_checkColumnEdit == null)
-                return;
-            try
-            {
-                //have a stab at manually drawing this
-                CheckEditViewInfo info = (CheckEditViewInfo) _checkColumnEdit.CreateViewInfo();
-                CheckEditPainter painter = (CheckEditPainter) _checkColumnEdit.CreatePainter();
-                info.EditValue = Checked;
-                info.Bounds = r;
-                info.CalcViewInfo(g);
-                using (GraphicsCache cache = new GraphicsCache(g))
-                {
-                    ControlGraphicsInfoArgs args = new ControlGraphicsInfoArgs(info, cache, r);
-                    painter.Draw(args);
-                }
-            }
-            catch (Exception ex) when (IsRecoverablePaintException(ex))
-            {
-                _logger.ErrorException("Recoverable paint exception in ExtGridView.DrawCheckBox.", ex);
-            }
-        }
-
-        private void Invalidate()
-        {
-            // Calling BeginUpdate and then EndUpdate forces the whole view to redraw.
-            BeginUpdate();
-            EndUpdate();
-        }
-
-        public IEnumerable<T> GetCheckedRows<T>()
-            where T : class, IUICheckable
-        {
-            // Throws if the grid has no checkable column. Rows that are not of type T are skipped.
-            if (!HasCheckableColumn)
-                throw new InvalidOperationException("Grid does not have a checkable column");
-
-            var result = new List<T>();
-
-            for (int i = 0; i < DataRowCount; i++)
-            {
-                var r = this.GetRow(i);
-
-                var uiCheckable = r as T;
-
-                if (uiCheckable != null && uiCheckable.Checked == true)
-                    result.Add(uiCheckable);
-            }
-
-            return result;
-        }
-
-        #endregion
-
-        #region DrillDown Column
-
-        [System.ComponentModel.DefaultValue(false)]
-        public bool HasDrilldownColumn
-        {
-            get { return _hasDrillDownColumn; }
-            set
-            {
-                // Setup or teardown runs only when the value really changes, so columns and
-                // handlers are not added twice.
-                if (value != _hasDrillDownColumn)
-                {
-                    _hasDrillDownColumn = value;
-                    RefreshDrilldownSettings(value);
-                }
-            }
-        }
-
-        [System.ComponentModel.DefaultValue(false)]
-        public bool FreezingFirstColumn { get; set; }
-
-        /// <summary>
-        /// Position of the drilldown column
-        /// </summary>
-        [System.ComponentModel.DefaultValue(0)]
-        public int DrilldownColumnIndex
-        {
-            get { return _drilldownColumnIndex; }
-            set
-            {
-                _drilldownColumnIndex = value;
-                UpdateColumnOrder();
-            }
-        }
-
-        private void RefreshDrilldownSettings(bool hasDrilldownColumn)
-        {
-            if (DesignMode)
-                return;
-
-            if (hasDrilldownColumn)
-                SetupDrilldown();
-            else
-                TeardownDrilldown();
-        }
-
-        private void SetupDrilldown()
-        {
-            // Column changes made here are kept out of the persisted layout.
-            using (var disableLayoutPersistence = new DisableLayoutPersistence(this))
-            {
-                _drilldownColumn = new ExtGridColumn();
-                Columns.Add(_drilldownColumn);
-                _drilldownColumn.Name = DrillDownColumnName;
-                _drilldownColumn.FieldName = DrillDownColumnName;
-                _drilldownColumn.Caption = DrillDownColumnName;
-                _drilldownColumn.UnboundType = UnboundColumnType.Object;
-                var repo = new RepositoryItemPictureEdit
-                {
-                    NullText = " "
-                };
-                repo.Click += PictureEditorClick;
-                repo.KeyUp += PictureEditorKeyUp;
-                _drilldownColumn.ColumnEdit = repo;
-                _drilldownColumn.OptionsColumn.AllowEdit = false;
-                _drilldownColumn.OptionsColumn.AllowMove = false;
-                _drilldownColumn.OptionsColumn.AllowSize = false;
-                _drilldownColumn.OptionsColumn.FixedWidth = true;
-                _drilldownColumn.OptionsColumn.ShowCaption = false;
-                _drilldownColumn.OptionsColumn.AllowGroup = DefaultBoolean.False;
-                _drilldownColumn.OptionsColumn.AllowMerge = DefaultBoolean.False;
-                _drilldownColumn.OptionsColumn.AllowShowHide = false;
-                _drilldownColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
-                _drilldownColumn.OptionsColumn.FixedWidth = true;
-                _drilldownColumn.Width = 22;
-                // The column is frozen on the left only when it is first and FreezingFirstColumn
-                // is set.
-                _drilldownColumn.Fixed = (DrilldownColumnIndex == 0
-                    ? (FreezingFirstColumn ? FixedStyle.Left : FixedStyle.None)
-                    : FixedStyle.None);
-                _drilldownColumn.OptionsFilter.AllowAutoFilter = false;
-                _drilldownColumn.OptionsFilter.AllowFilter = false;
-
-                // Before initialization finishes, the column order is left as it is.
-                if (IsInitialized)
-                    UpdateColumnOrder();
-
-                // KeyUp is subscribed once through the flag. DoubleClick has no such guard, so
-                // running setup again adds a second handler.
-                if (!_hasBoundKeyUpEvent)
-                {
-                    KeyUp += ExtGridView_KeyUp;
-                    _hasBoundKeyUpEvent = true;
-                }
-                DoubleClick += ExtGridView_DoubleClick;
-
-                UpdateContextMenu();
-            }
-        }
-
-        private void ExtGridView_KeyUp(object sender, KeyEventArgs e)
-        {
-            HandleInvokeDrillDown(e);
-
-            // Once Enter has been handled as a drill-down, the space-key handling is skipped.
-            if (e.Handled)
-                return;
-
-            HandleSpaceBarPressed(e);
-        }
-
-        [System.ComponentModel.DefaultValue(false)]
-        public bool InvokeDrillDownOnEnterKeyUp
-        {
-            get { return _invokeDrillDownOnEnterKeyUp; }
-            set { _invokeDrillDownOnEnterKeyUp = value; }
-        }
-
-        private void HandleInvokeDrillDown(KeyEventArgs e)
-        {
-            if (HasDrilldownColumn && e.KeyCode == Keys.Return && InvokeDrillDownOnEnterKeyUp && !IsGroupRow(FocusedRowHandle))
-            {
-                InvokeDrillDownClicked(FocusedRowHandle);
-                e.Handled = true;
-            }
-            else if (HasDrilldownColumn && e.KeyCode == Keys.Space && !(e.KeyCode == Keys.Space && (IsGroupRow(FocusedRowHandle) || !string.Equals(FocusedColumn.FieldName, DrillDownColumnName, StringComparison.InvariantCulture))))
-            {
-                InvokeDrillDownClicked(FocusedRowHandle);
-            }
-        }
-
-        public event SpaceKeyPressedHandler SpaceKeyPressed;
-
-        private void HandleSpaceBarPressed(KeyEventArgs e)
-        {
-            if (e.KeyCode != Keys.Space)
-                return;
-
-            if (SpaceKeyPressed != null)
-            {
-                var args = new SpaceKeyPressedArgs();
-                SpaceKeyPressed(args);
-
-                // A subscriber can mark the key handled, which stops the delete-column action.
-                e.Handled = args.Handled;
-
-                if (e.Handled)
-                    return;
-            }
-
-            // Space triggers a delete only while the focused column is the delete column.
-            if (HasDeleteColumn && !(e.KeyCode == Keys.Space && !string.Equals(FocusedColumn.FieldName, DeleteColumnName, StringComparison.InvariantCulture)))
-            {
-                InvokeDeleteColumnClicked(FocusedRowHandle);
-            }
-        }
-
-        public List<DevExpress.XtraGrid.Columns.GridColumn> ColumnsToIgnore
-        {
-            get { return _columnsToIgnore; }
-        }
-
-        private void ExtGridView_DoubleClick(object sender, EventArgs e)
-        {
-            Point p = GridControl.PointToClient(Control.MousePosition);
-            GridHitInfo hit = CalcHitInfo(p);
-            if (ColumnsToIgnore.Contains(hit.Column))
-            {
-                return;
-            }
-            if (!HasDrilldownColumn)
-            {
-                return;
-            }
-            if (IsGridEditable())
-            {
-                return;
-            }
-            if (!hit.InRow)
-            {
-                return;
-            }
-            // A double-click on the drill-down or delete column cell is skipped here, as those
-            // cells handle clicks themselves.
-            if (hit.Column != _drilldownColumn && hit.Column != _deleteColumn)
-            {
-                InvokeDrillDownClicked(FocusedRowHandle);
-            }
-        }
-
-        private void PictureEditorClick(object sender, EventArgs e)
-        {
-            InvokeDrillDownClicked(FocusedRowHandle);
-        }
-
-        private void PictureEditorKeyUp(object sender, KeyEventArgs e)
-        {
-            if (e.KeyCode != Keys.Space)
-                return;
-            InvokeDrillDownClicked(FocusedRowHandle);
-        }
-
-        private void TeardownDrilldown()
-        {
-            if (_drilldownColumn != null)
-            {
-                var picturedit = _drilldownColumn.ColumnEdit as RepositoryItemPictureEdit;
-
-                if (picturedit != null)
-                {
-                    picturedit.Click -= PictureEditorClick;
-                    picturedit.KeyUp -= PictureEditorKeyUp;
-                }
-
-                // Only the editor's handlers are removed before the column is disposed. The
-                // _drilldownColumn field still holds the disposed column afterwards.
-                _drilldownColumn.Dispose();
-            }
-
-            KeyUp -= ExtGridView_KeyUp;
-            _hasBoundKeyUpEvent = false;
-            DoubleClick -= ExtGridView_DoubleClick;
-        }
-
-        private void InvokeDrillDownClicked(int rowHandle)
-        {
-            object row = this.GetRow(rowHandle);
-            InvokeDrillDownClicked(row);
-        }
-
-        private void InvokeDrillDownClicked(object row)
-        {
-            if (DrillDownClicked == null)
-                return;
-            // A subscriber to DrillDownState can hide the drill-down for a row. If nobody handles
-            // it, the default state from DrilldownStateArgs applies.
-            if (InvokeDrillDownState(row) == External.DrillDownState.Hidden)
-                return;
-            DrillDownClicked(this, new DrilldownClickedArgs(row));
-        }
-
-        private DrillDownState InvokeDrillDownState(object row)
-        {
-            var drilldownStateArgs = new DrilldownStateArgs(row);
-            if (DrillDownState != null)
-            {
-                DrillDownState(this, drilldownStateArgs);
-            }
-            return drilldownStateArgs.DrillDownState;
-        }
-
-        public event DrilldownClickedEventHandler DrillDownClicked;
-        public event DrilldownStateEventHandler DrillDownState;
-
-        #endregion
-    }
+	public partial class ExtGridView : GridView
+	{
+		private static readonly ILogger _logger = LogManager.GetCurrentClassLogger();
+
+		private string _checkColumnName = "colCheck_ExtGridView";
+
+		public const string DeleteColumnName = "colDelete_ExtGridView";
+
+		public const string DrillDownColumnName = "colDrillDown_ExtGridView";
+
+		public const string ValidationBlinkyColumnName = "validationBlinkyColumn_ExtGridView";
+
+		private ToolStripMenuItem _editMenu;
+
+		private DevExpress.XtraEditors.DXErrorProvider.DXErrorProvider _errorProvider;
+
+		public static readonly Bitmap EmptyBitmap = new Bitmap(1, 1);
+
+		#region Checkable - Check Box Column
+
+		private bool _allChecked;
+		private ExtGridColumn _checkColumn;
+		private RepositoryItemCheckEdit _checkColumnEdit;
+		private RepositoryItemCheckEdit _disabledCheckColumnEdit;
+		private int _checkableColumnIndex;
+		private StaToolStripItem _copyAllToClipboard;
+		private StaToolStripItem _deSelectAll;
+		private StaToolStripItem _editToolStripSelectAll;
+		private bool _hasCheckableHeaderSelectAllNone = true;
+		private bool _hasSubscribedToActivatedDeactivateEventHandler;
+		private bool _hasSubscribedToSelectedChangedEvent;
+		private bool _hasBoundKeyUpEvent;
+		private bool _hasCheckableColumn;
+		private ToolStripItem _originalToolStripItem;
+		private StaToolStripItem _refreshGrid;
+		private StaToolStripItem _selectAll;
+		private ToolStripSeparator _separator;
+
+		[DefaultValue(false)]
+		public bool HasCheckableColumn
+		{
+			get { return _hasCheckableColumn; }
+			set
+			{
+				if (value != _hasCheckableColumn)
+				{
+					_hasCheckableColumn = value;
+				}
+			}
+		}
+
+		[DefaultValue(true)]
+		public bool HasCheckableHeaderSelectAllNone
+		{
+			get { return _hasCheckableHeaderSelectAllNone; }
+			set
+			{
+				if (value != _hasCheckableHeaderSelectAllNone)
+				{
+					_hasCheckableHeaderSelectAllNone = value;
+				}
+			}
+		}
+
+		[DefaultValue(true)]
+		public bool HasRefreshableGrid { get; set; }
+
+		[DefaultValue(0)]
+		public int CheckableColumnIndex
+		{
+			get { return _checkableColumnIndex; }
+			set
+			{
+				_checkableColumnIndex = value;
+				UpdateColumnOrder();
+			}
+		}
+
+		[DefaultValue(false)]
+		public bool ShowCopyToClipboardInContext { get; set; }
+
+		[DefaultValue(false)]
+		public bool HasMultipleFocusSelection { get; set; }
+
+		public void RefreshCheckableSettings(bool hasCheckableColumn)
+		{
+			if (DesignMode)
+			{
+				return;
+			}
+
+			if (hasCheckableColumn)
+			{
+				SetupCheckable();
+			}
+			else
+			{
+				TeardownCheckable();
+			}
+		}
+
+		private bool _skipRowFocus = true;
+		private bool _selectAllTextInEditorWhenActivated = true;
+
+		[DefaultValue(true)]
+		public bool SelectAllTextInEditorWhenActivated
+		{
+			get { return _selectAllTextInEditorWhenActivated; }
+			set
+			{
+				if (_selectAllTextInEditorWhenActivated != value)
+				{
+					_selectAllTextInEditorWhenActivated = value;
+				}
+			}
+		}
+
+		private void SetupCheckable()
+		{
+			// Every call adds new repository items rather than reusing earlier ones, so calling
+			// this twice without TeardownCheckable leaves duplicate check editors and a second
+			// check column.
+			_checkColumnEdit = GridControl.RepositoryItems.Add("CheckEdit") as RepositoryItemCheckEdit;
+
+			if (_checkColumnEdit == null)
+			{
+				return;
+			}
+
+			_checkColumnEdit.EditValueChanged += edit_EditValueChanged;
+
+			// A second, disabled and read-only check editor is kept beside the live one. It is
+			// removed and disposed together with it in TeardownCheckable.
+			_disabledCheckColumnEdit = GridControl.RepositoryItems.Add("CheckEdit") as RepositoryItemCheckEdit;
+
+			if (_disabledCheckColumnEdit == null)
+			{
+				return;
+			}
+
+			_disabledCheckColumnEdit.Enabled = false;
+			_disabledCheckColumnEdit.ReadOnly = true;
+
+			// Adding and configuring the check column runs with layout persistence turned off, so
+			// this column never becomes part of a saved or restored grid layout.
+			using (new DisableLayoutPersistence(this))
+			{
+				_checkColumn = new ExtGridColumn();
+
+				// The column is added to Columns before its name and field are set, so anything
+				// reacting to the add sees a column that is still unnamed.
+				Columns.Add(_checkColumn);
+
+				_checkColumn.Name = _checkColumnName;
+				_checkColumn.FieldName = "CheckMarkSelection";
+				_checkColumn.Caption = "Mark";
+				_checkColumn.OptionsColumn.ShowCaption = false;
+				// The column is unbound and Boolean, so its values come through
+				// CustomUnboundColumnData rather than from the data source.
+				_checkColumn.UnboundType = DevExpress.Data.UnboundColumnType.Boolean;
+				_checkColumn.ColumnEdit = _checkColumnEdit;
+				_checkColumn.OptionsColumn.AllowMove = false;
+				_checkColumn.OptionsColumn.AllowSize = false;
+				_checkColumn.OptionsColumn.AllowGroup = DefaultBoolean.False;
+				_checkColumn.OptionsColumn.AllowMerge = DefaultBoolean.False;
+				_checkColumn.OptionsColumn.AllowShowHide = false;
+				_checkColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
+				_checkColumn.OptionsColumn.FixedWidth = true;
+				// The column width is fixed at 22 pixels, with moving, sizing, grouping, sorting
+				// and hiding all turned off, so users cannot change the check column.
+				_checkColumn.Width = 22;
+
+				// ColumnsToIgnore keeps the check column apart from the ordinary data columns.
+				ColumnsToIgnore.Add(_checkColumn);
+
+				// This must run after the column is added, because CheckableColumnIndex decides
+				// where the new column goes.
+				UpdateColumnOrder();
+
+				BindUpTabPageChanging();
+
+				// Only subscribe to events if there is no custom select all none methodology
+				if (HasCheckableHeaderSelectAllNone)
+				{
+					CustomDrawColumnHeader += View_CustomDrawColumnHeader;
+				}
+
+				ShowingEditor += View_ShowingEditor;
+
+				UpdateContextMenu();
+			}
+		}
+
+		public void HideCheckableColumn()
+		{
+			if (_checkColumn == null)
+			{
+				return;
+			}
+
+			_checkColumn.Visible = false;
+		}
+
+		/// <summary>
+		/// Editing is cancelled only on the check column and only when the focused row implements
+		/// IUICheckable. Rows of other types are always editable, and a null row is left as it is.
+		/// </summary>
+		void View_ShowingEditor(object sender, CancelEventArgs e)
+		{
+			if (FocusedColumn == _checkColumn)
+			{
+				var iCheckable = GetRow(FocusedRowHandle) as IUICheckable;
+
+				if (iCheckable != null)
+				{
+					e.Cancel = iCheckable.ReadOnly;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Teardown follows the same HasCheckableHeaderSelectAllNone test as setup. If that flag
+		/// changes between the two calls, the header draw handler is left attached or removed
+		/// without ever having been added.
+		/// </summary>
+		private void TeardownCheckable()
+		{
+			if (_checkColumn != null)
+			{
+				_checkColumn.Dispose();
+			}
+
+			if (_checkColumnEdit != null)
+			{
+				GridControl.RepositoryItems.Remove(_checkColumnEdit);
+				_checkColumnEdit.Dispose();
+			}
+
+			if (_disabledCheckColumnEdit != null)
+			{
+				GridControl.RepositoryItems.Remove(_disabledCheckColumnEdit);
+				_disabledCheckColumnEdit.Dispose();
+			}
+
+			// Only subscribe to events if there is no custom select all none methodology
+			if (HasCheckableHeaderSelectAllNone)
+			{
+				CustomDrawColumnHeader -= View_CustomDrawColumnHeader;
+			}
+
+			ShowingEditor -= View_ShowingEditor;
+
+			// Menu items are removed only when a context menu is found, but their click handlers
+			// and fields are cleared either way, so a menu that is gone later cannot hold stale
+			// references here.
+			var contextMenu = GetContextMenuStrip(GridControl);
+
+			if (_selectAll != null)
+			{
+				if (contextMenu != null)
+				{
+					contextMenu.Items.Remove(_selectAll);
+				}
+
+				_selectAll.Click -= selectAll_Click;
+				_selectAll = null;
+			}
+
+			if (_deSelectAll != null)
+			{
+				if (contextMenu != null)
+				{
+					contextMenu.Items.Remove(_deSelectAll);
+				}
+
+				_deSelectAll.Click -= deSelectAll_Click;
+				_deSelectAll = null;
+			}
+
+			if (_separator != null)
+			{
+				if (contextMenu != null)
+				{
+					contextMenu.Items.Remove(_separator);
+				}
+
+				_separator = null;
+			}
+
+			if (contextMenu != null)
+			{
+				contextMenu.Opening -= contextMenu_Opening;
+			}
+
+			if (_editToolStripSelectAll != null)
+			{
+				var editMenu = GetEditMenu(GridControl);
+
+				if (editMenu != null)
+				{
+					editMenu.DropDownItems.Remove(_editToolStripSelectAll);
+				}
+
+				if (_originalToolStripItem != null)
+				{
+					_originalToolStripItem.Available = true;
+				}
+
+				_editToolStripSelectAll.Click -= selectAll_Click;
+				_editToolStripSelectAll = null;
+			}
+
+			if (_hasSubscribedToSelectedChangedEvent)
+			{
+				var tabControl = RecurseGetTabControl(GridControl);
+
+				if (tabControl != null)
+				{
+					tabControl.SelectedPageChanged -= control_SelectedPageChanged;
+				}
+			}
+
+			if (_hasSubscribedToActivatedDeactivateEventHandler)
+			{
+				if (RecurseParentsToGetIViewForm() is Form parentForm)
+				{
+					parentForm.Activated -= form_Activated;
+					parentForm.Deactivate -= form_Deactivate;
+				}
+
+				// The flag is reset even when the parent form is no longer found, so a later
+				// UpdateSelectAllEditMenu can subscribe again.
+				_hasSubscribedToActivatedDeactivateEventHandler = false;
+			}
+		}
+
+		protected override void OnVisibleChanged()
+		{
+			base.OnVisibleChanged();
+			UpdateContextMenu();
+			UpdateSelectAllEditMenu();
+			// This also runs on every visibility change. The Update methods check Contains before
+			// inserting, so items are not added twice.
+			SetupValidationBlinkyColumn();
+
+			// If the tab-page subscription failed at setup, for example because the grid was not
+			// yet parented, it is tried again here.
+			if (_hasSubscribedToSelectedChangedEvent == false)
+			{
+				BindUpTabPageChanging();
+			}
+		}
+
+		private bool _focusedLastSelected;
+
+		protected override void OnLostFocus()
+		{
+			// Losing focus always returns the validation status to None before anything else runs.
+			var context = GetCurrentContext();
+
+			if (context != null && context.Validation.ValidationStatus != ObjectValidationState.None)
+			{
+				context.Validation.CreateValidationStatusScope(ObjectValidationState.None);
+			}
+
+			base.OnLostFocus();
+			// The pending flag is cleared first and is set again only when focus has truly left
+			// the grid and its child editors. A move into an in-place editor or a GridLookUpEdit
+			// popup does not count as leaving.
+			_validationPending = false;
+
+			// Don't show validation errors if grid or children of grid has focus.
+			if (GridControl.IsFocused)
+			{
+				return;
+			}
+
+			if (GridControl.Controls.Cast<Control>().Any(s => s.Focused))
+			{
+				return;
+			}
+
+			if (GridControl.Controls.OfType<GridLookUpEdit>().Any(s => s.EditorContainsFocus))
+			{
+				return;
+			}
+
+
+			// Validation is deferred only for an editable grid whose focus sits on the new-item
+			// row. Committed rows are not flagged here.
+			if (IsGridEditable() && IsNewItemRow(FocusedRowHandle))
+			{
+				_validationPending = true;
+			}
+		}
+
+		protected override void OnGotFocus()
+		{
+			base.OnGotFocus();
+			// Regaining focus drops any deferred validation and redraws the error markers of the
+			// focused row.
+			_validationPending = false;
+			RefreshCellErrors(FocusedRowHandle);
+		}
+
+		protected override void RaiseCellValueChanging(CellValueChangedEventArgs e)
+		{
+			var context = GetCurrentContext();
+
+			// Once an edit starts, the status becomes Update. A scope is created only when the
+			// status is different, so repeated changes do not stack scopes.
+			if (context != null && context.Validation.ValidationStatus != ObjectValidationState.Update)
+			{
+				context.Validation.CreateValidationStatusScope(ObjectValidationState.Update);
+			}
+
+			base.RaiseCellValueChanging(e);
+		}
+
+		protected override void RaiseFocusedRowChanged(int prevFocused, int focusedRowHandle)
+		{
+			var context = GetCurrentContext();
+
+			// Moving to another row resets the status to None before base raises
+			// FocusedRowChanged, so handlers see the reset state.
+			if (context != null && context.Validation.ValidationStatus != ObjectValidationState.None)
+			{
+				context.Validation.CreateValidationStatusScope(ObjectValidationState.None);
+			}
+
+
+			base.RaiseFocusedRowChanged(prevFocused, focusedRowHandle);
+		}
+
+		private int _lastCurrentRowHandle;
+		private int _lastCurrentRowCount;
+		private bool _isDataReloaded;
+
+		private void UpdateSelectAllEditMenu()
+		{
+			if (!HasCheckableColumn)
+			{
+				return;
+			}
+			// When HasCheckableHeaderSelectAllNone is false, a custom select-all/none method is
+			// assumed and the edit menu is left unchanged.
+			if (HasCheckableColumn && HasCheckableHeaderSelectAllNone == false)
+			{
+				return;
+			}
+			if (GridControl == null)
+			{
+				return;
+			}
+
+			var editMenu = GetEditMenu(GridControl);
+			if (editMenu == null)
+			{
+				return;
+			}
+
+			_originalToolStripItem = GetEditMenuSelectAllItem(editMenu);
+			if (_originalToolStripItem is null)
+			{
+				return;
+			}
+			// The built-in Select All item is hidden rather than removed, and ours is inserted at
+			// its index, so it takes the same place in the menu.
+			_originalToolStripItem.Available = false;
+
+			if (_editToolStripSelectAll == null || editMenu.DropDownItems.Contains(_editToolStripSelectAll) == false)
+			{
+				var item = new StaToolStripItem
+				{
+					Text = _allChecked ? "Deselect All" : "Select All",
+					ShortcutKeys = Keys.A | Keys.Control
+				};
+
+				item.Click += selectAll_Click;
+
+				_editToolStripSelectAll = item;
+
+				editMenu.DropDownItems.Insert(editMenu.DropDownItems.IndexOf(_originalToolStripItem),
+					_editToolStripSelectAll);
+
+				item.Available = true;
+
+				// Form Activated and Deactivate are subscribed only when a new item is created, so
+				// one grid subscribes once per item it creates.
+				if (RecurseParentsToGetIViewForm() is Form parentForm)
+				{
+					parentForm.Activated += form_Activated;
+					parentForm.Deactivate += form_Deactivate;
+					_hasSubscribedToActivatedDeactivateEventHandler = true;
+				}
+			}
+
+		}
+
+		public void RefreshContextMenu()
+		{
+			UpdateContextMenu();
+		}
+
+		private void UpdateContextMenu()
+		{
+			// Clipboard, grid menu and refresh items are built whether or not the grid is
+			// checkable. The early returns below only skip the select-all and deselect-all items.
+			SetupCopyToClipboard();
+			ConstructGridContextMenu();
+			SetupRefreshData();
+
+			if (!HasCheckableColumn)
+			{
+				return;
+			}
+			if (HasCheckableColumn && HasCheckableHeaderSelectAllNone == false)
+			{
+				return;
+			}
+
+			if (GridControl == null)
+			{
+				return;
+			}
+
+			var gridMenu = GetContextMenuStrip(GridControl);
+			if (gridMenu == null)
+			{
+				return;
+			}
+
+			bool addedWithItemCount = false;
+			// Each insert goes to index 0, so the final order is Select All, Deselect All,
+			// separator, then the existing items.
+			if (_separator == null || gridMenu.Items.Contains(_separator) == false)
+			{
+				var separator = new ToolStripSeparator();
+				_separator = separator;
+				gridMenu.Items.Insert(0, _separator);
+				separator.Available = true;
+				addedWithItemCount = true;
+			}
+
+			if (_deSelectAll == null || gridMenu.Items.Contains(_deSelectAll) == false)
+			{
+				var item = new StaToolStripItem { Text = "Deselect All" };
+
+				item.Click += deSelectAll_Click;
+				_deSelectAll = item;
+				gridMenu.Items.Insert(0, _deSelectAll);
+
+				item.Available = true;
+				addedWithItemCount = true;
+			}
+
+			// Contains(null) is false, so the first call always creates Select All. Unlike the
+			// other two items, no null check is needed here.
+			if (gridMenu.Items.Contains(_selectAll) == false)
+			{
+				var item = new StaToolStripItem { Text = "Select All " };
+
+				item.Click += selectAll_Click;
+				_selectAll = item;
+				gridMenu.Items.Insert(0, _selectAll);
+
+				item.Available = true;
+			}
+
+			// Opening is subscribed only when the separator or Deselect All was newly added.
+			// Adding Select All alone does not subscribe again.
+			if (addedWithItemCount)
+			{
+				gridMenu.Opening += contextMenu_Opening;
+			}
+
+			// The new items start as not all checked: Select All shows and Deselect All is hidden.
+			RefreshContextMenu(isChecked: false);
+		}
+
+		private bool _disableLayoutPersistence;
+
+		#endregion
+
+		private readonly List<GridColumn> _columnsToIgnore = new List<GridColumn>();
+
+		#region Validation BlinkyColumn
+
+		private readonly List<GridColumn> _possibleLastGridColumns = new List<GridColumn>();
+		/// <summary>
+		/// Keyed by row object. The dictionary is concurrent, and a separate lock object is also
+		/// kept for multi-step updates.
+		/// </summary>
+		private readonly ConcurrentDictionary<object, IEnumerable<IUIValidationResult>> rowValidationResults = new ConcurrentDictionary<object, IEnumerable<IUIValidationResult>>();
+		private readonly object rowValidationResultsLock = new object();
+
+		private bool _suppressValidationRules = true;
+
+		private string _emptyOrNullResultsMessage = "";
+
+		#endregion
+
+		#region Checkable - Drilldown Column
+
+		private ExtGridColumn _drilldownColumn;
+		private int _drilldownColumnIndex;
+		private bool _hasDrillDownColumn;
+		private bool _invokeDrillDownOnEnterKeyUp;
+
+		public Action<DrillDownState, CustomColumnDataEventArgs> DrillDownReskinCallBack;
+		public Action<GridCellInfo> CustomDrawCellCallBack;
+
+		/// <summary>
+		/// These exception types are treated as recoverable during painting.
+		/// </summary>
+		private static bool IsRecoverablePaintException(Exception ex)
+		{
+			return ex is ArgumentException
+				|| ex is ObjectDisposedException
+				|| ex is ExternalException;
+		}
+
+		#endregion
+
+		[DefaultValue(false)]
+		public bool UseColourBackgroundForFocusedRowCells;
+
+		#region DeleteRowColumn
+
+		private ExtGridColumn _deleteColumn;
+		private bool _hasDeleteColumn;
+		private int _deleteColumnIndex = -1;
+
+		#endregion
+
+		#region ValidationBlinkyColumn
+
+		private ExtGridColumn _validationBlinkyColumn;
+		private bool _hasValidationBlinkyColumn = true;
+
+		#endregion
+
+		#region Constructors
+
+		public ExtGridView()
+			: this(null)
+		{
+		}
+
+
+		private bool _initialising;
+		private bool _considerMouseEntry;
+
+		public Action<int> HandleGroupRowHeaderClick;
+
+		public ExtGridView(GridControl grid)
+			: base(grid)
+		{
+			// In design mode the constructor returns before any option or event is set. This also
+			// skips the default HasRefreshableGrid = true at the end.
+			if (DesignMode)
+			{
+				return;
+			}
+
+			ClipboardManager = new GridClipboardManager(this);
+
+			// Some standard settings we always want
+			OptionsView.ShowGroupPanel = false;
+			OptionsView.ShowIndicator = false;
+
+			// Support windows high contrast --> alternate row color
+			if (SystemInformation.HighContrast && !DesignMode)
+			{
+				OptionsView.EnableAppearanceEvenRow = false;
+			}
+			else
+			{
+				OptionsView.EnableAppearanceEvenRow = true;
+			}
+
+			OptionsDetail.EnableMasterViewMode = false;
+			OptionsView.ShowFilterPanelMode = ShowFilterPanelMode.Never;
+
+			OptionsCustomization.AllowFilter = false;
+
+			OptionsBehavior.FocusLeaveOnTab = true;
+
+			OptionsSelection.EnableAppearanceFocusedCell = false;
+
+			// quick show hide column: causing some problems when multi select enabled
+			OptionsCustomization.AllowQuickHideColumns = false;
+
+			//Grid footer filter was too complex and never used
+			OptionsFilter.AllowAutoFilterConditionChange = DefaultBoolean.False;
+
+			// Hide column header hints
+			OptionsHint.ShowColumnHeaderHints = false;
+
+			if (!DesignMode)
+			{
+				CellValueChanged += ExtGridView_CellValueChanged;
+				CellValueChanging += ExtGridView_CellValueChanging;
+				FocusedRowChanged += ExtGridView_FocusedRowChanged;
+				DataSourceChanged += ExtGridView_DataSourceChanged;
+				RowCountChanged += ExtGridView_RowCountChanged;
+				KeyDown += ExtGridView_KeyDown;
+				InvalidValueException += ExtGridView_InvalidValueException;
+				RowStyle += ExtGridView_RowStyle;
+				CustomDrawEmptyForeground += ExtGridView_CustomDrawEmptyForeground;
+				Click += ExtGridView_Click;
+				CustomUnboundColumnData += ExtGridView_CustomUnboundColumnData;
+				CustomColumnDisplayText += ExtGridView_CustomColumnDisplayText;
+				CustomRowCellEditForEditing += ExtGridView_CustomRowCellEditForEditing;
+				CustomRowCellEdit += ExtGridView_CustomRowCellEdit;
+				PopupMenuShowing += ExtGridViewPopupMenuShowing;
+
+				ColumnPositionChanged += ExtGridView_ColumnPositionChanged;
+				FocusedColumnChanged += ExtGridView_FocusedColumnChanged;
+				ColumnWidthChanged += ExtGridView_ColumnWidthChanged;
+				CustomDrawCell += ExtGridView_CustomDrawCell;
+				CustomDrawCell += ExtGridView_CustomFilterHighlighting;
+				CustomDrawFilterPanel += ExtGridView_CustomDrawFilterPanel;
+				CustomDrawFooterCell += ExtGridView_CustomDrawFooterCell;
+				CustomFilterDialog += ExtGridView_CustomFilterDialog;
+				FilterEditorCreated += ExtGridView_FilterEditorCreated;
+				Layout += ExtGridView_Layout;
+				MouseDown += ExtGridView_MouseDown;
+				MouseEnter += ExtGridView_MouseEnter;
+				MouseLeave += ExtGridView_MouseLeave;
+			}
+
+			HasRefreshableGrid = true;
+			HideAutoFilterRowMenuItem = true;
+			HideFindPanelMenuItem = true;
+		}
+
+		#endregion
+
+		#region Customisation & Behavior Engine
+
+		public ExtGridViewClipboard.GridClipboardManager ClipboardManager { get; private set; }
+
+		/// <summary>
+		/// Allow a form designer to set the form title that will appear on the column customisation form
+		/// </summary>
+		[DefaultValue("")]
+		public string CustomisationFormCaption;
+
+		private readonly ExtGridViewBehavior _extGridViewBehaviorClass = new ExtGridViewBehavior();
+
+		#endregion
+
+
+		#region Resize view by rows
+
+		// Holds the ExtGridViewResizeByRows object that will handle all this functionality
+		private ExtGridViewResizeByRowsBehavior _resizeByRowsBehavior;
+		private IGridViewCellBlinkyBehavior _cellBlinkyBehavior;
+
+		#endregion
+
+		#region Validation & Context
+
+		private bool _validationPending;
+
+		#endregion
+
+		#region Column Highlighting
+
+		private readonly Dictionary<string, ColumnHighlightingInfo> _currentColumnHighlightingInfo = new Dictionary<string, ColumnHighlightingInfo>();
+
+		private bool _customAlternateRowHighlighting;
+
+		#region Highlighting Behavior
+
+		/// <summary>
+		/// Returns the text to highlight and where it starts. Start is -1 unless the filter is
+		/// Contains on this column's field. Example: filter "ab" on "xABy" gives ("ab", 1), because
+		/// the search ignores case.
+		/// </summary>
+		private readonly Func<FunctionOperator, GridColumn, string, Tuple<string, int>> _getMatchTextFromFunctionOperator = (functionOperator, column, textToParse) =>
+		{
+			var startIndex = -1;
+			if (functionOperator.OperatorType != FunctionOperatorType.Contains)
+			{
+				return new Tuple<string, int>(textToParse, startIndex);
+			}
+			// Operand 0 is the property and operand 1 is the value, as Contains(property, value)
+			// gives them.
+			var firstOperand = functionOperator.Operands[0] as OperandProperty;
+			if (firstOperand == null || firstOperand.PropertyName != column.FieldName)
+			{
+				return new Tuple<string, int>(textToParse, startIndex);
+			}
+
+			var secondOperand = functionOperator.Operands[1] as OperandValue;
+			return secondOperand == null ?
+				new Tuple<string, int>(textToParse, startIndex) :
+				new Tuple<string, int>(secondOperand.Value.LegacyToString() ?? "", textToParse.IndexOf(secondOperand.Value.LegacyToString() ?? "", StringComparison.OrdinalIgnoreCase));
+		};
+
+		private readonly Func<BinaryOperator, GridColumn, string, string> _getMatchTextFromBinaryOperator = (binaryOperator, column, textToParse) =>
+		{
+			var columnType = column.ColumnType;
+			// For decimal, double and DateTime columns the cell text itself is used, minus any
+			// leading '$', so the whole cell is highlighted.
+			if (columnType == typeof(decimal) || columnType == typeof(decimal?) || columnType == typeof(double) || columnType == typeof(double?) || columnType == typeof(DateTime) || columnType == typeof(DateTime?))
+			{
+				return textToParse.TrimStart('$'); //hack for currency type filtering
+			}
+			var valueToUse = binaryOperator.RightOperand.LegacyToString();
+			if (string.IsNullOrWhiteSpace(valueToUse))
+			{
+				return valueToUse;
+			}
+			// Surrounding quotes from the criteria text are removed. For Like on strings the %
+			// wildcards are also removed, so "'%abc%'" becomes "abc".
+			valueToUse = valueToUse.TrimStart('\'').TrimEnd('\'');
+			switch (binaryOperator.OperatorType)
+			{
+				case BinaryOperatorType.Equal:
+					return valueToUse;
+				case BinaryOperatorType.Like:
+					return columnType == typeof(string) ? valueToUse.TrimStart('%').TrimEnd('%') : valueToUse;
+				default:
+					return valueToUse;
+			}
+		};
+
+		private readonly Func<RowCellCustomDrawEventArgs, string, int, bool> _highlightSubString = (e, textToHighlight, startIndex) =>
+		{
+			var app = e.Appearance;
+			var info = (e.Cell) as GridCellInfo;
+			if (info != null)
+			{
+				// Hyperlink cells get a copy of the default appearance, so the link styling is not
+				// what gets drawn over.
+				if (info.Editor is RepositoryItemHyperLinkEdit)
+				{
+					app = new AppearanceObject(info.ViewInfo.DefaultAppearance);
+				}
+			}
+			// Matched text is drawn black on gold.
+			XPaint.Graphics.DrawMultiColorString((e.Cache), e.Bounds, e.DisplayText, textToHighlight, app, Color.Black, Color.Gold, true, startIndex);
+			return true;
+		};
+
+		#endregion
+
+		#endregion
+
+		private long _editorEnteredOn;
+
+		#region Grid Events
+
+		public Action AfterDataSourceChange;
+
+		private string _dataLoadingMessage;
+
+		private bool _showNoDataMessageWhenEditable;
+
+		private bool _isLoadingData;
+
+		#region GridMenu
+
+		#region "Reset Layout"
+
+		private const string LayoutMenuCaption = "Reset Layout";
+		private const string LayoutMenuItemTag = "__BrivodexResetLayout__";
+
+		private bool _resettingLayout;
+
+		#region Persistence Disablers
+
+		private OptionsLayoutGrid _saveLayoutOptions;
+		/// <summary>
+		/// Static: cached layouts are shared by every grid in the process and keyed by string.
+		/// </summary>
+		private static readonly Dictionary<string, Stream> CachedGridLayouts = new Dictionary<string, Stream>();
+		private static string _previousVersionSavedLayoutPath;
+		private static bool _checkedPreviousVersionSavedLayoutPath;
+		private static string _currentVersionSavedLayoutPath;
+
+		/// <summary>
+		/// A static readonly field without an initializer here, so it stays false unless a static
+		/// constructor sets it.
+		/// </summary>
+		private static readonly bool _systemDisableLayoutPersistence;
+
+		#endregion
+
+		/// <summary>
+		/// If this property is true, then if any column that is in the current layout is hidden (after the layout is restored),
+		/// the layout is reset for the grid.
+		/// Useful if some other user has hidden a column and this user isn't showing the grid, and so it won't show correctly
+		/// if the layout is restored due to the hidden column.
+		/// </summary>
+		[Browsable(false), DefaultValue(false)]
+		public bool ResetLayoutIfAnyColumnIsHidden;
+
+		#endregion
+
+		#region "Searchable"
+
+		private const string SearchableMenuCaption = "Is Searchable";
+		private const string SearchableMenuItemTag = "__BrivodexSearchable__";
+
+		private ExtGridColumn _currentContextMenuColumn;
+		private bool _menuItemFeedback;
+
+		#endregion
+
+		public Action OnAfterResetLayout;
+
+		[DefaultValue(false)]
+		public bool WarnOnLayoutReset;
+
+		[DefaultValue(false)]
+		public bool UseMoreAccurateLayoutPersistence;
+		private Action<object, EventArgs> _customCacheStateCallback;
+		private static readonly Dictionary<string, GridExtras> CachedGridExtras = new Dictionary<string, GridExtras>();
+
+		#region "Is Searchable"
+
+		[DefaultValue(false)]
+		public bool AllowSearchableColumnCustomisation;
+
+		#endregion
+
+		#endregion
+
+		#region "Allow Group State Persistence"
+
+		[DefaultValue(false)]
+		public bool AllowGroupStatePersistence;
+
+		#endregion
+
+		private bool _popupMenuShowingIsSubscribed;
+
+		#region Search
+
+		#region Properties
+
+		[DefaultValue(false)]
+		public bool CustomiseEditFilterButtonLabel;
+
+		[DefaultValue(false)]
+		public string CustomLabelForEditFilterButton;
+
+		private Font _filterPanelUnderlineFont;
+		private string _filterPanelUnderlineFontFamilyName;
+		private float _filterPanelUnderlineFontSize;
+		private FontStyle _filterPanelUnderlineFontStyle;
+		private GraphicsUnit _filterPanelUnderlineFontUnit;
+
+		#endregion
+
+		#endregion
+
+		#region Select All/None
+
+		#region Properties
+
+		private bool _allowDownArrowToFocusAutoFilterRow;
+
+		private bool _showFindPanelClearAsIcon;
+
+		#endregion
+
+		#endregion
+
+		#endregion
+	}
 }
