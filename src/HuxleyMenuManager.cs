@@ -173,7 +173,7 @@ namespace VALNEVIK.Huxley.UI.Controls
 
             // Show popup
             p.Show(control, pos);
-            //UAC-299, Resets Properties.ShowSubMenu flag.
+            //Resets the ShowSubMenu flag.
             ControlUtilities.ShowSubMenu = false;
         }
         

@@ -233,7 +233,6 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
         /// </summary>
         private void OrganiseControls()
         {
-            //BL-17401
             //This label control's height is reduced by half thus partially covering the button.
             //The button position is based on the label height minus the button height thus the offset
             if (GraphicsUtility.Is125PercentDisplay(this) && !_is125PercentDisplayApplied && !DesignMode)

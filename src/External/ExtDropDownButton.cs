@@ -51,7 +51,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             InitializeComponent();
             SetUpVisualStyle();
 
-            // #69959 - Invoke after the initial styles have all been set as per clasic non-CCX behaviour
+            // Invoke after the initial styles have all been set as per clasic non-CCX behaviour
             Margin = new Padding(3, 8, 0, 0);
 
             Disposed += ExtDropDownButtonDisposed;
@@ -314,7 +314,6 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 //This issue can occur when thread-changes of layout/size are performed (most often triggered by NIS controls).
                 //Whilst ugly, it should be safe to suppress the paint operation, and then apply again once the control has
                 //finished all resize operations.
-                //For more details see Huxley task #236025
 
                 _logger.ErrorException(
                     message: "Recoverable paint exception in ExtDropDownButton.OnPaintBackground.",

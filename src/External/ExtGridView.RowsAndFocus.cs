@@ -444,7 +444,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         private void ExtGridView_KeyDown(object sender, KeyEventArgs e)
         {
-            //BUG 258999 Grid need to navigate between groups using arrow keys
+            //Grid need to navigate between groups using arrow keys
             if (InterceptKeysForGroupNavigation != null && InterceptKeysForGroupNavigation(e))
             {
                 e.Handled = true;
