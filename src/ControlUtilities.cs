@@ -355,51 +355,50 @@ namespace VALNEVIK.Huxley.UI.Controls
         {
             if (IsTypeHuxleyNumeric(propertyType))
             {
-                String minParamName = String.Empty;
-                String maxParamName = String.Empty;
+                String typeForMinMax = String.Empty;
                 String secondaryTypeForMinMax = String.Empty;
                 if (propertyType == typeof(int))
                 {
-                    minParamName = "Integer";
+                    typeForMinMax = "Integer";
                 }
                 else if (propertyType == typeof(decimal))
                 {
-                    minParamName = "Decimal";
+                    typeForMinMax = "Decimal";
                 }
                 else if (propertyType == typeof(double))
                 {
-                    minParamName = "Double";
+                    typeForMinMax = "Double";
                 }
                 else if (propertyType == typeof(short))
                 {
-                    minParamName = "Short";
+                    typeForMinMax = "Short";
                 }
                 else if (propertyType == typeof(Nullable<int>))
                 {
                     // A nullable type also reads the non-nullable rule names, e.g. int? reads both
                     // NullableInteger and Integer limits.
-                    minParamName = "NullableInteger";
+                    typeForMinMax = "NullableInteger";
                     secondaryTypeForMinMax = "Integer";
 
                 }
                 else if (propertyType == typeof(Nullable<decimal>))
                 {
-                    minParamName = "NullableDecimal";
+                    typeForMinMax = "NullableDecimal";
                     secondaryTypeForMinMax = "Decimal";
                 }
                 else if (propertyType == typeof(Nullable<double>))
                 {
-                    minParamName = "NullableDouble";
+                    typeForMinMax = "NullableDouble";
                     secondaryTypeForMinMax = "Double";
                 }
                 else if (propertyType == typeof(Nullable<short>))
                 {
-                    minParamName = "NullableShort";
+                    typeForMinMax = "NullableShort";
                     secondaryTypeForMinMax = "Short";
                 }
 
-                String maxValueRule = UIRulesUtility.GetRuleParameter(rules, "CommonBusinessRules." + minParamName + "MaxValue");
-                String minValueRule = UIRulesUtility.GetRuleParameter(rules, "CommonBusinessRules." + minParamName + "MinValue");
+                String maxValueRule = UIRulesUtility.GetRuleParameter(rules, "CommonBusinessRules." + typeForMinMax + "MaxValue");
+                String minValueRule = UIRulesUtility.GetRuleParameter(rules, "CommonBusinessRules." + typeForMinMax + "MinValue");
 
                 if (secondaryTypeForMinMax.Length > 0)
                 {

@@ -217,9 +217,9 @@ namespace VALNEVIK.Huxley.UI.Controls
                 {
                     // The current state is read before the control is disabled, so turning the
                     // force off later restores whatever it was before.
-                    var visible = _getEnabled();
+                    var wasEnabled = _getEnabled();
                     _setEnabled(false);
-                    _savedEnabledState = visible;
+                    _savedEnabledState = wasEnabled;
                 }
                 else
                 {
@@ -232,7 +232,7 @@ namespace VALNEVIK.Huxley.UI.Controls
         }
 
         /// <summary>
-        /// Applies the visible changed chain of events.
+        /// Applies the enabled changed chain of events.
         /// </summary>
         private void ApplyEnabledChanged()
         {

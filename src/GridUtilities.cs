@@ -86,11 +86,11 @@ namespace VALNEVIK.Huxley.UI.Controls
                 column = GetColumn(gridView, columnText);
             }
 
-            int columnHandle;
+            int visibleIndex;
             // Throws if columnInfo is null, because ToString is called on it.
-            if (column == null && int.TryParse(columnInfo.ToString(), out columnHandle))
+            if (column == null && int.TryParse(columnInfo.ToString(), out visibleIndex))
             {
-                column = GetColumn(gridView, columnHandle);
+                column = GetColumn(gridView, visibleIndex);
             }
             return column;
         }
@@ -115,7 +115,7 @@ namespace VALNEVIK.Huxley.UI.Controls
             return clickPosition;
         }
 
-        private static GridColumn GetColumn(ExtGridView gridview, int columnHandle)
+        private static GridColumn GetColumn(ExtGridView gridview, int visibleIndex)
         {
             if (gridview == null)
             {
@@ -124,7 +124,7 @@ namespace VALNEVIK.Huxley.UI.Controls
 
             // Matches on VisibleIndex, so hidden columns (index -1) are never found by a
             // non-negative number.
-            return gridview.Columns.OfType<GridColumn>().FirstOrDefault(gridColumn => gridColumn.VisibleIndex == columnHandle);
+            return gridview.Columns.OfType<GridColumn>().FirstOrDefault(gridColumn => gridColumn.VisibleIndex == visibleIndex);
         }
 
         private static GridColumn GetColumn(ExtGridView gridView, string columnText)

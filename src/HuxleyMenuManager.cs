@@ -84,12 +84,12 @@ namespace VALNEVIK.Huxley.UI.Controls
             }
             else
             {
-                var c = control.GetType() == typeof(TextEdit);
+                var isPlainTextEdit = control.GetType() == typeof(TextEdit);
                 // Inside a grid or when ShowSubMenu is set, the menu is rebuilt only when it still
                 // matches the stock layout: six items ending in "Select All", or five items for an
                 // exact TextEdit.
                 if (menu.Items.Count  == 6 && menu.Items[5].Caption.ToLower() == "select &all" ||
-                    (c && menu.Items.Count == 5))
+                    (isPlainTextEdit && menu.Items.Count == 5))
                 {
                     ControlUtilities.ResetMenuItems(menu, control);
                     ControlUtilities.AddSpecialMenuItems(menu, baseControl, ShowPopupInTag);
@@ -140,12 +140,12 @@ namespace VALNEVIK.Huxley.UI.Controls
                                     continue;
                                 }
                                 
-                                var addColumnsItem = new DXMenuItem(rule.Caption,
+                                var suggestionItem = new DXMenuItem(rule.Caption,
                                     new EventHandler(HandleSuggestedWord));
-                                addColumnsItem.Tag = rule;
+                                suggestionItem.Tag = rule;
                                 // Each item is inserted at index 0, so the items appear in reverse
                                 // order of the rules, above the edit commands.
-                                menu.Items.Insert(0, addColumnsItem);
+                                menu.Items.Insert(0, suggestionItem);
                             }
                         }
                     }
@@ -162,10 +162,10 @@ namespace VALNEVIK.Huxley.UI.Controls
                                 continue;
                             }
                             
-                            var addColumnsItem = new DXMenuItem(command.Suggestion,
+                            var suggestionItem = new DXMenuItem(command.Suggestion,
                                 new EventHandler(HandleSuggestedWord));
-                            addColumnsItem.Tag = command;
-                            menu.Items.Insert(0, addColumnsItem);
+                            suggestionItem.Tag = command;
+                            menu.Items.Insert(0, suggestionItem);
                         }
                     }
                 }

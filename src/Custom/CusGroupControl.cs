@@ -86,8 +86,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 			{
 				if (_roundedPath != null)
 					_roundedPath.Dispose();
-				if (_outerPath2 != null)
-					_outerPath2.Dispose();
+				if (_innerPath != null)
+					_innerPath.Dispose();
 				if (_topBorderPath != null)
 					_topBorderPath.Dispose();
 				if (_bottomBorderPath != null)
@@ -146,11 +146,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 				_roundedPath = GraphicsUtility.RoundedRect(rect1, 7, 0, Corner.TopLeft | Corner.TopRight | Corner.BottomLeft | Corner.BottomRight);
 			}
 
-			if (_outerPath2 == null || _cacheGDIObjectRect != ClientRectangle)
+			if (_innerPath == null || _cacheGDIObjectRect != ClientRectangle)
 			{
-				if (_outerPath2 != null)
-					_outerPath2.Dispose();
-				_outerPath2 = GraphicsUtility.RoundedRect(rect2, 7, 0, Corner.TopLeft | Corner.TopRight | Corner.BottomLeft | Corner.BottomRight);
+				if (_innerPath != null)
+					_innerPath.Dispose();
+				_innerPath = GraphicsUtility.RoundedRect(rect2, 7, 0, Corner.TopLeft | Corner.TopRight | Corner.BottomLeft | Corner.BottomRight);
 			}
 
 			if (_topBorderPath == null || _cacheGDIObjectRect != ClientRectangle)
@@ -237,7 +237,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 		}
 
 		private GraphicsPath _roundedPath;
-		private GraphicsPath _outerPath2;
+		private GraphicsPath _innerPath;
 		private GraphicsPath _topBorderPath;
 		private GraphicsPath _bottomBorderPath;
 
@@ -269,7 +269,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 				// Gradient mode layers the outer gradient, a white inner fill one pixel inside it,
 				// then the top and bottom bands over that fill.
 				e.Graphics.FillPath(_outerGradientBrush, _roundedPath);
-				e.Graphics.FillPath(Brushes.White, _outerPath2);
+				e.Graphics.FillPath(Brushes.White, _innerPath);
 				e.Graphics.FillPath(_topGradientBrush, _topBorderPath);
 				e.Graphics.FillPath(_bottomGradientBrush, _bottomBorderPath);
 			}

@@ -37,11 +37,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 				string[] words = Regex.Split(word, "(?!^)(?= )");
 				// Line height is taken per run from its own font, so runs in different fonts
 				// advance lines by different amounts.
-				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
+				int lineHeight = (int)measureString("\r\n", figuredFont).Height;
 
 				// The first non-empty run seeds one line of height.
 				if (totalHeight == 0)
-					totalHeight = lineHeightChanged;
+					totalHeight = lineHeight;
 
 				foreach (string characters in words)
 				{
@@ -52,7 +52,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 					{
 						if (i > 0)
 						{
-							totalHeight += lineHeightChanged;
+							totalHeight += lineHeight;
 							currentWidth = 0;
 						}
 
@@ -62,7 +62,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 						// overflow; no word is ever split. A wrapped word drops its space.
 						if (currentWidth > 0 && currentWidth + measureWidth > maxWidth)
 						{
-							totalHeight += lineHeightChanged;
+							totalHeight += lineHeight;
 							currentWidth = 0;
 							line = line.TrimStart(' ');
 							measureWidth = measureString(line, figuredFont).Width;
@@ -100,7 +100,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 
 				Font figuredFont = richText.GetFont(defaultFont);
 				string[] words = Regex.Split(word, "(?!^)(?= )");
-				int lineHeightChanged = (int)measureString("\r\n", figuredFont).Height;
+				int lineHeight = (int)measureString("\r\n", figuredFont).Height;
 
 				// One brush per run, disposed after that run's words are drawn.
 				using (SolidBrush textBrush = new SolidBrush(richText.GetForeColor(defaultForeColor)))
@@ -114,7 +114,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 							// new line.
 							if (i > 0)
 							{
-								totalHeight += lineHeightChanged;
+								totalHeight += lineHeight;
 								currentWidth = 0;
 							}
 
@@ -122,7 +122,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 							float measureWidth = measureString(line, figuredFont).Width;
 							if (currentWidth > 0 && currentWidth + measureWidth > maxWidth)
 							{
-								totalHeight += lineHeightChanged;
+								totalHeight += lineHeight;
 								currentWidth = 0;
 								line = line.TrimStart(' ');
 								measureWidth = measureString(line, figuredFont).Width;

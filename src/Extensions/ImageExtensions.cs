@@ -17,11 +17,11 @@ namespace VALNEVIK.Huxley.UI.Controls.Extensions
             {
                 bmp.Save(stream, ImageFormat.Png);
 
-                var image = stream.ToArray();
+                var pngBytes = stream.ToArray();
 
                 using (var crypto = SHA256.Create())
                 {
-                    return System.Convert.ToBase64String(crypto.ComputeHash(image));
+                    return System.Convert.ToBase64String(crypto.ComputeHash(pngBytes));
                 }
             }
         }

@@ -562,7 +562,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 				return;
 			}
 
-			bool addedWithItemCount = false;
+			bool itemsAdded = false;
 			// Each insert goes to index 0, so the final order is Select All, Deselect All,
 			// separator, then the existing items.
 			if (_separator == null || gridMenu.Items.Contains(_separator) == false)
@@ -571,7 +571,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 				_separator = separator;
 				gridMenu.Items.Insert(0, _separator);
 				separator.Available = true;
-				addedWithItemCount = true;
+				itemsAdded = true;
 			}
 
 			if (_deSelectAll == null || gridMenu.Items.Contains(_deSelectAll) == false)
@@ -583,7 +583,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 				gridMenu.Items.Insert(0, _deSelectAll);
 
 				item.Available = true;
-				addedWithItemCount = true;
+				itemsAdded = true;
 			}
 
 			// Contains(null) is false, so the first call always creates Select All. Unlike the
@@ -601,7 +601,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
 			// Opening is subscribed only when the separator or Deselect All was newly added.
 			// Adding Select All alone does not subscribe again.
-			if (addedWithItemCount)
+			if (itemsAdded)
 			{
 				gridMenu.Opening += contextMenu_Opening;
 			}

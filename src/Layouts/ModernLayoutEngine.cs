@@ -230,13 +230,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Layouts
         {
             // Layout columns alternate column and gutter. A non-nested table starts with an outer
             // gutter, so indices shift by 1.
-            var nested = options.Nested ? 0 : 1;
+            var columnOffset = options.Nested ? 0 : 1;
             
             var tableLayoutItem = item.OptionsTableLayoutItem;
 
             // Grid column 2 in a non-nested table maps to layout column 5, and a span of 3 maps to
             // 5 layout columns covering the 2 gutters in between.
-            tableLayoutItem.ColumnIndex = (2 * position.ColumnIndex) + nested;
+            tableLayoutItem.ColumnIndex = (2 * position.ColumnIndex) + columnOffset;
             tableLayoutItem.ColumnSpan = (2 * position.ColumnSpan) - 1;
             tableLayoutItem.RowIndex = position.RowIndex;
             tableLayoutItem.RowSpan = position.RowSpan;

@@ -74,10 +74,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Standard
             // When the strip is disposed it disposes the assigned painter too. One painter
             // instance must therefore not be shared with another strip, or reused after this one
             // is gone.
-            this.Disposed += new EventHandler(StaContextMenuStripDisposed);
+            this.Disposed += new EventHandler(StaMenuStripDisposed);
         }
 
-        private void StaContextMenuStripDisposed(object sender, EventArgs e)
+        private void StaMenuStripDisposed(object sender, EventArgs e)
         {
             this.RoundedBackgroundPainter?.Dispose();    
         }

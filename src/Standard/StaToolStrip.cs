@@ -72,10 +72,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Standard
             this.InitializeComponent();
             // Disposing the strip disposes the assigned painter. A painter must not be shared with
             // another strip or used after this strip is gone.
-            this.Disposed += new EventHandler(StaContextMenuStripDisposed);
+            this.Disposed += new EventHandler(StaToolStripDisposed);
         }
 
-        private void StaContextMenuStripDisposed(object sender, EventArgs e)
+        private void StaToolStripDisposed(object sender, EventArgs e)
         {
             this.RoundedBackgroundPainter?.Dispose();    
         }

@@ -31,9 +31,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
         {
             // Keyed by the rectangle too, because a gradient brush is fixed to the bounds it was
             // made with.
-            var colors = Tuple.Create(startColor, endColor, rectangle);
+            var key = Tuple.Create(startColor, endColor, rectangle);
             LinearGradientBrush brush;
-            if (_gradientBrushCache.TryGetValue(colors, out brush))
+            if (_gradientBrushCache.TryGetValue(key, out brush))
             {
                 return brush;
             }
@@ -47,7 +47,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
                     endColor
                 }
             };
-            _gradientBrushCache[colors] = brush;
+            _gradientBrushCache[key] = brush;
             return brush;
         }
 

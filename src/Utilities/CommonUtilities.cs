@@ -284,7 +284,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
         {
             for (int i = 0; i < source.Length; i++) dest[i] = source[i];
             BlurHorizontal(dest, source, width, height, radius);
-            BlurTotal(source, dest, width, height, radius);
+            BlurVertical(source, dest, width, height, radius);
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
         /// <summary>
         /// Same moving average as BlurHorizontal, but down each column, stepping by width.
         /// </summary>
-        private void BlurTotal(int[] source, int[] dest, int width, int height, int radius)
+        private void BlurVertical(int[] source, int[] dest, int width, int height, int radius)
         {
             double wieght = 1d / (radius + radius + 1);
 

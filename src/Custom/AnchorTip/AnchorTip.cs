@@ -175,16 +175,16 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.AnchorTip
             ActiveTipByOwner.Remove(control);
         }
 
-        private Rectangle LoadTip(AnchorInfo anchorControl, AnchorTipContent content, BeakPanelBeakLocation location = BeakPanelBeakLocation.Default)
+        private Rectangle LoadTip(AnchorInfo anchorInfo, AnchorTipContent content, BeakPanelBeakLocation location = BeakPanelBeakLocation.Default)
         {
-            Form hostForm = anchorControl.HostForm;
+            Form hostForm = anchorInfo.HostForm;
 
             this.flytPnlTip.OwnerControl = hostForm;
             this.lblTipTitle.Text = content.Title;
 
             this.SetAnchorTipContent(content);
 
-            Rectangle anchorRect = anchorControl.TargetRect;
+            Rectangle anchorRect = anchorInfo.TargetRect;
             Rectangle workingAre = Screen.FromPoint(anchorRect.Location).WorkingArea;
             var tipCtrSize = this.flytPnlTip.Size;
             var tipLocation = location;

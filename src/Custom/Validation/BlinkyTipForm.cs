@@ -412,8 +412,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Validation
                     e.Graphics.FillPath(Brushes.GetSolidBrush(Green), _gPath);
                     _img = imgs.Images["close_green.png"];
                     HoverColorBrush = Brushes.GetSolidBrush(Green);
-                    var g = GraphicsUtility.RoundedRect(_insideRect, 6, 0);
-                    e.Graphics.FillPath(Brushes.GetSolidBrush(Color.White), g);
+                    var greenInside = GraphicsUtility.RoundedRect(_insideRect, 6, 0);
+                    e.Graphics.FillPath(Brushes.GetSolidBrush(Color.White), greenInside);
                     break;
                 case SpecialColour.Amber:
                     BackColor = Color.White;
