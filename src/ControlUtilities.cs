@@ -645,7 +645,7 @@ namespace VALNEVIK.Huxley.UI.Controls
                 default:
                     IUIAmount amount = propInfoAmount.GetValue(row, null) as IUIAmount;
                     if (amount == null) return null;
-                    return amount as IUIAmount;
+                    return amount;
             }
         }
 

@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
             // instead of several.
             component.SuspendLayout();
 
-            (component as ISupportLookAndFeel).SetDevExpressSkinName();
+            component.SetDevExpressSkinName();
 
             base.Connect(component);
             component.ResumeLayout();

@@ -23,11 +23,8 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
             base.Store(state);
             // Buttons are copied into new EditorButton objects so the stored array does not share
             // instances with the live collection.
-            state.Store(c => c.Properties.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().Select(x => {
-                    var newButton = new DevExpress.XtraEditors.Controls.EditorButton(x.Kind, x.Caption, x.Width, x.Enabled, x.Visible, x.IsLeft, x.ImageOptions.Location, x.ImageOptions.Image,
-                        x.Shortcut, x.Appearance, x.AppearanceHovered, x.AppearancePressed, x.AppearanceDisabled, x.ToolTip, x.Tag, x.SuperTip, true);
-                    return newButton;                    
-                }).ToArray(), (c, v) =>
+            state.Store(c => c.Properties.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().Select(x => new DevExpress.XtraEditors.Controls.EditorButton(x.Kind, x.Caption, x.Width, x.Enabled, x.Visible, x.IsLeft, x.ImageOptions.Location, x.ImageOptions.Image,
+                        x.Shortcut, x.Appearance, x.AppearanceHovered, x.AppearancePressed, x.AppearanceDisabled, x.ToolTip, x.Tag, x.SuperTip, true)).ToArray(), (c, v) =>
                 {
                     // Restore empties the collection first, so the stored buttons replace the
                     // current ones instead of being added after them.

@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
             // Layout is suspended around the skin name change and base connect so both cost a
             // single layout pass.
             component.SuspendLayout();
-            (component as DevExpress.LookAndFeel.ISupportLookAndFeel).SetDevExpressSkinName();
+            component.SetDevExpressSkinName();
             base.Connect(component);
             component.ResumeLayout();
         }

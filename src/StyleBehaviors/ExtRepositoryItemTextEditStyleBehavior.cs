@@ -51,7 +51,7 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
             // Under v1 the remembered original skin name is used; any other skin's enum name is
             // passed as the DevExpress skin name.
             var skinName = SkinManager.CurrentSkin != HuxleySkin.v1 ? SkinManager.CurrentSkin.ToString() : SkinName;
-            ((ISupportLookAndFeel) component).SetDevExpressSkinName(skinName);
+            component.SetDevExpressSkinName(skinName);
         }
     }
 }

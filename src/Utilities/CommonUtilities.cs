@@ -187,7 +187,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
                 Sanitize(Red, i);
                 Sanitize(Green, i);
                 Sanitize(Blue, i);
-                buffer[i] = (int)Alpha[i] << 24 | (int)Red[i] << 16 | (int)Green[i] << 8 | (int)Blue[i];
+                buffer[i] = Alpha[i] << 24 | Red[i] << 16 | Green[i] << 8 | Blue[i];
             });
             return Write(buffer);
         }

@@ -55,9 +55,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
         private void ErrorBlinkyMouseHover(object sender, EventArgs e)
         {
             // The tooltip text is built on each hover, so it uses the current Description.
-            var control = new ControlInfo(BlinkyControl, Severity.Error, "Failed to load " + Description + ". Try again later.");
-
-            TipWindow.SetTip(control);
+            TipWindow.SetTip(new ControlInfo(BlinkyControl, Severity.Error, "Failed to load " + Description + ". Try again later."));
         }
 
         /// <summary>
