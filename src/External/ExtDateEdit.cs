@@ -393,14 +393,14 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 			}
 			else
 			{
-				IEnumerable<IUIBusinessRuleDescriptor> allRules = null;
+				IEnumerable<IUIBusinessRuleDescriptor> propertyRules = null;
 
 				if (objectToBindTo is IUIObject)
 				{
 					IEnumerable<IUIBusinessRuleDescriptor> allObjRules = ((IUIObject)objectToBindTo).GetObjectRules();
 					if (allObjRules != null)
 					{
-						allRules =
+						propertyRules =
 							allObjRules.Where(
 								x =>
 								x.PropertyName == propertyToBind && x.ObjectType == objectToBindTo.GetType());
@@ -411,14 +411,14 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
 				// AllowNullInput and ShowClear change only when rules exist for this property.
 				// Without rules they keep their current values.
-				if (allRules != null && allRules.Count() > 0)
+				if (propertyRules != null && propertyRules.Count() > 0)
 				{
-					_displayState.IsMandatory = allRules.RuleExists("CommonBusinessRules.DateTimeRequired");
+					_displayState.IsMandatory = propertyRules.RuleExists("CommonBusinessRules.DateTimeRequired");
 					DefaultBoolean allowNullInputOverride = DefaultBoolean.True;
 
 					// A DateTimeRequired rule always forbids null input and hides the clear
 					// button.
-					if (allRules.RuleExists("CommonBusinessRules.DateTimeRequired"))
+					if (propertyRules.RuleExists("CommonBusinessRules.DateTimeRequired"))
 					{
 						allowNullInputOverride = DefaultBoolean.False;
 					}

@@ -210,10 +210,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     // Enabled is read before it is set to false, and OnEnabledChanged overwrites
                     // _savedEnabledState during that set, so the value is saved again afterwards
                     // to keep the pre-force state.
-                    var tmp = Enabled;
+                    var wasEnabled = Enabled;
 
                     Enabled = false;
-                    _savedEnabledState = tmp;
+                    _savedEnabledState = wasEnabled;
 
                     OnForceDisabled();
                 }

@@ -285,10 +285,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 if (extGridView.FocusIsInTheFirstDataRow && extGridView.OptionsView.ShowAutoFilterRow)
                 {
                     // Up arrow from top row sets focus to the filter row if there is one.
-                    var firstColumn = (extGridView.FocusedColumn != null && extGridView.FocusedColumn.OptionsFilter.AllowAutoFilter)
+                    var filterColumn = (extGridView.FocusedColumn != null && extGridView.FocusedColumn.OptionsFilter.AllowAutoFilter)
                             ? null
                             : extGridView.LastAutoFilterableColumn;
-                    extGridView.FocusAutoFilterRow(firstColumn);
+                    extGridView.FocusAutoFilterRow(filterColumn);
                     // The editor is opened straight away so that typing goes into the filter cell
                     // without another keystroke.
                     extGridView.ShowEditor();
@@ -470,13 +470,13 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         public IEnumerable<T> GetSelectedItems<T>()
         {
-            var focusedView = MainView;
-            if (focusedView != null)
+            var mainView = MainView;
+            if (mainView != null)
             {
-                var selectedRows = focusedView.GetSelectedRows();
+                var selectedRows = mainView.GetSelectedRows();
                 foreach (var rowHandle in selectedRows) //eg 2,3,4
                 {
-                    yield return (T)focusedView.GetRow(rowHandle);
+                    yield return (T)mainView.GetRow(rowHandle);
                 }
             }
         }

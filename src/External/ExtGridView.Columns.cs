@@ -296,7 +296,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
                 // If the only columns are the supporting ones, this sum is zero. The loop below
                 // then has no items, so no division by zero occurs.
-                var count = visibleColumns.Sum(s => s.Width);
+                var totalWidth = visibleColumns.Sum(s => s.Width);
 
                 foreach (var col in visibleColumns)
                 {
@@ -304,7 +304,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     // indicator column, in proportion to its width. With widths 100 and 300 (total
                     // 400), they lose 5 and 16. Truncation with (int) means the total removed can
                     // fall short of 22.
-                    var convertedCurrentWidth = Convert.ToDecimal(col.Width) / Convert.ToDecimal(count);
+                    var convertedCurrentWidth = Convert.ToDecimal(col.Width) / Convert.ToDecimal(totalWidth);
 
                     var resize = convertedCurrentWidth * 22;
 

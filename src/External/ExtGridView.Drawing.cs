@@ -203,10 +203,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
             // Operand 0 is handled apart from the loop so that its result decides whether the OR
             // loop runs at all.
-            var modifiedOperatorOperand = groupOperator.Operands[0] as BinaryOperator;
-            if (modifiedOperatorOperand != null)
+            var binaryOperatorOperand = groupOperator.Operands[0] as BinaryOperator;
+            if (binaryOperatorOperand != null)
             {
-                var result = ProcessBinaryOperator(modifiedOperatorOperand, e);
+                var result = ProcessBinaryOperator(binaryOperatorOperand, e);
                 textToHighlight = result.Item1;
                 startStringIndex = result.Item2;
             }
@@ -237,10 +237,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 {
                     string tempTextToHighlight = null;
                     int tempStartStringIndex = -1;
-                    var modifiedOperator = groupOperator.Operands[i] as BinaryOperator;
-                    if (modifiedOperator != null)
+                    var binaryOperator = groupOperator.Operands[i] as BinaryOperator;
+                    if (binaryOperator != null)
                     {
-                        var result = ProcessBinaryOperator(modifiedOperator, e);
+                        var result = ProcessBinaryOperator(binaryOperator, e);
                         tempTextToHighlight = result.Item1;
                         tempStartStringIndex = result.Item2;
                     }

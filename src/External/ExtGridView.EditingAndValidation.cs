@@ -365,10 +365,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
     void ApplyColumnFormatting()
     {
-      IUIObjectList ddo = DataSource as IUIObjectList;
-      if (ddo != null)
+      IUIObjectList objectList = DataSource as IUIObjectList;
+      if (objectList != null)
       {
-        IEnumerable<IUIBusinessRuleDescriptor> rules = ddo.GetObjectRules();
+        IEnumerable<IUIBusinessRuleDescriptor> rules = objectList.GetObjectRules();
         ApplyColumnFormatting(rules);
       }
       else
@@ -924,17 +924,17 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
           // All columns are validated here, not only the visible ones used by the background
           // validation.
-          List<string> visibleColumns = new List<string>();
+          List<string> columnFieldNames = new List<string>();
           foreach (GridColumn column in Columns)
           {
-            visibleColumns.Add(column.FieldName);
+            columnFieldNames.Add(column.FieldName);
           }
           try
           {
             IEnumerable<IUIValidationResult> results =
                     validateableOnThread == null
-                      ? validateable.ValidationResults(visibleColumns, true)
-                      : validateableOnThread.ValidationResultsNoThread(visibleColumns);
+                      ? validateable.ValidationResults(columnFieldNames, true)
+                      : validateableOnThread.ValidationResultsNoThread(columnFieldNames);
 
             if (results == null) continue;
 

@@ -660,9 +660,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         private bool IsSearchable(string fieldName)
         {
-            var colorizedColumnCollection = VisibleColumns.OfType<ExtGridColumn>();
+            var visibleExtColumns = VisibleColumns.OfType<ExtGridColumn>();
             return
-                colorizedColumnCollection.FirstOrDefault(
+                visibleExtColumns.FirstOrDefault(
                     a => string.Equals(a.FieldName, fieldName) && a.IsSearchable) != null;
         }
 

@@ -639,18 +639,18 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         private static void SetupMenuItem(GridViewColumnMenu menu, string caption, string tag, bool enabled,
             EventHandler handler)
         {
-            var storeLayoutMenuItem =
+            var existingItem =
                 menu.Items.OfType<DXMenuItem>()
                     .SingleOrDefault(a => a.Tag.ToString().Equals(tag));
 
-            if (storeLayoutMenuItem != null)
+            if (existingItem != null)
             {
-                storeLayoutMenuItem.Enabled = enabled;
+                existingItem.Enabled = enabled;
                 return;
             }
 
             var withGroup = menu.Items.Count > 0;
-            var resetLayoutMenuItem = new DXMenuItem
+            var newItem = new DXMenuItem
             {
                 Caption = caption,
                 BeginGroup = withGroup,
@@ -658,8 +658,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 Enabled = enabled
             };
 
-            resetLayoutMenuItem.Click += handler;
-            menu.Items.Add(resetLayoutMenuItem);
+            newItem.Click += handler;
+            menu.Items.Add(newItem);
         }
 
         private void SetupMenuCheckItem(GridViewColumnMenu menu, string caption, string tag, bool enabled,
@@ -670,18 +670,18 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 // The flag is set while Checked is assigned, so the CheckedChanged handler can
                 // ignore changes made here rather than by the user.
                 _menuItemFeedback = true;
-                var storeLayoutMenuItem =
+                var existingItem =
                     menu.Items.OfType<DXMenuCheckItem>()
                         .SingleOrDefault(a => a.Tag.ToString().Equals(tag));
 
-                if (storeLayoutMenuItem != null)
+                if (existingItem != null)
                 {
-                    (storeLayoutMenuItem).Enabled = enabled;
-                    storeLayoutMenuItem.Checked = ischecked;
+                    existingItem.Enabled = enabled;
+                    existingItem.Checked = ischecked;
                     return;
                 }
 
-                var resetLayoutMenuItem = new DXMenuCheckItem
+                var newItem = new DXMenuCheckItem
                 {
                     Caption = caption,
                     BeginGroup = includeSeparator,
@@ -690,8 +690,8 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     Checked = ischecked
                 };
 
-                resetLayoutMenuItem.CheckedChanged += handler;
-                menu.Items.Add(resetLayoutMenuItem);
+                newItem.CheckedChanged += handler;
+                menu.Items.Add(newItem);
             }
             finally
             {

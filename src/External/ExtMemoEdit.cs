@@ -246,14 +246,14 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     }
 
                     // Null operatives
-                    DefaultBoolean nullOperatives = DefaultBoolean.True;
+                    DefaultBoolean allowNullInput = DefaultBoolean.True;
 
                     // Determine if null is allowed
                     if (uiRules.RuleExists("CommonBusinessRules.StringRequired"))
                     {
                         // A required string never accepts null input, whatever the declared
                         // property type is.
-                        nullOperatives = DefaultBoolean.False;
+                        allowNullInput = DefaultBoolean.False;
                     }
                     else
                     {
@@ -270,7 +270,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                             {
                                 // A generic type other than Nullable<T>, such as a List<T>,
                                 // disallows null input.
-                                nullOperatives = DefaultBoolean.False;
+                                allowNullInput = DefaultBoolean.False;
                             }
                         }
                         else
@@ -280,12 +280,12 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                             {
                                 // Non-generic property types are compared against the static
                                 // Nullable helper class.
-                                nullOperatives = DefaultBoolean.False;
+                                allowNullInput = DefaultBoolean.False;
                             }
                         }
                     }
 
-                    ((RepositoryItemTextEdit)this.Properties).AllowNullInput = nullOperatives;
+                    ((RepositoryItemTextEdit)this.Properties).AllowNullInput = allowNullInput;
                 }
             }
 

@@ -145,11 +145,11 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             {
                 if (control is SearchEditLookUpPopup)
                 {
-                    foreach (Control ctl2 in (control as SearchEditLookUpPopup).Controls)
+                    foreach (Control popupChild in (control as SearchEditLookUpPopup).Controls)
                     {
-                        if (ctl2 is LayoutControl)
+                        if (popupChild is LayoutControl)
                         {
-                            LayoutControl layoutControl = ctl2 as LayoutControl;
+                            LayoutControl layoutControl = popupChild as LayoutControl;
                             Control findButtonControl = layoutControl.GetControlByName("btFind");
                             if (findButtonControl != null)
                             {

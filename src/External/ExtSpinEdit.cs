@@ -228,7 +228,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     // Start off with the longest format.
                     string strMask = ControlUtilities.GetMaximumMask(p.PropertyType);
 
-                    IEnumerable<IUIBusinessRuleDescriptor> b = null;
+                    IEnumerable<IUIBusinessRuleDescriptor> rules = null;
 
                     if (objectToBindTo is IUIObject)
                     {
@@ -238,13 +238,13 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         {
                             // Rules are filtered by both property name and exact runtime type, so
                             // rules for a base type do not match a derived object.
-                            b = uiRules.Where(x => x.PropertyName == propertyToBind && x.ObjectType == objectToBindTo.GetType());
+                            rules = uiRules.Where(x => x.PropertyName == propertyToBind && x.ObjectType == objectToBindTo.GetType());
                         }
                     }
 
                     _displayState.IsReadOnly = Properties.ReadOnly;
 
-                    if (b != null && b.Count() > 0)
+                    if (rules != null && rules.Count() > 0)
                     {
                         // Stays empty for unlisted types, which makes the rule names below resolve
                         // to names such as "CommonBusinessRules.NotZero".
@@ -267,10 +267,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         if (p.PropertyType == typeof(short?))
                             propertyRuleName = "NullableShort";
 
-                        _displayState.IsMandatory = b.RuleExists(
+                        _displayState.IsMandatory = rules.RuleExists(
                                    $"CommonBusinessRules.{propertyRuleName}NotZero");
 
-                        var minVal = b.GetRuleParameter(
+                        var minVal = rules.GetRuleParameter(
                                    $"CommonBusinessRules.{propertyRuleName}MinValue");
                         decimal minValNum;
                         // A parseable minimum of zero or more blocks the minus key; for example a
@@ -285,11 +285,11 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         // Won't be overwritten by the non-zero rule above when applying rules below.
                         if (!_suppressNegativeSign)
                         {
-                            _suppressNegativeSign = b.RuleExists(
+                            _suppressNegativeSign = rules.RuleExists(
                                    $"CommonBusinessRules.{propertyRuleName}NotNegative");
                         }
 
-                        strMask = ControlUtilities.ApplyRulesToMask(p.PropertyType, b, strMask);
+                        strMask = ControlUtilities.ApplyRulesToMask(p.PropertyType, rules, strMask);
 
                         // Null input is allowed only for Nullable<T> properties, and only when
                         // rules exist for the property.
@@ -299,24 +299,24 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         // double and decimal are checked as well; none match a short.
                         if (p.PropertyType == typeof(short))
                         {
-                            Properties.MaxValue = b.GetRuleParameter<int>("CommonBusinessRules.ShortMaxValue", Int16.MaxValue);
-                            Properties.MinValue = b.GetRuleParameter<int>("CommonBusinessRules.ShortMinValue", Int16.MinValue);
+                            Properties.MaxValue = rules.GetRuleParameter<int>("CommonBusinessRules.ShortMaxValue", Int16.MaxValue);
+                            Properties.MinValue = rules.GetRuleParameter<int>("CommonBusinessRules.ShortMinValue", Int16.MinValue);
                         }
 
                         if (p.PropertyType == typeof(int))
                         {
-                            Properties.MaxValue = b.GetRuleParameter("CommonBusinessRules.IntegerMaxValue", int.MaxValue);
-                            Properties.MinValue = b.GetRuleParameter("CommonBusinessRules.IntegerMinValue", int.MinValue);
+                            Properties.MaxValue = rules.GetRuleParameter("CommonBusinessRules.IntegerMaxValue", int.MaxValue);
+                            Properties.MinValue = rules.GetRuleParameter("CommonBusinessRules.IntegerMinValue", int.MinValue);
                         }
                         else if (p.PropertyType == typeof(double))
                         {
-                            Properties.MaxValue = b.GetRuleParameter("CommonBusinessRules.DoubleMaxValue", decimal.MaxValue);
-                            Properties.MinValue = b.GetRuleParameter("CommonBusinessRules.DoubleMinValue", decimal.MinValue);
+                            Properties.MaxValue = rules.GetRuleParameter("CommonBusinessRules.DoubleMaxValue", decimal.MaxValue);
+                            Properties.MinValue = rules.GetRuleParameter("CommonBusinessRules.DoubleMinValue", decimal.MinValue);
                         }
                         else if (p.PropertyType == typeof(decimal))
                         {
-                            Properties.MaxValue = b.GetRuleParameter("CommonBusinessRules.DecimalMaxValue", decimal.MaxValue);
-                            Properties.MinValue = b.GetRuleParameter("CommonBusinessRules.DecimalMinValue", decimal.MinValue);
+                            Properties.MaxValue = rules.GetRuleParameter("CommonBusinessRules.DecimalMaxValue", decimal.MaxValue);
+                            Properties.MinValue = rules.GetRuleParameter("CommonBusinessRules.DecimalMinValue", decimal.MinValue);
                         }
                     }
 

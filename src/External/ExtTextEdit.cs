@@ -299,7 +299,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     }
                 }
 
-                System.Collections.Generic.IEnumerable<IUIBusinessRuleDescriptor> mandatoryRules = null;
+                System.Collections.Generic.IEnumerable<IUIBusinessRuleDescriptor> propertyRules = null;
                 if (objectToBindTo is IUIObject)
                 {
                     var rules = ((IUIObject)objectToBindTo).GetObjectRules();
@@ -308,14 +308,14 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     {
                         // Rules declared for the exact bound type come first. Only when none match
                         // are rules declared on subclasses of the bound type used.
-                        mandatoryRules =
+                        propertyRules =
                             rules.Where(
                                 x => x.PropertyName == propertyToBind && x.ObjectType == objectToBindTo.GetType());
                         // Where is lazy, so each Count() and RuleExists call below runs the filter
                         // over the rules again.
-                        if (mandatoryRules.Count() == 0)
+                        if (propertyRules.Count() == 0)
                         {
-                            mandatoryRules =
+                            propertyRules =
                                 rules.Where(
                                     x =>
                                     x.PropertyName == propertyToBind &&
@@ -326,12 +326,12 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
                 _displayState.IsReadOnly = Properties.ReadOnly;
 
-                if (mandatoryRules != null && mandatoryRules.Count() > 0)
+                if (propertyRules != null && propertyRules.Count() > 0)
                 {
                     // The StringMaxLength parameter wins when present. Otherwise
                     // StringRequiredLength is used, and when neither exists MaxLength becomes 0.
-                    Properties.MaxLength = mandatoryRules.GetRuleParameter("CommonBusinessRules.StringRequiredLength", 0);
-                    Properties.MaxLength = mandatoryRules.GetRuleParameter("CommonBusinessRules.StringMaxLength",
+                    Properties.MaxLength = propertyRules.GetRuleParameter("CommonBusinessRules.StringRequiredLength", 0);
+                    Properties.MaxLength = propertyRules.GetRuleParameter("CommonBusinessRules.StringMaxLength",
                                                                            Properties.MaxLength);
 
                     var isMandatory = false;
@@ -340,15 +340,15 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     switch (Properties.EditFormat.FormatType)
                     {
                         case FormatType.Numeric:
-                            isMandatory = mandatoryRules.RuleExists("CommonBusinessRules.IntegerNotZero") ||
-                                          mandatoryRules.RuleExists("CommonBusinessRules.DecimalNotZero") ||
-                                          mandatoryRules.RuleExists("CommonBusinessRules.DoubleNotZero");
+                            isMandatory = propertyRules.RuleExists("CommonBusinessRules.IntegerNotZero") ||
+                                          propertyRules.RuleExists("CommonBusinessRules.DecimalNotZero") ||
+                                          propertyRules.RuleExists("CommonBusinessRules.DoubleNotZero");
                             break;
                         case FormatType.DateTime:
-                            isMandatory = mandatoryRules.RuleExists("CommonBusinessRules.DateTimeRequired");
+                            isMandatory = propertyRules.RuleExists("CommonBusinessRules.DateTimeRequired");
                             break;
                         default: // CommonBusinessRules.StringRequired
-                            isMandatory = mandatoryRules.RuleExists("CommonBusinessRules.StringRequired");
+                            isMandatory = propertyRules.RuleExists("CommonBusinessRules.StringRequired");
                             break;
                     }
 
@@ -356,11 +356,11 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     // IsMandatory stays as it was.
                     _displayState.IsMandatory = isMandatory;
 
-                    if (mandatoryRules.RuleExists("CommonBusinessRules.RegularExpressionMatch"))
+                    if (propertyRules.RuleExists("CommonBusinessRules.RegularExpressionMatch"))
                     {
                         Properties.Mask.IgnoreMaskBlank = false;
 
-                        var matchValue = mandatoryRules.GetRuleParameter("CommonBusinessRules.RegularExpressionMatch",
+                        var matchValue = propertyRules.GetRuleParameter("CommonBusinessRules.RegularExpressionMatch",
                                                                          string.Empty);
                         // The mask is taken to match the whole text, so a leading ^ and trailing $
                         // are removed before the pattern is used as a mask.
@@ -422,7 +422,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         }
                     }
 
-                    if (mandatoryRules.RuleExists("CommonBusinessRules.UpperCaseRequired"))
+                    if (propertyRules.RuleExists("CommonBusinessRules.UpperCaseRequired"))
                     {
                         Properties.CharacterCasing = CharacterCasing.Upper;
                     }

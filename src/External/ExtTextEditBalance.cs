@@ -61,11 +61,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 return;
             }
 
-            // Nearly white rather than gray, despite the name.
-            System.Drawing.Color lightGray = Color.FromArgb(254, 254, 254);
+            System.Drawing.Color nearWhite = Color.FromArgb(254, 254, 254);
 
             // core appearance
-            Properties.Appearance.BackColor = lightGray;
+            Properties.Appearance.BackColor = nearWhite;
             Properties.Appearance.Options.UseBackColor = true;
             Properties.Appearance.Options.UseTextOptions = true;
             Properties.Appearance.TextOptions.HAlignment = HorzAlignment.Far;
@@ -78,9 +77,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             // when the editor is entered set alignment of right
             Properties.AppearanceFocused.TextOptions.HAlignment = HorzAlignment.Far;
 
-            Properties.AppearanceReadOnly.BackColor = lightGray;
-            Properties.AppearanceReadOnly.BackColor2 = lightGray;
-            Properties.AppearanceReadOnly.BorderColor = lightGray;
+            Properties.AppearanceReadOnly.BackColor = nearWhite;
+            Properties.AppearanceReadOnly.BackColor2 = nearWhite;
+            Properties.AppearanceReadOnly.BorderColor = nearWhite;
             Properties.AppearanceReadOnly.ForeColor = SystemColors.WindowText;
             Properties.AppearanceReadOnly.Options.UseBackColor = true;
             Properties.AppearanceReadOnly.Options.UseBorderColor = true;

@@ -106,23 +106,23 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 			if (BlinkyColumn == null || BlinkyColumn != column)
 				return;
 
-			var e1 = new GridCellShowBlinkyEventArgs(rowHandle, column);
+			var args = new GridCellShowBlinkyEventArgs(rowHandle, column);
 			if (ShowingBlinky != null)
-				ShowingBlinky(_gridView, e1);
+				ShowingBlinky(_gridView, args);
 
 			// A cancelled request creates no cached entry.
-			if (e1.Cancel)
+			if (args.Cancel)
 				return;
 
 			var control = GetBlinkyControl(rowHandle, column);
 
-			if (e1.IsRichText)
+			if (args.IsRichText)
 			{
-				control.DisplayRichTextBlinky(e1.Severity, e1.RichTexts);
+				control.DisplayRichTextBlinky(args.Severity, args.RichTexts);
 				return;
 			}
 
-			control.DisplayBlinky(e1.Severity, e1.Message);
+			control.DisplayBlinky(args.Severity, args.Message);
 		}
 
 		public void ShowBlinky(int rowHandle)
