@@ -167,8 +167,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
         protected override PopupBaseForm CreatePopupForm()
         {
-            PopupBaseForm popupForm = new ExtCalculatorPopupForm(this);
-            return popupForm;
+            return new ExtCalculatorPopupForm(this);
         }
 
         protected override TextBoxMaskBox CreateMaskBoxInstance()

@@ -39,7 +39,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         {
             get => base.ButtonStyle;
             // Always stores UltraFlat, so designer or code assignments cannot change the style.
-            set => base.ButtonStyle = BorderStyles.UltraFlat;
+            set => base.ButtonStyle = FixedButtonStyle;
         }
 
         private static readonly Color UncheckedBorderColor

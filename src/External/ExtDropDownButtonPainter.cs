@@ -30,8 +30,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             : this(provider)
         {
             _owner = (owner as ExtDropDownButton);
-            var button = CommonSkins.GetSkin(Provider)[CommonSkins.SkinDropDownButton2].Glyph;
-            _spriteCount = button.ImageCount;
+            _spriteCount = CommonSkins.GetSkin(Provider)[CommonSkins.SkinDropDownButton2].Glyph.ImageCount;
         }
 
         protected override int CalcImageIndexCore(ObjectState state)

@@ -712,8 +712,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         {
             get
             {
-                var components = GetRepositoryItems().ToArray();
-                return new ComponentCollection(components);
+                return new ComponentCollection(GetRepositoryItems().ToArray());
             }
         }
         

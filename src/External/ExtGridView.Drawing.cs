@@ -583,8 +583,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         {
             get
             {
-                var baseHeight = base.GroupFooterHeight;
-                return GetSafeGroupFooterHeight(baseHeight);
+                return GetSafeGroupFooterHeight(base.GroupFooterHeight);
             }
         }
 
@@ -592,8 +591,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         {
             get
             {
-                var baseHeight = base.GroupFooterCellHeight;
-                return GetSafeGroupFooterHeight(baseHeight);
+                return GetSafeGroupFooterHeight(base.GroupFooterCellHeight);
             }
         }
 
@@ -656,7 +654,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 // Every footer cell is moved to the footer's top edge and widened by
                 // WidthPadForBoldFont (5 pixels), so a 60-pixel cell becomes 65 wide and bold text
                 // is not clipped.
-                arg.Bounds = new Rectangle(arg.Bounds.X, fi.Bounds.Y, Convert.ToInt32(arg.Bounds.Width + WidthPadForBoldFont), arg.Bounds.Height);
+                arg.Bounds = new Rectangle(arg.Bounds.X, fi.Bounds.Y, arg.Bounds.Width + WidthPadForBoldFont, arg.Bounds.Height);
             }
         }
     }

@@ -579,7 +579,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
           rowValidationResults.TryRemove(row, out _);
         }
 
-        RefreshRowCell(rowHandle, (GridColumn)_validationBlinkyColumn);
+        RefreshRowCell(rowHandle, _validationBlinkyColumn);
 
         // Kick off BG process.
         var worker = new BackgroundWorker();
@@ -628,7 +628,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         // Add background validation results into dictionary
         rowValidationResults[resultData.Row] = resultData.Results.ToList();
       }
-      RefreshRowCell(resultData.RowHandle, (GridColumn)_validationBlinkyColumn);
+      RefreshRowCell(resultData.RowHandle, _validationBlinkyColumn);
       // The row handle may have changed while the worker ran, so the focused row's errors are
       // refreshed, not the validated row's.
       RefreshCellErrors(FocusedRowHandle);

@@ -591,8 +591,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         operand = operand.Replace('.', '/');
                     }
 
-                    var value = DateTime.ParseExact(operand, "d", column.RealColumnEdit.EditFormat.Format);
-                    return value;
+                    return DateTime.ParseExact(operand, "d", column.RealColumnEdit.EditFormat.Format);
                 }
                 catch 
                 {

@@ -227,13 +227,13 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                 if (uiRules != null && uiRules.Count() != 0)
                 {
                     // Minimum
-                    ((RepositoryItemTextEdit)this.Properties).MaxLength =
+                    this.Properties.MaxLength =
                         uiRules.GetRuleParameter<int>("CommonBusinessRules.StringRequiredLength", 0);
 
                     // Set Maximum length
-                    ((RepositoryItemTextEdit)this.Properties).MaxLength =
+                    this.Properties.MaxLength =
                         uiRules.GetRuleParameter<int>(
-                            "CommonBusinessRules.StringMaxLength", ((RepositoryItemTextEdit)this.Properties).MaxLength);
+                            "CommonBusinessRules.StringMaxLength", this.Properties.MaxLength);
 
                     // Click to indicate if required
                     _displayState.IsMandatory = uiRules.RuleExists(
@@ -242,7 +242,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     // Check uppercase
                     if (uiRules.GetRuleParameter<bool>("CommonBusinessRules.UpperCaseRequired", false))
                     {
-                        ((RepositoryItemTextEdit)this.Properties).CharacterCasing = CharacterCasing.Upper;
+                        this.Properties.CharacterCasing = CharacterCasing.Upper;
                     }
 
                     // Null operatives
@@ -285,7 +285,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                         }
                     }
 
-                    ((RepositoryItemTextEdit)this.Properties).AllowNullInput = allowNullInput;
+                    this.Properties.AllowNullInput = allowNullInput;
                 }
             }
 

@@ -173,10 +173,9 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         {
             PopupBaseForm form = base.GetPopupFormCore();
 
-            Control ctrl = (Control)form;
             // The popup form gets a fixed name and caption, so all instances share the same
             // identifiers.
-            ctrl.Name = ctrl.Text = "frmPopupWindow";
+            form.Name = form.Text = "frmPopupWindow";
 
             return form;
         }
@@ -326,7 +325,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             }
 
             // should effectively disable the OnClick select all
-            _enteredOn = DateUtility.NowForClient.Invoke().Ticks + (100 * 10000);
+            _enteredOn = DateUtility.NowForClient.Invoke().Ticks + (100 * TimeSpan.TicksPerMillisecond);
         }
 
         /// <summary>
@@ -435,16 +434,16 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             // The base menu's last item is removed and the new last item is renamed to "Clear".
             // Both steps depend on the base menu keeping that item order.
             DXPopupMenu menu = base.CreateMenu();
-            ((DXSubMenuItem)menu).Items.RemoveAt(((CollectionBase)((DXSubMenuItem)menu).Items).Count - 1);
-            ((DXSubMenuItem)menu).Items[((CollectionBase)((DXSubMenuItem)menu).Items).Count - 1].Caption = "Clear";
+            menu.Items.RemoveAt(menu.Items.Count - 1);
+            menu.Items[menu.Items.Count - 1].Caption = "Clear";
 
-            ((DXSubMenuItem)menu).Items.Add(new DXMenuItem(SearchMenuText + "   Ctrl +L", SearchMenuClick));
-            ((DXSubMenuItem)menu).Items[((CollectionBase)((DXSubMenuItem)menu).Items).Count - 1].Shortcut = Shortcut.CtrlL;
-            ((DXSubMenuItem)menu).Items[((CollectionBase)((DXSubMenuItem)menu).Items).Count - 1].BeginGroup = true;
+            menu.Items.Add(new DXMenuItem(SearchMenuText + "   Ctrl +L", SearchMenuClick));
+            menu.Items[menu.Items.Count - 1].Shortcut = Shortcut.CtrlL;
+            menu.Items[menu.Items.Count - 1].BeginGroup = true;
 
             // Ampersands are stripped so no caption shows or uses a mnemonic. Images are cleared
             // for a text-only menu. This also applies to the added search item.
-            foreach (DXMenuItem item in (CollectionBase)((DXSubMenuItem)menu).Items)
+            foreach (DXMenuItem item in menu.Items)
             {
                 item.Caption = item.Caption.Replace("&", string.Empty);
                 item.Image = null;

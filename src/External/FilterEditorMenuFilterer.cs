@@ -15,10 +15,10 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
 			// Menu items are matched by caption, so these three grid-internal columns never appear
 			// as filter fields.
-			foreach(DXMenuItem item in ((DXSubMenuItem)e.Menu).Items)
-				item.Visible = !string.Equals(item.Caption, "colDrillDown_ExtGridView")
-					  && !string.Equals(item.Caption, "validationBlinkyColumn_ExtGridView")
-					  && !string.Equals(item.Caption,  "colDelete_ExtGridView");
+			foreach(DXMenuItem item in e.Menu.Items)
+				item.Visible = !string.Equals(item.Caption, ExtGridView.DrillDownColumnName)
+					  && !string.Equals(item.Caption, ExtGridView.ValidationBlinkyColumnName)
+					  && !string.Equals(item.Caption, ExtGridView.DeleteColumnName);
 		}
 
 		public static void FilterGroupMenu(PopupMenuShowingEventArgs e)
@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 			if (e == null || e.Menu == null)
 				return;
 
-			foreach (DXMenuItem item in ((DXSubMenuItem)e.Menu).Items)
+			foreach (DXMenuItem item in e.Menu.Items)
 			{
 				// Captions are compared with the active localizer's strings, so the group menu
 				// loses add-group, remove-row and clear-all in any language.
@@ -46,7 +46,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 			if (filterColumn == null)
 				return;
 
-			foreach (DXMenuItem item in ((DXSubMenuItem)e.Menu).Items)
+			foreach (DXMenuItem item in e.Menu.Items)
 			{
 				// Only items tagged with a ClauseType are filtered; an untagged item stays as it
 				// is.
