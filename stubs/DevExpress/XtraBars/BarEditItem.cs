@@ -61,8 +61,7 @@ namespace DevExpress.XtraBars
         private void ShowEditor(BarItemLink link)
         {
             var editor = Edit is RepositoryItemCheckEdit ? (BaseEdit)new CheckEdit() : new TextEdit();
-            var box = EditorBounds(link.Bounds);
-            editor.Bounds = box;
+            editor.Bounds = EditorBounds(link.Bounds);
             editor.EditValue = _editValue;
             if (Edit != null)
             {

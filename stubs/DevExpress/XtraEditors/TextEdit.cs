@@ -201,8 +201,7 @@ namespace DevExpress.XtraEditors
         /// </summary>
         protected virtual void UpdateMaskBox(bool always)
         {
-            var mask = new MaskManager(Properties.Mask);
-            _mask = mask;
+            _mask = new MaskManager(Properties.Mask);
             _maskBox.Mask.Assign(Properties.Mask);
             if (always || !_textInvalid)
             {
