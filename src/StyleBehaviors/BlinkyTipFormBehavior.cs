@@ -40,7 +40,6 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
                 .Store(c => c.InfoHoverColor, (c, v) => c.InfoHoverColor = v)
                 .Store(c => c.InfoBackgroundLinearColors, (c, v) => c.InfoBackgroundLinearColors = v)
                 .Store(c => c.ErrorHoverColor, (c, v) => c.ErrorHoverColor = v)
-                .Store(c => c.ErrorHoverColor, (c, v) => c.ErrorHoverColor = v)
                 .Store(c => c.ErrorBackgroundLinearColors, (c, v) => c.ErrorBackgroundLinearColors = v)
                 .Store(c => c.ArrowPath, (c, v) => c.ArrowPath = v)
                 .Store(c => c.CornerRadius, (c, v) => c.CornerRadius = v)

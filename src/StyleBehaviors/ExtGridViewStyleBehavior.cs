@@ -95,7 +95,6 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
             Parent.DrillDownReskinCallBack = null;
             Parent.CustomDrawCellCallBack = null;
             Parent.RenderSkinForCellEditing = null;
-            Parent.RenderSkinForCellEditing = null;
 
             Parent.OptionsSelection.EnableAppearanceFocusedRow = _originalEnableAppearanceFocusedRow;
             Parent.OptionsSelection.EnableAppearanceHideSelection = _originalEnableAppearanceHideSelection;
