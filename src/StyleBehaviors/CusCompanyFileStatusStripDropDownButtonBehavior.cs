@@ -23,10 +23,10 @@ namespace VALNEVIK.Huxley.UI.Controls.StyleBehaviors
         {
             // The drop-down gets its own behavior only when it is a StaContextMenuStrip; any other
             // drop-down type is left unthemed.
-            var dropCopnent = component.DropDown as StaContextMenuStrip;
-            if (dropCopnent != null)
+            var dropDownMenu = component.DropDown as StaContextMenuStrip;
+            if (dropDownMenu != null)
             {
-                 _behaviorFactory.CreateBehaviorType(dropCopnent);
+                 _behaviorFactory.CreateBehaviorType(dropDownMenu);
             }
 
             base.Connect(component);

@@ -470,8 +470,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
             if (_context.GridView.GroupedColumns.Count <= 0 || !_context.GridView.UseModifiedRowFooterDraw)
                 return;
 
-            var buttonBrushGradient = e.Cache.GetGradientBrush(e.Bounds, SystemColors.ControlLight, SystemColors.Control, System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
-            e.Cache.FillRectangle(buttonBrushGradient, e.Bounds);
+            var footerBrush = e.Cache.GetGradientBrush(e.Bounds, SystemColors.ControlLight, SystemColors.Control, System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+            e.Cache.FillRectangle(footerBrush, e.Bounds);
             e.Handled = true;
         }
 
@@ -494,10 +494,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
 
                 // Leaves a 5-pixel gap between adjacent footer cells, and the text is kept 2
                 // pixels clear of the right edge.
-                var buttonRect = new Rectangle(locationX, locationY, width - 5, height);
+                var cellRect = new Rectangle(locationX, locationY, width - 5, height);
                 var brush = e.Cache.GetSolidBrush(e.Info.ColumnInfo.Appearance.BackColor);
-                e.Cache.FillRectangle(brush, buttonRect);
-                var textRect = new Rectangle(buttonRect.X, buttonRect.Y, buttonRect.Width - 2, buttonRect.Height);
+                e.Cache.FillRectangle(brush, cellRect);
+                var textRect = new Rectangle(cellRect.X, cellRect.Y, cellRect.Width - 2, cellRect.Height);
 
                 e.Appearance.TextOptions.HAlignment = HorzAlignment.Far;
                 e.Appearance.DrawString(e.Cache, e.Info.DisplayText, textRect, GetBoldFont(e.Appearance.Font), e.Appearance.GetTextOptions().GetStringFormat());

@@ -82,10 +82,10 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Border
                 Height = client.Height + 1
             };
 
-            RectangleF path = region;
+            RectangleF pathBounds = region;
             // The border path is inset by the border width on every side. Width 2 turns the 101x51
             // region into a 97x47 path.
-            path.Inflate(-_border.Width, -_border.Width);
+            pathBounds.Inflate(-_border.Width, -_border.Width);
 
             using (GraphicsPath outline = _border.Radius.GetPath(region))
             {
@@ -95,7 +95,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom.Border
             }
 
             _borderPath?.Dispose();
-            _borderPath = _border.Radius.GetPath(path);
+            _borderPath = _border.Radius.GetPath(pathBounds);
 
             _cached = client;
         }
