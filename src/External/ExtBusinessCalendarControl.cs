@@ -171,7 +171,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
       // Every user commit toggles the day, so clicking a selected day removes it.
       if (!_changingCurrentMonth)
-        AddSelection(this.DateTime);
+        ToggleSelection(this.DateTime);
     }
 
     private DateTimeKind _DateTimeKind;
@@ -186,7 +186,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     /// Adds the day to the user selection, or removes it when it is already selected
     /// </summary>
     /// <param name="selection"></param>
-    private void AddSelection(DateTime selection)
+    private void ToggleSelection(DateTime selection)
     {
       // Converted to the configured kind first so Contains compares like with like.
       selection = selection.ToKind(DateTimeKind);
@@ -326,7 +326,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
     /// </summary>
     public void SetDate(DateTime dateTime)
     {
-      AddSelection(dateTime);
+      ToggleSelection(dateTime);
 
       this.Invalidate();
     }

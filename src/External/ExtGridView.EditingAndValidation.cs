@@ -799,18 +799,18 @@ namespace VALNEVIK.Huxley.UI.Controls.External
       return controller.Context;
     }
 
-    void SetColumnError(GridColumn column, IUIValidationResult results)
+    void SetColumnError(GridColumn column, IUIValidationResult result)
     {
-      if (results != null)
+      if (result != null)
       {
-        if (results.PrimaryCode != UIValidationCode.Success)
+        if (result.PrimaryCode != UIValidationCode.Success)
         {
           //Add errors for display
           ErrorType errorType;
 
-          if (results.UIObject != null)
+          if (result.UIObject != null)
           {
-            var defaultmaintenanceobject = results.UIObject as IUIObjectInDefaultState;
+            var defaultmaintenanceobject = result.UIObject as IUIObjectInDefaultState;
             if (defaultmaintenanceobject != null)
             {
               // Rows still in their default state have no real user data, so any message on them
@@ -824,7 +824,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             }
           }
           errorType = ErrorType.None;
-          switch (results.Severity)
+          switch (result.Severity)
           {
             case Severity.Error:
               errorType = ErrorType.Critical;
@@ -843,7 +843,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             GetProductProfile();
 
           string localisedText =
-            results.GetLocalisedText(productProfile);
+            result.GetLocalisedText(productProfile);
 
           SetColumnError(column, localisedText, errorType);
         }
