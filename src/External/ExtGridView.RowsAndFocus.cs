@@ -630,6 +630,23 @@ namespace VALNEVIK.Huxley.UI.Controls.External
             return new ExtGridColumnCollection(this);
         }
 
+        /// <summary>
+        /// Takes this grid's Select All item out of the form's Edit menu and puts back the
+        /// availability of the menu item that it had replaced.
+        /// </summary>
+        private void RemoveEditToolStripSelectAll()
+        {
+            if (_originalToolStripItem != null)
+                _originalToolStripItem.Available = true;
+
+            if (_editToolStripSelectAll != null)
+            {
+                _editToolStripSelectAll.Click -= selectAll_Click;
+                _editMenu.DropDownItems.Remove(_editToolStripSelectAll);
+                _editToolStripSelectAll = null;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             // The context menu and the underline font are disposed before base.Dispose.
@@ -701,16 +718,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
             _separator = null;
             
-            // Puts back the availability of the menu item that this grid had replaced.
-            if (_originalToolStripItem != null)
-                _originalToolStripItem.Available = true;
-
-            if (_editToolStripSelectAll != null)
-            {
-                _editToolStripSelectAll.Click -= selectAll_Click;
-                _editMenu.DropDownItems.Remove(_editToolStripSelectAll);
-                _editToolStripSelectAll = null;
-            }
+            RemoveEditToolStripSelectAll();
 
             // The flags make sure handlers are only removed when they were added. Looking up the
             // tab control and form again depends on the parent chain still being intact at dispose

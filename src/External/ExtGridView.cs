@@ -324,23 +324,7 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 				contextMenu.Opening -= contextMenu_Opening;
 			}
 
-			if (_editToolStripSelectAll != null)
-			{
-				var editMenu = GetEditMenu(GridControl);
-
-				if (editMenu != null)
-				{
-					editMenu.DropDownItems.Remove(_editToolStripSelectAll);
-				}
-
-				if (_originalToolStripItem != null)
-				{
-					_originalToolStripItem.Available = true;
-				}
-
-				_editToolStripSelectAll.Click -= selectAll_Click;
-				_editToolStripSelectAll = null;
-			}
+			RemoveEditToolStripSelectAll();
 
 			if (_hasSubscribedToSelectedChangedEvent)
 			{
