@@ -345,15 +345,26 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         [Fact]
         public void Simple_button_forced_disabled_and_hidden_hold_and_restore()
         {
-            var button = new ExtSimpleButton();
+            var button = new ExtSimpleButton { ForeColor = Color.Navy };
             button.ForceDisabled = true;
             button.Enabled = true;
             Assert.False(button.Enabled);
             button.ForceDisabled = false;
             Assert.True(button.Enabled);
+            Assert.Equal(Color.Navy, button.ForeColor);
             button.ForceHidden = true;
             button.Visible = true;
             Assert.False(button.Visible);
+
+            // A drop-down button forced before its form shows gets its own colour back too.
+            var dropDown = new ExtDropDownButton { ForeColor = Color.Navy };
+            dropDown.ForceDisabled = true;
+            using (UserInput.Host(dropDown))
+            {
+                dropDown.ForceDisabled = false;
+                Assert.True(dropDown.Enabled);
+                Assert.Equal(Color.Navy, dropDown.ForeColor);
+            }
         }
 
         [Fact]

@@ -85,8 +85,11 @@ namespace VALNEVIK.Huxley.UI.Controls.External
         private void SetUpVisualStyle()
         {
             // Captured before any high-contrast override so hover and mouse-leave restore the
-            // colour the control was given, not the system default.
-            InitialForeColor = ForeColor;
+            // colour the control was given, not the system default nor the forced-disabled one.
+            if (!_forceDisabled)
+            {
+                InitialForeColor = ForeColor;
+            }
 
             // High contrast uses the default XP-themed look so system colours apply; the rest of
             // the method never runs then, so the custom look-and-feel flags stay on.
@@ -214,14 +217,16 @@ namespace VALNEVIK.Huxley.UI.Controls.External
 
                     Enabled = false;
                     _savedEnabledState = wasEnabled;
+                    InitialForeColor = ForeColor;
 
                     OnForceDisabled();
                 }
                 else
                 {
                     // Restores whatever Enabled was before forcing, or the last value assigned
-                    // while forced.
+                    // while forced, and the fore colour that OnForceDisabled replaced.
                     Enabled = _savedEnabledState;
+                    ForeColor = InitialForeColor;
                 }
             }
         }

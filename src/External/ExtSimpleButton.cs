@@ -401,18 +401,26 @@ namespace VALNEVIK.Huxley.UI.Controls.External
                     bool enabled = Enabled;
                     Enabled = false;
                     _savedEnabledState = enabled;
+                    _savedForeColor = ForeColor;
                     OnForceDisabled();
                 }
-                else if (Enabled != _savedEnabledState)
+                else
                 {
-                    // When the force is lifted, the state saved from the last outside assignment
-                    // made during the force is restored.
-                    Enabled = _savedEnabledState;
+                    // When the force is lifted, the fore colour that OnForceDisabled greyed comes
+                    // back, and the state saved from the last outside assignment made during the
+                    // force is restored.
+                    ForeColor = _savedForeColor;
+                    if (Enabled != _savedEnabledState)
+                    {
+                        Enabled = _savedEnabledState;
+                    }
                 }
             }
         }
 
         private bool _savedEnabledState;
+
+        private Color _savedForeColor;
 
         protected override void OnClick(EventArgs e)
         {
