@@ -95,6 +95,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 Assert.NotEqual(Color.Red.ToArgb(), drawn.GetPixel(11, 11).ToArgb());
             }
 
+            // Docked down to 20 pixels high, the group paints no shape.
+            group.Height = 20;
+            using (var drawn = Screen.Draw(group))
+            {
+                Assert.NotEqual(Color.Red.ToArgb(), drawn.GetPixel(60, 10).ToArgb());
+            }
+
             var line = new CusLineControl { Size = new Size(50, 3), StartColor = Color.Red, EndColor = Color.Red };
             line.StartColor = line.EndColor = Color.Lime;
             using (var drawn = Screen.Draw(line))

@@ -251,7 +251,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			CreateBrushesAndPaths();
+			// The shape is inset 10 pixels and its bands 11, so a control no more than 22 pixels
+			// wide or 20 high leaves them no room: their gradient brushes can't be made, and only
+			// the background is painted.
+			bool hasRoom = Width > 22 && Height > 20;
+			if (hasRoom)
+				CreateBrushesAndPaths();
 
 			ButtonRenderer.DrawParentBackground(e.Graphics, e.ClipRectangle, this);
 			if (NativeMethods.IsMono)
@@ -264,7 +269,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 
 			e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
-			if (HasGradientBorder)
+			if (hasRoom && HasGradientBorder)
 			{
 				// Gradient mode layers the outer gradient, a white inner fill one pixel inside it,
 				// then the top and bottom bands over that fill.
@@ -273,7 +278,7 @@ namespace VALNEVIK.Huxley.UI.Controls.Custom
 				e.Graphics.FillPath(_topGradientBrush, _topBorderPath);
 				e.Graphics.FillPath(_bottomGradientBrush, _bottomBorderPath);
 			}
-			else
+			else if (hasRoom)
 			{
 				e.Graphics.FillPath(_fillBrush, _roundedPath);
 				e.Graphics.DrawPath(_strokePen, _roundedPath);
