@@ -2,12 +2,16 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Controls.Custom.Border;
 using VALNEVIK.Huxley.UI.Controls.Layouts;
 using VALNEVIK.Huxley.UI.Controls.Standard;
+using VALNEVIK.Huxley.UI.Controls.Utilities;
 using Xunit;
 
 namespace VALNEVIK.Huxley.UI.Controls.Tests
@@ -20,8 +24,37 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
         public bool Active { get; set; } = true;
     }
 
+    [Serializable]
+    public class Bill : Observable<Bill>
+    {
+        public decimal Total { get; set; }
+    }
+
     public class StandardControlsTests
     {
+        [Fact]
+        public void Observable_shows_a_member_through_a_converter_takes_the_typed_value_back_and_serializes_while_bound()
+        {
+            var bill = new Bill { Total = 12.5m };
+            var box = new TextBox();
+            using (UserInput.Host(box))
+            {
+                bill.Bind(box, c => c.Text, m => m.Total, m => m.Total.ToString("0.00", CultureInfo.InvariantCulture));
+                Assert.Equal("12.50", box.Text);
+
+                box.Text = "20.25";
+                box.DataBindings[0].WriteValue();
+                Assert.Equal(20.25m, bill.Total);
+
+                // A control listening to the model, as the bindings do on Windows, stays out of it.
+                bill.PropertyChanged += (sender, e) => box.Refresh();
+                using (var stream = new MemoryStream())
+                {
+                    new BinaryFormatter().Serialize(stream, bill);
+                }
+            }
+        }
+
         [Fact]
         public void ApplyBindingAndFormatting_binds_once_and_rebinds_to_a_new_object()
         {
@@ -85,6 +118,13 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
             Assert.False(label.Visible);
             label.ForceHidden = false;
             Assert.True(label.Visible);
+
+            var item = new StaToolStripItem();
+            item.ForceHidden = true;
+            item.Available = true;
+            Assert.False(item.Available);
+            item.ForceHidden = false;
+            Assert.True(item.Available);
         }
 
         [Fact]

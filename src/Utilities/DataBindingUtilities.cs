@@ -60,9 +60,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
         /// <param name="e">A <see cref="T:System.Windows.Forms.ConvertEventArgs"/> that contains the event data.</param>
         protected override void OnParse(ConvertEventArgs e)
         {
-            // The value entered in the control is replaced by the model-derived value, so edits
-            // are not written back as typed.
-            e.Value = _operation((TModel)DataSource);
+            // The value entered in the control is passed on as typed, and the binding converts it
+            // to the member's type.
             base.OnParse(e);
         }
 
@@ -78,6 +77,9 @@ namespace VALNEVIK.Huxley.UI.Controls.Utilities
     public class Observable<TModel>
         : INotifyPropertyChanged
     {
+        // The subscribers are the bindings and their controls, which are not serialized with
+        // the model.
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
