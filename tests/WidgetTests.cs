@@ -59,6 +59,23 @@ namespace VALNEVIK.Huxley.UI.Controls.Tests
                 panel.DataSource.ResetBindings();
                 Assert.Equal(new Control[] { ok, failing }, panel.Controls.Cast<Control>());
                 Assert.Equal(1, ok.Runs);
+
+                // A label before the tiles is passed over by a refresh and by a removal.
+                var label = new Label();
+                panel.Controls.Add(label);
+                panel.Controls.SetChildIndex(label, 0);
+                var refresh = panel.RefreshTiles();
+                Assert.True(Screen.PumpUntil(() => refresh.IsCompleted));
+                Assert.Equal(2, ok.Runs);
+                panel.DataSource.Remove(ok);
+                Assert.Equal(new Control[] { label, failing }, panel.Controls.Cast<Control>());
+
+                // Once the list is taken away, its changes reach the panel no more.
+                var list = panel.DataSource;
+                panel.DataSource = null;
+                Assert.Empty(panel.Controls);
+                list.Add(new CountingWidget());
+                Assert.Empty(panel.Controls);
                 form.Close();
             }
             finally

@@ -90,12 +90,19 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
             // clears nothing.
             BeginReset();
 
-            DataManager = (CurrencyManager)BindingContext[_dataSource];
+            // Unsubscribing from the manager bound before keeps the handlers attached once when the
+            // same manager is bound again, and lets a list that was replaced change no tiles.
+            if (DataManager != null)
+            {
+                DataManager.ListChanged -= DataManagerListChanged;
+                DataManager.PositionChanged -= DataManagerPositionChanged;
+            }
 
-            // Unsubscribing first keeps the handlers attached once when the same manager is bound
-            // again.
-            DataManager.ListChanged -= DataManagerListChanged;
-            DataManager.PositionChanged -= DataManagerPositionChanged;
+            // Without a list, as when the member is named first or the list is taken away, there
+            // is nothing to bind.
+            if (_dataSource == null) return;
+
+            DataManager = (CurrencyManager)BindingContext[_dataSource];
             DataManager.ListChanged += DataManagerListChanged;
             DataManager.PositionChanged += DataManagerPositionChanged;
 
@@ -280,12 +287,12 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
                     UpdateView(DataSource[e.NewIndex]);
                     break;
                 case ListChangedType.ItemDeleted:
-                    // With no tiles there is nothing to remove, and indexing Controls would throw.
-                    if (Controls.Count == 0) return;
+                    // With no tiles there is nothing to remove, and indexing them would throw.
+                    if (!Controls.OfType<Widget>().Any()) return;
 
                     // The removed item is no longer in the list, so the tile at the same index is
-                    // taken from Controls.
-                    UpdateView((Widget)Controls[e.NewIndex]);
+                    // taken from the Widget children.
+                    UpdateView(Controls.OfType<Widget>().ElementAt(e.NewIndex));
                     break;
             }
 
@@ -307,7 +314,8 @@ namespace VALNEVIK.Huxley.UI.Controls.Widgets
         /// </summary>
         public async Task RefreshTiles()
         {
-            foreach (Widget control in Controls)
+            // Children other than widgets have no load to restart.
+            foreach (var control in Controls.OfType<Widget>())
             {
                 QueueWidget(control);
             }
